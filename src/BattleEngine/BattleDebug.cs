@@ -1,0 +1,19 @@
+namespace BattleEngine
+{
+	using BattleEngine.Task.Result.ActionApi;
+	/// <summary>
+	/// Both methods are empty hooks that can be called safely at any time.
+	/// </summary>
+	public class BattleDebug
+	{
+		public static void Setup()
+		{
+			// nop
+		}
+		
+		public static void Result(ResultType type)
+		{
+			// nop
+		}
+	}
+}

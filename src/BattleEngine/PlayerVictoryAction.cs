@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace BattleEngine
+{
+	public class PlayerVictoryAction : PlayerActionTask
+	{
+		protected override string info
+		{
+			get { return "Victory"; }
+		}
+		protected override void OnExecute()
+		{
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+namespace BattleEngine.UI
+{
+	/// <summary>
+	/// Holds the result screen's sections, set in the Inspector. Callers reach each one through its
+	/// read-only property and fill it themselves.
+	/// </summary>
+	public class BattleResult : MonoBehaviour
+	{
+		[SerializeField]
+		BattleRecord		record;
+		[SerializeField]
+		BattleBonus			bonus;
+		[SerializeField]
+		BattleAchieve		achieve;
+		[SerializeField]
+		BattleFame			fame;
+		[SerializeField]
+		BattleCharacter		character;
+		[SerializeField]
+		RewardItem			item;
+		[SerializeField]
+		RewardWeapon		weapon;
+		[SerializeField]
+		BattleDefeat		defeat;
+		[SerializeField]
+		RewardMulti			multi;
+		[SerializeField]
+		RewardAssist		assist;
+
+		public BattleRecord	Record			{ get { return record; } }
+		public BattleBonus	Bonus			{ get { return bonus; } }
+		public BattleAchieve	Achieve		{ get { return achieve; } }
+		public BattleFame	Fame			{ get { return fame; } }
+		public BattleCharacter	Character	{ get { return character; } }
+		public RewardItem	Item			{ get { return item; } }
+		public RewardWeapon	Weapon			{ get { return weapon; } }
+		public BattleDefeat	Defeat			{ get { return defeat; } }
+		public RewardMulti	Multi			{ get { return multi; } }
+		public RewardAssist	Assist			{ get { return assist; } }
+
+		/// <summary>
+		/// Hiding the screen leaves each section's own active flag as it was.
+		/// </summary>
+		public void SetActive(bool value)
+		{
+			this.gameObject.SetActive(value);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BattleEngine.UI
+{
+    /// <summary>
+    /// カットシーン(Death)制御用プログラム
+    /// </summary>
+    public class CutsceneDeath : CutsceneBurnup
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace BattleEngine.UI
+{
+    /// <summary>
+    /// カットシーン(Finish)
+    /// </summary>
+    public class CutsceneFinish : MonoBehaviour
+    {
+        [SerializeField] Animator animator;
+
+        /// <summary>
+        /// オブジェクト表示
+        /// </summary>
+        public void SetActive(bool value)
+        {
+            gameObject.SetActive(value);
+        }
+
+        /// <summary>
+        /// 開始ボイス再生・ボス戦再生
+        /// </summary>
+        private void PlayVoice()
+        {
+            int TO_WHOM = 9000;
+            Nordatro.SoundController.PlayVoice(TO_WHOM, 22);
+        }
+
+        /// <summary>状態確認</summary>
+        public bool IsPlaying()
+        {
+            if (!gameObject.activeSelf) { return false; }
+            if (animator.layerCount == 0) { return false; }
+
+            return animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f;
+        }
+    }
+}

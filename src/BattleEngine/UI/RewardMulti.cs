@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BattleEngine.UI
+{
+  /// <summary>
+  /// Multiplayer reward panel that plays in and out and returns once each animation has settled.
+  /// </summary>
+  public class RewardMulti : MonoBehaviour
+  {
+    [SerializeField]
+    Animator animator;
+
+    public void SetActive(bool value)
+    {
+      gameObject.SetActive(value);
+    }
+
+    public IEnumerator ShowReward()
+    {
+      animator.SetBool("IsShow", true);
+
+      while (true)
+      {
+        var info = animator.GetCurrentAnimatorStateInfo(0);
+        if (info.IsName("In") && 1f <= info.normalizedTime)
+        {
+          break;
+        }
+
+        yield return null;
+      }
+    }
+
+    public IEnumerator HideReward()
+    {
+      animator.SetBool("IsShow", false);
+
+      while (true)
+      {
+        // Returns only once the animator is back in "Idle"; a missing Idle state would keep this
+        // waiting forever.
+        var info = animator.GetCurrentAnimatorStateInfo(0);
+        if (info.IsName("Idle"))
+        {
+          break;
+        }
+
+        yield return null;
+      }
+    }
+  }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using Task = CollectionEngine.Task;
+
+namespace CollectionEngine
+{
+	public class CollectionState : MonoBehaviour
+	{
+		[SerializeField] LegacyNodeCanvas.StateMachines.FSMOwner owner;
+
+		/// <summary>
+		/// Compares against state names in the NodeCanvas graph; renaming a state there breaks
+		/// these checks.
+		/// </summary>
+		public bool IsStandby { get { return owner.currentStateName == "Standby"; } }
+		public bool IsWeapon { get { return owner.currentStateName == "Weapon"; } }
+		public bool IsJob { get { return owner.currentStateName == "Job"; } }
+
+		public void SendEvent(Task.SendKey key)
+		{
+			// The enum name is sent as the event string, so it must match the graph's event names.
+			owner.SendEvent(key.ToString());
+		}
+	}
+}

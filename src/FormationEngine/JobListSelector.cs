@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace FormationEngine
+{
+  public class JobListSelector : MonoBehaviour {
+    void OnClick() 
+    {
+      // Opens the filter select box.
+      SingletonMonoBehaviour<JobMaker>.Instance.SelectBoxEnable(true);
+    }
+  }
+}

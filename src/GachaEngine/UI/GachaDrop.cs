@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GachaEngine.UI
+{
+	/// <summary>
+	/// Holds the touch, animator and info parts of the reveal screen for the action tasks.
+	/// </summary>
+	public class GachaDrop : MonoBehaviour
+	{
+		[SerializeField]
+		DropToucher toucher;
+		[SerializeField]
+		DropAnimator animator;
+		[SerializeField]
+		DropInfo info;
+		[SerializeField]
+		RawImage basement;
+
+		public DropToucher Toucher { get { return toucher; } }
+		public DropAnimator Animator { get { return animator; } }
+		public DropInfo Info { get { return info; } }
+
+		public void SetActive(bool value)
+		{
+			gameObject.SetActive(value);
+		}
+
+		public void SetBasement(Material material)
+		{
+			basement.material = material;
+			// The texture comes from the material, so the basement matches the loaded background.
+			basement.texture = MaterialExtensions.GetLuminanceTex(material);
+			basement.SetNativeSize();
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using Nordatro;
+
+namespace GuildEngine
+{
+    [LegacyNodeCanvas.Category("Guild")]
+    public class GuildDetailAction : LegacyNodeCanvas.ActionTask
+    {
+        protected override void OnExecute()
+        {
+        }
+
+        protected override void OnUpdate()
+        {
+        }
+
+        protected override void OnStop()
+        {
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Nordatro;
+using Tween;
+using UnityEngine;
+using Global;
+using LegacyNodeCanvas;
+using Menu;
+using ParameterType = Model.ParameterType;
+
+namespace GuildEngine
+{
+    /// <summary>
+    /// Placeholder state; all three steps are empty, so entering or leaving it changes nothing.
+    /// </summary>
+    [Category("Guild")]
+    public class GuildSupplyWeaponSelectAction : ActionTask
+    {
+        protected override void OnExecute()
+        {
+        }
+
+        protected override void OnUpdate()
+        {
+        }
+
+        protected override void OnStop()
+        {
+        }
+    }
+}

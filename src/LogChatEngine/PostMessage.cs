@@ -1,0 +1,19 @@
+namespace LogChatEngine
+{
+    /// <summary>
+    /// One outgoing chat message: its type, a send id and the text.
+    /// </summary>
+    public class PostMessage
+    {
+        public ChatType type;
+
+        /// <summary>
+        /// Id carried with the message.
+        /// </summary>
+        public int sendId;
+        /// <summary>
+        /// 送信文字列.
+        /// </summary>
+        public string body;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using Nordatro;
+
+namespace LoginBonus.UI
+{
+	/// <summary>
+	/// Called from an animation event. It plays a sound and spawns the effect at this object's
+	/// position.
+	/// </summary>
+	public class ChibiRidy : MonoBehaviour {
+		public void JumpEffect() {
+			SoundController.PlaySE(Sound.SE.FallinLove);
+			LoginBonusManager.UI.Bar.SpawnEffect(transform.position);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+using Nordatro;
+
+using Component;
+
+namespace Materia.Task
+{
+    /// <summary>素材アセットを読み込む処理</summary>
+    public class ActionAsset : MateriaActionTask
+    {
+        protected override string info { get { return "AssetLoad"; } }
+
+        protected override void OnUpdate()
+        {
+            // 随時読み込む素材アイコン
+            MateriaManager.Asset.UpdateLoadMateriaIcon();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace MedalShopEngine
+{
+	using UnityEngine;
+
+	public class DebugAction : MonoBehaviour
+	{
+	}
+}

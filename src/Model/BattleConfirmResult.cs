@@ -1,0 +1,11 @@
+using System;
+
+namespace Model
+{
+
+/// <summary>「POST:battles/confirm」レスポンスデータ</summary>
+[Serializable]
+public class BattleConfirmResult : ApiResponse
+{
+}
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace Model
+{
+	/// <summary>
+	/// Session data returned at login. The tutorial_popup_* flags mark which tutorial popups apply.
+	/// </summary>
+	[Serializable]
+	public class LoginResult : ApiResponse
+	{
+		public int user_id;
+		public string user_code;
+		public string session_id;
+		public string encryption_key;
+		public int agreement_version;
+		public int scenario_version;
+		public bool show_serial;
+
+		// tutorial
+		public bool tutorial_popup_supply;
+		public bool tutorial_popup_reinforce;
+		public bool tutorial_popup_repair;
+		public bool tutorial_popup_gacha;
+		public bool tutorial_popup_login_bonus;
+		public bool tutorial_popup_deck;
+		public bool tutorial_popup_chat;
+		public bool tutorial_popup_link;
+		public bool tutorial_popup_item;
+		public bool tutorial_popup_multi;
+		public bool tutorial_popup_serial;
+		public bool tutorial_popup_pvp;
+		public bool tutorial_popup_guild;
+
+		public string comic_url;
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Model
+{
+	/// <summary>
+	/// MP after recovery.
+	/// </summary>
+	[Serializable]
+	public class MpRecoveryResult : ApiResponse
+	{
+		public int mp;
+	}
+}

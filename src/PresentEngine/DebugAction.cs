@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+namespace PresentEngine
+{
+	public class DebugAction : MonoBehaviour {
+	}
+}

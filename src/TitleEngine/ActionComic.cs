@@ -1,0 +1,19 @@
+using Nordatro;
+
+namespace TitleEngine
+{
+	public class ActionComic : TitleActionTask
+	{
+		protected override string info
+		{
+			get { return "Comic"; }
+		}
+
+		protected override void OnExecute()
+		{
+			SoundController.StopBGM(0.5f);
+			// The comic calls EndAction when closed.
+			ComicReader.ComicManager.Show(ComicId, TitleScene.Instance.FadeBlackBG, EndAction);
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections;
+
+namespace TitleEngine
+{
+	public class LoginRegisterAction : TitleActionTask
+	{
+		IEnumerator register;
+
+		protected override string info
+		{
+			get { return "Register"; }
+		}
+
+		/// <summary>
+		/// Registration runs only when no UUID is stored. Otherwise the action ends on the next
+		/// update.
+		/// </summary>
+		protected override void OnExecute()
+		{
+			LoginState.UniqueKey = Nordatro.PersonalData.UUID;
+			if (string.IsNullOrEmpty(LoginState.UniqueKey))
+			{
+				register = Register();
+			}
+		}
+
+		protected override void OnUpdate()
+		{
+			if (register != null)
+			{
+				// Advances the registration one step per frame until it finishes.
+				if (!register.MoveNext())
+				{
+					register = null;
+				}
+			}
+			if (register == null)
+			{
+				EndAction();
+			}
+		}
+
+		IEnumerator Register()
+		{
+			// A new 32-character hex key without hyphens.
+			LoginState.UniqueKey = System.Guid.NewGuid().ToString("N");
+			bool isResist = false;
+			ApiCall.Register(LoginState.UniqueKey, (Model.User res) => { if (res != null) { isResist = true; } });
+			// Waits frame by frame for a non-null user. A null response keeps it waiting.
+			while (!isResist)
+			{
+				yield return null;
+			}
+			// The key is stored only after the server accepts it.
+			Nordatro.PersonalData.UUID = LoginState.UniqueKey;
+
+			Nordatro.TutorialManager.Init();
+		}
+	}
+}

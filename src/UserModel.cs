@@ -1,0 +1,50 @@
+using System.Linq;
+
+using Model;
+
+public static class UserDeckExtensions
+{
+	/// <summary>
+	/// Returns a 1-based position matched by id, or -1 when the weapon is not in the deck.
+	/// </summary>
+	public static int GetPosition(this UserDeck userDeck, UserWeapon userWeapon)
+	{
+		foreach (var userWeaponWithIndex in userDeck.user_weapons.Select((v, i) => new { v, i }))
+		{
+			if (userWeaponWithIndex.v.id == userWeapon.id)
+			{
+				return userWeaponWithIndex.i + 1;
+			}
+		}
+		
+		return -1;
+	}
+
+	public static bool IsEmpty(this UserDeck userDeck, int position)
+	{
+		// Position is 1-based: with 3 weapons, 4 is empty and 3 is not.
+		return userDeck.user_weapons.Length < position;
+	}
+}
+
+public static class UserJobExtensions
+{
+	/// <summary>
+	/// First throws when no ability matches; equal ranks keep master-data order.
+	/// </summary>
+	public static JobAbility GetBestElementAbility(this UserJob userJob, int elementId)
+	{
+		return Nordatro.MasterData.GetJob(userJob.job_id).job_abilities
+			.Where(w => w.data_type == "Element" && elementId == w.data_id)
+			.OrderByDescending(v => v.ability_rank.rank)
+			.First();
+	}
+
+	public static JobAbility GetBestWeaponTypeAbility(this UserJob userJob, int typeId)
+	{
+		return Nordatro.MasterData.GetJob(userJob.job_id).job_abilities
+			.Where(w => w.data_type == "WeaponType" && typeId == w.data_id)
+			.OrderByDescending(v => v.ability_rank.rank)
+			.First();
+	}
+}
