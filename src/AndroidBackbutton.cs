@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using Nordatro;
-using ELG;
 
 /// <summary>
 /// Sends the Home event on the back key, but not during the tutorial.

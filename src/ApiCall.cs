@@ -344,7 +344,7 @@ public static class ApiCall
 
         cipherKey = Encoding.UTF8.GetBytes(cipherPassword);
 
-        RequestPost(url, req, (result) =>
+        RequestPost(url, req, (LoginResult result) =>
         {
             sessionId = result.session_id;
             cipherKey = Convert.FromBase64String(result.encryption_key);
@@ -2910,6 +2910,528 @@ public static class ApiCall
     {
         string url = MakenConfig.Api.URL + "/daily_login_bonus_groups/receive";
         ReceiveDailyLoginBonusRequest req = new ReceiveDailyLoginBonusRequest();
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // アカウント(パスワード)の登録状況
+    public static void GetUserAccountStatus(Action<UserAccountStatus> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_account/status";
+
+        RequestGet(url, callback);
+    }
+
+    // メンテナンス中のサービス稼働状況 (端末ごと)
+    public static void CheckServiceStatus(string uuid, Action<ServiceStatus> callback)
+    {
+        string url = MakenConfig.Api.URL + "/service_status?uuid=" + Uri.EscapeDataString(uuid ?? string.Empty);
+
+        RequestGet(url, callback, showError: false, enableRetry: false, autoRetry: false);
+    }
+
+    // バナー一覧
+    public static void GetBanners(Action<BannerList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/banners";
+
+        RequestGet(url, callback);
+    }
+
+    // お知らせ一覧
+    public static void GetInformation(Action<InformationList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/information";
+
+        RequestGet(url, callback);
+    }
+
+    // ログインボーナスキャンペーンの一括受け取り
+    private class BulkReceiveLoginBonusCampaignRequest : ApiRequest
+    {
+        public int[] login_bonus_campaign_ids;
+    }
+
+    public static void BulkReceiveLoginBonusCampaign(int[] ids, Action<BulkReceiveLoginBonusCampaignResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/login_bonus_campaigns/bulk_receive";
+        BulkReceiveLoginBonusCampaignRequest req = new BulkReceiveLoginBonusCampaignRequest()
+        {
+            login_bonus_campaign_ids = ids
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // ランダムログインボーナスの受け取り
+    private class ReceiveRandomLoginBonusRequest : ApiRequest
+    {
+    }
+
+    public static void ReceiveRandomLoginBonus(Action<ReceiveRandomLoginBonusResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/random_login_bonuses/receive";
+        ReceiveRandomLoginBonusRequest req = new ReceiveRandomLoginBonusRequest();
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // 課金確認 (トランザクションIDを受け取る)
+    public class PaymentConfirmResponse : ApiResponse
+    {
+        public int transaction_id;
+    }
+
+    private class PaymentExecuteRequest : ApiRequest
+    {
+        public int transaction_id;
+    }
+
+    // ショップ一覧
+    public static void GetShops(Action<ShopList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/shops";
+
+        RequestGet(url, callback);
+    }
+
+    // アイテムショップ
+    public static void GetShopItems(Action<ShopItemList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/shop_items";
+
+        RequestGet(url, callback);
+    }
+
+    private class ConfirmBuyShopItemRequest : ApiRequest
+    {
+    }
+
+    public static void ConfirmBuyShopItem(int shopItemId, Action<PaymentConfirmResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/shop_items/{0}/confirm", shopItemId);
+        ConfirmBuyShopItemRequest req = new ConfirmBuyShopItemRequest();
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    public static void ExecuteBuyShopItem(int shopItemId, int transactionId, Action<BuyShopItemResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/shop_items/{0}/execute", shopItemId);
+        PaymentExecuteRequest req = new PaymentExecuteRequest()
+        {
+            transaction_id = transactionId
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // スロットマシーン
+    public static void GetSlotMachines(Action<SlotMachineList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/slot_machines";
+
+        RequestGet(url, callback);
+    }
+
+    private class DrawSlotMachineRequest : ApiRequest
+    {
+        public int count;
+    }
+
+    public static void DrawSlotMachine(int slotMachineId, int count, Action<SlotMachineResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/slot_machines/{0}/draw", slotMachineId);
+        DrawSlotMachineRequest req = new DrawSlotMachineRequest()
+        {
+            count = count
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // デッキパターン
+    public static void GetUserDeckPatterns(Action<UserDeckPatternList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_deck_patterns";
+
+        RequestGet(url, callback);
+    }
+
+    public class UpdateUserDeckPatternRequest : ApiRequest
+    {
+        public int user_job1_id;
+        public int user_weapon1_id;
+        public int user_job2_id;
+        public int user_weapon2_id;
+        public int user_job3_id;
+        public int user_weapon3_id;
+    }
+
+    public static void UpdateUserDeckPattern(int sequence, UpdateUserDeckPatternRequest req, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_deck_patterns/{0}", sequence);
+
+        RequestPut(url, req, callback, autoRetry: false);
+    }
+
+    private class RenameUserDeckPatternRequest : ApiRequest
+    {
+        public string name;
+    }
+
+    public static void RenameUserDeckPattern(int sequence, string name, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_deck_patterns/{0}/rename", sequence);
+        RenameUserDeckPatternRequest req = new RenameUserDeckPatternRequest()
+        {
+            name = name
+        };
+
+        RequestPut(url, req, callback, autoRetry: false);
+    }
+
+    private class ConfirmUnlockDeckPatternRequest : ApiRequest
+    {
+    }
+
+    public static void ConfirmUnlockDeckPattern(Action<PaymentConfirmResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_deck_patterns/unlock/confirm";
+        ConfirmUnlockDeckPatternRequest req = new ConfirmUnlockDeckPatternRequest();
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    public static void ExecuteUnlockDeckPattern(int transactionId, Action<DeckPatternUnlockResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_deck_patterns/unlock/execute";
+        PaymentExecuteRequest req = new PaymentExecuteRequest()
+        {
+            transaction_id = transactionId
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // 素材 (マテリア)
+    public static void GetUserMaterials(Action<UserMaterialList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_materials";
+
+        RequestGet(url, callback);
+    }
+
+    public static void GetUserWeaponsWithDepotStored(Action<UserWeaponList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_weapons?with_depot_stored=true";
+
+        RequestGet(url, callback);
+    }
+
+    private class UserMaterialRequest : ApiRequest
+    {
+        public int user_material_id;
+    }
+
+    public static void EquipMaterial(int userWeaponId, int userMaterialId, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_weapons/{0}/equip_material", userWeaponId);
+        UserMaterialRequest req = new UserMaterialRequest()
+        {
+            user_material_id = userMaterialId
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    public static void RemoveMaterial(int userWeaponId, int userMaterialId, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_weapons/{0}/remove_material", userWeaponId);
+        UserMaterialRequest req = new UserMaterialRequest()
+        {
+            user_material_id = userMaterialId
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    private class RemoveAllMaterialsRequest : ApiRequest
+    {
+    }
+
+    public static void RemoveAllMaterials(Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_materials/remove_all";
+        RemoveAllMaterialsRequest req = new RemoveAllMaterialsRequest();
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    private class ProtectMaterialRequest : ApiRequest
+    {
+        public bool @protected;
+    }
+
+    public static void ProtectMaterial(int userMaterialId, bool value, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_materials/{0}/protect", userMaterialId);
+        ProtectMaterialRequest req = new ProtectMaterialRequest()
+        {
+            @protected = value
+        };
+
+        RequestPut(url, req, callback, autoRetry: false);
+    }
+
+    private class ComposeMaterialRequest : ApiRequest
+    {
+        public int material_recipe_id;
+    }
+
+    public static void ComposeMaterial(int materialRecipeId, Action<MaterialCompositionResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_materials/compose";
+        ComposeMaterialRequest req = new ComposeMaterialRequest()
+        {
+            material_recipe_id = materialRecipeId
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    private class FuseMaterialsRequest : ApiRequest
+    {
+        public int[] user_material_ids;
+    }
+
+    public static void FuseMaterials(int baseUserMaterialId, int[] userMaterialIds, Action<MaterialFusionResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_materials/{0}/fuse", baseUserMaterialId);
+        FuseMaterialsRequest req = new FuseMaterialsRequest()
+        {
+            user_material_ids = userMaterialIds
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    private class CrushMaterialsRequest : ApiRequest
+    {
+        public int[] user_material_ids;
+    }
+
+    public static void ConfirmCrushMaterials(int[] userMaterialIds, Action<MaterialCrushConfirmResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_materials/crush/confirm";
+        CrushMaterialsRequest req = new CrushMaterialsRequest()
+        {
+            user_material_ids = userMaterialIds
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    public static void CrushMaterials(int[] userMaterialIds, Action<MaterialCrushResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_materials/crush";
+        CrushMaterialsRequest req = new CrushMaterialsRequest()
+        {
+            user_material_ids = userMaterialIds
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    public static void GetMaterialRecipe(Action<MaterialRecipeList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/material_recipes";
+
+        RequestGet(url, callback);
+    }
+
+    public static void GetMaterialPurityRanks(int userMaterialId, Action<MaterialPurityRankList> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_materials/{0}/purity_ranks", userMaterialId);
+
+        RequestGet(url, callback);
+    }
+
+    // 武器ボイス
+    public static void GetUserWeaponVoice(int userWeaponId, Action<UserWeaponVoice> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/user_weapons/{0}/voices", userWeaponId);
+
+        RequestGet(url, callback);
+    }
+
+    private class PlayWeaponVoiceRequest : ApiRequest
+    {
+        public int count;
+    }
+
+    public static void PlayWeaponVoice(int weaponId, int count, Action<WeaponVoiceUnlockResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/weapons/{0}/play_voice", weaponId);
+        PlayWeaponVoiceRequest req = new PlayWeaponVoiceRequest()
+        {
+            count = count
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // 倉庫への出し入れ
+    private class TakeInAndOutFromDepotRequest : ApiRequest
+    {
+        public int[] take_in_user_weapon_ids;
+        public int[] take_out_user_weapon_ids;
+    }
+
+    public static void TakeInAndOutFromDepot(int[] inIds, int[] outIds, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_weapons/depot";
+        TakeInAndOutFromDepotRequest req = new TakeInAndOutFromDepotRequest()
+        {
+            take_in_user_weapon_ids = inIds,
+            take_out_user_weapon_ids = outIds
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // シナリオページ
+    public static void GetScenarioPages(int scenarioId, Action<ScenarioPageList> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/scenarios/{0}/pages", scenarioId);
+
+        RequestGet(url, callback);
+    }
+
+    // イベント
+    public static void GetEvent(int eventId, Action<EventTop> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/events/{0}", eventId);
+
+        RequestGet(url, callback);
+    }
+
+    // 投票
+    public static void GetVoting(Action<Voting> callback)
+    {
+        string url = MakenConfig.Api.URL + "/voting";
+
+        RequestGet(url, callback);
+    }
+
+    public static void GetVoteRanking(Action<VoteRanking> callback)
+    {
+        string url = MakenConfig.Api.URL + "/voting/ranking";
+
+        RequestGet(url, callback);
+    }
+
+    private class VoteRequest : ApiRequest
+    {
+        public int weapon_id;
+        public int ticket1_quantity;
+        public int ticket2_quantity;
+    }
+
+    public static void Vote(int weaponId, int ticket1, int ticket2, Action<VoteResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/voting/vote";
+        VoteRequest req = new VoteRequest()
+        {
+            weapon_id = weaponId,
+            ticket1_quantity = ticket1,
+            ticket2_quantity = ticket2
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    public static void GenerateTopicUrl(string topicCode, Action<Url> callback)
+    {
+        string url = MakenConfig.Api.URL + "/urls/topic?code=" + Uri.EscapeDataString(topicCode ?? string.Empty);
+
+        RequestGet(url, callback);
+    }
+
+    // アイテム (PvP用)
+    public static void GetPvpUserItems(Action<UserItemList> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_items/pvp";
+
+        RequestGet(url, callback);
+    }
+
+    // ルーム
+    public static void GetFilteredRooms(int deckSequence, int[] areaIds, Action<RoomList> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/rooms/filtered?deck_sequence={0}&area_ids={1}", deckSequence, string.Join(",", areaIds.Select(id => id.ToString()).ToArray()));
+
+        RequestGet(url, callback);
+    }
+
+    private class UpdateRoomStampRequest : ApiRequest
+    {
+        public int stamp_id;
+    }
+
+    public static void UpdateRoomStamp(int roomId, int stampId, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/rooms/{0}/stamp", roomId);
+        UpdateRoomStampRequest req = new UpdateRoomStampRequest()
+        {
+            stamp_id = stampId
+        };
+
+        RequestPut(url, req, callback, autoRetry: false);
+    }
+
+    // チャット
+    public static void PostWorldMessage(int number, string messageBody, Action<PostMessageResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/worlds/{0}/messages", number);
+        PostMessageRequest req = new PostMessageRequest()
+        {
+            body = messageBody
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    private class PostSerialMessageToGuildRequest : ApiRequest
+    {
+        public string body;
+        public int serial;
+    }
+
+    public static void PostSerialMessageToGuild(int guildId, string messageBody, int serial, Action<PostMessageResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/guilds/{0}/serial_messages", guildId);
+        PostSerialMessageToGuildRequest req = new PostSerialMessageToGuildRequest()
+        {
+            body = messageBody,
+            serial = serial
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    private class ReportMessageRequest : ApiRequest
+    {
+        public string message_gid;
+    }
+
+    public static void ReportMessage(string messageGid, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + "/messages/report";
+        ReportMessageRequest req = new ReportMessageRequest()
+        {
+            message_gid = messageGid
+        };
 
         RequestPost(url, req, callback, autoRetry: false);
     }

@@ -1,5 +1,4 @@
-using Common;
-using Maken = Common.Maken;
+using Maken = Nordatro;
 using ReinforceEngine;
 using Menu;
 using Model;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CoroutineEx;
 using UnityEngine;
 using UnityEngine.UI;
 

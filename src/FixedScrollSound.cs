@@ -45,11 +45,11 @@ public class FixedScrollSound : MonoBehaviour
                 // 増えたか減ったか
                 if (this.scrollRect.ScrollPosition < this.startPosition)
                 {
-                    SoundController.PlaySE(Sound.SE.SlideIn);
+                    SoundController.PlaySE(Nordatro.Sound.SE.SlideIn);
                 }
                 else
                 {
-                    SoundController.PlaySE(Sound.SE.SlideOut);
+                    SoundController.PlaySE(Nordatro.Sound.SE.SlideOut);
                 }
             }
 

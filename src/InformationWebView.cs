@@ -10,7 +10,7 @@ class InformationWebView {
 	/// ignored.
 	/// </summary>
 	static System.Action<string> returnCallback = (string v)=>{
-		SingletonMonoBehaviour<Nordatro.SceneManager>.Instance.SendEvent(Nordatro.SceneSendKey.Home);
+		Nordatro.SingletonMonoBehaviour<Nordatro.SceneManager>.Instance.SendEvent(Nordatro.SceneSendKey.Home);
 	};
 
 	/// <summary>

@@ -11,6 +11,11 @@ public class Initialize : MonoBehaviour
 {
 	IEnumerator enumerator;
 
+	/// <summary>
+	/// Set once Init has run to its end, so a later return (from maintenance) goes to Title.
+	/// </summary>
+	public static bool completed = false;
+
 	void Start()
 	{
 			Nordatro.Setting.SetFPS(30);
@@ -23,6 +28,7 @@ public class Initialize : MonoBehaviour
 		if (enumerator != null && !enumerator.MoveNext())
 		{
 			enumerator = null;
+			completed = true;
 			// Title loads only when Init has run to its end.
 			Application.LoadLevelAsync("Title");
 		}

@@ -257,7 +257,7 @@ public static class MakenWWW {
 		/// <summary>
 		/// 再通信を行う回数
 		/// </summary>
-		void Retry(int value);
+		void Retry(int value = -1);
 
 		/// <summary>
 		/// タイムアウトを発生させる時間
@@ -366,7 +366,7 @@ public static class MakenWWW {
 			this.cancel = true;
 		}
 
-		public void Retry(int value) {
+		public void Retry(int value = -1) {
 			this.retry = value;
 		}
 

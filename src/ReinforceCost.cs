@@ -6,6 +6,15 @@ using Model;
 public class ReinforceCost
 {
     /// <summary>
+    /// Takes the cost table from the master data (the login flow that does not go through
+    /// MasterData.Set).
+    /// </summary>
+    public static void LoadReinforceCost(Model.ReinforceCost[] costs)
+    {
+        MasterData.ReinforceCosts = MasterData.SafeEnumerable(costs).ToList();
+    }
+
+    /// <summary>
     /// Sums per-level costs for levels current up to next - 1. Example: current 3, next 5 adds the
     /// rows for levels 3 and 4. Returns 0 when master data is null or next is not above current.
     /// </summary>

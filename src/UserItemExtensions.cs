@@ -7,7 +7,7 @@ using Nordatro.Sort;
 public static class UserItemExtensions
 {
 	/// <summary>アイテム取得</summary>
-	public static Item TryGetItem(this UserItem uItem)
+	public static Model.Item TryGetItem(this UserItem uItem)
 	{
 		return null != uItem.item ? uItem.item : MasterData.GetItem(uItem.item_id);
 	}

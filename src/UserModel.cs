@@ -29,6 +29,12 @@ public static class UserDeckExtensions
 
 public static class UserJobExtensions
 {
+	/// <summary>ジョブが取得できない場合にマスターデータから取得を試みる</summary>
+	public static Job TryGetJob(this UserJob userJob)
+	{
+		return null != userJob.job ? userJob.job : Nordatro.MasterData.GetJob(userJob.job_id);
+	}
+
 	/// <summary>
 	/// First throws when no ability matches; equal ranks keep master-data order.
 	/// </summary>

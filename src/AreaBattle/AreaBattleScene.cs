@@ -1,4 +1,3 @@
-using AreaBattle.Def;
 using UnityEngine;
 using UnityEngine.UI;
 using Nordatro;

@@ -249,7 +249,7 @@ namespace Asset
     
     static IEnumerator LoadTextureAsset( MakenTexture tex, Key key, string name, bool async )
     {
-      var pl = new AssetLoad.PartsLoader();
+      AssetLoad.PartsLoader pl = key.type == Type.SMEnemyAtlas ? (AssetLoad.PartsLoader)new AssetLoad.EnemyNPC(key.id) : new AssetLoad.PartnerParts(key.id);
       
       try{
         int width = 0;
@@ -320,7 +320,7 @@ namespace Asset
     
     static IEnumerator LoadOldTextureAsset( MakenTexture tex, Key key, string name, bool async )
     {
-      var pl = new AssetLoad.PartsLoader();
+      AssetLoad.PartsLoader pl = key.type == Type.SMEnemyAtlas ? (AssetLoad.PartsLoader)new AssetLoad.EnemyNPC(key.id) : new AssetLoad.PartnerParts(key.id);
       
       try{
         loadOldAsset.Add(key.id);

@@ -403,7 +403,7 @@ namespace Asset
         {
             // The finally block disposes the loader even if the coroutine is abandoned mid-load,
             // since disposing an iterator runs finally.
-            var parts = new AssetLoad.PartsLoader(name, key.id);
+            var parts = new AssetLoad.WeaponParts(name, key.id);
             try
             {
                 while (parts.Phase == 0) yield return 0;

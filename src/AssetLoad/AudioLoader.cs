@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace AssetLoad
 {
-    public class AudioLoader
+    public class AudioLoader : IDisposable
     {
         AudioType audioType;
         int audioId;
@@ -26,6 +26,14 @@ namespace AssetLoad
         }
 
         public string FileName { get; private set; }
+
+        /// <summary>
+        /// Lets go of the bundle opened by LoadBundle; the clips already taken stay usable.
+        /// </summary>
+        public void Dispose()
+        {
+            Nordatro.AssetController.Detach(FileName, delegate () { });
+        }
 
         /// <summary>
         /// SE ids are grouped twenty per package, 1 to 20 in package 1, 21 to 40 in package 2, e.g.

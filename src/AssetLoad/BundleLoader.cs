@@ -95,11 +95,11 @@ namespace AssetLoad
 			}
 
 			updateInfo = true;
-			NordatroLog.Debug( "VersionUpdate" );
+			MakenLog.Debug( "VersionUpdate" );
 			
 			LoadVersion( ( number ) =>
 			{
-				NordatroLog.Debug( "AssetVersion : " + number );
+				MakenLog.Debug( "AssetVersion : " + number );
 				LoadPack( number, ( bytes ) =>
 				{
 					var unpack = new ObjectPacker();
@@ -116,13 +116,13 @@ namespace AssetLoad
 		/// <param name="onSuccess">動作正常終了処理</param>
 		private static void LoadVersion( Action<int> onSuccess )
 		{
-			var url = NordatroConfig.Asset.URL + "/version/android/current";
+			var url = MakenConfig.Asset.URL + "/version/android/current";
 
-			var www = NordatroWWW.Get( url );
+			var www = MakenWWW.Get( url );
 
 			www.Error( ( ex ) =>
 			{
-				NordatroLog.Exception( ex );
+				MakenLog.Exception( ex );
 			} );
 
 			www.Retry( -1 );
@@ -139,12 +139,12 @@ namespace AssetLoad
 		/// <param name="onSuccess">動作正常終了処理</param>
 		private static void LoadPack( int version, System.Action<byte[]> onSuccess )
 		{
-			var url = NordatroConfig.Asset.URL + "/version/android/version-" + version;
-			var www = NordatroWWW.GetAndGetBytes( url );
+			var url = MakenConfig.Asset.URL + "/version/android/version-" + version;
+			var www = MakenWWW.GetAndGetBytes( url );
 
 			www.Error( ( ex ) =>
 			{
-				NordatroLog.Error( ex );
+				MakenLog.Error( ex );
 			} );
 
 			www.Retry( -1 );
@@ -345,7 +345,7 @@ namespace AssetLoad
 
 			if ( downloading == null )
 			{
-				var scene = SingletonMonoBehaviour<SceneFront>.Instance;
+				var scene = Nordatro.SingletonMonoBehaviour<SceneFront>.Instance;
 
 				if ( scene != null )
 				{

@@ -159,20 +159,20 @@ namespace AssetLoad
 
 			var download	= Path.Combine( AssetsDir, FileName + ".cmp" );
 			var name		= string.Format( "{0}.v{1}{2}", FileName, Version, ".cmp" );
-			var url			= NordatroConfig.Asset.URL + "/package/android/" + name;
+			var url			= MakenConfig.Asset.URL + "/package/android/" + name;
 
-			NordatroLog.DebugFormat( "DL ({0}) {1}", Version, url );
+			MakenLog.DebugFormat( "DL ({0}) {1}", Version, url );
 
 			bool isApi      = true;
 
-			var www			= NordatroWWW.GetAndGetBytes( url );
+			var www			= MakenWWW.GetAndGetBytes( url );
 
 			www.Retry( -1 );
 			www.WaitTimeOut( 30000 );
 
 			www.Error( ( ex ) =>
 			{
-				NordatroLog.Exception( ex );
+				MakenLog.Exception( ex );
 			} );
 
 			www.Progress( ( value ) =>
@@ -217,7 +217,7 @@ namespace AssetLoad
 
 				if ( assetBundle == null )
 				{
-					NordatroLog.Error( "Create Bundle Error " + FileName );
+					MakenLog.Error( "Create Bundle Error " + FileName );
 				}
 				else
 				{
@@ -228,7 +228,7 @@ namespace AssetLoad
 			}
 			else
 			{
-				NordatroLog.Error( "Decompress Error " + lzmaStatus + " " + FileName );
+				MakenLog.Error( "Decompress Error " + lzmaStatus + " " + FileName );
 				LoadEnumerator = Load();
 			}
 		}

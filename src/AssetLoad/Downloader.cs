@@ -6,13 +6,13 @@ namespace AssetLoad
 {
     public static class Downloader
     {
-        public static NordatroWWW.IManager<byte[]> TextureLoad(string url, Action<Texture2D> onSuccess)
+        public static MakenWWW.IManager<byte[]> TextureLoad(string url, Action<Texture2D> onSuccess)
         {
             // A retry count of -1 is passed straight to the web layer.
             return TextureLoad(url, -1, onSuccess, null);
         }
 
-        public static NordatroWWW.IManager<byte[]> TextureLoad(string url, int retry, Action<Texture2D> onSuccess, Action onFinish)
+        public static MakenWWW.IManager<byte[]> TextureLoad(string url, int retry, Action<Texture2D> onSuccess, Action onFinish)
         {
             var uri      = new Uri(url);
             var tempDir  = Application.temporaryCachePath;
@@ -45,7 +45,7 @@ namespace AssetLoad
                  Directory.CreateDirectory(dir);
             }
 
-            var www = NordatroWWW.GetAndGetBytes(url, null);
+            var www = MakenWWW.GetAndGetBytes(url, null);
             www.Retry(retry);
             www.TimeOut(20f);
             www.Error(ex =>
@@ -67,6 +67,53 @@ namespace AssetLoad
             });
 
             return www;
+        }
+
+        /// <summary>
+        /// Same fetch as above, handed back as an image that fills in when the texture arrives;
+        /// onFinish (may be null) runs when the fetch has ended.
+        /// </summary>
+        public static IMakenImage TextureLoad(string url, int retry, Action onFinish)
+        {
+            var image = new MakenImage();
+            image.www = TextureLoad(url, retry, tex => image.texture = tex, () =>
+            {
+                image.complete = true;
+                image.www = null;
+                if (onFinish != null) { onFinish(); }
+            });
+            return image;
+        }
+
+        class MakenImage : IMakenImage
+        {
+            public MakenWWW.IManager<byte[]> www;
+            Sprite _sprite;
+
+            public bool complete { get; set; }
+            public Texture2D texture { get; set; }
+
+            public Sprite sprite
+            {
+                get
+                {
+                    if (_sprite == null && texture != null)
+                    {
+                        _sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                    }
+                    return _sprite;
+                }
+            }
+
+            /// <summary>
+            /// Stops a fetch still running and drops the texture.
+            /// </summary>
+            public void Release()
+            {
+                if (www != null) { www.Cancel(); www = null; }
+                texture = null;
+                _sprite = null;
+            }
         }
 
         static Texture2D CreateTexture(byte[] binary, string fileName)

@@ -21,6 +21,9 @@ namespace AssetLoad
         /// </summary>
         public ItemIcon() {}
 
+        /// <summary> The shared atlas is in memory.</summary>
+        public static bool loaded { get { return atlas != null; } }
+
         public override string FileName { get { return "item"; } }
 
         // override

@@ -11,7 +11,7 @@ namespace AssetLoad
     /// asset name. Only the first of Detach, Close or Dispose reaches AssetController; later calls
     /// only run onFinish.
     /// </summary>
-    public abstract class PartsLoader : IDisposable
+    public abstract partial class PartsLoader : IDisposable
     {
         // フィールド --------------------------------------------------------------
 

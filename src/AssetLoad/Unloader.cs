@@ -75,6 +75,17 @@ namespace AssetLoad
             }
         }
 
+        public static void Sprites( Sprite[] sprites)
+        {
+            if( sprites != null)
+            {
+                foreach( var sprite in sprites)
+                {
+                    Sprite( sprite);
+                }
+            }
+        }
+
         /// <summary>テクスチャアトラスのクレンジング</summary>
         public static void TextureAtlas( SmoothMoves.TextureAtlas atlas)
         {

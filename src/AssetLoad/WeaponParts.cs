@@ -37,6 +37,28 @@ namespace AssetLoad
             this.assetId = id.ToString();
         }
 
+        /// <summary>
+        /// 旧API: starts opening bundle "weapon-" + id at once, for the texture or atlas name.
+        /// </summary>
+        public WeaponParts( string name, int id) : this( id)
+        {
+            Begin( name);
+        }
+
+        /// <summary>
+        /// 旧API: the texture named at construction. texType (0 card, 1 stand, 2 damage) only told
+        /// the old packages apart; the name already says which.
+        /// </summary>
+        public IEnumerator<Texture2D> ExtractWeaponTexture( int id, int texType)
+        {
+            return LoadTextureAsync( resourcePath);
+        }
+
+        public IEnumerator<Texture2D> ExtractWeaponTextureSync( int id, int texType)
+        {
+            yield return LoadTexture( resourcePath);
+        }
+
         // GP02-Binary化テクスチャ
         public static string[] BytesAsset = new string[]
         {

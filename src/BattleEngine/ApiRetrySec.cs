@@ -10,15 +10,18 @@ namespace BattleEngine
         }
 
         /// <summary>
-        /// Separate retry times in seconds for the Multi and Friend cases; both are 0 by default.
+        /// Separate retry times in seconds for the Multi, Friend and Cheer cases; all are 0 by
+        /// default.
         /// </summary>
-        public ApiRetrySec(int multi, int friend)
+        public ApiRetrySec(int multi, int friend, int cheer)
         {
             this.Multi = multi;
             this.Friend = friend;
+            this.Cheer = cheer;
         }
 
         public int Multi { get; set; }
         public int Friend { get; set; }
+        public int Cheer { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace BattleEngine
     {
         public enum ConditionType
         {
-            Basic,
+            None,
             WaveNumber,
             BattleSecret,
             EnemyHpRate,

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Nordatro;
-using P31.Phantom;
 using SmoothMoves;
 using UnityEngine;
 

@@ -50,6 +50,11 @@ namespace BattleEngine
         public FriendList Friend { get; set; }
 
         /// <summary>
+        /// 応援してくれたプレイヤーの一覧
+        /// </summary>
+        public CheerList Cheer { get; set; }
+
+        /// <summary>
         /// バフリストデータ
         /// </summary>
         public BuffSkill BuffSkill { get; set; }

@@ -28,6 +28,7 @@ namespace BattleEngine
             BattleData data = BattleManager.Data;
             data.Basic = CreateBasic(session);
             data.Friend = new FriendList();
+            data.Cheer = new CheerList();
             data.BuffSkill = new BuffSkill();
             data.Item = CreateBattleItem(session);
             // ブレイズポイント生成
@@ -120,7 +121,7 @@ namespace BattleEngine
             // Mpの回復タイミング
             res.MaximumFuel = (float)session.lp_decrement_time;
             // API再取得までの時間
-            res.RetrySec = new ApiRetrySec(session.room_status_reload_interval, session.multi_battle_damages_reload_interval);
+            res.RetrySec = new ApiRetrySec(session.room_status_reload_interval, session.multi_battle_damages_reload_interval, session.cheered_users_reload_interval);
 
             return res;
         }

@@ -1,6 +1,6 @@
 namespace BattleEngine
 {
-	using BattleEngine.Task.Result.ActionApi;
+	using static BattleEngine.Task.Result.ActionApi;
 	/// <summary>
 	/// Both methods are empty hooks that can be called safely at any time.
 	/// </summary>

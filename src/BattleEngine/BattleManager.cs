@@ -43,6 +43,29 @@ namespace BattleEngine
             get { return Instance.friendState; }
         }
 
+        public static CheerState CheerState
+        {
+            get { return Instance.cheerState; }
+        }
+
+        /// <summary>
+        /// Battle effects that the scene uses by role. The ids follow the other battle effects
+        /// (the attacks take 1 to 7, guard 18 and 19, summon 20, break 21).
+        /// </summary>
+        public enum EffectType
+        {
+            BlazeStroke = 15,
+            FlickGlow = 17,
+        }
+
+        /// <summary>
+        /// Test switches for the battle test data (BattleTest): a friend cheers, the battle runs as
+        /// a multiplayer battle, the player is in the tutorial. Set in the inspector.
+        /// </summary>
+        public static bool IsTestCheer { get { return Instance.isTestCheer; } }
+        public static bool IsTestMulti { get { return Instance.isTestMulti; } }
+        public static bool IsTestTutee { get { return Instance.isTestTutee; } }
+
         public static bool IsRecovery { get; set; }
 
         public static bool IsFinishSlow
@@ -73,6 +96,14 @@ namespace BattleEngine
         private SceneState sceneState;
         [SerializeField]
         private FriendState friendState;
+        [SerializeField]
+        private CheerState cheerState;
+        [SerializeField, Space(10)]
+        private bool isTestCheer = false;
+        [SerializeField]
+        private bool isTestMulti = false;
+        [SerializeField]
+        private bool isTestTutee = false;
         BattleData data = new BattleData();
         BattleAsset asset = new BattleAsset();
         Tween finishSlow;

@@ -2,6 +2,7 @@ namespace BattleEngine {
   using BattleEngine.UI;    
   using CodeStage.AntiCheat.ObscuredTypes;
   using Nordatro;
+  using Sound = Nordatro.Sound;
   using SmoothMoves;
   using System.Collections;
   using System.Collections.Generic;
@@ -337,12 +338,12 @@ namespace BattleEngine {
         if ( render != null ) {
           Color32 color = new Color32( 167, 167, 167, 255 );
           // Unlisted elements keep the grey default tint.
-          switch ( (Element.Code)elementId ) {
-          case Element.Code.Fire:    color = new Color32( 255, 182, 182, 255 ); break;
-          case Element.Code.Thunder: color = new Color32( 182, 182, 255, 255 ); break;
-          case Element.Code.Wind:    color = new Color32( 94, 255, 202, 255 );  break;
-          case Element.Code.Water:   color = new Color32( 255, 255, 255, 255 ); break;
-          case Element.Code.Dark:    color = new Color32( 0, 0, 0, 255 );       break;
+          switch ( (ElementType)elementId ) {
+          case ElementType.Fire: color = new Color32( 255, 182, 182, 255 ); break;
+          case ElementType.Water: color = new Color32( 182, 182, 255, 255 ); break;
+          case ElementType.Wind: color = new Color32( 94, 255, 202, 255 );  break;
+          case ElementType.Light: color = new Color32( 255, 255, 255, 255 ); break;
+          case ElementType.Dark: color = new Color32( 0, 0, 0, 255 );       break;
           }
           render.color = color;
         }
@@ -419,6 +420,17 @@ namespace BattleEngine {
         BattleManager.SceneState.IsFinished = true;
       }
     }
+    // 止めを刺された敵の死亡処理 (effectId 0: no effect)
+    public void DeadAction( int effectId ) {
+      if ( 0 < effectId ) {
+        BattleManager.UI.Root.Battle.Effect.Spawn( effectId, this, true );
+      }
+      UIAdversarial.PlayDead();
+      // 全滅チェック
+      this.AllDeadCheck();
+      Data.IsDead |= Data.HpEmpty;
+    }
+
     public void Torpidity() {
       // Retargets before the UI is hidden so the player focus moves off this enemy.
       BattleManager.Data.Wave.StrikeTroop.UpdateTarget( BattleManager.Data.Basic.RandomTarget );

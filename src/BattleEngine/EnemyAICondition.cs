@@ -1,5 +1,4 @@
 namespace BattleEngine {
-  using EnemyAI = BattleEngine.EnemyAI;
   using CodeStage.AntiCheat.ObscuredTypes;
   using System;
   using System.Linq;

@@ -77,6 +77,17 @@ namespace BattleEngine
             meshRenderer = boneAnimation.GetComponent<SkinnedMeshRenderer>();
         }
 
+        /// <summary>
+        /// The given atlases join the motion's own first, because the swap looks both atlases up
+        /// by name; then the character and the weapon textures are swapped.
+        /// </summary>
+        private void SwapBoneTexture()
+        {
+            AddTextureAtlases();
+            SwapCharacterTexture();
+            SwapWeaponTexture();
+        }
+
         //元々のモーションに使用してるアトラスは入れ替えないが一緒に入れる必要がある
         private void AddTextureAtlases()
         {

@@ -122,6 +122,14 @@ namespace BattleEngine
 			PlayerDamageSum = PlayerDamageSum + damage;
 		}
 		
+		/// <summary>
+		/// 即死: HP goes to 0 at once; the damage sums are left as they are.
+		/// </summary>
+		public void Kill ()
+		{
+			Hp = 0;
+		}
+		
 		public void FriendDamage ( long damage )
 		{
 			// A long damage is taken and the result is cast back to int after the floor at 0.

@@ -138,6 +138,14 @@ namespace BattleEngine{
 			return targets.FirstOrDefault();
 		}
 
+		// 攻撃可能な敵を優先度順に最大count体取る
+		public Enemy[] SelectTarget(int count){
+			return Enemies.Where(enemy => enemy.IsTargetAttack())
+				.OrderByDescending(enemy => enemy.Data.Priority)
+				.Take(count)
+				.ToArray();
+		}
+
 		// ダメージ処理を開始する
 		public void DamageImpacts(Player player){
 			// The previous hit log is cleared before each attack, so finish conditions see only

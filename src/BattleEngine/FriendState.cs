@@ -1,6 +1,5 @@
 using UnityEngine;
 using LegacyNodeCanvas.StateMachines;
-using BattleEngine.DataAccess.Response;
 
 namespace BattleEngine
 {

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using BattleEngine.UI;
 using System.Collections;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace BattleEngine
 {

@@ -1,5 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using UnityEngine;
 
 namespace BattleEngine

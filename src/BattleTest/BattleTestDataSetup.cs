@@ -208,7 +208,7 @@ namespace BattleTest
         {
             // With no recover range the player only has automatic HP recovery; name, cost and
             // value of the active heal are ignored.
-            if (data.range == BattleConstant.RecoverRange.NONE)
+            if (data.range == BattleEngine.Skill.Range.None)
             {
                 return new PlayerHeal(hp: data.autoValue);
             }
@@ -385,7 +385,7 @@ namespace BattleTest
 
                 BuffSkillData buff = null;
                 // A target of NONE means the action has no buff, and buff stays null.
-                if (action.buffSkill.target != BattleConstant.SkillTarget.NONE)
+                if (action.buffSkill.target != BattleEngine.Skill.Target.None)
                 {
                     buff = new BuffSkillData(
                         action.buffSkill.target,

@@ -1,5 +1,6 @@
 using BattleEngine;
 using System;
+using EnemyAI = BattleEngine.EnemyAI;
 
 namespace BattleTest
 {

@@ -36,7 +36,7 @@ namespace Blacksmith
             // The Blacksmith scene is loaded additively only when no manager exists yet.
             if (!BlacksmithManager.HasInstance) {
                 SceneFront.TryShowLoading(true, true);
-                var load = SceneManager.LoadSceneAsync("Blacksmith", LoadSceneMode.Additive);
+                var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Blacksmith", LoadSceneMode.Additive);
                 while (!load.isDone) {
                     yield return null;
                 }

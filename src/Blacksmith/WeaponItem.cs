@@ -45,7 +45,7 @@ namespace Blacksmith
 			BlacksmithManager.Asset.LoadGirlsFace(uWeapon);
 			parts.Setup(uWeapon);
 			parts.SetScrollRect(scroll);
-			parts.EnableClick();
+			parts.EnableClick(true);
 			parts.onClick = OnClickAction;
 			parts.onLongPress = OnWeaponStatus;
 			parts.EnableMask(locked);

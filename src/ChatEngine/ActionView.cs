@@ -28,7 +28,7 @@ namespace ChatEngine
         {
             base.Show();
             // Posting is not allowed on this tab.
-            SingletonMonoBehaviour<ChatScene>.Instance.Form.Disable("text_log_3");
+            Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.Form.Disable("text_log_3");
         }
 
         protected override void FetchMessages()

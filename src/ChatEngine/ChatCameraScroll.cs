@@ -82,7 +82,7 @@ namespace ChatEngine
 
             // Enum.Parse throws when message_type does not name a Message.Type member.
             var typeValue = (Message.Type)System.Enum.Parse(typeof(Message.Type), message.message_type);
-            var prefab = SingletonMonoBehaviour<ChatScene>.Instance.Prefabs[typeValue];
+            var prefab = Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.Prefabs[typeValue];
             var messageObject = NGUITools.AddChild(uiTable.gameObject, prefab);
             messageObject.SetActive(true);
 

@@ -169,7 +169,7 @@ namespace ChatEngine
         /// </summary>
         private IEnumerator SetJobTexture(int textureId)
         {
-            var asset = SingletonMonoBehaviour<ChatScene>.Instance.Asset;
+            var asset = Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.Asset;
             asset.AddLoadPartner(textureId);
 
             Texture2D texture = null;
@@ -184,7 +184,7 @@ namespace ChatEngine
 
         private IEnumerator SetWeaponTexture(int weaponId)
         {
-            var asset = SingletonMonoBehaviour<ChatScene>.Instance.Asset;
+            var asset = Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.Asset;
             asset.AddLoadWeapon(weaponId);
 
             Texture2D texture = null;

@@ -42,7 +42,7 @@ namespace ChatEngine
 
         protected void CreatePopup()
         {
-            popupObject = SingletonMonoBehaviour<ChatScene>.Instance.CreatePopup(popupPrefab);
+            popupObject = Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.CreatePopup(popupPrefab);
             popup = popupObject.GetComponent<Popup>();
         }
     }

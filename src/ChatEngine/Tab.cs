@@ -23,7 +23,7 @@ namespace ChatEngine
 
         void OnClick()
         {
-            SingletonMonoBehaviour<ChatScene>.Instance.SwitchTab(type);
+            Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.SwitchTab(type);
         }
 
         public void SetActive(bool value)

@@ -36,9 +36,9 @@ namespace ChatEngine
 			// The scroll is created lazily on first Show and reused afterwards.
 			if (cameraScroll == null)
 			{
-				cameraScroll = SingletonMonoBehaviour<ChatScene>.Instance.CreateCameraScroll(container.gameObject);
+				cameraScroll = Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.CreateCameraScroll(container.gameObject);
 				cameraScroll.SetSize(container.localSize);
-				cameraScroll.SetCamera(SingletonMonoBehaviour<ChatScene>.Instance.camera);
+				cameraScroll.SetCamera(Nordatro.SingletonMonoBehaviour<ChatScene>.Instance.camera);
 			}
 			gameObject.SetActive(true);
 			tab.SetActive(true);

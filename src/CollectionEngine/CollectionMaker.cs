@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Nordatro;
-using SharedData;
 using Menu;
 using Global.UI;
 
@@ -133,8 +132,8 @@ namespace CollectionEngine
 				// Splits into a first batch of defaultDisplayCount and the rest; indexes 0 and 1
 				// are read, so both lists must exist.
 				weaponLists = ClientDataUtil.WeaponListSplitter(collections, defaultDisplayCount);
-				bgb = MakeStart(weaponLists[0], weaponLists[1]);
-				StartCoroutine(bgb);
+				rootCoroutine = MakeStart(weaponLists[0], weaponLists[1]);
+				StartCoroutine(rootCoroutine);
 			}
 	        SetupCamera();
 			ObjectsWindowTween(true, () =>{});

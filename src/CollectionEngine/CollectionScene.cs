@@ -14,12 +14,15 @@ namespace CollectionEngine
 		[SerializeField] UICanvas uiCanvas;
 		[SerializeField] DragCanvas dragCanvas;
 		[SerializeField] ScrollCanvas scrollCanvas;
+		[SerializeField] FrontCanvas frontCanvas;
 
 		[Space(10.0f), SerializeField] bool isLoad;
 		[SerializeField] bool isReady;
 		[SerializeField] bool isEnable;
 
 		CollectionManager manager = new CollectionManager();
+		CollectionData data = new CollectionData();
+		CollectionAsset asset = new CollectionAsset();
 
 		//--- Access ---
 		public static CollectionManager Manager { get { return Instance.manager; } }
@@ -27,6 +30,9 @@ namespace CollectionEngine
 		public static UICanvas UI { get { return Instance.uiCanvas; } }
 		public static DragCanvas Drag { get { return Instance.dragCanvas; } }
 		public static ScrollCanvas Scroll { get { return Instance.scrollCanvas; } }
+		public static FrontCanvas Front { get { return Instance.frontCanvas; } }
+		public static CollectionData Data { get { return Instance.data; } }
+		public static CollectionAsset Asset { get { return Instance.asset; } }
 		public bool IsLoad { get { return isLoad; } }
 		public bool IsReady { get { return isReady; } }
 		public bool IsEnable { get { return isEnable; } }

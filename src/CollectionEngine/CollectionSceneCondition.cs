@@ -1,6 +1,5 @@
 using UnityEngine;
 using NodeCanvas;
-using SharedData;
 using FormationEngine;
 
 
@@ -11,7 +10,7 @@ namespace CollectionEngine
 	/// Fires when a custom event equals the chosen key's name; OnCheck alone is always false.
 	/// </summary>
 	[Category("Collection")]
-	[Task.EventListener("OnCustomEvent")]
+	[NodeCanvas.Task.EventListener("OnCustomEvent")]
 	public class CollectionSceneCondition : ConditionTask
 	{
 		[SerializeField]

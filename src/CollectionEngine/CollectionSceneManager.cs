@@ -1,6 +1,5 @@
 using UnityEngine;
 using Nordatro;
-using SharedData;
 using FormationEngine;
 
 namespace CollectionEngine

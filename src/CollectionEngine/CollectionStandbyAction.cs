@@ -2,7 +2,6 @@ using UnityEngine;
 using NodeCanvas;
 using Nordatro;
 
-using SharedData;
 using FormationEngine;
 
 
@@ -18,7 +17,7 @@ namespace CollectionEngine
 		{
 			SingletonMonoBehaviour<CollectionMaker>.Instance.SortRootEnable(false);
 			SingletonMonoBehaviour<CollectionMaker>.Instance.ScrollCameraActive(false);
-			SingletonMonoBehaviour<CollectionMaker>.Instance.DestroyObjects();
+			SingletonMonoBehaviour<CollectionMaker>.Instance.DestroyWeapons();
 			SingletonMonoBehaviour<CollectionMaker>.Instance.Refresh();
 			SingletonMonoBehaviour<CollectionMaker>.Instance.RootObjectEnable(false);
 			SingletonMonoBehaviour<CollectionMaker>.Instance.HeaderObjectEnable(false);

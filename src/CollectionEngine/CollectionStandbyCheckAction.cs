@@ -2,7 +2,6 @@ using UnityEngine;
 using NodeCanvas;
 using Nordatro;
 
-using SharedData;
 using FormationEngine;
 using Menu;
 

@@ -14,6 +14,7 @@ namespace CollectionEngine
 		public bool IsStandby { get { return owner.currentStateName == "Standby"; } }
 		public bool IsWeapon { get { return owner.currentStateName == "Weapon"; } }
 		public bool IsJob { get { return owner.currentStateName == "Job"; } }
+		public bool IsStorage { get { return owner.currentStateName == "Storage"; } }
 
 		public void SendEvent(Task.SendKey key)
 		{

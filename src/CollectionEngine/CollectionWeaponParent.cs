@@ -1,5 +1,4 @@
 using UnityEngine;
-using SharedData;
 using Nordatro;
 using WeaponDetailEngine;
 

@@ -1,6 +1,7 @@
 using Model;
 using CollectionEngine;
 using UnityEngine;
+using Nordatro;
 
 namespace CollectionEngine
 {

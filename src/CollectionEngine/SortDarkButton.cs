@@ -1,7 +1,6 @@
 using UnityEngine;
 using BattleEngine;
 using Nordatro;
-using SharedData;
 using GuildEngine;
 
 namespace CollectionEngine
@@ -19,8 +18,8 @@ namespace CollectionEngine
 		void OnClick()
 		{
 			headerLabel.text = labelTitle;
-			SingletonMonoBehaviour<CollectionSceneManager>.Instance.SendEvent<CollectionSceneManager.SceneSendKey>(CollectionSceneManager.SceneSendKey.Top);
-			SingletonMonoBehaviour<CollectionMaker>.Instance.Filtering(5);
+			Nordatro.SingletonMonoBehaviour<CollectionSceneManager>.Instance.SendEvent<CollectionSceneManager.SceneSendKey>(CollectionSceneManager.SceneSendKey.Top);
+			Nordatro.SingletonMonoBehaviour<CollectionMaker>.Instance.Filtering(5);
 		}
 	}
 }

@@ -50,7 +50,7 @@ namespace DownloaderEngine {
 
 			// On the last download step of the tutorial, the mini-game takes the place of the tips
 			// and the background.
-			if( GameData.IsTutee && GameData.TuteeStep == Tutee.DownloadLast ){
+			if( GameData.IsTutee && GameData.TuteeStep == Tutorial.Tutee.DownloadLast ){
 				DownloaderScene.UI.Messsage.SetActive(false);
 				DownloaderScene.UI.Gauge.SetActive(true);
 				DownloaderScene.Mochicoptor.SetActive(true);

@@ -99,7 +99,7 @@ namespace DownloaderEngine {
 			// At the last download tutorial step, moving on waits for the finish button; otherwise
 			// the tutorial step runs at once.
 			if (Nordatro.GameData.IsTutee) {
-				if (Nordatro.GameData.TuteeStep == Nordatro.Tutee.DownloadLast) {
+				if (Nordatro.GameData.TuteeStep == Tutorial.Tutee.DownloadLast) {
 					DownloaderScene.Mochicoptor.CallbackReceiver (()=>TutorialStep());
 					DownloaderScene.Mochicoptor.UI.FinishButtonEnable (true);
 					DownloaderScene.UI.Gauge.gameObject.SetActive (false);

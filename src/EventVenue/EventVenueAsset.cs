@@ -7,6 +7,7 @@ namespace EventVenue
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;
+    using Material = UnityEngine.Material;
 
     /// <summary>
     /// イベント会場シーンで使用するアセットを保持.

@@ -1,8 +1,8 @@
 using UnityEngine;
 using BattleEngine;
 using Menu;
-using Maken.Types;
 using Global.UI;
+using Nordatro;
 
 namespace FormationEngine
 {
@@ -30,7 +30,7 @@ namespace FormationEngine
     /// </summary>
     void Update()
     {
-      switch(SingletonMonoBehaviour<FormationSceneManager>.Instance.GetFSMStatus())
+      switch(Nordatro.SingletonMonoBehaviour<FormationSceneManager>.Instance.GetFSMStatus())
       {
         case "Weapon":
           LongTap(true);
@@ -49,7 +49,7 @@ namespace FormationEngine
     void SelectCharacter()
     {
       //ここに武器装着処理
-      switch(SingletonMonoBehaviour<FormationSceneManager>.Instance.GetFSMStatus())
+      switch(Nordatro.SingletonMonoBehaviour<FormationSceneManager>.Instance.GetFSMStatus())
       {
         case "Weapon":
           // A positive sourceId means a weapon is already picked, so this tap swaps; otherwise the
@@ -66,14 +66,14 @@ namespace FormationEngine
               // Loading is shown and weapon generation stopped before the swap coroutine starts,
               // so the list is not rebuilt mid-change.
               SceneFront.TryShowLoading(true, true);
-              SingletonMonoBehaviour<WeaponMaker>.Instance.StopMake();
-              StartCoroutine(SingletonMonoBehaviour<PartyChange>.Instance.ChangeWeapon(DeckManager.userWeapons[DeckManager.sourceId],DeckManager.userWeapons[uniqueId]));
+              Nordatro.SingletonMonoBehaviour<WeaponMaker>.Instance.StopMake();
+              StartCoroutine(Nordatro.SingletonMonoBehaviour<PartyChange>.Instance.ChangeWeapon(DeckManager.userWeapons[DeckManager.sourceId],DeckManager.userWeapons[uniqueId]));
             }
           }
           else
           {
             SceneFront.TryShowLoading(true, true);
-            StartCoroutine(SingletonMonoBehaviour<PartyChange>.Instance.AddPartyPair(DeckManager.userWeapons[uniqueId]));
+            StartCoroutine(Nordatro.SingletonMonoBehaviour<PartyChange>.Instance.AddPartyPair(DeckManager.userWeapons[uniqueId]));
           }
           break;
         case "JobList":
@@ -81,16 +81,16 @@ namespace FormationEngine
           if(DeckManager.sourceId > 0)
           {
             SceneFront.TryShowLoading(true, true);
-            SingletonMonoBehaviour<WeaponMaker>.Instance.StopMake();
+            Nordatro.SingletonMonoBehaviour<WeaponMaker>.Instance.StopMake();
             ClientJob swapJob = DeckManager.userJobs[DeckManager.sourceId];
             ClientJob baseJob = DeckManager.userJobs[uniqueId];
-            SingletonMonoBehaviour<PartyChange>.Instance.JobChange(swapJob,baseJob);
+            Nordatro.SingletonMonoBehaviour<PartyChange>.Instance.JobChange(swapJob,baseJob);
           }
-          SingletonMonoBehaviour<JobMaker>.Instance.Refresh();
+          Nordatro.SingletonMonoBehaviour<JobMaker>.Instance.Refresh();
           break;
       }
       // Every tap that gets this far ends in Top, whether or not a change was made.
-      SingletonMonoBehaviour<FormationSceneManager>.Instance.SendEvent(FormationSceneManager.SceneSendKey.Top);
+      Nordatro.SingletonMonoBehaviour<FormationSceneManager>.Instance.SendEvent(FormationSceneManager.SceneSendKey.Top);
     }
   }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Nordatro;
-using BattleEngine;
 
 namespace FormationEngine
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 
 using NodeCanvas.BehaviourTrees;
 using NodeCanvas.StateMachines;
+using Nordatro;
 
 namespace FormationEngine {
 		/// <summary>

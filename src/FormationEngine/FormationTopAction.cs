@@ -1,6 +1,7 @@
 using UnityEngine;
 using NodeCanvas;
 using Global.UI;
+using Nordatro;
 
 namespace FormationEngine
 {

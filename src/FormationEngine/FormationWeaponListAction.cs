@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using NodeCanvas;
+using Nordatro;
 
 namespace FormationEngine
 {

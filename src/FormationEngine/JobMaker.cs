@@ -6,6 +6,7 @@ using System.Linq;
 using System.Collections.Generic;
 
 using Menu;
+using Nordatro;
 
 namespace FormationEngine
 {

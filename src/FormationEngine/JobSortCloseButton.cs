@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Menu;
+using Nordatro;
 
 namespace FormationEngine
 {

@@ -1,5 +1,6 @@
 using Menu;
 using UnityEngine;
+using Nordatro;
 
 namespace FormationEngine
 {

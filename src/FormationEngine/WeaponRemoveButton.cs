@@ -1,5 +1,6 @@
 using UnityEngine;
 using Menu;
+using Nordatro;
 
 namespace FormationEngine
 {

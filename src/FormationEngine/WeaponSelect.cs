@@ -2,6 +2,7 @@ using ItemListEngine;
 using UnityEngine;
 using Menu;
 using Nordatro.Sound;
+using Nordatro;
 
 namespace FormationEngine
 {

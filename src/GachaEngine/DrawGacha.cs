@@ -24,7 +24,7 @@ namespace GachaEngine
         public GachaPlanType PlanType { get; private set; }
         public int ItemId { get; set; }
         public int TransactionId { get; set; }
-        public Model.GachaResult Result { get; set; }
+        public DrawResult Result { get; set; }
         public Dictionary<int, AssetLoad.WeaponParts> WeaponAssets { get; private set; }
         public AssetLoad.EffectAnimation ElementAsset { get; private set; }
         public AssetLoad.EffectAnimation BrilliantAsset { get; private set; }

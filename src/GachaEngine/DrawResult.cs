@@ -15,6 +15,19 @@ namespace GachaEngine
             materia = result;
         }
 
+        /// <summary>
+        /// A weapon draw reply (DrawGacha, DrawPaymentGacha, DrawGachaByTicket) is stored as it is.
+        /// </summary>
+        public static implicit operator DrawResult(Model.GachaResult result)
+        {
+            return result == null ? null : new DrawResult(result);
+        }
+
+        public static implicit operator DrawResult(Model.MaterialGachaResult result)
+        {
+            return result == null ? null : new DrawResult(result);
+        }
+
         public Model.GachaResult weapon { get; private set; }
         public Model.MaterialGachaResult materia { get; private set; }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Model = Maken.Model;
 
 namespace GachaEngine
 {

@@ -4,7 +4,6 @@ using NodeCanvas.Framework;
 using ParadoxNotion.Design;
 using UnityEngine;
 using Nordatro;
-using Model = Maken.Model;
 
 namespace GachaEngine
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NodeCanvas;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;
-using Model = Maken.Model;
 
 namespace GachaEngine
 {
@@ -52,7 +50,7 @@ namespace GachaEngine
 				// A rest count or time left of -1 means the group has no draw limit or shows no
 				// time limit.
 				GachaGroupData groupData = new GachaGroupData(group.id, group.name, group.type, group.user_point_amount, banners,
-					group.image_switch_interval, singleGacha, multiGacha, group.leaflet_id, group.personal_draw_limit,
+					(float)group.image_switch_interval, singleGacha, multiGacha, group.leaflet_id, group.personal_draw_limit,
 					group.has_draw_limit ? group.rest_count : -1, group.show_time_limit ? group.time_left : -1);
 				groups.Add(groupData);
 			}

@@ -15,6 +15,13 @@ namespace GachaEngine
         // spell
         private Dictionary<string, Texture2D> spellParts = new Dictionary<string, Texture2D>();
 
+        // slot
+        private Dictionary<string, Texture2D> slotParts = new Dictionary<string, Texture2D>();
+        private Dictionary<string, Sprite> slotIcons = new Dictionary<string, Sprite>();
+
+        // materia
+        private Dictionary<int, Sprite> materiaIcons = new Dictionary<int, Sprite>();
+
         public GachaAsset()
         {
 
@@ -131,6 +138,86 @@ namespace GachaEngine
         }
 
         /// <summary>
+        /// Loads the slot banner and button textures (for the slot slide of the draw menu).
+        /// </summary>
+        public System.Collections.IEnumerator LoadSlotParts()
+        {
+            if(0 < slotParts.Count) { yield break; }
+            var asset = new AssetLoad.SlotParts();
+
+            var loadBundle = asset.LoadBundle();
+            while(loadBundle.MoveNext()) { yield return null; }
+
+            var loadAsset = asset.LoadAllAssetAsync<Texture2D>();
+            while(loadAsset.MoveNext()) { yield return null; }
+
+            foreach(var texture in loadAsset.Current)
+            {
+                slotParts[texture.name] = texture;
+            }
+
+            var detached = false;
+            asset.Detach(()=>detached = true);
+            while(!detached) { yield return null; }
+        }
+
+        public Texture2D SlotParts(string name)
+        {
+            return slotParts.ContainsKey(name) ? slotParts[name] : null;
+        }
+
+        /// <summary>
+        /// Loads the slot machine icons ("slot_" + id, and "slot_" + id + "_l" for the list).
+        /// </summary>
+        public System.Collections.IEnumerator LoadSlotIcon()
+        {
+            if(0 < slotIcons.Count) { yield break; }
+            var asset = new AssetLoad.SlotParts();
+
+            var loadBundle = asset.LoadBundle();
+            while(loadBundle.MoveNext()) { yield return null; }
+
+            var loadAsset = asset.LoadAllAssetAsync<Sprite>();
+            while(loadAsset.MoveNext()) { yield return null; }
+
+            foreach(var sprite in loadAsset.Current)
+            {
+                slotIcons[sprite.name] = sprite;
+            }
+
+            var detached = false;
+            asset.Detach(()=>detached = true);
+            while(!detached) { yield return null; }
+        }
+
+        public Sprite SlotIcon(string name)
+        {
+            return slotIcons.ContainsKey(name) ? slotIcons[name] : null;
+        }
+
+        /// <summary>
+        /// Loads the icon of one material; an id already loaded is skipped.
+        /// </summary>
+        public System.Collections.IEnumerator LoadMateriaIcon(int id)
+        {
+            if(materiaIcons.ContainsKey(id)) { yield break; }
+            using(var asset = new AssetLoad.MateriaIconParts(id))
+            {
+                var loadBundle = asset.LoadBundle();
+                while(loadBundle.MoveNext()) { yield return null; }
+
+                var loadAsset = asset.LoadAssetAsync<Sprite>(AssetLoad.MateriaIconParts.Icon);
+                while(loadAsset.MoveNext()) { yield return null; }
+                materiaIcons[id] = loadAsset.Current;
+            }
+        }
+
+        public Sprite MateriaIcon(int id)
+        {
+            return materiaIcons.ContainsKey(id) ? materiaIcons[id] : null;
+        }
+
+        /// <summary>
         /// Frees everything loaded here and empties the caches so loads can run again.
         /// </summary>
         public void Clear()
@@ -150,9 +237,24 @@ namespace GachaEngine
             {
                 AssetLoad.Unloader.Texture(item.Value);
             }
+            foreach(var item in slotParts)
+            {
+                AssetLoad.Unloader.Texture(item.Value);
+            }
+            foreach(var item in slotIcons)
+            {
+                AssetLoad.Unloader.Sprite(item.Value);
+            }
+            foreach(var item in materiaIcons)
+            {
+                AssetLoad.Unloader.Sprite(item.Value);
+            }
             specialButton.Clear();
             specialRetryButton.Clear();
             spellParts.Clear();
+            slotParts.Clear();
+            slotIcons.Clear();
+            materiaIcons.Clear();
         }
     }
 }

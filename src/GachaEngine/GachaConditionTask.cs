@@ -1,4 +1,3 @@
-using NodeCanvas;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;
 using Nordatro;

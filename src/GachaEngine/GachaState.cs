@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Model = Maken.Model;
 using NodeCanvas.StateMachines;
 
 namespace GachaEngine
@@ -40,6 +39,33 @@ namespace GachaEngine
 		}
 
 		public Model.UserItem[] UserItems
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Slot machines and the user's cost items, as loaded by the slot list step.
+		/// </summary>
+		public Model.SlotMachineList SlotList
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Id of the slot machine picked in the list (0 when none is picked).
+		/// </summary>
+		public int SlotId
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Number of draws set on the slot machine panel.
+		/// </summary>
+		public int SlotCount
 		{
 			get;
 			set;

@@ -9,7 +9,7 @@ namespace GachaEngine
 	{
 		protected override void OnExecute()
 		{
-			SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.InputEnable();
+			Nordatro.SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.InputEnable();
 			// The voice plays only when entering from the SpellTop state.
 			if(GachaScene.State.lastStateName == "SpellTop")
 			{

@@ -11,9 +11,9 @@ namespace GachaEngine
 		{
 			// Loading is shown before the list is built; hiding it is left to other code.
 			Nordatro.SceneFront.TryShowLoading(true,true);
-			SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.ListEnable();
-			SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.Make();
-			SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.InitScrollView();
+			Nordatro.SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.ListEnable();
+			Nordatro.SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.Make();
+			Nordatro.SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.InitScrollView();
 		}
 		
 		protected override void OnUpdate()
@@ -25,7 +25,7 @@ namespace GachaEngine
 		/// </summary>
 		protected override void OnStop()
 		{
-			SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.Destroy();
+			Nordatro.SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.Destroy();
 		}
 	}
 }

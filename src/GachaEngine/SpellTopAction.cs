@@ -10,7 +10,7 @@ namespace GachaEngine
 		protected override void OnExecute()
 		{
 			// Shows the top view of the spell slide when this state runs.
-			SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.TopEnable();
+			Nordatro.SingletonMonoBehaviour<GachaScene>.Instance.SpellSlide.TopEnable();
 		}
 		
 		protected override void OnUpdate()

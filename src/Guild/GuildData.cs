@@ -32,7 +32,7 @@ namespace Guild
 		public MyGuild MyGuild { get; private set; }
 
 		// 検索結果(Post seltarex /guild/search)、ギルド加入申請一覧(seltarex /my/guild_invite)
-		public Guild[] Guilds { get; private set; }
+		public Model.Guild[] Guilds { get; private set; }
 
 		// ギルドコメントのランダム表示キャラ
 		public GuildCharacter TopCharacter { get; private set; }
@@ -69,7 +69,7 @@ namespace Guild
 		}
 
 		// GuildDetailの中のGuild
-		public Guild Guild
+		public Model.Guild Guild
 		{
 			get	{ return GuildDetail == null ? null : GuildDetail.guild; }
 		}
@@ -290,7 +290,7 @@ namespace Guild
 		public void SetGuildInvestResult(GuildInvestResult result)
 		{
 			// 持ち星、ギルドのプラチナ数は別のとこのも取得してるのでどのみち関係するシーンはキャッシュを更新
-			UserManager.Platinum = result.platinum_amount;
+			UserManager.platinum = result.platinum_amount;
 			MyGuild.guild_detail.guild_emblems = result.guild_emblems;
 		}
 

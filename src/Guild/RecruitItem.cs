@@ -31,7 +31,7 @@ namespace Guild
 			[Space(10)] [SerializeField] Sprite	inviteSprite	= null;
 			[SerializeField] Sprite	joinSprite				= null;
 
-			[SerializeField] Material		grayscale		= null;
+			[SerializeField] UnityEngine.Material		grayscale		= null;
 
 
 			Tween			fadeTween	= null;

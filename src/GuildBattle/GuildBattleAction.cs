@@ -44,7 +44,7 @@ namespace GuildBattle
 			if (!GuildBattleManager.HasInstance)
 			{
 				SceneFront.TryShowLoading(true);
-				var load = SceneManager.LoadSceneAsync("GuildBattle", LoadSceneMode.Additive);
+				var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("GuildBattle", LoadSceneMode.Additive);
 				while (!load.isDone)
 					yield return null;
 			}

@@ -39,6 +39,19 @@ namespace GuildDetailEngine
             detailCamera.gameObject.SetActive(value);
         }
 
+        /// <summary>
+        /// Opens the detail of a guild: the standby state loads it once startFlag and guildId are
+        /// set. Does nothing when the detail scene is not loaded.
+        /// </summary>
+        public static void Show(int guildId)
+        {
+            TryAction(manager =>
+            {
+                manager.guildId = guildId;
+                manager.startFlag = true;
+            });
+        }
+
         public GuildDetailGeneral General
         {
             get { return general; }

@@ -28,7 +28,7 @@ namespace GuildEngine
             {
                 if (face != null)
                 {
-                    face.mainTexture = Cache.GirlsFace.Fetch(weapon.userWeapon.weapon_id, weapon.userWeapon.IsBreak());
+                    face.mainTexture = Nordatro.Cache.GirlsFace.Fetch(weapon.userWeapon.weapon_id, weapon.userWeapon.IsBreak());
                 }
 
                 // face is read here even when the null check above fails.

@@ -6,7 +6,6 @@ using Global;
 using Global.UI;
 using Nordatro;
 using Menu;
-using RestKit;
 using StatusEngine;
 using UnityEngine;
 

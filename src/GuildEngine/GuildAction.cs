@@ -1,7 +1,6 @@
 using Nordatro;
 using Menu;
 using LegacyNodeCanvas;
-using Tween;
 
 namespace GuildEngine
 {

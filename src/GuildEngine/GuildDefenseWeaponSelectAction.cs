@@ -22,7 +22,7 @@ namespace GuildEngine
                         var cl = new ClientWeapon(weapon.user_weapon);
                         Nordatro.Cache.GirlsFace.Load(cl.userWeapon.weapon_id, cl.userWeapon.IsBreak());
                     }
-                    Debug.Log(v.guild_lending_user_weapons.Length);
+                    UnityEngine.Debug.Log(v.guild_lending_user_weapons.Length);
                     StartCoroutine(SingletonMonoBehaviour<GuildSceneManager>.Instance.DefenseWeaponSelectUI.
                         CreateDefenseWeapons(v.guild_lending_user_weapons, () =>
                                 SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.CameraWidgetEnable(true)));

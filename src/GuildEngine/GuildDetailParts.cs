@@ -61,7 +61,7 @@ namespace GuildEngine
 		[SerializeField]
 		private Sprite joinButtonSprite;
 
-		private Guild _guild;
+		private Model.Guild _guild;
 
 		/// <summary>
 		/// Shows or hides the detail camera, panel and tap receiver together, and turns the list
@@ -163,7 +163,7 @@ namespace GuildEngine
 
 										// The user's guild is stored before the Load event so the
 										// reload sees the membership.
-										UserManager.Guild = result.guild;
+										Menu.UserManager.Guild = result.guild;
 										SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Load);
 									});
 								});

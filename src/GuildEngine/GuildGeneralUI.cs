@@ -5,7 +5,6 @@ using System.Collections;
 using Nordatro;
 using Model;
 using SmoothMoves;
-using ConnectSender;
 using AssetLoad;
 
 namespace GuildEngine

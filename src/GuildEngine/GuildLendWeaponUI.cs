@@ -48,6 +48,25 @@ namespace GuildEngine
             this.textures[textureId] = parts.LoadTexture("stand_s");
         }
 
+        /// <summary>
+        /// Loads the texture of each lent weapon not cached yet, builds a row per weapon, then
+        /// calls onFinish.
+        /// </summary>
+        public IEnumerator CreateLendingWeapons(GuildLendingUserWeapon[] weapons, Action onFinish)
+        {
+            this.DestroyWeapons();
+            foreach (GuildLendingUserWeapon weapon in weapons)
+            {
+                if (!this.textures.ContainsKey(weapon.user_weapon.weapon_id))
+                {
+                    yield return StartCoroutine(this.LoadTexture(weapon.user_weapon.weapon_id));
+                }
+                this.InstantiateWeapon(weapon);
+            }
+            this.parent.repositionNow = true;
+            onFinish();
+        }
+
         public void OnWeaponSelectButton()
         {
             Nordatro.SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent<GuildSceneManager.SceneSendKey>(GuildSceneManager.SceneSendKey.WeaponList);

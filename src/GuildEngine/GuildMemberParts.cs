@@ -152,7 +152,7 @@ namespace GuildEngine
 						// instead of loading the same bundle again.
 						SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.WeaponTextures[weaponId] = null;
 
-						WeaponParts parts = new WeaponParts(_weapon.id);
+						AssetLoad.WeaponParts parts = new AssetLoad.WeaponParts(_weapon.id);
 						
 						yield return StartCoroutine(parts.LoadBundle());
 						SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.WeaponTextures[weaponId] = parts.LoadTexture("stand_s");

@@ -49,7 +49,7 @@ namespace GuildEngine
 		{
 			this.partsList.Clear();
 			this.memberJobIds.Clear();
-			foreach(GuildUser user in SingletonMonoBehaviour<GuildSceneManager>.Instance.MyGuild.guild_detail.guild_users)
+			foreach(Model.GuildUser user in SingletonMonoBehaviour<GuildSceneManager>.Instance.MyGuild.guild_detail.guild_users)
 			{
 				InstantiateMember(user.user);
 			}
@@ -65,7 +65,7 @@ namespace GuildEngine
 			autoScroll = 1 < partsList.Count;
 		}
 
-		private void InstantiateMember(User user) 
+		private void InstantiateMember(Model.User user) 
 		{
 			GameObject instance = Instantiate(memberJobPrefab);
 			instance.transform.parent = this.grid.transform;

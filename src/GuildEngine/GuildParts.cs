@@ -36,9 +36,9 @@ namespace GuildEngine
 		[SerializeField]
 		private Sprite manualJoin;
 
-		private Guild _guild;
+		private Model.Guild _guild;
 
-		public void SetupParts(Guild guild)
+		public void SetupParts(Model.Guild guild)
 		{
 			this._guild = guild;
 
@@ -169,7 +169,7 @@ namespace GuildEngine
 						// in progress.
 						SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.WeaponTextures[weaponId] = null;
 						
-						WeaponParts parts = new WeaponParts(_weapon.id);
+						AssetLoad.WeaponParts parts = new AssetLoad.WeaponParts(_weapon.id);
 						
 						yield return StartCoroutine(parts.LoadBundle());
 						SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.WeaponTextures[weaponId] = parts.LoadTexture("stand_s");

@@ -3,7 +3,6 @@ using AssetLoad;
 using Nordatro;
 using Menu;
 using UnityEngine;
-using Global.AssetDownload;
 
 namespace GuildEngine {
 	public class GuildSelector : MonoBehaviour {

@@ -1,10 +1,8 @@
 using Nordatro;
-using Tween;
 using UnityEngine;
 using Global;
 using LegacyNodeCanvas;
 using Menu;
-using ParameterType = Model.ParameterType;
 
 namespace GuildEngine
 {

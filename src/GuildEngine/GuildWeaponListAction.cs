@@ -1,12 +1,10 @@
 using Nordatro;
-using Tween;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Global;
 using LegacyNodeCanvas;
 using Menu;
-using ParameterType = Model.ParameterType;
 
 namespace GuildEngine
 {

@@ -55,7 +55,7 @@ namespace GuildEngine
 			if (!string.IsNullOrEmpty(dataString))
 			{
 				var sort = new Menu.WeaponSort(weaponList);
-				var kind = dataString.Split(',')[0].Parse<Menu.WeaponSort.SortKind>();
+				var kind = EnumCommon.Parse<Menu.WeaponSort.SortKind>(dataString.Split(',')[0]);
 				var isAsk = bool.Parse(dataString.Split(',')[1]);
 				
 				weaponList = sort.SortDict(kind, isAsk);

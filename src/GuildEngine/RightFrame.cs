@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Menu;
 using UnityEngine.Networking;
-using P31RestKit;
 using System;
 using AssetLoad;
 
@@ -120,7 +119,7 @@ namespace GuildEngine
             yield return StartCoroutine(pParts.LoadBundle());
             sTexture = pParts.LoadTexture("stand_ll");
 
-            WeaponParts wParts = new WeaponParts(user.leader_weapon_id);
+            AssetLoad.WeaponParts wParts = new AssetLoad.WeaponParts(user.leader_weapon_id);
             yield return StartCoroutine(wParts.LoadBundle());
             wTexture = wParts.LoadTexture("stand_ll");
 

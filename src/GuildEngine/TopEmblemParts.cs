@@ -24,12 +24,12 @@ namespace GuildEngine
             effectValue.text = "+0.0";
 
             // First throws if no level row matches this emblem id and level.
-            float value = Nordatro.MasterData.EmblemLevels.Where(v => v.emblem_id == ge.emblem.id && v.level == ge.level).First().effect_percentage;
+            float value = (float)Nordatro.MasterData.EmblemLevels.Where(v => v.emblem_id == ge.emblem.id && v.level == ge.level).First().effect_percentage;
 
             var descr = LeanTween.value(gauge.gameObject, v => 
             {
                 SetGauge(gauge.GetComponent<RectTransform>(), v);
-            }, 0f, value / ge.emblem.max_effect_scale, time);
+            }, 0f, (float)(value / ge.emblem.max_effect_scale), time);
             // The gauge starts 0.1 s after the text count, which has no delay.
             descr.delay = 0.1f;
 

@@ -32,7 +32,7 @@ namespace Hospital {
 			// The scene is loaded additively only once; after that only its load step is started.
 			if (!HospitalManager.HasInstance) {
 				SceneFront.TryShowLoading(true, true);
-				AsyncOperation load = SceneManager.LoadSceneAsync("Hospital", LoadSceneMode.Additive);
+				AsyncOperation load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Hospital", LoadSceneMode.Additive);
 				while (!load.isDone) {
 					yield return null;
 				}

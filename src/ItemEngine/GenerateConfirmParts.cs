@@ -19,7 +19,7 @@ namespace ItemEngine
         [SerializeField] private ButtonEvent yesButton;
         [SerializeField] private Image iconImage;
 
-        private Item targetItem;
+        private Model.Item targetItem;
         private ItemMaterial[] _materials;
 
         public void Setup()

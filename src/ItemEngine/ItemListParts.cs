@@ -23,7 +23,7 @@ namespace ItemEngine
 
 
         private UserItem _userItem;
-        private Item _item;
+        private Model.Item _item;
 
         public void Setup(UserItem userItem)
         {

@@ -19,7 +19,7 @@ namespace ItemEngine
         [SerializeField] private ButtonEvent button;
 
         private UserItem _userItem;
-        private Item _item;
+        private Model.Item _item;
 
         public void Setup(UserItem userItem)
         {

@@ -12,7 +12,7 @@ namespace ItemEngine
   public class WeaponSort : MonoBehaviour
   {
     private GuildEngine.GuildSort sort;
-    private Dictionary<int, ItemEngine.ClientWeapon> tmpOrder;
+    private Dictionary<int, ClientWeapon> tmpOrder;
 
     /// <summary>
     /// ソートボタン背景On

@@ -1,6 +1,7 @@
 using UnityEngine;
 using NodeCanvas;
 using NodeCanvas.Actions;
+using Nordatro;
 
 namespace ItemListEngine
 {

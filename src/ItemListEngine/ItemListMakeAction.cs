@@ -2,6 +2,7 @@ using UnityEngine;
 using NodeCanvas;
 using NodeCanvas.Actions;
 using Menu;
+using Nordatro;
 
 namespace ItemListEngine
 {

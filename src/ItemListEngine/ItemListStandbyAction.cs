@@ -1,6 +1,7 @@
 using NodeCanvas;
 using NodeCanvas.Actions;
 using UnityEngine;
+using Nordatro;
 
 namespace ItemListEngine
 {
@@ -14,7 +15,7 @@ namespace ItemListEngine
 		protected override void OnExecute()
 		{
 			SingletonMonoBehaviour<ItemListMaker>.Instance.SortRootEnable(false);
-			SingletonMonoBehaviour<ItemListMaker>.Instance.DestroyObjects();
+			SingletonMonoBehaviour<ItemListMaker>.Instance.DestroyWeapons();
 			SingletonMonoBehaviour<ItemListMaker>.Instance.DestroyItems();
 			SingletonMonoBehaviour<ItemListMaker>.Instance.ScrollCameraActive(false);
 			SingletonMonoBehaviour<ItemListMaker>.Instance.AllReceiverDisable();

@@ -19,7 +19,7 @@ namespace ItemListEngine
 			SingletonMonoBehaviour<ItemListMaker>.Instance.ReceiverEnable(false);
 			// Weapon rows from an earlier pick are destroyed here, so the next pick rebuilds the
 			// list from nothing.
-			SingletonMonoBehaviour<ItemListMaker>.Instance.DestroyObjects();
+			SingletonMonoBehaviour<ItemListMaker>.Instance.DestroyWeapons();
 			SingletonMonoBehaviour<ItemListMaker>.Instance.ScrollStop();
 			SingletonMonoBehaviour<ItemListMaker>.Instance.ObjectsWindowTween(false, () => {});
 			SingletonMonoBehaviour<ItemListMaker>.Instance.ConfirmReceiverActive(false);

@@ -20,7 +20,7 @@ namespace ItemShopEngine
 		{
 			if (isApi) 
 			{
-				SingletonMonoBehaviour<ItemShopManager>.Instance.SendEvent(ItemShopManager.SceneSendKey.Top);
+				Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.SendEvent(ItemShopManager.SceneSendKey.Top);
 			}
 		}
 
@@ -34,7 +34,7 @@ namespace ItemShopEngine
 			// アイテムショップ情報を取得（API）
 			ApiCall.GetShopItems((Model.ShopItemList shopItemList) => {
 				// Stock is keyed by shop item id, and a duplicate id throws.
-				SingletonMonoBehaviour<ItemShopManager>.Instance.ShopItems = shopItemList.shop_items.ToDictionary(v => v.id, v => v);
+				Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.ShopItems = shopItemList.shop_items.ToDictionary(v => v.id, v => v);
 				isApi = true;
 			});
 		}

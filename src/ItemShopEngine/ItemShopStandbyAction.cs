@@ -7,15 +7,15 @@ namespace ItemShopEngine
 	{
 		protected override void OnExecute ()
 		{
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.TopEnable(false);
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.ReceiveEnable(false);
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.TopEnable(false);
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.ReceiveEnable(false);
 		}
 		protected override void OnUpdate ()
 		{
 			// Waits in Standby until the shop's start flag is raised, then loads.
-			if (SingletonMonoBehaviour<ItemShopManager>.Instance.startFlag)
+			if (Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.startFlag)
 			{
-				SingletonMonoBehaviour<ItemShopManager>.Instance.SendEvent(ItemShopManager.SceneSendKey.Load);
+				Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.SendEvent(ItemShopManager.SceneSendKey.Load);
 			}
 		}
 		protected override void OnStop () {}

@@ -11,11 +11,11 @@ namespace ItemShopEngine
 		protected override void OnUpdate ()
 		{
 			// When the start flag drops, any state other than Standby is sent back to Standby.
-			if (!SingletonMonoBehaviour<ItemShopManager>.Instance.startFlag)
+			if (!Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.startFlag)
 			{
-				if (SingletonMonoBehaviour<ItemShopManager>.Instance.CurrentStateName != "Standby")
+				if (Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.CurrentStateName != "Standby")
 				{
-					SingletonMonoBehaviour<ItemShopManager>.Instance.SendEvent(ItemShopManager.SceneSendKey.Standby);
+					Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.SendEvent(ItemShopManager.SceneSendKey.Standby);
 				}
 			}
 		}

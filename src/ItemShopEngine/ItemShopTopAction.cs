@@ -7,10 +7,10 @@ namespace ItemShopEngine
 	{
 		protected override void OnExecute ()
 		{
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.ReceiveEnable(true);
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.ListEnable(true);
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.MakeParts();
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.TopEnable(true);
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.ReceiveEnable(true);
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.ListEnable(true);
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.MakeParts();
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.TopEnable(true);
 		}
 		protected override void OnUpdate () {}
 		/// <summary>
@@ -18,7 +18,7 @@ namespace ItemShopEngine
 		/// </summary>
 		protected override void OnStop ()
 		{
-			SingletonMonoBehaviour<ItemShopManager>.Instance.UI.Destroy();
+			Nordatro.SingletonMonoBehaviour<ItemShopManager>.Instance.UI.Destroy();
 		}
 	}
 }

@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Nordatro;
+using FormationEngine;
 
 namespace JobListEngine
 {
@@ -164,8 +166,8 @@ namespace JobListEngine
 				// Every parent must exist before frames are made, because MakeFrame looks up each
 				// frame's parent by userJob.id.
 				this.MakeParents(jobList);
-				this.bgb = this.MakeStart(splitted[0], splitted[1]);
-				StartCoroutine(this.bgb);
+				this.rootCoroutine = this.MakeStart(splitted[0], splitted[1]);
+				StartCoroutine(this.rootCoroutine);
 			}
 			
 			SetupCamera();

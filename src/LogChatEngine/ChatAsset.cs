@@ -72,6 +72,78 @@ namespace LogChatEngine
             this.assets.Remove(id);
         }
 
+        /// <summary>
+        /// Spell (serial code) popup textures, by name.
+        /// </summary>
+        private Dictionary<string, Texture2D> spellParts = new Dictionary<string, Texture2D>();
+
+        /// <summary>
+        /// Sprites of the rewards of the last serial code, in the order of its rewards.
+        /// </summary>
+        public List<AssetLoad.ContentSprite> SpellContents { get; private set; } = new List<AssetLoad.ContentSprite>();
+
+        public Texture2D SpellTitleSuccess { get { return this.SpellPart("title_spell_success"); } }
+
+        public Texture2D SpellTitleError { get { return this.SpellPart("title_spell_error"); } }
+
+        public Texture2D SpellEffectFlare { get { return this.SpellPart("effect_flare"); } }
+
+        private Texture2D SpellPart(string name)
+        {
+            return this.spellParts.ContainsKey(name) ? this.spellParts[name] : null;
+        }
+
+        /// <summary>
+        /// Loads the textures of the spell bundle.
+        /// </summary>
+        public IEnumerator LoadSpellParts()
+        {
+            var asset = new AssetLoad.SpellParts();
+
+            var loadBundle = asset.LoadBundle();
+            while (loadBundle.MoveNext()) yield return null;
+
+            var loadAsset = asset.LoadAllAssetAsync<Texture2D>();
+            while (loadAsset.MoveNext()) yield return null;
+
+            foreach (var texture in loadAsset.Current)
+                this.spellParts[texture.name] = texture;
+
+            asset.Dispose();
+        }
+
+        public void UnloadSpellParts()
+        {
+            foreach (var iter in this.spellParts) AssetLoad.Unloader.Texture(iter.Value);
+            this.spellParts.Clear();
+        }
+
+        /// <summary>
+        /// Loads a sprite for each reward of the serial code result (none when it failed).
+        /// </summary>
+        public IEnumerator LoadSpellContent(Model.UseSerialCodeResult result)
+        {
+            this.UnloadSpellContent();
+
+            if (result.received_serial_rewards == null)
+                yield break;
+
+            foreach (var reward in result.received_serial_rewards)
+            {
+                var content = new AssetLoad.ContentSprite(reward.type, reward.texture_id);
+                this.SpellContents.Add(content);
+
+                var load = content.Load();
+                while (load.MoveNext()) yield return null;
+            }
+        }
+
+        public void UnloadSpellContent()
+        {
+            foreach (var content in this.SpellContents) content.Unload();
+            this.SpellContents.Clear();
+        }
+
         public void Clear()
         {
             // Queued loads are dropped first so none resumes after its bundle is disposed.
@@ -80,6 +152,8 @@ namespace LogChatEngine
             this.assets.Clear();
             foreach (var iter in this.images) AssetLoad.Unloader.Texture(iter.Value);
             this.images.Clear();
+            this.UnloadSpellParts();
+            this.UnloadSpellContent();
         }
     }
 }

@@ -47,11 +47,38 @@ namespace LogChatEngine
         public bool IsStandby { get { return CurrentType == ChatType.Standby; } }
 
         /// <summary>
-        /// True from SetMessage until ClearPostMessage, so only one message is in flight at a time.
+        /// True while a message waits in PostMessages or while ActionMessage is sending one.
         /// </summary>
-        public bool IsTransmission { get { return PostMessage != null; } }
+        public bool IsTransmission { get { return transmission || PostMessage != null; } set { transmission = value; } }
 
-        public PostMessage PostMessage { get; private set; }
+        private bool transmission;
+
+        /// <summary>
+        /// Messages waiting to be sent, oldest first.
+        /// </summary>
+        public System.Collections.Generic.Queue<PostMessage> PostMessages { get; private set; } = new System.Collections.Generic.Queue<PostMessage>();
+
+        /// <summary>
+        /// The oldest waiting message, or null.
+        /// </summary>
+        public PostMessage PostMessage { get { return PostMessages.Count > 0 ? PostMessages.Peek() : null; } }
+
+        /// <summary>
+        /// Gid of the message the player chose to report; ActionAlert sends it and clears it.
+        /// </summary>
+        public string AlertMessageGID { get; set; }
+
+        /// <summary>
+        /// Serial code to use; ActionSpell sends it and clears it.
+        /// </summary>
+        public string SerialCode { get; set; }
+
+        private ChatData data = new ChatData();
+
+        /// <summary>
+        /// Messages received per channel, for the list views (MessageFilter).
+        /// </summary>
+        public static ChatData Data { get { return Instance.data; } }
 
         public static FSMOwner State { get { return Instance.owner; } }
 
@@ -174,22 +201,26 @@ namespace LogChatEngine
         }
 
         /// <summary>
-        /// A second call while a message is still pending is dropped, not queued.
+        /// Queues a message; it is sent after the ones already waiting.
         /// </summary>
-        public void SetMessage(ChatType type, string text, int id = 0)
+        public void SetMessage(ChatType type, string text, int id = 0, int serial = 0)
         {
-            if (PostMessage == null)
-                PostMessage = new PostMessage
-                {
-                    type = type,
-                    body = text,
-                    sendId = id,
-                };
+            PostMessages.Enqueue(new PostMessage
+            {
+                type = type,
+                body = text,
+                sendId = id,
+                serial = serial,
+            });
         }
 
+        /// <summary>
+        /// Drops the oldest waiting message once it has been sent.
+        /// </summary>
         public void ClearPostMessage()
         {
-            PostMessage = null;
+            if (PostMessages.Count > 0)
+                PostMessages.Dequeue();
         }
     }
 }

@@ -15,5 +15,9 @@ namespace LogChatEngine
         /// 送信文字列.
         /// </summary>
         public string body;
+        /// <summary>
+        /// Invite serial id attached to the message (0 for none).
+        /// </summary>
+        public int serial;
     }
 }

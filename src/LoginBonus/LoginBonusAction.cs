@@ -41,7 +41,7 @@ namespace LoginBonus
 			// When the manager already exists the scene is present, so only the flags are reset.
 			if(!SingletonMonoBehaviour<LoginBonusManager>.HasInstance) {
 				SceneFront.TryShowLoading(true, true);
-				var load = SceneManager.LoadSceneAsync("LoginBonus", LoadSceneMode.Additive);
+				var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("LoginBonus", LoadSceneMode.Additive);
 				while(!load.isDone) yield return null;
 			}
 			LoginBonusManager.Scene.LoadStart();

@@ -109,10 +109,10 @@ namespace LoginBonus
 		{
 			Result = result;
 			// The user's currencies are overwritten with the totals the server sent back.
-			Menu.UserManager.Ruby = result.ruby_amount;
-			Menu.UserManager.Emerald = result.emerald_amount;
-			Menu.UserManager.Medal = result.medal_amount;
-			Menu.UserManager.Diamond = result.diamond_amount;
+			Menu.UserManager.ruby = result.ruby_amount;
+			Menu.UserManager.emerald = result.emerald_amount;
+			Menu.UserManager.medal = result.medal_amount;
+			Menu.UserManager.diamond = result.diamond_amount;
 		}
 
 		//------------------------

@@ -31,7 +31,7 @@ namespace Materia {
       // シーン設定.
       if (!SingletonMonoBehaviour<MateriaManager>.HasInstance) {
         SceneFront.TryShowLoading(true, true);
-        var load = SceneManager.LoadSceneAsync("Materia", LoadSceneMode.Additive);
+        var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Materia", LoadSceneMode.Additive);
 
         while (load.isDone == false) {
           yield return null;

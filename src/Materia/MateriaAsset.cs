@@ -15,7 +15,7 @@ namespace Materia {
 
     public Sprite CreationMateria { get; private set; }
 
-    public Material BackgroundMaterial { get; private set; }
+    public UnityEngine.Material BackgroundMaterial { get; private set; }
 
     public Sprite BackgroundParticle { get; private set; }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AssetLoad;
-using Common;
 using MedalShopEngine;
 
 namespace MedalShopEngine
@@ -31,7 +30,7 @@ namespace MedalShopEngine
 
         public void Show()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
             scene.ShowBackButton(true);
 
             // The object is activated before SetParams because SetParams starts a coroutine, and
@@ -56,7 +55,7 @@ namespace MedalShopEngine
 
         public void Back()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
             scene.SwitchToListView();
         }
 

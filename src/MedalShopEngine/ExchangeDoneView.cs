@@ -1,6 +1,5 @@
 using UnityEngine;
 using AssetLoad;
-using Common;
 using MedalShopEngine;
 
 namespace MedalShopEngine
@@ -17,7 +16,7 @@ namespace MedalShopEngine
 
         public void Show()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
             scene.SetTitle("交換完了!!");
             scene.ShowBackButton(true);
 
@@ -26,7 +25,7 @@ namespace MedalShopEngine
             gameObject.SetActive(true);
 
             // Runs after the labels are filled from the current selection and the page is active.
-            Maken.SingletonMonoBehaviour<MedalShopScene>.Instance.UpdateMedalShop();
+            Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance.UpdateMedalShop();
         }
 
         public void Hide()
@@ -36,7 +35,7 @@ namespace MedalShopEngine
 
         public void Back()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
             scene.SwitchToListView();
         }
 

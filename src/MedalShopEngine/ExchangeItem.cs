@@ -25,7 +25,7 @@ namespace MedalShopEngine
 
 		public void Setup(MedalShopItem shopItem)
 		{
-			Item item = shopItem.item;
+			Model.Item item = shopItem.item;
 			// An entry with no item returns early and leaves the labels and ShopItem unchanged.
 			if (item == null)
 			{

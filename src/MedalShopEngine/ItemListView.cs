@@ -1,5 +1,4 @@
 using UnityEngine;
-using Model = MasterDataTable.CommonRewardType;
 
 namespace MedalShopEngine
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MedalShopEngine;
-using Common;
 using AssetLoad;
 
 namespace MedalShopEngine
@@ -15,7 +14,7 @@ namespace MedalShopEngine
 
         public void Show()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
 
             scene.SetTitle("メダル交換");
             scene.ShowBackButton(false);

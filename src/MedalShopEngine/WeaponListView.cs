@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 using MedalShopEngine;
 
 namespace MedalShopEngine
@@ -21,7 +20,7 @@ namespace MedalShopEngine
 
         public void Show()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
 
             scene.SetTitle("魔剣と交換");
             scene.ShowBackButton(true);
@@ -45,7 +44,7 @@ namespace MedalShopEngine
 
         public void Back()
         {
-            var scene = Maken.SingletonMonoBehaviour<MedalShopScene>.Instance;
+            var scene = Nordatro.SingletonMonoBehaviour<MedalShopScene>.Instance;
             scene.SwitchView("Top");
         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Common;
 
 namespace Menu
 {
@@ -16,13 +15,13 @@ public class DebugLogin :MonoBehaviour{
 		// runs, the coroutine waits forever.
 		bool isLoad = true;
 
-		ApiCall.Login (Maken.PersonalData.UUID, "iPhone", "7.0.0", (login) => {
+		ApiCall.Login (Nordatro.PersonalData.UUID, "iPhone", "7.0.0", (login) => {
 			// A stored user code is kept. The server's code is used only when none is stored.
-			if (string.IsNullOrEmpty (Maken.PersonalData.UserCode)) {
-				Maken.PersonalData.UserCode = login.user_code;
+			if (string.IsNullOrEmpty (Nordatro.PersonalData.UserCode)) {
+				Nordatro.PersonalData.UserCode = login.user_code;
 			}
-			Maken.GameData.ScenarioVersion = login.scenario_version;
-			Maken.GameData.ShowSerialCode = login.show_serial;
+			Nordatro.GameData.ScenarioVersion = login.scenario_version;
+			Nordatro.GameData.ShowSerialCode = login.show_serial;
 
 			UserManager.SetPopupTutorialFlag ("tutorial_popup_chat", login.tutorial_popup_chat);
 			UserManager.SetPopupTutorialFlag ("tutorial_popup_deck", login.tutorial_popup_deck);
@@ -38,7 +37,7 @@ public class DebugLogin :MonoBehaviour{
 			UserManager.SetPopupTutorialFlag ("tutorial_popup_guild", login.tutorial_popup_guild);
 			UserManager.SetPopupTutorialFlag ("tutorial_popup_pvp", login.tutorial_popup_pvp);
 
-			Maken.AppToken.TokenSend = true;
+			Nordatro.AppToken.TokenSend = true;
 			isLoad = false;
 		});
 		while (isLoad) {
@@ -56,7 +55,7 @@ public class DebugLogin :MonoBehaviour{
 
 		isLoad = true;
 		ApiCall.GetMasterData ((data) => {
-			Maken.MasterData.Set (data);
+			Nordatro.MasterData.Set (data);
 			isLoad = false;
 		});
 		while (isLoad) {

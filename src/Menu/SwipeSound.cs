@@ -27,11 +27,11 @@ namespace Menu
             {
 				if (isRight)
 				{
-					SoundController.PlaySE(Sound.SE.SlideOut);
+					SoundController.PlaySE(Nordatro.Sound.SE.SlideOut);
 				}
 				else
 				{
-					SoundController.PlaySE(Sound.SE.SlideIn);
+					SoundController.PlaySE(Nordatro.Sound.SE.SlideIn);
 				}
                 
                 // Resets range so a later press without any drag stays silent.

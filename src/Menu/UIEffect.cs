@@ -3,7 +3,6 @@ using System.Collections;
 using AssetLoad;
 using System.Collections.Generic;
 using System;
-using Entity;
 
 namespace Menu
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Model;
 using HomeEngine;
 using Nordatro;
-using Global.Asset;
 using LogChatEngine;
 
 
@@ -16,7 +15,7 @@ namespace Menu
 public static class UserManager
 {
 		public static int tmpMp = 0;
-		static Guild guild = null;
+		static Model.Guild guild = null;
 
 		//JobTextureIdは冒険者の3DModeのJOBテクスチャ名の時のみ使用する
 		static int jobTextureId = 0;
@@ -26,7 +25,7 @@ public static class UserManager
 			get { return guildScenarioId; }
 			set { guildScenarioId = value; }
 		}
-		public static Guild Guild {
+		public static Model.Guild Guild {
 			get { return guild; }
 			set { guild = value; }
 		}

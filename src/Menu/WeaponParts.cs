@@ -8,7 +8,6 @@ using Global;
 using Global.UI;
 using DG.Tweening;
 using PartyEngine;
-using EventEngine;
 using Nordatro.UI;
 using Nordatro.Cache;
 

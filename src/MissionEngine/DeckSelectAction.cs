@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Nordatro;
-using Maken.Engine;
-using Maken.Model;
+using Model;
 using MissionEngine.UI;
 using Model;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Maken.Engine;
 using Model;
 using UnityEngine;
 

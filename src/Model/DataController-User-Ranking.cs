@@ -474,6 +474,7 @@ namespace Model
 	public class Title
 	{
 		public int id;
+		public int number;
 		public string name;
 		public string description;
 	}
@@ -900,6 +901,7 @@ namespace Model
 	public class UserTitle
 	{
 		public int title_id;
+		public int created_time;
 		public Title title;
 	}
 
@@ -968,6 +970,8 @@ namespace Model
 		public int evade_rate_rank;
 		public bool guild_lending;
 		public int mature_diff;
+		public bool in_depot;
+		public UserMaterial[] user_materials;
 		public Weapon weapon;
 	}
 
@@ -1065,6 +1069,8 @@ namespace Model
 		public bool item_usable;
 		public string rarity_code;
 		public int max_mature;
+		public bool has_event_weapon_skills;
+		public bool displayable;
 		public HitRate hit_rate;
 		public HitRate evade_rate;
 		public WeaponArts weapon_arts;

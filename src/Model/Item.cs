@@ -14,6 +14,7 @@ namespace Model
 		public string description;
 		public int target_rarity;
 		public bool consumable;
+		public bool displayable;
 		public string condition_type;
 		public double condition_value;
 		public string duration_type;

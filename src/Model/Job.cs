@@ -19,6 +19,7 @@ namespace Model
 		public string description;
 		public int max_level;
 		public int sort_order;
+		public bool displayable;
 
 		public JobAbility[] job_abilities;
 		public JobArts job_arts;

@@ -32,5 +32,27 @@ namespace Model
 		public bool tutorial_popup_guild;
 
 		public string comic_url;
+		public int bgm_volume;
+		public int voice_volume;
+		public int se_volume;
+		public int ridy_voice_volume;
+		public int push_sound;
+		public bool enable_gyro;
+		public bool hide_world_messages;
+		public bool enable_all_push;
+		public bool enable_pvp_push;
+		public bool enable_guild_chat_push;
+		public bool enable_guild_invite_push;
+		public bool enable_news_push;
+		public bool enable_hunt_finish_push;
+		public bool enable_repair_finish_push;
+		public bool enable_mp_recover_push;
+		public bool show_footprint_messages;
+		public bool show_world1_messages;
+		public bool show_world2_messages;
+		public bool show_world3_messages;
+		public bool show_area_messages;
+		public bool show_guild_messages;
+		public bool show_private_messages;
 	}
 }

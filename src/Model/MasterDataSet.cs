@@ -15,9 +15,13 @@ namespace Model
 		public EvolutionRecipe[] evolution_recipes;
 		public Item[] items;
 		public Job[] jobs;
+		public Material[] materials;
+		public MaterialTopCharacter[] material_top_characters;
+		public PlayVoice[] play_voices;
 		public ReinforceCost[] reinforce_costs;
 		public Scenario[] scenarios;
 		public WeaponParameterRank[] weapon_parameter_ranks;
 		public Weapon[] weapons;
+		public WeaponVoice[] weapon_voices;
 	}
 }

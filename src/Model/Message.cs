@@ -12,6 +12,7 @@ namespace Model
 		public string class_name;
 		public int user_id;
 		public int weapon_id;
+		public int weapon_texture_id;
 		public string name;
 		public string title_name;
 		public string body;
@@ -19,6 +20,12 @@ namespace Model
 		public string message_gid;
 		public string message_type;
 		public int pvp_class_id;
+		public string colored_body;
+		public string recipient_name;
+		public int battle_session_id;
+		public int link_expire_time;
+		public int job_texture_id;
+		public bool linked;
 	}
 
 	/// <summary>
@@ -30,5 +37,7 @@ namespace Model
 		public int reload_interval;
 		public Area area;
 		public Message[] messages;
+		public int cheer_mp_cost;
+		public LinkedUser[] linked_users;
 	}
 }

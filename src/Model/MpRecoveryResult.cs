@@ -9,5 +9,6 @@ namespace Model
 	public class MpRecoveryResult : ApiResponse
 	{
 		public int mp;
+		public int diamond_amount;
 	}
 }

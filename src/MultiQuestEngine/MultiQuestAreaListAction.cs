@@ -1,6 +1,5 @@
 using LegacyNodeCanvas;
 using Nordatro;
-using Maken.Data;
 using Global.UI;
 
 namespace MultiQuestEngine

@@ -6,6 +6,7 @@ using System.Linq;
 using DG.Tweening;
 using System;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using Global.UI;
 
 namespace MultiQuestEngine {
@@ -40,7 +41,7 @@ namespace MultiQuestEngine {
 
 		private bool          isChoice;
 
-		private Sequence      tweenBase;
+		private DG.Tweening.Sequence      tweenBase;
 
 		public bool IsActive{ get{ return gameObject.activeSelf; } }
 		public void SetActive(bool value){

@@ -101,8 +101,8 @@ namespace MultiQuestEngine
 		{
 			this.waiting = true;
 			bool isApi = true;
-			Room roomData = null;
-			ApiCall.GetRoom(GameData.QuestRoom, delegate(Room data)
+			Model.Room roomData = null;
+			ApiCall.GetRoom(GameData.QuestRoom, delegate(Model.Room data)
 			{
 				roomData = data;
 				isApi = false;
@@ -184,7 +184,7 @@ namespace MultiQuestEngine
 		/// Only the owner's start button reacts; it is enabled once more than one member is in the
 		/// room.
 		/// </summary>
-		private void CheckMemberNum(Room room)
+		private void CheckMemberNum(Model.Room room)
 		{
 			if (room.owner_user == null)
 			{
@@ -442,20 +442,20 @@ namespace MultiQuestEngine
 				switch (Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.selectRecruitType)
 				{
 				case MultiQuestSceneManager.SelectRecruitType.Higher:
-					ApiCall.CreateRoom(selectQuestId, diff, isFriend, Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.ReadyUI.SelectDeckSeq, ApiCall.RoomCategory.Senior, new System.Action<Room>(this.CreateRoomCallback));
+					ApiCall.CreateRoom(selectQuestId, diff, isFriend, Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.ReadyUI.SelectDeckSeq, ApiCall.RoomCategory.Senior, new System.Action<Model.Room>(this.CreateRoomCallback));
 					break;
 				case MultiQuestSceneManager.SelectRecruitType.Normal:
-					ApiCall.CreateRoom(selectQuestId, diff, isFriend, Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.ReadyUI.SelectDeckSeq, ApiCall.RoomCategory.Beginner, new System.Action<Room>(this.CreateRoomCallback));
+					ApiCall.CreateRoom(selectQuestId, diff, isFriend, Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.ReadyUI.SelectDeckSeq, ApiCall.RoomCategory.Beginner, new System.Action<Model.Room>(this.CreateRoomCallback));
 					break;
 				}
 			}
 			else if (isFriend)
 			{
 				int questRoom = GameData.QuestRoom;
-				ApiCall.EnterRoom(questRoom, Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.ReadyUI.SelectDeckSeq, new System.Action<Room>(this.EnterRoomCallback));
+				ApiCall.EnterRoom(questRoom, Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.ReadyUI.SelectDeckSeq, new System.Action<Model.Room>(this.EnterRoomCallback));
 			}
 		}
-		private void CreateRoomCallback(Room room)
+		private void CreateRoomCallback(Model.Room room)
 		{
 			Nordatro.SingletonMonoBehaviour<MultiQuestSceneManager>.Instance.GeneralUI.SetHeader(room.quest.name);
 			this.CheckMemberNum(room);
@@ -466,7 +466,7 @@ namespace MultiQuestEngine
 			base.StartCoroutine(this.MakeMatchingUsers(room.members));
 			this.creating = false;
 		}
-		private void EnterRoomCallback(Room room)
+		private void EnterRoomCallback(Model.Room room)
 		{
 			string status = room.status;
 			if (!(status == "Full"))

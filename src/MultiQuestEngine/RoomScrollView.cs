@@ -1,5 +1,4 @@
 using Nordatro;
-using Maken.Engine;
 using Nordatro.UI;
 using Model;
 using System;

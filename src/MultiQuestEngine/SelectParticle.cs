@@ -1,4 +1,5 @@
 using UnityEngine;
+using ISelectEffect = WarRoom.UI.ISelectEffect;
 using System.Collections;
 using Nordatro;
 using AssetLoad;

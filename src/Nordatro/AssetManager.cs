@@ -106,12 +106,12 @@ namespace Nordatro
             lockKeys.Add(UpdateKey);
 
             // バージョン記述ファイルのパス
-            var path = NordatroConfig.Asset.URL + "/version/android/";
+            var path = MakenConfig.Asset.URL + "/version/android/";
 
             // 現在のバージョンが記述されたファイルを開く
             int version = 0;
             {
-                var www = NordatroWWW.Get(path + "current", null);
+                var www = MakenWWW.Get(path + "current", null);
                 www.Retry();
                 www.Success(t =>
                 {
@@ -131,7 +131,7 @@ namespace Nordatro
             if (currentVersion != version)
             {
                 byte[] bytes = null;
-                var www = NordatroWWW.GetAndGetBytes(path + string.Format("version-{0}", version), null);
+                var www = MakenWWW.GetAndGetBytes(path + string.Format("version-{0}", version), null);
                 www.Retry();
                 www.Success(b =>
                 {
@@ -276,7 +276,7 @@ namespace Nordatro
         AssetBundle CreateAssetBundle(string name)
         {
             var fileName = name + ".dat";
-            var fileData = Path.Combine(NordatroConfig.Asset.Directory, fileName);
+            var fileData = Path.Combine(MakenConfig.Asset.Directory, fileName);
 
             return File.Exists(fileData) ? AssetBundle.CreateFromFile(fileData) : null;
         }
@@ -293,8 +293,8 @@ namespace Nordatro
             // Server file name carries the version, e.g. "bgm-0001" at version 3 gives
             // "bgm-0001.v3.cmp"; the local temporary file has no version.
             var fileName = string.Format("{0}.v{1}{2}", data.name, data.version, ".cmp");
-            var fileURL = NordatroConfig.Asset.URL + "/package/android/" + fileName;
-            var assetsDir = NordatroConfig.Asset.Directory;
+            var fileURL = MakenConfig.Asset.URL + "/package/android/" + fileName;
+            var assetsDir = MakenConfig.Asset.Directory;
             var tmpFile = Path.Combine(assetsDir, data.name + ".cmp");
 
             if (!Directory.Exists(assetsDir))
@@ -305,7 +305,7 @@ namespace Nordatro
             Debug.LogFormat("DL ({0}) {1}", data.version, fileURL);
 
             bool isApi = true;
-            var www = NordatroWWW.GetAndGetBytes(fileURL, null);
+            var www = MakenWWW.GetAndGetBytes(fileURL, null);
             www.Retry();
             www.WaitTimeOut(30 * 1000); // 30秒
             www.Progress(value => data.progress = value);

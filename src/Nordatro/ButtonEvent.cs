@@ -3,7 +3,7 @@ using UnityEngine.Events;
 
 namespace Nordatro
 {
-	public class ButtonEvent : MonoBehaviour
+	public class SoundButtonEvent : MonoBehaviour
 	{
 		[SerializeField]
 		private bool isBackSound = false;

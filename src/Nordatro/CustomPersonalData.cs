@@ -5,7 +5,7 @@ namespace Nordatro
 	/// <summary>
 	/// カスタム個人データ
 	/// </summary>
-	public class CustomPersonalData : SaveData<CustomPersonalData>
+	public class PersonalData : SaveData<PersonalData>
 	{
 		/// <summary>
 		/// 個人データファイル格納場所

@@ -47,6 +47,9 @@ namespace Nordatro
 		Item,
 		Party,
 		LuckyBag,
+		Blacksmith,
+		Materia,
+		Note,
 	}
 
 	/// <summary>

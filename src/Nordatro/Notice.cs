@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI; // Text/RawImage/LayoutElement
-using Global.Consts; // SE
 
 using Model;
 

@@ -338,6 +338,12 @@ namespace Nordatro
 		public IList<RectTransform> ListItems {
 			get { return listItems; }
 		}
+		public int ListCount {
+			get { return listCount; }
+		}
+		public GameObject ItemBase {
+			get { return itemBase; }
+		}
 
 		private RectTransform RectTransform {
 			get { return this._rectTransform == null ? (this._rectTransform = this.GetComponent<RectTransform> ()) : this._rectTransform; }

@@ -17,11 +17,12 @@ namespace Nordatro {
 
     protected virtual string PassKey => null;
     protected virtual ES2Settings.OptimizeMode Mode => ES2Settings.OptimizeMode.None;
+    protected virtual bool SettingCash => true;
 
     protected ES2Settings FileSettings(string tag) {
       // Settings are built once and reused, so FilePath, PassKey and Mode are read only on the
       // first call.
-      if (_settings == null) {
+      if (_settings == null || !SettingCash) {
         _settings = new ES2Settings(FilePath) {
           saveLocation = ES2Settings.SaveLocation.External,
           optimizeMode = Mode,

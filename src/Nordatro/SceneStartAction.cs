@@ -1,4 +1,3 @@
-using ELG;
 using Global.UI;
 using Nordatro;
 using Nordatro.NC;
@@ -86,7 +85,7 @@ namespace Nordatro
             {
                 // The quest-select step stays in this scene, opens the area page and locks buttons
                 // again for the tutorial. Every other step loads the Tutorial scene.
-                if (GameData.TuteeStep == Tutee.QuestSelect)
+                if (GameData.TuteeStep == Tutorial.Tutee.QuestSelect)
                 {
                     QuestEngine.QuestScene.PageType = QuestEngine.QuestScene.Type.Area;
                     Manager.SendEvent(SceneSendKey.Tutorial);

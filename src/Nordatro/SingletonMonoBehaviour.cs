@@ -21,6 +21,13 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Single
 		}
 	}
 
+	/// <summary>
+	/// The instance when one exists, else null.
+	/// </summary>
+	public static T DoesInstanceExist() {
+		return Instance;
+	}
+
 	public static bool HasInstance {
 		get {
 			return Instance != null;

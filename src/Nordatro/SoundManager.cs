@@ -4,7 +4,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
 using AssetLoad;
-using TORVOLIN;
 using AudioType = AssetLoad.AudioType;
 
 namespace Nordatro

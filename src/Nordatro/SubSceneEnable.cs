@@ -1,4 +1,3 @@
-using ELG;
 using UnityEngine;
 using UnityEngine.UI;
 

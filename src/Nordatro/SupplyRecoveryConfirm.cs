@@ -149,8 +149,8 @@ namespace Nordatro
             {
                 // Both values come from the server result and are never computed locally, so the
                 // client cannot drift from the server balance.
-                UserManager.Mp      = result.mp;
-                UserManager.Diamond = result.diamond_amount;
+                UserManager.mp      = result.mp;
+                UserManager.diamond = result.diamond_amount;
 
                 SceneFront.TryShowLoading(false, true);
             });

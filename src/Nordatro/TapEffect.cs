@@ -18,7 +18,7 @@ public class TapEffect : MonoBehaviour
 	[SerializeField]
 	ParticleSystem effect2;
 
-	static bool effectEnabled = true;
+	public static bool effectEnabled = true;
 
 	public static void SetActive(bool value) {
 		effectEnabled = value;

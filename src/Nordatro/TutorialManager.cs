@@ -14,14 +14,14 @@ namespace Nordatro
     {
       // A saved DownloadSecond resumes at ScenarioSideB. Any other saved step restarts the
       // tutorial from DownloadFirst.
-      if (GameData.TuteeStep == Tutee.DownloadSecond) 
+      if (GameData.TuteeStep == Tutorial.Tutee.DownloadSecond) 
       {
         GameData.IsTutee = true;
-        Step (Tutee.DownloadSecond);
+        Step (Tutorial.Tutee.DownloadSecond);
       } 
       else 
       {
-        Step (Tutee.Start);
+        Step (Tutorial.Tutee.Start);
       }
     }
     
@@ -30,44 +30,44 @@ namespace Nordatro
     /// DownloadSecond, ScenarioSideB, DownloadThird, QuestSelect, BattleSlide, BattleTutee,
     /// HomeSlide, DownloadLast.
     /// </summary>
-    public static void Step(Tutee step)
+    public static void Step(Tutorial.Tutee step)
     {
       switch (step)
       {
-      case Tutee.Start:
+      case Tutorial.Tutee.Start:
         GameData.IsTutee = true;
-        GameData.TuteeStep = Tutee.DownloadFirst;
+        GameData.TuteeStep = Tutorial.Tutee.DownloadFirst;
         break;
-      case Tutee.DownloadFirst:
-        GameData.TuteeStep = Tutee.ScenarioSideA;
+      case Tutorial.Tutee.DownloadFirst:
+        GameData.TuteeStep = Tutorial.Tutee.ScenarioSideA;
         break;
-      case Tutee.DownloadSecond:
-        GameData.TuteeStep = Tutee.ScenarioSideB;
+      case Tutorial.Tutee.DownloadSecond:
+        GameData.TuteeStep = Tutorial.Tutee.ScenarioSideB;
         break;
-      case Tutee.DownloadThird:
-        GameData.TuteeStep = Tutee.QuestSelect;
+      case Tutorial.Tutee.DownloadThird:
+        GameData.TuteeStep = Tutorial.Tutee.QuestSelect;
         break;
-      case Tutee.DownloadLast:
+      case Tutorial.Tutee.DownloadLast:
         // The final stage ends the tutorial but leaves TuteeStep at DownloadLast.
         GameData.IsTutee = false;
         break;
-      case Tutee.ScenarioSideA:
-        GameData.TuteeStep = Tutee.DownloadSecond;
+      case Tutorial.Tutee.ScenarioSideA:
+        GameData.TuteeStep = Tutorial.Tutee.DownloadSecond;
         break;
-      case Tutee.ScenarioSideB:
-        GameData.TuteeStep = Tutee.DownloadThird;
+      case Tutorial.Tutee.ScenarioSideB:
+        GameData.TuteeStep = Tutorial.Tutee.DownloadThird;
         break;
-      case Tutee.QuestSelect:
-        GameData.TuteeStep = Tutee.BattleSlide;
+      case Tutorial.Tutee.QuestSelect:
+        GameData.TuteeStep = Tutorial.Tutee.BattleSlide;
         break;
-      case Tutee.BattleTutee:
-        GameData.TuteeStep = Tutee.HomeSlide;
+      case Tutorial.Tutee.BattleTutee:
+        GameData.TuteeStep = Tutorial.Tutee.HomeSlide;
         break;
-      case Tutee.BattleSlide:
-        GameData.TuteeStep = Tutee.BattleTutee;
+      case Tutorial.Tutee.BattleSlide:
+        GameData.TuteeStep = Tutorial.Tutee.BattleTutee;
         break;
-      case Tutee.HomeSlide:
-        GameData.TuteeStep = Tutee.DownloadLast;
+      case Tutorial.Tutee.HomeSlide:
+        GameData.TuteeStep = Tutorial.Tutee.DownloadLast;
         break;
       // Any other step leaves the state unchanged.
       default:
@@ -110,34 +110,34 @@ namespace Nordatro
       Debug.Log("Tutorial Action " + GameData.TuteeStep);
       switch (GameData.TuteeStep)
       {
-      case Tutee.DownloadFirst:
+      case Tutorial.Tutee.DownloadFirst:
         DownloadFirst();
         break;
-      case Tutee.DownloadSecond:
+      case Tutorial.Tutee.DownloadSecond:
         DownloadSecond();
         break;
-      case Tutee.DownloadThird:
+      case Tutorial.Tutee.DownloadThird:
         DownloadThird();
         break;
-      case Tutee.DownloadLast:
+      case Tutorial.Tutee.DownloadLast:
         DownloadLast();
         break;
-      case Tutee.ScenarioSideA:
+      case Tutorial.Tutee.ScenarioSideA:
         ScenarioSideA();
         break;
-      case Tutee.ScenarioSideB:
+      case Tutorial.Tutee.ScenarioSideB:
         ScenarioSideB();
         break;
-      case Tutee.QuestSelect:
+      case Tutorial.Tutee.QuestSelect:
         QuestSelect();
         break;
-      case Tutee.BattleTutee:
+      case Tutorial.Tutee.BattleTutee:
         BattleTutee();
         break;
-      case Tutee.BattleSlide:
+      case Tutorial.Tutee.BattleSlide:
         BattleSlide();
         break;
-      case Tutee.HomeSlide:
+      case Tutorial.Tutee.HomeSlide:
         HomeSlide();
         break;
       // A step with no stage ends the tutorial and returns to Root.
@@ -150,7 +150,7 @@ namespace Nordatro
     
     private void DownloadFirst()
     {
-      AdjustEvent.Send(Tutee.DownloadFirst.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.DownloadFirst.ToString());
       // The Downloader scene loads only after the list is set, in its callback.
       DownloaderEngine.FileManager.SetDownloadList("download_list_1", () =>
       {
@@ -160,7 +160,7 @@ namespace Nordatro
     
     private void DownloadSecond()
     {
-      AdjustEvent.Send(Tutee.DownloadSecond.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.DownloadSecond.ToString());
       DownloaderEngine.FileManager.SetDownloadList("download_list_2", () =>
       {
         Application.LoadLevel("Downloader");
@@ -169,7 +169,7 @@ namespace Nordatro
     
     private void DownloadThird()
     {
-      AdjustEvent.Send(Tutee.DownloadThird.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.DownloadThird.ToString());
       DownloaderEngine.FileManager.SetDownloadList("download_list_3", () =>
       {
         Application.LoadLevel("Downloader");
@@ -178,7 +178,7 @@ namespace Nordatro
     
     private void DownloadLast()
     {
-      AdjustEvent.Send(Tutee.DownloadLast.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.DownloadLast.ToString());
       DownloaderEngine.FileManager.SetDownloadList("download_list_4", () =>
       {
         Application.LoadLevel("Downloader");
@@ -187,7 +187,7 @@ namespace Nordatro
     
     private void ScenarioSideA()
     {
-      AdjustEvent.Send(Tutee.ScenarioSideA.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.ScenarioSideA.ToString());
       Menu.MenuManager.scenarioType = Menu.ScenarioType.Epilogue;
       Menu.MenuManager.epilogueId = "tutorial_001_a";
       Menu.MenuManager.questId = 1;
@@ -201,13 +201,13 @@ namespace Nordatro
       Menu.MenuManager.epilogueId = "tutorial_001_b";
       Menu.MenuManager.questId = 1;
       SceneFront.TryShowLoading(true, true);
-      AdjustEvent.Send(Tutee.ScenarioSideB.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.ScenarioSideB.ToString());
       Application.LoadLevel("Utage");
     }
     
     private void QuestSelect()
     {
-      AdjustEvent.Send(Tutee.QuestSelect.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.QuestSelect.ToString());
       Application.LoadLevel("Root");
     }
     
@@ -215,7 +215,7 @@ namespace Nordatro
     {
       SetBattleScenario();
       Menu.MenuManager.questId = GameData.SelectQuest;
-      AdjustEvent.Send(Tutee.BattleTutee.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.BattleTutee.ToString());
       Application.LoadLevel("Battle");
     }
     
@@ -224,7 +224,7 @@ namespace Nordatro
       SetBattleScenario();
       Menu.MenuManager.scenarioType = Menu.ScenarioType.Prologue;
       Menu.MenuManager.questId = GameData.SelectQuest;
-      AdjustEvent.Send(Tutee.BattleSlide.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.BattleSlide.ToString());
       Application.LoadLevel("Utage");          
     }
     
@@ -234,7 +234,7 @@ namespace Nordatro
       Menu.MenuManager.scenarioType = Menu.ScenarioType.Epilogue;
       Menu.MenuManager.questId = GameData.SelectQuest;
       SceneFront.TryShowLoading(true, true);
-      AdjustEvent.Send(Tutee.HomeSlide.ToString());
+      AdjustEvent.Send(Tutorial.Tutee.HomeSlide.ToString());
       Application.LoadLevel("Utage");
     }
     

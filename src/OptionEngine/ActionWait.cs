@@ -1,7 +1,6 @@
 using DownloaderEngine;
 using Global.UI;
 using Nordatro;
-using Maken.Local.Sort;
 using Nordatro.UI;
 using Nordatro.UI.Talk;
 using Model;

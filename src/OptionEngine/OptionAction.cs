@@ -2,7 +2,6 @@ using Global.UI;
 using LegacyNodeCanvas;
 using Nordatro;
 using Model;
-using Network;
 using OptionEngine.UI;
 
 namespace OptionEngine

@@ -1,6 +1,5 @@
 using Global.UI;
 using Nordatro;
-using Maken.Engine;
 using OptionEngine.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,13 +1,9 @@
 using Nordatro;
-using MasterData;
 using Model;
-using Network;
 using ParadoxNotion.Design;
-using PartyEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Category = ParadoxNotion.Design.CategoryAttribute;
 using ActionTask = NodeCanvas.Framework.ActionTask;
 
 namespace PartyEngine

@@ -3,7 +3,6 @@ using System.Linq;
 using Nordatro;
 using Nordatro.Sort;
 using Model;
-using WeaponMenu;
 
 namespace Poll
 {

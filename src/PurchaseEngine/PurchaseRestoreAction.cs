@@ -39,18 +39,18 @@ namespace PurchaseEngine
 				productIds.Add (diamond.product_id);
 			}
 
-			Purchase.State state = Purchase.State.Resume;
-			Manager.ResumeEnqueue (productIds, (Purchase.State result)=>{
+			Store.Purchase.State state = Store.Purchase.State.Resume;
+			Manager.ResumeEnqueue (productIds, (Store.Purchase.State result)=>{
 				state = result;
 			});
 
-			while (state == Purchase.State.Resume) {
+			while (state == Store.Purchase.State.Resume) {
 				yield return null; //購入成功・購入失敗しなければループする
 			}
 
 			switch (state) {
 			// A restore error closes the store; any other result continues the flow.
-			case Purchase.State.Error:
+			case Store.Purchase.State.Error:
 				SendEvent (PurchaseSendKey.StoreClose);
 				break;
 			default:

@@ -17,7 +17,8 @@ namespace PurchaseEngine
 
 		/// <summary>
 		/// Adds one child per pack under the grid. Nothing is removed first, so a second call adds
-		/// more items. An empty array only repositions the grid.
+		/// more items. An empty array only repositions the grid. The packs are those of
+		/// DiamondShopScene.Task.Diamonds, which each item reads by index.
 		/// </summary>
 		public void Make(DiamondPack[] diamonds)
 		{
@@ -36,7 +37,7 @@ namespace PurchaseEngine
 
 				//データをアイテムに設定する
 				ShopItem shopitem = item.GetComponent<ShopItem>();
-				shopitem.SetDiamond(diamond);
+				shopitem.UpdateItem(System.Array.IndexOf(DiamondShopScene.Task.Diamonds, diamond));
 
 				//ドラッグ操作をスクロールビューに送る
 				UIDragScrollView udsv = item.GetComponent<UIDragScrollView>();

@@ -205,7 +205,7 @@ namespace ReinforceEngine
       var magni = 1f;
       var to = new Vector3(magni, magni, 1f);
       var makenGirlTween = LeanTween.scale(makenGirl.gameObject, to, 1f);
-      SoundController.PlaySE(Sound.SE.Kiran);
+      SoundController.PlaySE(Nordatro.Sound.SE.Kiran);
       // Chained delays from here: circle at 0.6s, label at 0.95s; the label coroutine then times
       // the triple effects, fade and squat from its own start.
       StartCoroutine(PlayAnimation(EffectType.MakenGirlCenter, 0.5f, () => { }));

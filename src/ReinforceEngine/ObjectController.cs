@@ -1,8 +1,6 @@
 namespace ReinforceEngine
 {
     using System.Collections;
-    using ReinforceEngine.Execute;
-    using UI.Deck;
     using UnityEngine;
     using Nordatro;
 

@@ -1,6 +1,5 @@
 namespace ReinforceEngine
 {
-    using Execute;
     using UnityEngine;
 
     /// <summary>

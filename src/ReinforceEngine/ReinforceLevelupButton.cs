@@ -1,7 +1,6 @@
 namespace ReinforceEngine
 {
     using System.Collections;
-    using ClientData;
     using Menu;
     using Model;
     using UnityEngine;

@@ -450,7 +450,7 @@ namespace ReinforceEngine
 		/// </summary>
 		/// <param name="weapon">Weapon.</param>
 		public IEnumerator UpdateFace(ClientWeapon weapon){
-			using (WeaponParts parts = new WeaponParts(weapon.userWeapon.weapon_id)) {
+			using (AssetLoad.WeaponParts parts = new AssetLoad.WeaponParts(weapon.userWeapon.weapon_id)) {
 				UITexture tex = faceObject.GetComponent<UITexture>();
 
 

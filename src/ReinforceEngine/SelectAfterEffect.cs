@@ -139,7 +139,7 @@ namespace ReinforceEngine
             this.weaponFace.enabled = false;
             this.weapon.enabled = false;
             // Textures are read inside the using block while the bundle is still open.
-            using (WeaponParts parts = new WeaponParts(Nordatro.SingletonMonoBehaviour<ReinforceMaker>.Instance.selectedWeapon.userWeapon.weapon_id))
+            using (AssetLoad.WeaponParts parts = new AssetLoad.WeaponParts(Nordatro.SingletonMonoBehaviour<ReinforceMaker>.Instance.selectedWeapon.userWeapon.weapon_id))
             {
                 yield return this.StartCoroutine(parts.LoadBundle());
                 faceTexture = parts.LoadTexture("stand_s1");

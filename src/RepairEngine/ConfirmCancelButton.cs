@@ -10,7 +10,7 @@ namespace RepairEngine
     {
         private void OnClick()
         {
-            SoundController.PlaySE(Sound.SE.TapBack, null, null);
+            SoundController.PlaySE(Nordatro.Sound.SE.TapBack, null, null);
 
             SingletonMonoBehaviour<RepairMaker>.Instance.LostConfirmEnable(false);
             SingletonMonoBehaviour<RepairMaker>.Instance.ConfirmEnable(false);

@@ -1,5 +1,6 @@
 using ShopEngine;
 using UnityEngine;
+using Nordatro;
 
 namespace RepairEngine
 {
@@ -15,7 +16,7 @@ namespace RepairEngine
 
         public void OnItemShop()
         {
-            ShopManager.SetType(Task.ShopType.Item);
+            ShopManager.SetType(ShopEngine.Task.ShopType.Item);
             Nordatro.SceneManager.TrySendEvent(Nordatro.SceneSendKey.Shop);
         }
 

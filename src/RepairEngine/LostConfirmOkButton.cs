@@ -30,7 +30,7 @@ namespace RepairEngine
             {
                 boxCollider.enabled = false;
                 effectReceiver.SetActive(true);
-                SoundController.PlaySE(Sound.SE.TapNext, null, null);
+                SoundController.PlaySE(Nordatro.Sound.SE.TapNext, null, null);
                 SpeedRepair();
             }
             else

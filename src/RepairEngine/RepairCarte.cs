@@ -6,7 +6,7 @@ namespace RepairEngine
     using System;
     using Nordatro;
     using Nordatro.UI;
-    using Maken.AssetLoad;
+    using AssetLoad;
     using Menu;
     using Model;
 
@@ -106,7 +106,7 @@ namespace RepairEngine
             {
                 // The parts object is disposed once the block ends, after the texture has been
                 // taken from it.
-                using (var parts = new WeaponParts(_weapon.userWeapon.weapon_id))
+                using (var parts = new AssetLoad.WeaponParts(_weapon.userWeapon.weapon_id))
                 {
                     yield return StartCoroutine(parts.LoadBundle());
                     // A unit at warning or danger HP shows the damaged art; any other unit shows
@@ -320,7 +320,7 @@ namespace RepairEngine
             var userWeaponId = dock.user_weapon.id;
 
             Notification.Add(dock.notification);
-            WeaponVoice.Play(weaponId, Sound.WeaponVoiceCondition.Action, false, 0, null, null);
+            Nordatro.WeaponVoice.Play(weaponId, (int)Nordatro.Sound.Voice.WeaponGirl.Hospital, false, 0, null, null);
 
             // Runs under the closed curtain, so the dock swap and the move to Top are hidden
             // behind it.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Nordatro;
 using Menu;
-using MenuModel;
 
 namespace RepairEngine
 {

@@ -1,5 +1,4 @@
 using LegacyNodeCanvas;
-using LegacyNodeCanvas.Task;
 using UnityEngine;
 using ConditionTask = LegacyNodeCanvas.ConditionTask;
 

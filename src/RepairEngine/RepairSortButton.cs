@@ -1,7 +1,6 @@
 using UnityEngine;
 using Menu;
 using Nordatro;
-using MenuModel;
 
 namespace RepairEngine
 {

@@ -1,4 +1,3 @@
-using Furikuri;
 using Nordatro;
 using Menu;
 using UnityEngine;

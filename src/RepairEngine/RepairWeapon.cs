@@ -2,9 +2,7 @@ using System;
 using Nordatro;
 using Menu;
 using UnityEngine;
-using Furikuri;
 using Model;
-using DataController;
 
 namespace RepairEngine
 {
@@ -68,7 +66,7 @@ namespace RepairEngine
 			Notification.Add (dock.notification);          
 			RepairDock repairDock = RepairMaker.Instance.repairDockList [RepairMaker.Instance.dockSequence];          
 			int weaponId = DeckManager.userWeapons [this.uniqueId].userWeapon.weapon_id;            
-			WeaponVoice.Play (weaponId, 29, false, 0);
+			Nordatro.WeaponVoice.Play (weaponId, 29, false, 0);
 		    Action action = () =>
 		    {
 		        StartCoroutine(repairDock.SetupRepair(dock.dock));

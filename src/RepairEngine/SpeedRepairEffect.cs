@@ -180,7 +180,7 @@ namespace RepairEngine
 
 			// Each bundle is disposed once its textures are loaded. The textures stay assigned and
 			// are released later in Destroy.
-			using (var parts = new WeaponParts(weaponId))
+			using (var parts = new AssetLoad.WeaponParts(weaponId))
 			{
 				yield return StartCoroutine(parts.LoadBundle());
 			

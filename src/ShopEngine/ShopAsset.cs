@@ -189,6 +189,146 @@ namespace ShopEngine
         }
 
         /// <summary>
+        /// 看板画像.
+        /// </summary>
+        private Dictionary<string, Texture2D> signboards = new Dictionary<string, Texture2D>();
+
+        /// <summary>
+        /// 背景.
+        /// </summary>
+        private Dictionary<string, Material> backgrounds = new Dictionary<string, Material>();
+
+        /// <summary>
+        /// 広告画像(URL毎の参照カウント).
+        /// </summary>
+        private Dictionary<string, ShopAdvertise> advertises = new Dictionary<string, ShopAdvertise>();
+
+        /// <summary>
+        /// 看板画像読み込み. Names already loaded are skipped.
+        /// </summary>
+        public IEnumerator LoadSignboard(string[] names)
+        {
+            using (var asset = new SignboardParts())
+            {
+                var load = asset.LoadBundle();
+                while (load.MoveNext())
+                {
+                    yield return null;
+                }
+
+                foreach (var name in names)
+                {
+                    if (signboards.ContainsKey(name))
+                    {
+                        continue;
+                    }
+                    var loadTex = asset.LoadTextureAsync(name);
+                    while (loadTex.MoveNext())
+                    {
+                        yield return null;
+                    }
+                    signboards[name] = loadTex.Current;
+                }
+            }
+        }
+
+        public Texture2D GetSignboard(string name)
+        {
+            return signboards.ContainsKey(name) ? signboards[name] : null;
+        }
+
+        /// <summary>
+        /// 背景読み込み. A name already loaded is skipped.
+        /// </summary>
+        public IEnumerator LoadBackground(string name)
+        {
+            if (backgrounds.ContainsKey(name))
+            {
+                yield break;
+            }
+            using (var asset = new BackgroundParts(0))
+            {
+                var load = asset.LoadBundle();
+                while (load.MoveNext())
+                {
+                    yield return null;
+                }
+
+                var loadMat = asset.LoadYCgACoAsync(name);
+                while (loadMat.MoveNext())
+                {
+                    yield return null;
+                }
+                backgrounds[name] = loadMat.Current;
+            }
+        }
+
+        public Material GetBackground(string name)
+        {
+            return backgrounds.ContainsKey(name) ? backgrounds[name] : null;
+        }
+
+        /// <summary>
+        /// 広告画像読み込み. Each call retains the image once; the first one starts the download.
+        /// </summary>
+        public void LoadAdvertiseEnqueue(string url)
+        {
+            if (string.IsNullOrEmpty(url))
+            {
+                return;
+            }
+            ShopAdvertise advertise;
+            if (!advertises.TryGetValue(url, out advertise))
+            {
+                advertise = new ShopAdvertise();
+                advertises.Add(url, advertise);
+            }
+            if (advertise.image == null)
+            {
+                advertise.image = Downloader.TextureLoad(url, 3, () => { });
+            }
+            advertise.retain();
+        }
+
+        /// <summary>
+        /// 広告画像解放. The image is released once nothing retains it.
+        /// </summary>
+        public void ReleaseAdvertiseEnqueue(string url)
+        {
+            ShopAdvertise advertise;
+            if (!string.IsNullOrEmpty(url) && advertises.TryGetValue(url, out advertise))
+            {
+                advertise.release();
+            }
+        }
+
+        /// <summary>
+        /// 広告画像取得. Null until the download has finished.
+        /// </summary>
+        public Texture2D GetAdvertise(string url)
+        {
+            ShopAdvertise advertise;
+            if (string.IsNullOrEmpty(url) || !advertises.TryGetValue(url, out advertise))
+            {
+                return null;
+            }
+            var image = advertise.image as RMakenImage;
+            return (image != null && image.complete) ? image.texture : null;
+        }
+
+        /// <summary>
+        /// 残広告データ削除.
+        /// </summary>
+        public void UnloadAdvertise()
+        {
+            foreach (var item in advertises)
+            {
+                item.Value.clear();
+            }
+            advertises.Clear();
+        }
+
+        /// <summary>
         /// アセットデータを破棄.
         /// </summary>
         public void Clear()
@@ -214,6 +354,18 @@ namespace ShopEngine
 
             weaponAssets.Clear();
             weaponTextures.Clear();
+
+            foreach (var item in signboards)
+            {
+                Unloader.Texture(item.Value);
+            }
+            foreach (var item in backgrounds)
+            {
+                Unloader.Material(item.Value);
+            }
+            signboards.Clear();
+            backgrounds.Clear();
+            UnloadAdvertise();
         }
     }
 }

@@ -23,6 +23,49 @@ namespace ShopEngine
 
 		public bool IsCutinRily { get; set; }
 
+		/// <summary>
+		/// The shops of the portal (GetShops); null until the portal has loaded them.
+		/// </summary>
+		public Shop[] Shops { get; private set; }
+
+		/// <summary>
+		/// Id of the shop picked on the portal.
+		/// </summary>
+		public int ShopId { get; set; }
+
+		private Dictionary<int, int> itemQuantities = new Dictionary<int, int>();
+
+		public void SetShopList(ShopList list)
+		{
+			Shops = list.shops;
+			itemQuantities.Clear();
+			if (list.event_item_quantities != null)
+			{
+				foreach (var item in list.event_item_quantities)
+				{
+					itemQuantities[item.item_id] = item.quantity;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The user's quantity of an event item sent with the shop list (0 when not sent).
+		/// </summary>
+		public int ItemQuantity(int itemId)
+		{
+			return itemQuantities.ContainsKey(itemId) ? itemQuantities[itemId] : 0;
+		}
+
+		/// <summary>
+		/// Forgets the shop list and the picked shop before the portal loads again.
+		/// </summary>
+		public void ResetShop()
+		{
+			Shops = null;
+			ShopId = 0;
+			itemQuantities.Clear();
+		}
+
 		public void SetShopItem(ShopItem[] shopItems)
 		{
 			// ToDictionary throws on a duplicate ItemId, so the server list must carry unique ids.

@@ -19,6 +19,11 @@ namespace ShopEngine
 		public bool IsItem { get { return owner.currentStateName == "Item"; } }
 		public bool IsMedal { get { return owner.currentStateName == "Medal"; } }
 
+		/// <summary>
+		/// Set once the portal (shop list) has been shown.
+		/// </summary>
+		public bool OpenedPortal { get; set; }
+
 		public void SendEvent(SendKey key)
 		{
 			// The enum name is the event string, matched by ConditionEvent.

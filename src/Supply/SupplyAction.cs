@@ -39,7 +39,7 @@ namespace Supply
             if (!SupplyManager.HasInstance)
             {
                 SceneFront.TryShowLoading(true, true);
-                var load = SceneManager.LoadSceneAsync("Supply", LoadSceneMode.Additive);
+                var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Supply", LoadSceneMode.Additive);
                 while (!load.isDone) yield return null;
             }
 

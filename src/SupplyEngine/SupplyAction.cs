@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using LegacyNodeCanvas;
-using LegacyScriptActions;
 
 using AssetLoad;
 

@@ -55,7 +55,7 @@ namespace SupplyEngine
             {
                 if(isActive)
                 {
-                    SoundController.PlaySE(Sound.SE.TapBack);
+                    SoundController.PlaySE(Nordatro.Sound.SE.TapBack);
                 }
                 equipExcept.OnCheck();
             }
@@ -76,12 +76,12 @@ namespace SupplyEngine
 
             if(isActive)
             {
-                SoundController.PlaySE(Sound.SE.TapBack);
+                SoundController.PlaySE(Nordatro.Sound.SE.TapBack);
                 sprite.sprite2D = btnCheckAllActive;
             }
             else
             {
-                SoundController.PlaySE(Sound.SE.TapNext);
+                SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
                 sprite.sprite2D = btnCheckAll;
             }
 		}

@@ -64,7 +64,7 @@ namespace SupplyEngine
             yield return new WaitForSeconds(wait);
             newObj.SetActive(true);
 
-            SoundController.PlaySE (Sound.SE.Recovery);
+            SoundController.PlaySE (Nordatro.Sound.SE.Recovery);
 
             UIUnityRenderer renderer = newObj.AddComponent<UIUnityRenderer>();
             renderer.depth = 100;
@@ -141,7 +141,7 @@ namespace SupplyEngine
 
             if(GameData.VolumeVoice > 0 && standardWeapon.IsLost == false)
             {
-                WeaponVoice.Play(standardWeapon.userWeapon.weapon_id, VoiceType.HUNTING, true);
+                Nordatro.WeaponVoice.Play(standardWeapon.userWeapon.weapon_id, (int)Nordatro.Sound.Voice.WeaponGirl.Charge, true);
             }
 
             foreach(Model.UserWeapon userWeapon in result.user_weapons)

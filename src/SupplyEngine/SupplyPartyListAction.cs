@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using Model;
+using Nordatro;
 
 namespace SupplyEngine
 {

@@ -145,7 +145,7 @@ namespace TitleEngine
 			TouchReceive touch = TitleScene.Title.Touch;
 			touch.SetActive(true);
 
-			SoundController.PlayBGM(Sound.BGM.Title);
+			SoundController.PlayBGM(Nordatro.Sound.BGM.Title);
 			TitleScene.Title.Background.SetActive(true);
 			TitleScene.Title.Background.ShowFade();
 			// Clears any touch made before this point so it cannot skip the magic circle.

@@ -1,6 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using Nordatro;
 using Menu;
 using Model;
@@ -18,9 +18,9 @@ namespace TitleEngine
 		protected override void OnExecute()
 		{
 			// Clears names from earlier runs; only one of the branches below sets EpilogueName.
-			Menu.UserManager.ScenarioType = ScenarioType.Epilogue;
-			Menu.UserManager.PrologueName = null;
-			Menu.UserManager.EpilogueName = null;
+			Menu.MenuManager.scenarioType = ScenarioType.Epilogue;
+			Menu.MenuManager.prologueId = null;
+			Menu.MenuManager.epilogueId = null;
 
 			// When an id is set, the scenario plays only if that story or comic is finished; with
 			// no id it always plays.
@@ -28,26 +28,26 @@ namespace TitleEngine
 			{
 				if (StoryData.GetStoryState(StoryId) == StoryData.State.Finished)
 				{
-					Menu.UserManager.EpilogueName = ScenarioStory;
+					Menu.MenuManager.epilogueId = ScenarioStory;
 				}
 			}
 			else if (0 < ComicId && !string.IsNullOrEmpty(ScenarioComic))
 			{
 				if (StoryData.GetComicState(ComicId) == StoryData.State.Finished)
 				{
-					Menu.UserManager.EpilogueName = ScenarioComic;
+					Menu.MenuManager.epilogueId = ScenarioComic;
 				}
 			}
 			else if (!string.IsNullOrEmpty(ScenarioStory))
 			{
-				Menu.UserManager.EpilogueName = ScenarioStory;
+				Menu.MenuManager.epilogueId = ScenarioStory;
 			}
 			else if (!string.IsNullOrEmpty(ScenarioComic))
 			{
-				Menu.UserManager.EpilogueName = ScenarioComic;
+				Menu.MenuManager.epilogueId = ScenarioComic;
 			}
 
-			if (!string.IsNullOrEmpty(Menu.UserManager.EpilogueName))
+			if (!string.IsNullOrEmpty(Menu.MenuManager.epilogueId))
 			{
 				// Loading the scenario scene leaves the title flow; EndAction runs only when
 				// nothing is to play.

@@ -71,7 +71,7 @@ namespace TitleEngine {
             TitleScene.Title.CompanyLogo.SetActive(false);
 
             // タイトルBGM再生
-            SoundController.PlayBGM(Sound.BGM.Title);
+            SoundController.PlayBGM(Nordatro.Sound.BGM.Title);
 
             TitleScene.Title.MagicCircle.SetActive(true);
             // The game logo appears only after the magic circle reaches its loop.

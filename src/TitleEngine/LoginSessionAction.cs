@@ -68,7 +68,7 @@ namespace TitleEngine
             {
                 TitleScene.Title.DeviceChangeFinish.Setup(Nordatro.PersonalData.UserCode);
                 TitleScene.Title.DeviceChangeFinish.gameObject.SetActive(true);
-                SingletonMonoBehaviour<TitleScene>.Instance.DeviceChange.ReceiverEnable(true);
+                Nordatro.SingletonMonoBehaviour<TitleScene>.Instance.DeviceChange.ReceiverEnable(true);
             }
             else
             {

@@ -1,4 +1,3 @@
-using Maken.Character.Profile;
 using Menu;
 using Model;
 

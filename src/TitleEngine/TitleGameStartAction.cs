@@ -18,11 +18,11 @@ namespace TitleEngine
             // Only tutees get the device-change start button enabled.
             if (Nordatro.GameData.IsTutee)
             {
-                SingletonMonoBehaviour<TitleScene>.Instance.DeviceChange.StartButtonEnable(true);
+                Nordatro.SingletonMonoBehaviour<TitleScene>.Instance.DeviceChange.StartButtonEnable(true);
             }
             else
             {
-                SingletonMonoBehaviour<TitleScene>.Instance.DeviceChange.StartButtonEnable(false);
+                Nordatro.SingletonMonoBehaviour<TitleScene>.Instance.DeviceChange.StartButtonEnable(false);
             }
         }
     }

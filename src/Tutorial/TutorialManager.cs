@@ -1,7 +1,7 @@
 using Nordatro;
 using Menu;
 using UnityEngine;
-using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 namespace Tutorial
 {
@@ -104,8 +104,8 @@ namespace Tutorial
 
         private void SetBattleScenario()
         {
-            UserManager.PrologueName = "tutorial_002_nolog";
-            UserManager.EpilogueName = "tutorial_003_nolog";
+            MenuManager.prologueId = "tutorial_002_nolog";
+            MenuManager.epilogueId = "tutorial_003_nolog";
         }
 
         /// <summary>
@@ -233,16 +233,16 @@ namespace Tutorial
 
         private void ScenarioSideA()
         {
-            UserManager.ScenarioType = ScenarioType.Epilogue;
-            UserManager.EpilogueName = "tutorial_001_a";
+            MenuManager.scenarioType = ScenarioType.Epilogue;
+            MenuManager.epilogueId = "tutorial_001_a";
             SceneFront.TryShowLoading(true, true);
             SceneManager.LoadScene("Utage");
         }
 
         private void ScenarioSideB()
         {
-            UserManager.ScenarioType = ScenarioType.Epilogue;
-            UserManager.EpilogueName = "tutorial_001_b";
+            MenuManager.scenarioType = ScenarioType.Epilogue;
+            MenuManager.epilogueId = "tutorial_001_b";
             SceneFront.TryShowLoading(true, true);
             SceneManager.LoadScene("Utage");
         }
@@ -267,14 +267,14 @@ namespace Tutorial
         private void BattleSlide()
         {
             SetBattleScenario();
-            UserManager.ScenarioType = ScenarioType.Prologue;
+            MenuManager.scenarioType = ScenarioType.Prologue;
             SceneManager.LoadScene("Utage");
         }
 
         private void HomeSlide()
         {
             SetBattleScenario();
-            UserManager.ScenarioType = ScenarioType.Epilogue;
+            MenuManager.scenarioType = ScenarioType.Epilogue;
             SceneFront.TryShowLoading(true, true);
             SceneManager.LoadScene("Utage");
         }

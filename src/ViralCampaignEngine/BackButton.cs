@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using StatusEngine;
 using Data = Nordatro.Data;
-using Global.Text;
-using Global.ConstantData;
-using Global.Enum;
 using Nordatro;
 
 namespace ViralCampaignEngine{

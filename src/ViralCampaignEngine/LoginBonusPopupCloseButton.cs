@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data = Nordatro.Data;
-using Global.Text;
 using Nordatro;
 
 namespace ViralCampaignEngine{

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using LegacyNodeCanvas;
 using LegacyNodeCanvas.Tasks.Actions;
-using SensorToy;
 using ViralCampaignEngine;
 using Global.UI;
 

@@ -33,7 +33,7 @@ namespace ViralCampaignEngine
 			MenuManager.prologueId = null;
 			MenuManager.epilogueId = this.sheetName;
 			UserManager.IsStoryReturn = true;
-			SceneFront.TryShowLoading (isQuick:true, isDelay:true);
+			SceneFront.TryShowLoading (true);
 			Application.LoadLevel("Utage");
 			// Runs after LoadLevel is called; the scene change happens later, so this still
 			// executes.

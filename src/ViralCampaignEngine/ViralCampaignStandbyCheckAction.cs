@@ -2,7 +2,6 @@ using Nordatro;
 using UnityEngine;
 using LegacyNodeCanvas;
 using LegacyNodeCanvas.Tasks.Actions;
-using SensorToy;
 using ViralCampaignEngine;
 using Global.UI;
 

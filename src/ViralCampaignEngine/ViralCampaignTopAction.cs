@@ -3,10 +3,8 @@ using System;
 using UnityEngine;
 using LegacyNodeCanvas;
 using LegacyNodeCanvas.Tasks.Actions;
-using SensorToy;
 using ViralCampaignEngine;
 using Global.UI;
-using Global.ConstantData;
 
 namespace ViralCampaignEngine
 {

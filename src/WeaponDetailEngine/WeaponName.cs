@@ -29,7 +29,7 @@ namespace WeaponDetailEngine
             weaponIcon.SetNativeSize();
             elementIcon.sprite = Nordatro.UI.IconAtlas.ElementIcon(weapon.element_id);
             elementIcon.SetNativeSize();
-            rarityIcon.sprite = Nordatro.UI.IconAtlas.RarityDetailIcon(weapon.rarity);
+            rarityIcon.sprite = Nordatro.UI.IconAtlas.RarityDetailIcon(weapon.rarity_code);
             rarityIcon.SetNativeSize();
             nameText.text = weapon.name;
         }

@@ -11,7 +11,7 @@ namespace WeaponStatus
 	/// Holds the detail screen's loaded art; every texture it keeps is released only by Clear,
 	/// except the guide face, which UnloadRidy also frees.
 	/// </summary>
-	public class StatusAsset
+	public partial class StatusAsset
 	{
 		Material background;
 		Texture2D ridyImage;
@@ -196,6 +196,7 @@ namespace WeaponStatus
 			background = null;
 			ridyImage = null;
 			statusAtlas = null;
+			ClearMateria();
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace WeaponStatus
 	/// <summary>
 	/// The weapon being shown plus its lower-rarity forms, highest rarity first.
 	/// </summary>
-	public class StatusData
+	public partial class StatusData
 	{
 		public UserWeapon UserWeapon
 		{
@@ -70,6 +70,7 @@ namespace WeaponStatus
 		{
 			UserWeapon = null;
 			Weapons = null;
+			ClearMateria();
 		}
 	}
 }

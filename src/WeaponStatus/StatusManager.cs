@@ -16,8 +16,10 @@ namespace WeaponStatus
 		[SerializeField, Space(10)] FSMOwner owner;
 		[SerializeField] Camera uiCamera;
 		[SerializeField] WeaponStatus.UI.UICanvas uiCanvas;
+		[SerializeField] StatusFSM state;
 
 		StatusData statusData = new StatusData();
+		System.Action onClose;
 		StatusAsset statusAsset = new StatusAsset();
 
 		/// <summary>
@@ -57,6 +59,13 @@ namespace WeaponStatus
 		{
 			get { return Instance.uiCanvas; }
 		}
+		/// <summary>
+		/// The screen's NodeCanvas state machine: its blackboard values and events.
+		/// </summary>
+		public static StatusFSM State
+		{
+			get { return Instance.state; }
+		}
 		public static StatusData Data
 		{
 			get{ return Instance.statusData; }
@@ -70,16 +79,37 @@ namespace WeaponStatus
 		/// Sets the data before raising isActive, so anything watching IsActive already sees the
 		/// chosen weapon.
 		/// </summary>
-		public static void Show(Model.UserWeapon userWeapon)
+		public static void Show(Model.UserWeapon userWeapon, System.Action onClose = null)
 		{
 			Data.SetUserWeapon (userWeapon);
 
+			Instance.onClose = onClose;
 			Instance.isActive = true;
 		}
 
+		/// <summary>
+		/// Shows a weapon that the player need not own, as a preview without status values.
+		/// </summary>
+		public static void Show(Model.Weapon weapon, System.Action onClose = null)
+		{
+			Data.SetWeapon (weapon);
+
+			Instance.onClose = onClose;
+			Instance.isActive = true;
+		}
+
+		/// <summary>
+		/// Lowers isActive, then runs the callback given to Show, once.
+		/// </summary>
 		public static void Close()
 		{
 			Instance.isActive = false;
+
+			var action = Instance.onClose;
+			Instance.onClose = null;
+			if (action != null) {
+				action ();
+			}
 		}
 
 		/// <summary>

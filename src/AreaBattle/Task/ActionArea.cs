@@ -1,4 +1,3 @@
-using DecisionTree.Core;
 using UnityEngine;
 
 namespace AreaBattle.Task {

@@ -2,7 +2,6 @@ using DG.Tweening;
 using Global.UI;
 using LogChatEngine;
 using Nordatro;
-using Maken.Content;
 using Menu;
 using Model;
 using System.Collections;

@@ -1,6 +1,5 @@
 using Global;
 using Nordatro;
-using Maken.Content;
 using Model;
 
 namespace AreaBattle.Task

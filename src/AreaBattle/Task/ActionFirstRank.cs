@@ -1,6 +1,6 @@
 using Global.UI;
 using Nordatro;
-using Maken.Content;
+using Sound = Nordatro.Sound;
 using Model;
 using System.Collections;
 

@@ -2,13 +2,14 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using P31RestKit;
 
 using Model;
 using AreaBattle.UI;
 using Global.UI;
 
 using Nordatro;
+
+using Sound = Nordatro.Sound;
 
 /// <summary>
 /// マッチアクション

@@ -3,6 +3,7 @@ using System.Collections;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using Model;
 
 namespace AreaBattle.Task

@@ -1,6 +1,7 @@
 using AreaBattle.Task;
 using Global.UI;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using Menu;
 using Model;
 using StatusEngine;

@@ -25,7 +25,7 @@ namespace AreaBattle.UI
             gameObject.SetActive(value);
         }
 
-        public void Setup(Item item)
+        public void Setup(Model.Item item)
         {
             ItemId = item.id;
             valueText.text = item.condition_effect_percentage.ToString();

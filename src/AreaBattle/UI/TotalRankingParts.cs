@@ -8,6 +8,7 @@ using Model;
 using StatusEngine;
 using System.Collections;
 using UnityEngine;
+using Material = UnityEngine.Material;
 using UnityEngine.UI;
 
 namespace AreaBattle.UI

@@ -117,7 +117,7 @@ namespace BattleEngine.UI
 		public void KillFade(System.Action onComplete)
 		{
 			Transform t = transform;
-			Sequence innerSequence = DOTween.Sequence()
+			DG.Tweening.Sequence innerSequence = DOTween.Sequence()
 				.Append(t.DOScale(new Vector3(1.2f, 0.7f, 1f), 0.1f))
 				.Append(t.DOScale(new Vector3(0f, 2f, 1f), 1.5f));
 			TweenerCore<Color, Color, ColorOptions> colorTween = DOTween.To(
@@ -126,7 +126,7 @@ namespace BattleEngine.UI
 				new Color(0.5f, 0.5f, 0.5f, 0f), 
 				1.0f);
 			
-			Sequence sequence = DOTween.Sequence();
+			DG.Tweening.Sequence sequence = DOTween.Sequence();
 			sequence.Append(innerSequence);
 			sequence.Join(t.DOShakePosition(2f, 20f, 300, 90f));
 			// The fade to transparent starts 0.5 seconds in and lasts one second, so it ends

@@ -1,7 +1,6 @@
 namespace BattleEngine.UI
 {
 	using UnityEngine;
-	using BattleEngine.State;
 	
 	/// <summary>
 	/// Scene registry that exposes the serialized battle components to other systems through
@@ -27,6 +26,7 @@ namespace BattleEngine.UI
 		[SerializeField] BattleRoute battleRoute;
 		[SerializeField] BoostCutin boostCutin;
 		[SerializeField] MultiBattle battleMulti;
+		[SerializeField] MultiBattle battleHelp;
 
 		[SerializeField] ActionName actionName;
 		[SerializeField] BlazeEffect blazeEffect;
@@ -53,6 +53,7 @@ namespace BattleEngine.UI
 		public BattleRoute Route { get { return battleRoute; }}
 		public BoostCutin BoostCutin { get { return boostCutin; }}
 		public MultiBattle Multi { get { return battleMulti; }}
+		public MultiBattle Help { get { return battleHelp; }}
 
 		public ActionName ActionName { get { return actionName; }}
 		public BlazeEffect BlazeEffect { get { return blazeEffect; }}

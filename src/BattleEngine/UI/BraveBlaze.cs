@@ -1,6 +1,7 @@
 namespace BattleEngine.UI
 {
     using Nordatro;
+    using Sound = Nordatro.Sound;
     using System.Collections;
     using UnityEngine;
 

@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using Nordatro.Sound;
 
 namespace BattleEngine.UI

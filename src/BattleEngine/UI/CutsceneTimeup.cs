@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using Nordatro.Sound;
 
 namespace BattleEngine.UI

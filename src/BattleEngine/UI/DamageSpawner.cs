@@ -61,7 +61,7 @@ namespace BattleEngine.UI
             label.color = new Color(1f, 1f, 1f, 0f);
             const float Time = 0.8f;
 
-            Sequence seq = DOTween.Sequence();
+            DG.Tweening.Sequence seq = DOTween.Sequence();
             seq.Append(label.DOFade(1f, Time).SetEase(Nordatro.Curve.SpawnAlphaEase));
             // Rises 20 units from the spawn height, e.g. pos.y 100 ends at 120.
             seq.Join(trans.DOLocalMoveY(pos.y + 20f, Time).SetEase(Nordatro.Curve.SpawnMoveEase));
@@ -186,7 +186,7 @@ namespace BattleEngine.UI
             label.color = new Color(1f, 1f, 1f, 0f);
             const float Time = 0.8f;
 
-            Sequence seq = DOTween.Sequence();
+            DG.Tweening.Sequence seq = DOTween.Sequence();
             seq.Append(label.DOFade(1f, Time).SetEase(Nordatro.Curve.SpawnAlphaEase));
             // Unlike the miss label, this rise has no custom ease.
             seq.Join(trans.DOLocalMoveY(pos.y + 20f, Time));

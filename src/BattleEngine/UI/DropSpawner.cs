@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using PathologicalGames;
 using DG.Tweening;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace BattleEngine.UI
 {
@@ -140,7 +141,7 @@ namespace BattleEngine.UI
             float max = Mathf.Min(_transform.rect.xMax, trans.localPosition.x + range);
             float posX = Random.Range(min, max);
 
-            Sequence sequence = DOTween.Sequence();
+            DG.Tweening.Sequence sequence = DOTween.Sequence();
             sequence.Append(image.DOFade(1f, 0.2f));
             sequence.Join(trans.DOLocalMoveY(0f, 1f).SetEase(Curve.DropBoundEase));
             sequence.Join(trans.DOLocalMoveX(posX, 1f));

@@ -37,6 +37,22 @@ namespace BattleEngine.UI
         }
 
 
+        /// <summary>
+        /// Spawns an effect on the player that despawns by itself when it has played.
+        /// </summary>
+        public EffectController Spawn(int id, Player player)
+        {
+            return Spawn(id, player, true);
+        }
+
+        /// <summary>
+        /// Spawns an effect on the enemy that despawns by itself when it has played.
+        /// </summary>
+        public EffectController Spawn(int id, Enemy enemy)
+        {
+            return Spawn(id, enemy, true);
+        }
+
         public EffectController Spawn(int id, Enemy enemy, bool autoDespawn)
         {
             EffectController effect = pool.Spawn(id);

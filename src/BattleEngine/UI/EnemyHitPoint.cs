@@ -34,7 +34,7 @@ namespace BattleEngine.UI
     private Vector3 guardTopPos;
     private Vector3 guardBottomPos;
 
-    private Sequence flameTween;
+    private DG.Tweening.Sequence flameTween;
 
     private EnemyStatus enemyStatus;
 

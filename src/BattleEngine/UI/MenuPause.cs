@@ -1,4 +1,5 @@
 using Nordatro;
+using Sound = Nordatro.Sound;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,7 +44,7 @@ namespace BattleEngine.UI {
 			pupup.alpha  = 0;
 			pupup.transform.localScale = Vector3.one * 0.9f;
 
-			Sequence seq = DOTween.Sequence();
+			DG.Tweening.Sequence seq = DOTween.Sequence();
 			seq.Append( pupup.DOFade( 1, 0.1f ) );
 			seq.Join( pupup.transform.DOScale( Vector3.one, 0.1f ) );
 			seq.OnComplete( () => { onComplete(); } );
@@ -52,7 +53,7 @@ namespace BattleEngine.UI {
 			seq.SetUpdate(true);
 		}
 		public void HideTween( Action onComplete ) {
-			Sequence seq = DOTween.Sequence();
+			DG.Tweening.Sequence seq = DOTween.Sequence();
 			seq.Append( pupup.DOFade( 0, 0.1f ) );
 			// Appended, not joined, so the fade ends before the shrink starts, about 0.2 seconds
 			// in all.

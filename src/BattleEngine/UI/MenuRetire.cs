@@ -1,4 +1,5 @@
 using Nordatro;
+using Sound = Nordatro.Sound;
 using DG.Tweening;
 using UnityEngine;
 using System.Linq;
@@ -25,7 +26,7 @@ namespace BattleEngine.UI {
 			popup.alpha = 0;
 			popup.transform.localScale = Vector3.one * 0.9f;
 
-			Sequence seq = DOTween.Sequence();
+			DG.Tweening.Sequence seq = DOTween.Sequence();
 			seq.Append( popup.DOFade( 1, 0.1f ) );
 			seq.Join( popup.transform.DOScale( Vector3.one, 0.1f ) );
 			seq.OnComplete( () => { onComplete(); });
@@ -33,7 +34,7 @@ namespace BattleEngine.UI {
 			seq.SetUpdate(true);
 		}
 		public void HideTween( Action onComplete ) {
-			Sequence seq = DOTween.Sequence();
+			DG.Tweening.Sequence seq = DOTween.Sequence();
 			seq.Append( popup.DOFade( 0, 0.1f ) );
 			seq.Join( popup.transform.DOScale( Vector3.one * 0.9f, 0.1f ) );
 			seq.OnComplete( () => { onComplete(); } );

@@ -1,6 +1,7 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,6 +2,7 @@ namespace BattleEngine.UI
 {
     using DG.Tweening;
     using Nordatro;
+    using Sound = Nordatro.Sound;
     using System.Collections;
     using UnityEngine;
     using UnityEngine.UI;

@@ -1,4 +1,5 @@
 using Nordatro;
+using Sound = Nordatro.Sound;
 using System;
 using System.Collections;
 using UnityEngine;

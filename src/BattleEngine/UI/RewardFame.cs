@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace BattleEngine.UI
 {

@@ -65,7 +65,7 @@ namespace BattleEngine.UI
             Color white = new Color(1f, 1f, 1f, 1f);
             Color gray  = new Color(0.5f, 0.5f, 0.5f, 1f);
 
-            Sequence rotate = DOTween.Sequence();
+            DG.Tweening.Sequence rotate = DOTween.Sequence();
 
             // The flash is chosen by which icon Setup activated, so ShowTween must run after
             // Setup.
@@ -81,7 +81,7 @@ namespace BattleEngine.UI
                 rotate.Append(this.jobIcon.DOColor(gray, 0.15f));
             }
 
-            Sequence unit = DOTween.Sequence();
+            DG.Tweening.Sequence unit = DOTween.Sequence();
 
             unit.Append(this.canvasGroup.DOFade(1f, 0.3f));
             // The flash starts 0.2 seconds in, overlapping the 0.3-second fade.

@@ -5,6 +5,7 @@ namespace BattleEngine.UI
     using UnityEngine.UI;
     using DG.Tweening;
     using Nordatro;
+    using Sound = Nordatro.Sound;
 
     /// <summary>
     /// 報酬のルビー.

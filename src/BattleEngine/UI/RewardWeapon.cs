@@ -102,7 +102,7 @@ namespace BattleEngine.UI
         /// </summary>
         public IEnumerator Play()
         {
-            Sequence sequence = null;
+            DG.Tweening.Sequence sequence = null;
 
             for (int i = 0; i < this.units.Count; ++i)
             {

@@ -57,13 +57,13 @@ namespace BattleEngine.UI
             Color white = new Color(1f, 1f, 1f, 1f);
             Color gray  = new Color(0.5f, 0.5f, 0.5f, 1f);
 
-            Sequence rotate = DOTween.Sequence();
+            DG.Tweening.Sequence rotate = DOTween.Sequence();
 
             rotate.Append(this.image.DOColor(white, 0.15f));
             rotate.Append(this.image.DOColor(gray, 0.15f));
             rotate.Append(this.ribbon.transform.DOScale(Vector3.one * 0.8f, 0.2f).SetEase(Ease.OutBack));
 
-            Sequence unit = DOTween.Sequence();
+            DG.Tweening.Sequence unit = DOTween.Sequence();
 
             unit.Append(this.canvasGroup.DOFade(1f, 0.3f));
             // The flash and ribbon pop start 0.2 seconds in, overlapping the fade. The whole unit

@@ -2,6 +2,7 @@ namespace BattleEngine.UI
 {
     using UnityEngine;
     using Nordatro;
+    using Sound = Nordatro.Sound;
 
     public class RouteAttention : MonoBehaviour
     {

@@ -82,7 +82,7 @@ namespace BattleEngine.UI
 
             Tweener blaze = this.blazeBase.DOAnchorPos(new Vector2(-80, this.blazeBase.anchoredPosition.y), 0.25f / 0.375f).SetEase(Ease.InQuad);
 
-            Sequence sequence = DOTween.Sequence();
+            DG.Tweening.Sequence sequence = DOTween.Sequence();
 
             sequence.Insert(0f,     party);
             // The HP slide starts after the party and header moves end, at about 0.667 seconds,

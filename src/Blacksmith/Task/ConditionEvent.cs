@@ -1,6 +1,5 @@
 using ParadoxNotion;
 using NodeCanvas.Framework;
-using NodeCanvas.Framework.Task;
 
 namespace Blacksmith.Task {
 	/// <summary>

@@ -56,7 +56,7 @@ namespace Blacksmith.UI
 		[SerializeField]
 		private Global.UI.ButtonEvent submitButton;
 		[SerializeField]
-		private Material grayscale;
+		private UnityEngine.Material grayscale;
 		private int nextLevel;
 		private int limitLevel;
 

@@ -24,13 +24,13 @@ namespace CollectionEngine.Task
             // Loading runs only while the user data is null, so going back to a book that is
             // already loaded goes straight to waiting for IsEnable.
             if( CollectionType.Weapon == type
-                && null == CollectionScene.Manager.UserWeapons )
+                && ( null == CollectionScene.Manager.UserWeapons || null == CollectionScene.Data.UserWeapons ) )
             {
                 // 武器の読み込み
                 loading = WeaponLoading();
             }
             if( CollectionType.Job == type
-                && null == CollectionScene.Manager.UserJobs )
+                && ( null == CollectionScene.Manager.UserJobs || null == CollectionScene.Data.UserJobs ) )
             {
                 // ジョブの読み込み
                 loading = JobLoad();
@@ -81,6 +81,7 @@ namespace CollectionEngine.Task
                 (data) => { userWeapons = data.user_weapons; } );
             while( null == userWeapons ) yield return null;
             CollectionScene.Manager.SetUserWeapon(userWeapons);
+            CollectionScene.Data.SetUserWeapon(userWeapons);
 
             // メニュー用アトラス読み込みの待機
             var load = CollectionScene.Manager.LoadMenuAtlas();
@@ -104,6 +105,7 @@ namespace CollectionEngine.Task
                 yield return null;
 
             CollectionScene.Manager.SetUserJobs(userJobs);
+            CollectionScene.Data.SetUserJobs(userJobs);
 
             var load = CollectionScene.Manager.LoadMenuAtlas();
             while (load.MoveNext())

@@ -22,6 +22,8 @@ namespace CollectionEngine.Task
             CollectionScene.UI.JobMenu.SetActive(false);
 
             CollectionScene.Manager.Clear();
+            CollectionScene.Data.Clear();
+            CollectionScene.Asset.Clear();
         }
 
         protected override void OnUpdate()

@@ -9,7 +9,7 @@ namespace CollectionEngine.UI
 		[SerializeField] UIDraggableCamera draggable;
 		[SerializeField] UIGrid grid;
 
-		public JobFilter jobFilter;
+		public JobFilterType jobFilter;
 
 		Dictionary<int, JobParts> jobParts = new Dictionary<int, JobParts>();
 
@@ -58,7 +58,7 @@ namespace CollectionEngine.UI
 		{
 			foreach (Transform child in grid.transform) Destroy(child.gameObject);
 			jobParts.Clear();
-			jobFilter = JobFilter.ALL;
+			jobFilter = JobFilterType.ALL;
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace CollectionEngine.UI
 			return row;
 		}
 
-		public void SetSortFilter(SortType type, JobFilter filter)
+		public void SetSortFilter(SortType type, JobFilterType filter)
 		{
 			draggable.transform.localPosition = Vector3.zero;
 
@@ -105,29 +105,29 @@ namespace CollectionEngine.UI
 		/// Maps a filter to an element or weapon type code; ALL leaves both zero and shows every
 		/// tile.
 		/// </summary>
-		void SetFilter(JobFilter filter)
+		void SetFilter(JobFilterType filter)
 		{
 			var element = 0;
 			var weapon = 0;
 			switch (filter)
 			{
-				case JobFilter.ElementBright: element = 4; break;
-				case JobFilter.ElementDark: element = 5; break;
-				case JobFilter.ElementFire: element = 1; break;
-				case JobFilter.ElementWater: element = 2; break;
-				case JobFilter.ElementWind: element = 3; break;
-				case JobFilter.TypeAxe: weapon = 7; break;
-				case JobFilter.TypeBallista: weapon = 6; break;
-				case JobFilter.TypeBowgun: weapon = 5; break;
-				case JobFilter.TypeFist: weapon = 10; break;
-				case JobFilter.TypeGrimoire: weapon = 11; break;
-				case JobFilter.TypeKatana: weapon = 3; break;
-				case JobFilter.TypeLongSword: weapon = 2; break;
-				case JobFilter.TypeScythe: weapon = 12; break;
-				case JobFilter.TypeSpear: weapon = 8; break;
-				case JobFilter.TypeStaff: weapon = 4; break;
-				case JobFilter.TypeSword: weapon = 1; break;
-				case JobFilter.TypeThrow: weapon = 9; break;
+				case JobFilterType.ElementBright: element = 4; break;
+				case JobFilterType.ElementDark: element = 5; break;
+				case JobFilterType.ElementFire: element = 1; break;
+				case JobFilterType.ElementWater: element = 2; break;
+				case JobFilterType.ElementWind: element = 3; break;
+				case JobFilterType.TypeAxe: weapon = 7; break;
+				case JobFilterType.TypeBallista: weapon = 6; break;
+				case JobFilterType.TypeBowgun: weapon = 5; break;
+				case JobFilterType.TypeFist: weapon = 10; break;
+				case JobFilterType.TypeGrimoire: weapon = 11; break;
+				case JobFilterType.TypeKatana: weapon = 3; break;
+				case JobFilterType.TypeLongSword: weapon = 2; break;
+				case JobFilterType.TypeScythe: weapon = 12; break;
+				case JobFilterType.TypeSpear: weapon = 8; break;
+				case JobFilterType.TypeStaff: weapon = 4; break;
+				case JobFilterType.TypeSword: weapon = 1; break;
+				case JobFilterType.TypeThrow: weapon = 9; break;
 			}
 
 			if (0 < element)

@@ -15,7 +15,7 @@ namespace CollectionEngine.UI
 		[SerializeField] UnityEngine.UI.Image selectorShadow;
 		[SerializeField] UnityEngine.UI.Image[] selectorLabels;
 
-		JobFilter selectFilter;
+		JobFilterType selectFilter;
 
 		//--- Public ---
 		public override void SetActive(bool value)
@@ -87,7 +87,7 @@ namespace CollectionEngine.UI
 			{
 				if (label.gameObject == center)
 				{
-					selectFilter = (JobFilter)index;
+					selectFilter = (JobFilterType)index;
 					break;
 				}
 				++index;

@@ -15,6 +15,10 @@ namespace CollectionEngine.UI
 		[SerializeField] Image rankIcon;
 		[SerializeField] GameObject unknownImage;
 		[SerializeField] GameObject loadingIcon;
+		/// <summary>
+		/// Passes drags on this tile to the scroll of the row (JobUnit) that holds it.
+		/// </summary>
+		[SerializeField] Nordatro.UI.UIDragRect drag;
 
 		public Job Job { get; private set; }
 		//--- User ---
@@ -43,6 +47,20 @@ namespace CollectionEngine.UI
 			Job = userJob.job;
 			Init();
 		}
+
+		/// <summary>
+		/// A tile of a scroll row: the owned job, or the unknown image when userJob is null.
+		/// </summary>
+		public void Setup(UserJob userJob)
+		{
+			this.userJob = userJob;
+			Job = userJob != null ? userJob.job : null;
+			Init();
+		}
+
+		public void SetActive(bool value) { gameObject.SetActive(value); }
+
+		public void SetScroll(Nordatro.UI.UIScrollRect scroll) { drag.uiScrollRect = scroll; }
 
 		//--- Private ---
 		void Init()

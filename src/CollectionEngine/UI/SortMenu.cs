@@ -37,6 +37,11 @@ namespace CollectionEngine.UI
 		//--- Protected ---
 		protected virtual void OnClose() { }
 		//--- Public ---
+		/// <summary>
+		/// Opens the menu.
+		/// </summary>
+		public void Show() { SetActive(true); }
+
 		public virtual void SetActive(bool value)
 		{
 			// Resets sortType so reopening the menu does not close it at once.

@@ -13,9 +13,31 @@ namespace CollectionEngine.UI
 		[SerializeField] UnityEngine.UI.Text topicPathName;
 		[SerializeField] Sprite weaponChange;
 		[SerializeField] Sprite jobChange;
+		[SerializeField] CollectionMenu menu;
+		[SerializeField] WeaponScroll weaponList;
+		[SerializeField] UnityEngine.UI.RawImage background;
+		[SerializeField] UnityEngine.UI.Text message;
 
 		public WeaponMenu WeaponMenu { get { return weaponMenu; } }
 		public JobMenu JobMenu { get { return jobMenu; } }
+		public CollectionMenu Menu { get { return menu; } }
+		/// <summary>
+		/// The weapon rows of the depot screen.
+		/// </summary>
+		public WeaponScroll WeaponList { get { return weaponList; } }
+
+		public void EnableBackground(bool value) { background.gameObject.SetActive(value); }
+
+		/// <summary>
+		/// Shows the background material with its own texture, as loaded by the asset.
+		/// </summary>
+		public void SetBackground(Material material)
+		{
+			background.material = material;
+			background.texture = material != null ? material.mainTexture : null;
+		}
+
+		public void SetMessage(string text) { message.text = text; }
 
 		//--- Public ---
 		public void SortButton()

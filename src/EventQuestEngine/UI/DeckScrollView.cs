@@ -1,4 +1,3 @@
-using Common;
 using Nordatro;
 using Nordatro.UI;
 using Model;

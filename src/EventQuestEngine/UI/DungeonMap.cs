@@ -128,7 +128,7 @@ namespace EventQuestEngine.UI
 			}
 			// SetActive(false) kills and clears this tween, so Setup must run again before
 			// ShowIcons.
-			iconTween = seq.Pause<Sequence>();
+			iconTween = seq.Pause<DG.Tweening.Sequence>();
 
 		}
 
@@ -153,7 +153,7 @@ namespace EventQuestEngine.UI
 			seq.SetLoops(-1);
 			seq.SetEase (Ease.InOutSine);
 
-			moveTween = seq.Play<Sequence>();
+			moveTween = seq.Play<DG.Tweening.Sequence>();
 		}
 
 		public void OnClose()

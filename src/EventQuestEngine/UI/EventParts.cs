@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Serialization;
 using Global.UI;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace EventQuestEngine.UI
 {

@@ -3,6 +3,7 @@ namespace EventQuestEngine.UI
     using Global.UI;
     using Model;
     using UnityEngine;
+    using Material = UnityEngine.Material;
     using UnityEngine.UI;
 
     /// <summary>

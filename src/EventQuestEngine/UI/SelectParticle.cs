@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using ISelectEffect = WarRoom.UI.ISelectEffect;
 using Effect = AssetLoad.EffectAnimation;
 
 namespace EventQuestEngine.UI

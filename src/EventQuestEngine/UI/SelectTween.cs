@@ -1,4 +1,5 @@
 using UnityEngine;
+using ISelectEffect = WarRoom.UI.ISelectEffect;
 using UnityEngine.UI;
 using DG.Tweening;
 

@@ -55,7 +55,7 @@ namespace Formation.Task
                 if (uWeapon != null && !uWeapon.IsLost())
                 {
                     // 武器を入れ替えたら音声再生
-                    WeaponVoice.Play(uWeapon.weapon_id, 8, true);
+                    Nordatro.WeaponVoice.Play(uWeapon.weapon_id, 8, true);
                 }
             }
             else if (fsm.WeaponId < 0)

@@ -99,14 +99,14 @@ namespace Formation.UI
 
         void OnClickAction(int jobId)
         {
-            SoundController.PlaySE(Sound.SE.TapNext);
+            SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 
             FormationManager.State.JobId = jobId;
         }
 
         void OnJobStatus(int jobId)
         {
-            SoundController.PlaySE(Sound.SE.TapNext);
+            SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 
             var userJob = FormationManager.Data.GetUserJob(jobId);
             StatusManager.Show(userJob);

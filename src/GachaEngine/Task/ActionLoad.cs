@@ -89,6 +89,17 @@ namespace GachaEngine.Task
 
             state.GachaGroups = CreateGachaGroupList(gachas);
 
+            // The slot slide shows the slot parts, so they are loaded when a slot group exists.
+            if (state.GachaGroups.Any(g => g.Type == "Slot"))
+            {
+                var loadSlotParts = GachaScene.Asset.LoadSlotParts();
+
+                while (loadSlotParts.MoveNext())
+                {
+                    yield return null;
+                }
+            }
+
             var ids = state.GachaGroups.Where(g => g.IsLimited || g.IsLuckyBag).Select(g => g.ID).ToArray();
 
             // Skipped when no group is limited or a lucky bag.

@@ -139,7 +139,7 @@ namespace GachaEngine.Task
             }
             else
             {
-                BackgroundAction.FogEnable(true);
+                Nordatro.NC.BackgroundAction.FogEnable(true);
 
                 var material = DrawGacha.Instance.Result.user_materials[0];
 

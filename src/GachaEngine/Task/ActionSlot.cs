@@ -155,10 +155,10 @@ namespace GachaEngine.Task
 
             // Currency totals are overwritten with the amounts the server returned, not adjusted
             // by a difference.
-            Menu.UserManager.Ruby = mResult.ruby_amount;
-            Menu.UserManager.Emerald = mResult.emerald_amount;
-            Menu.UserManager.Medal = mResult.medal_amount;
-            Menu.UserManager.Diamond = mResult.diamond_amount;
+            Menu.UserManager.ruby = mResult.ruby_amount;
+            Menu.UserManager.emerald = mResult.emerald_amount;
+            Menu.UserManager.medal = mResult.medal_amount;
+            Menu.UserManager.diamond = mResult.diamond_amount;
 
             GachaScene.UIFront.Menu.SetActive(true);
             GachaScene.UIFront.SlotResult.SetActive(true);

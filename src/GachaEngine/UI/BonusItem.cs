@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Nordatro;
-using Model = Maken.Model;
 
 namespace GachaEngine.UI
 {

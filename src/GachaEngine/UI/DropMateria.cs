@@ -38,7 +38,7 @@ namespace GachaEngine.UI
         public void Setup(DrawGacha draw)
         {
             // The texture comes from the material assigned just above, so this order matters.
-            background.material = draw.MateriaBG;
+            background.material = draw.Basement;
             background.texture = background.material.GetLuminanceTex();
             background.SetNativeSize();
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Nordatro;
-using Model = Maken.Model;
 
 namespace GachaEngine.UI
 {
@@ -32,6 +31,7 @@ namespace GachaEngine.UI
 		/// </summary>
 		public void Setup(Model.GachaBonus[] bonuses)
 		{
+			onHidden = null;
 			foreach (Transform child in contents.transform) {
 				Destroy(child.gameObject);
 			}
@@ -43,6 +43,17 @@ namespace GachaEngine.UI
 			}
 		}
 
+		/// <summary>
+		/// Same as Setup(bonuses); onHidden runs once the panel has hidden itself after closing.
+		/// </summary>
+		public void Setup(Model.GachaBonus[] bonuses, System.Action onHidden)
+		{
+			Setup(bonuses);
+			this.onHidden = onHidden;
+		}
+
+		private System.Action onHidden;
+
 		void Update()
 		{
 			// The panel hides itself once the Hide state has played once, after OnClose sets
@@ -50,6 +61,11 @@ namespace GachaEngine.UI
 			var stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 			if (stateInfo.IsName("Hide") && 1 <= stateInfo.normalizedTime) {
 				SetActive(false);
+				if (onHidden != null) {
+					System.Action action = onHidden;
+					onHidden = null;
+					action();
+				}
 			}
 			var sizeDelta = rectTransform.sizeDelta;
 			// The height is kept at the frame height plus the content height every frame, so it

@@ -15,11 +15,14 @@ namespace GachaEngine.UI
 		[SerializeField]
 		DropInfo info;
 		[SerializeField]
+		DropMateria materia;
+		[SerializeField]
 		RawImage basement;
 
 		public DropToucher Toucher { get { return toucher; } }
 		public DropAnimator Animator { get { return animator; } }
 		public DropInfo Info { get { return info; } }
+		public DropMateria Materia { get { return materia; } }
 
 		public void SetActive(bool value)
 		{

@@ -29,6 +29,18 @@ namespace GachaEngine.UI
 		private SpellResult spellResult;
 
 		[SerializeField]
+		private SlotList slotList;
+
+		[SerializeField]
+		private SlotResult slotResult;
+
+		[SerializeField]
+		private SlotDetail slotDetail;
+
+		[SerializeField]
+		private PopupConfirm popupConfirm;
+
+		[SerializeField]
 		private Image blackFilter;
 
 		private LTDescr tween;
@@ -44,6 +56,14 @@ namespace GachaEngine.UI
 		public TicketConfirm TicketConfirm { get { return this.ticketConfirm; } }
 
 		public SpellResult SpellResult { get { return this.spellResult; } }
+
+		public SlotList SlotList { get { return this.slotList; } }
+
+		public SlotResult SlotResult { get { return this.slotResult; } }
+
+		public SlotDetail SlotDetail { get { return this.slotDetail; } }
+
+		public PopupConfirm PopupConfirm { get { return this.popupConfirm; } }
 
 		public void SetActive(bool value)
 		{

@@ -18,6 +18,9 @@ namespace GachaEngine.UI
 		[SerializeField]
 		private Prefab spellSlidePrefab;
 
+		[SerializeField]
+		private Prefab slotSlidePrefab;
+
 		[Space(5)]
 		[SerializeField]
 		private UIPanel panel;
@@ -92,6 +95,14 @@ namespace GachaEngine.UI
 
 					SpellSlide spell = spellObj.GetComponent<SpellSlide>();
 					spell.Setup();
+				}
+				else if (data.Type == "Slot") {
+					GameObject slotObj = this.slotSlidePrefab.CloneAsChildren(this.grid.transform, CloneMode.FollowParent);
+					slotObj.transform.localScale = Vector3.one;
+					slotObj.name = "obj" + data.ID;
+
+					SlotSlide slot = slotObj.GetComponent<SlotSlide>();
+					slot.Setup();
 				}
 				else {
 					GameObject obj = this.slidePrefab.CloneAsChildren(this.grid.transform, CloneMode.FollowParent);

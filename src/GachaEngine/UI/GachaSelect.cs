@@ -24,6 +24,12 @@ namespace GachaEngine.UI
 		private TicketShow ticketShow;
 
 		[SerializeField]
+		private SlotMachine slotMachine;
+
+		[SerializeField]
+		private MateriaResult materiaResult;
+
+		[SerializeField]
 		private GameObject receiver;
 
 		[SerializeField]
@@ -40,6 +46,10 @@ namespace GachaEngine.UI
 		public TicketShow TicketShow { get { return this.ticketShow; } }
 
 		public Camera Camera { get { return this.gachaCamera; } }
+
+		public SlotMachine SlotMachine { get { return this.slotMachine; } }
+
+		public MateriaResult MateriaResult { get { return this.materiaResult; } }
 
 		public void SetActive(bool value)
 		{

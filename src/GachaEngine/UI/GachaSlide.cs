@@ -44,6 +44,11 @@ namespace GachaEngine.UI
 		public GachaGroupData GachaGroup { get; private set; }
 		private int timer;
 
+		public void SetActive(bool value)
+		{
+			this.gameObject.SetActive(value);
+		}
+
 		public void Setup(GachaGroupData data, UIScrollView scrollView)
 		{
 			// -1 keeps the countdown idle unless the group has a time limit.

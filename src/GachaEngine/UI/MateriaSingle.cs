@@ -2,7 +2,6 @@ namespace GachaEngine.UI
 {
     using AssetLoad;
     using Nordatro.UI;
-    using Materia.UI.Parameter;
     using Model;
     using System.Collections;
     using UnityEngine;

@@ -26,7 +26,7 @@ namespace GachaEngine.UI
 
         public void OnBack()
         {
-            GachaScene.State.SendEvent(GachaSendKey.BackEvent);
+            GachaScene.State.SendEvent(GachaEngine.Task.GachaSendKey.BackEvent);
         }
     }
 }

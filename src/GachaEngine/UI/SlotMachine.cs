@@ -45,7 +45,7 @@ namespace GachaEngine.UI
         private ButtonEvent submitButton;
 
         [SerializeField]
-        private Material grayscale;
+        private UnityEngine.Material grayscale;
         [SerializeField]
         private Animator slotAnim;
 

@@ -14,6 +14,11 @@ namespace GachaEngine.UI
         [SerializeField] private RawImage spellButton;
 
 
+        public void SetActive(bool value)
+        {
+            gameObject.SetActive(value);
+        }
+
         public void Setup()
         {
             // Both textures come from the scene's spell asset set, which must be loaded before

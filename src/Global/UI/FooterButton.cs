@@ -48,7 +48,7 @@ namespace Global.UI
 		{
 			// The lock is not released automatically during the quest-select tutorial step or
 			// while the tutorial is active.
-			if (Manager.IsButtonLock && GameData.TuteeStep != Tutee.QuestSelect && !GameData.IsTutee)
+			if (Manager.IsButtonLock && GameData.TuteeStep != Tutorial.Tutee.QuestSelect && !GameData.IsTutee)
 			{
 				timer += Time.deltaTime;
 				if (timer >= limit)

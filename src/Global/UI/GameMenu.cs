@@ -274,7 +274,7 @@ namespace Global.UI
                             System.IO.File.Delete( app );
                             ApiCall.Logout();
                             AdjustEvent.Send( "ResetMarathon" );
-                            Nordatro.GameData.TuteeStep = Nordatro.Tutee.DownloadSecond;
+                            Nordatro.GameData.TuteeStep = Tutorial.Tutee.DownloadSecond;
                             Application.LoadLevelAsync( "Title" );
                         } );
                     } else {

@@ -1,6 +1,5 @@
 namespace Guild.Task
 {
-    using Actor2D;
     using Global.UI;
     using Nordatro;
     using Model;

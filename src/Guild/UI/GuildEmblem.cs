@@ -75,7 +75,7 @@ namespace Guild.UI
 
             this.scroll.Setup(count);
 
-            this.quantity.text = Menu.UserManager.Platinum.ToString("N0");
+            this.quantity.text = Menu.UserManager.platinum.ToString("N0");
 
             // ブロックで背景と地の色が変わった場合対応のため、わざとSetupに変更。
             
@@ -99,7 +99,7 @@ namespace Guild.UI
             Model.GuildDetail guild = GuildManager.Data.MyGuild.guild_detail;
             int count = guild.guild_emblems.Length;
 
-            this.quantity.text = Menu.UserManager.Platinum.ToString("N0");
+            this.quantity.text = Menu.UserManager.platinum.ToString("N0");
 
             // Setupされるカウントが違う場合は、Refreshせず、Setupで再度準備をおこなう
             if (this.scroll.maximumItemCont != count)

@@ -6,7 +6,7 @@ namespace GuildBattle.Task
 	using Global;
 	using Global.UI;
 	using Nordatro;
-	using Maken.Asset;
+	using Asset;
 	using Model;
 
 	/// <summary>

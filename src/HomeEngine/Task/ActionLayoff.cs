@@ -1,5 +1,4 @@
 using HomeEngine.UI;
-using JalsarixUtil;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using JalsarixUtil;
 using UnityEngine;
 using Model;
 using Nordatro;

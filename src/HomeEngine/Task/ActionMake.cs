@@ -8,7 +8,6 @@ using UnityEngine;
 using Model;
 using Nordatro;
 using DG.Tweening;
-using JalsarixUtil;
 
 namespace HomeEngine.Task
 {

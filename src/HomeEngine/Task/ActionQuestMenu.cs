@@ -1,6 +1,5 @@
 using Global.UI;
 using Nordatro;
-using Maken.Data;
 using Menu;
 using Model;
 using NodeCanvas.Framework;

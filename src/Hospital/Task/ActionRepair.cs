@@ -191,7 +191,7 @@ namespace Hospital.Task
 
             // ドライドックに入れられたはキランで。
             var voice = 29;
-            WeaponVoice.Play(uWeapon.weapon_id, voice);
+            Nordatro.WeaponVoice.Play(uWeapon.weapon_id, voice);
             // The dock just filled; ActionWeapon resets this to 0.
             HospitalManager.State.DryDock = result.dock.sequence;
             

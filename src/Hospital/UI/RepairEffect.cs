@@ -80,7 +80,7 @@ namespace Hospital.UI
             }
             while (info.IsName("In") && info.normalizedTime < 1f);
             //---------------------------------
-            TapEffect.SetEnable(false);
+            TapEffect.SetActive(false);
             animator.Play("Repair");
             allSkip = tapSkip = false;
             do
@@ -103,7 +103,7 @@ namespace Hospital.UI
             }
             while (info.IsName("Repair") && info.normalizedTime < 1f);
             //---------------------------------
-            TapEffect.SetEnable(true);
+            TapEffect.SetActive(true);
             animator.Play("Out");
             do
             {

@@ -1,6 +1,5 @@
 using Nordatro;
 using Nordatro.Sound;
-using Mail;
 using Menu;
 using Note.UI;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Nordatro;
-using Mail;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -56,10 +56,10 @@ namespace Hospital.UI
         {
             if (locked)
             {   //修理中の武器、入院中の武器を選択した場合は、効果音。
-                SoundController.PlaySE(Sound.SE.KeyOpen);
+                SoundController.PlaySE(Nordatro.Sound.SE.KeyOpen);
                 return;
             }
-            SoundController.PlaySE(Sound.SE.TapNext);
+            SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
             HospitalManager.State.UserWeaponId = uWeapon.id;
             // With the chart setting on, the chart confirm event is sent. Otherwise lost weapons
             // ask for the paid repair and the rest are admitted directly.
@@ -95,7 +95,7 @@ namespace Hospital.UI
 
         public void OnWeaponStatus()
         {
-            SoundController.PlaySE(Sound.SE.TapNext);
+            SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
             StatusManager.Show(uWeapon, null);
         }
     }

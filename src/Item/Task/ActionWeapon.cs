@@ -90,7 +90,7 @@ namespace Item.Task {
 			// Limits the weapon list to the item's target rarity; the sort filter is reset each
 			// time.
 			sort.ranks.Clear();
-			sort.ranks.Add((Sort.Rank)uItem.item.target_rarity);
+			sort.ranks.Add((Nordatro.Sort.Rank)uItem.item.target_rarity);
 			
 			ItemManager.UI.Menu.SetPassName(uItem.item.name);
 

@@ -30,7 +30,7 @@ namespace Item.UI {
 		/// <summary>
 		/// Title and icon are left out; item id 0 hides the icon.
 		/// </summary>
-		public void Show(string body, Action close) {
+		public void Show(string body, Action close = null) {
 			Show(string.Empty, body, 0, close);
 		}
 		

@@ -142,7 +142,7 @@ namespace Item.UI {
             }
         }
 
-        private void SetPathName(ItemSort sort) {
+        private void SetPathName(Nordatro.Sort.ItemSort sort) {
 
             if (sort.generate) {
 
@@ -151,19 +151,19 @@ namespace Item.UI {
             } else {
 
                 switch (sort.filter) {
-                    case ItemSort.Filter.Stone: {
+                    case Nordatro.Sort.ItemSort.Filter.Stone: {
                         ItemManager.UI.Menu.SetPassName("改造素材");
                         break;
                     }
-                    case ItemSort.Filter.Key: {
+                    case Nordatro.Sort.ItemSort.Filter.Key: {
                         ItemManager.UI.Menu.SetPassName("鍵");
                         break;
                     }
-                    case ItemSort.Filter.Slate: {
+                    case Nordatro.Sort.ItemSort.Filter.Slate: {
                         ItemManager.UI.Menu.SetPassName("設計図");
                         break;
                     }
-                    case ItemSort.Filter.Etc: {
+                    case Nordatro.Sort.ItemSort.Filter.Etc: {
                         ItemManager.UI.Menu.SetPassName("その他");
                         break;
                     }

@@ -96,6 +96,7 @@ namespace LogChatEngine.Task
             // The server sets the next auto-poll delay for this channel.
             ChatManager.Instance.AutoReloadInterval = list.reload_interval;
             ChatManager.WorldCanvas.Setup(list, nowTime);
+            ChatManager.Data.AddMessage(type, list, nowTime);
         }
 
         private IEnumerator SetupArea()
@@ -123,6 +124,7 @@ namespace LogChatEngine.Task
             ChatManager.UI.SetArea(list.area.name);
 
             ChatManager.AreaCanvas.Setup(list, nowTime);
+            ChatManager.Data.AddMessage(type, list, nowTime);
         }
 
         private IEnumerator SetupGuild()
@@ -149,6 +151,7 @@ namespace LogChatEngine.Task
 
             ChatManager.Instance.AutoReloadInterval = list.reload_interval;
             ChatManager.GuildCanvas.Setup(list, nowTime);
+            ChatManager.Data.AddMessage(type, list, nowTime);
         }
 
         private IEnumerator SetupSpell()
@@ -172,6 +175,7 @@ namespace LogChatEngine.Task
 
             ChatManager.Instance.AutoReloadInterval = list.reload_interval;
             ChatManager.SpellCanvas.Setup(list, nowTime);
+            ChatManager.Data.AddMessage(type, list, nowTime);
         }
 
         private IEnumerator SetupNotice()
@@ -195,6 +199,7 @@ namespace LogChatEngine.Task
 
             ChatManager.Instance.AutoReloadInterval = list.reload_interval;
             ChatManager.NoticeCanvas.Setup(list, nowTime);
+            ChatManager.Data.AddMessage(type, list, nowTime);
         }
 
         private IEnumerator SetupQuestion()
@@ -219,6 +224,7 @@ namespace LogChatEngine.Task
 
             ChatManager.Instance.AutoReloadInterval = list.reload_interval;
             ChatManager.QuestionCanvas.Setup(list, nowTime);
+            ChatManager.Data.AddMessage(type, list, nowTime);
         }
 
         #endregion

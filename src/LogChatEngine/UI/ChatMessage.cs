@@ -82,7 +82,7 @@ namespace LogChatEngine.UI
 
         public void ClipMessage()
         {
-            ChatManager.Front.ClipConfirm.Show(message.body);
+            ChatManager.Front.ClipConfirm.Show(message);
         }
 
         public void OpenStatus()

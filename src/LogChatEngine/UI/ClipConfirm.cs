@@ -15,6 +15,8 @@ namespace LogChatEngine.UI
 
         private AnimatorStateInfo info;
 
+        private Model.Message message;
+
         private void Update()
         {
             info = animator.GetCurrentAnimatorStateInfo(0);
@@ -34,6 +36,8 @@ namespace LogChatEngine.UI
 
         public void Show(string text)
         {
+            message = null;
+
             receiver.SetActive(true);
             
             SetActive(true);
@@ -41,6 +45,28 @@ namespace LogChatEngine.UI
             Nordatro.ClipBoard.Copy(text);
             
             messageText.text = text;
+        }
+
+        /// <summary>
+        /// Copies the message body like Show(text) and keeps the message for OnReport.
+        /// </summary>
+        public void Show(Model.Message message)
+        {
+            Show(message.body);
+
+            this.message = message;
+        }
+
+        /// <summary>
+        /// Marks the shown message for reporting; ActionAlert sends the report and shows the
+        /// AlertConfirm.
+        /// </summary>
+        public void OnReport()
+        {
+            if (message != null)
+                ChatManager.Instance.AlertMessageGID = message.message_gid;
+
+            OnButton();
         }
 
         public void OnButton()

@@ -56,6 +56,18 @@ namespace LogChatEngine.UI
 
 		//------------------------
 
+		public void Setup(Model.Message data, UIDraggableCamera camera)
+		{
+			Setup(data);
+		}
+
+		public void ObjectDestroy()
+		{
+			Destroy(gameObject);
+		}
+
+		//------------------------
+
 		public void ClipMessage()
 		{
 			ChatManager.Front.ClipConfirm.Show(message);

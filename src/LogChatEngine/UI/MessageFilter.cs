@@ -42,7 +42,7 @@ namespace LogChatEngine.UI
 					isReload = true;
 					// The loading indicator is shown only if the manager accepted the reload.
 					if(SingletonMonoBehaviour<LogChatEngine.ChatManager>.Instance.CurrentReload()) {
-						ChatManager.UI.SetLoading(true);
+						ChatManager.UI.SetLoading(chatType, true);
 					}
 				}
 			}
@@ -100,7 +100,7 @@ namespace LogChatEngine.UI
 				obj = Instantiate(prefabs[itemType]);
 			}
 			var item = obj.GetComponent<IMessage>();
-			item.Setup(ChatManager.Data.GetMessages(chatType)[index]);
+			item.Setup(ChatManager.Data.GetMessages(chatType)[index], null);
 			return obj;
 		}
 

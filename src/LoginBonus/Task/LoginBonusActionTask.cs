@@ -6,7 +6,6 @@ using ParadoxNotion;
 using ParadoxNotion.Design;
 using NodeCanvas.Framework;
 using Nordatro;
-using Battle;
 
 namespace LoginBonus.Task
 {

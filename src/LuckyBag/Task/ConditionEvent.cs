@@ -1,7 +1,6 @@
 namespace LuckyBag.Task
 {
 	using NodeCanvas.Framework;
-	using NodeCanvas.Framework.Task;
 	using ParadoxNotion;
 	using ParadoxNotion.Design;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Nordatro;
 
-using Component;
 
 namespace Materia.Task
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using Nordatro;
 
-using Component;
 
 namespace Materia.Task
 {

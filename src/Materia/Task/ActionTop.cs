@@ -57,7 +57,7 @@ namespace Materia.Task {
             if (type == Type.Load) {
                 MateriaManager.UI.EnableBackground(true);
                 MateriaManager.UI.Menu.SetActive(true);
-                SoundController.PlayBGM(Sound.BGM.GuildRoom);
+                SoundController.PlayBGM(Nordatro.Sound.BGM.Guild);
             }
 
             if (type == Type.Show) {

@@ -143,11 +143,11 @@ namespace Materia.UI
 
 		public void SortMenu()
 		{
-			MateriaSort sort = MateriaManager.Data.GetMateriaSort(listType);
+			Nordatro.Sort.MateriaSort sort = MateriaManager.Data.GetMateriaSort(listType);
 			MateriaManager.Front.MateriaSort.Show(sort, SortClose);
 		}
 
-		private void SortClose(MateriaSort sort)
+		private void SortClose(Nordatro.Sort.MateriaSort sort)
 		{
 			// A null sort means the menu was cancelled, so nothing is saved or rebuilt.
 			if (sort == null) {

@@ -65,7 +65,7 @@ namespace Materia.UI {
 					HideWindow();
 				}
 			}
-			SoundController.PlaySE(Sound.SE.TapNext);
+			SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 		}
 		void CloseEvent() {
 			// Zero means no weapon is chosen, which lets a weapon list tap choose a new one.

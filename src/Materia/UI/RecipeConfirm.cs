@@ -81,7 +81,7 @@ namespace Materia.UI {
 					// An item the user never obtained has no UserItem and counts as zero.
 					int quantity = uitem == null ? 0 : uitem.quantity;
 
-					Item mitem = MasterData.GetItem(contents.item_id);
+					Model.Item mitem = MasterData.GetItem(contents.item_id);
 					message += string.Format("「{0}」×{1}個\n", mitem.name, contents.item_quantity);
 
 					item.SetActive(true);

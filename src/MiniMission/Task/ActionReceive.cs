@@ -66,11 +66,11 @@ namespace MiniMission.Task
 			MiniMissionManager.Data.AddUserMiniMissions(result.new_user_mini_missions);
 
 			// ヘッダー表示の変更
-			Menu.UserManager.Diamond = result.diamond_amount;
-			Menu.UserManager.Ruby = result.ruby_amount;
-			Menu.UserManager.Emerald = result.emerald_amount;
-			Menu.UserManager.Medal = result.medal_amount;
-			Menu.UserManager.Platinum = result.platinum_amount;
+			Menu.UserManager.diamond = result.diamond_amount;
+			Menu.UserManager.ruby = result.ruby_amount;
+			Menu.UserManager.emerald = result.emerald_amount;
+			Menu.UserManager.medal = result.medal_amount;
+			Menu.UserManager.platinum = result.platinum_amount;
 
 			Nordatro.SceneFront.TryShowLoading(false, true);
 

@@ -3,6 +3,7 @@ namespace MissionEngine.UI
 	using Nordatro;
 	using Model;
 	using UnityEngine;
+	using Material = UnityEngine.Material;
 	using UnityEngine.UI;
 
 	/// <summary>

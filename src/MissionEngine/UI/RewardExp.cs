@@ -3,6 +3,7 @@ namespace MissionEngine.UI
 	using System;
 	using System.Collections;
 	using Nordatro;
+	using Sound = Nordatro.Sound;
 	using UnityEngine;
 	using UnityEngine.UI;
 

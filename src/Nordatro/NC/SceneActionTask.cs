@@ -1,4 +1,3 @@
-using ELG;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;
 using UnityEngine;

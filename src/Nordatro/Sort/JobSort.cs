@@ -16,7 +16,7 @@ namespace Nordatro.Sort
 			Good,
 		}
 
-		public Element element;
+		public ElementType element;
 		public WeaponType type;
 		public Order order;
 		public int weaponElementId;
@@ -38,7 +38,7 @@ namespace Nordatro.Sort
 
 		public void Clear()
 		{
-			element = Element.None;
+			element = ElementType.None;
 			type = WeaponType.None;
 			order = Order.Number;
 			view = JobView.Level;

@@ -22,7 +22,7 @@ namespace Nordatro.Sort
 		/// Empty set means all elements are shown; the menu's "all" button is lit when this is
 		/// empty.
 		/// </summary>
-		public HashSet<Element> elements = new HashSet<Element>();
+		public HashSet<ElementType> elements = new HashSet<ElementType>();
 		public HashSet<MateriaType> types = new HashSet<MateriaType>();
 		public MateriaCondition condition;
 		public Order order;
@@ -47,7 +47,7 @@ namespace Nordatro.Sort
 		public MateriaSort Copy()
 		{
 			MateriaSort result = new MateriaSort();
-			foreach (Element element in elements)
+			foreach (ElementType element in elements)
 				result.elements.Add(element);
 			foreach (MateriaType type in types)
 				result.types.Add(type);

@@ -17,7 +17,7 @@ namespace Nordatro.Sort
 		/// <summary>
 		/// Empty set means all elements are shown.
 		/// </summary>
-		public HashSet<Element> elements = new HashSet<Element>();
+		public HashSet<ElementType> elements = new HashSet<ElementType>();
 		public HashSet<MateriaType> types = new HashSet<MateriaType>();
 		public MateriaCondition condition;
 		public Order order;
@@ -38,7 +38,7 @@ namespace Nordatro.Sort
 		public RecipeSort Copy()
 		{
 			RecipeSort result = new RecipeSort();
-			foreach (Element element in elements)
+			foreach (ElementType element in elements)
 				result.elements.Add(element);
 			foreach (MateriaType type in types)
 				result.types.Add(type);

@@ -36,7 +36,7 @@ namespace Nordatro.Sort
 		}
 
 		public HashSet<Rank> ranks = new HashSet<Rank>();
-		public HashSet<Element> elements = new HashSet<Element>();
+		public HashSet<ElementType> elements = new HashSet<ElementType>();
 		public HashSet<WeaponType> types = new HashSet<WeaponType>();
 		public Order order;
 		/// <summary>
@@ -70,7 +70,7 @@ namespace Nordatro.Sort
 			WeaponSort result = new WeaponSort();
 			foreach (Rank rank in ranks)
 				result.ranks.Add(rank);
-			foreach (Element element in elements)
+			foreach (ElementType element in elements)
 				result.elements.Add(element);
 			foreach (WeaponType type in types)
 				result.types.Add(type);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Nordatro.Battle;
 
 namespace Nordatro.UI
 {

@@ -1,11 +1,9 @@
 namespace Note.Task
 {
 	using UnityEngine;
-	using Extensions;
 	using NodeCanvas.Framework;
 	using ParadoxNotion.Design;
 	using DG.Tweening;
-	using Maken.ScrollSelect;
 
 	public class ActionStandby : NoteActionTask
 	{

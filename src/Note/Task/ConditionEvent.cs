@@ -21,7 +21,7 @@ namespace Note.Task
 			return false;
 		}
 
-		public void OnCustomEvent(EventData<Note.EventKey> receivedEvent)
+		public void OnCustomEvent(EventData<EventKey> receivedEvent)
 		{
 			if (receivedEvent.value == sendKey)
 			{

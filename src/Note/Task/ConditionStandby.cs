@@ -1,10 +1,8 @@
 namespace Note.Task
 {
 	using UnityEngine;
-	using Maken.ScrollSelect;
 	using NodeCanvas.Framework;
 	using ParadoxNotion.Design;
-	using Scene;
 
 	/// <summary>
 	/// 待機してるか

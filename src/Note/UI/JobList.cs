@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Nordatro;
 using Nordatro.Sort;
+using Model;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -42,12 +42,12 @@ namespace Note.UI
 					var uJob = data.GetUserJob(ids[arrayIndex]);
 					jobs[arrayIndex].onClick = () => 
 					{
-						SoundController.PlaySE(Sound.SE.TapNext);
+						SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 						NoteManager.State.ChangeJobId = uJob.job_id;
 					};
 					jobs[arrayIndex].onLongPress = () =>
 					{
-						SoundController.PlaySE(Sound.SE.TapNext);
+						SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 						JobStatus.StatusManager.Show(uJob);
 					};
 					jobs[arrayIndex].SetActive(true);

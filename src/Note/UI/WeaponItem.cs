@@ -2,7 +2,7 @@ using Global.UI;
 using Nordatro;
 using UnityEngine;
 using NoteManager = Note.NoteManager;
-using SoundController = Maken.SoundController;
+using SoundController = Nordatro.SoundController;
 
 namespace Note.UI
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Nordatro;
 using Model;
-using Maken.Engine;
 
 namespace OptionEngine.UI
 {

@@ -4,7 +4,6 @@ using Global.UI;
 using Nordatro;
 using NodeCanvas.Framework;
 using UnityEngine;
-using WebApi;
 using Manager = PlayerStatus.Manager;
 
 namespace PlayerStatus.Task {

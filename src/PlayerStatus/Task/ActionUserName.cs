@@ -5,7 +5,6 @@ using UnityEngine;
 using Manager = PlayerStatus.Manager;
 using Nordatro;
 using Global.UI;
-using WebApi;
 
 namespace PlayerStatus.Task {
 	public class ActionUserName : StatusActionTask {

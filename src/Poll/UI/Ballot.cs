@@ -33,7 +33,7 @@ namespace Poll.UI
 		[SerializeField]
 		private ButtonEvent rankingButton;
 		[SerializeField]
-		private Material grayscale;
+		private UnityEngine.Material grayscale;
 
 		// 内部で使用する機能
 		private AnimatorStateInfo info;

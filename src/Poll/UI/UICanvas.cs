@@ -36,7 +36,7 @@ namespace Poll.UI
     /// <summary>
     /// The background uses the material's luminance texture and is sized to it.
     /// </summary>
-    public void SetBackground(Material mat)
+    public void SetBackground(UnityEngine.Material mat)
     {
       background.gameObject.SetActive(true);
       background.texture = mat.GetLuminanceTex();

@@ -39,7 +39,7 @@ namespace Poll.UI
     [SerializeField] private ButtonEvent resetTicket2;
     [SerializeField] private ButtonEvent maxTicket2;
     [SerializeField] private ButtonEvent submitButton;
-    [SerializeField] private Material grayscale;
+    [SerializeField] private UnityEngine.Material grayscale;
 
 
     private AnimatorStateInfo info;

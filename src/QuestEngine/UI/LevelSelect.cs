@@ -45,7 +45,7 @@ namespace QuestEngine.UI
         private int  questId;
         private bool isChoice;
 
-        private Sequence tweenBase;
+        private DG.Tweening.Sequence tweenBase;
 
         
         public bool IsActive

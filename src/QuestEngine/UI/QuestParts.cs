@@ -2,6 +2,7 @@ namespace QuestEngine.UI
 {
     using Global.UI;
     using Nordatro;
+    using Sound = Nordatro.Sound;
     using Model;
     using Task;
     using System;

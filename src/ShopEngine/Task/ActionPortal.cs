@@ -125,7 +125,7 @@ namespace ShopEngine.Task
             // 背景セット
             string bgName = "shop_001";
             // The name must match the one loaded in Load, or there is no material to set.
-            Material bg = ShopManager.Asset.GetBackground(bgName);
+            UnityEngine.Material bg = ShopManager.Asset.GetBackground(bgName);
             ShopManager.Drag.EnableBG(true);
             ShopManager.Drag.SetBG(bg);
             ShopManager.Drag.EnableDrag(true);

@@ -8,6 +8,7 @@ namespace ShopEngine.Task
 		MedalShop,
 		Trade,
 		Cancel,
+		Shop,
 	}
 
 	/// <summary>

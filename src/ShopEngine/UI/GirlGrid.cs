@@ -42,7 +42,7 @@ namespace ShopEngine.UI
 					var userWeapon = ShopManager.Data.GetUserWeapon(pair.Value);
 					// The owned weapon is looked up only when the cell is first made, from the
 					// first master entry seen for this base_id.
-					var buf_object = partsPrefab.CloneAsChildren(parent, Nordatro.PrefabExtention.CloneMode.FollowParent);
+					var buf_object = partsPrefab.CloneAsChildren(parent, CloneMode.FollowParent);
 					buf_object.transform.localScale = Vector3.one;
 					buf = buf_object.GetComponent<GirlParts>();
 					weaponParts[pair.Value.base_id] = buf;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Maken.PrefabExtention;
 
 namespace ShopEngine.UI
 {
@@ -76,7 +75,7 @@ namespace ShopEngine.UI
 		private void CreatePrefab(ShopItem shopItem)
 		{
 			var partsObject = itemPrefab.CloneAsChildren(grid.transform,
-				Nordatro.PrefabExtention.CloneMode.FollowParent);
+				CloneMode.FollowParent);
 			var trans = partsObject.transform as RectTransform;
 			trans.localScale = Vector3.one;
 			ItemParts parts = partsObject.GetComponent<ItemParts>();

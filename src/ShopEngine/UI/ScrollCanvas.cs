@@ -15,9 +15,12 @@ namespace ShopEngine.UI
 		private ItemGrid itemGrid;
 		[SerializeField]
 		private GirlGrid girlGrid;
+		[SerializeField]
+		private PortalGrid portalGrid;
 
 		public ItemGrid ItemGrid { get { return itemGrid; } }
 		public GirlGrid GirlGrid { get { return girlGrid; } }
+		public PortalGrid PortalGrid { get { return portalGrid; } }
 
 		public void EnbaleCamera(bool value)
 		{

@@ -32,7 +32,7 @@ namespace Supply.Task
             // ends on the next update.
             if (Menu.UserManager.Mp < mp)
             {
-                SceneFront.Instance.ShowMpRecoveryConfirm(SupplyRecoveryConfirm.PopupType.Standard);
+                SceneFront.Instance.ShowMpRecoveryConfirm(SupplyEngine.SupplyRecoveryConfirm.PopupType.Standard);
             }
             else
             {
@@ -69,7 +69,7 @@ namespace Supply.Task
                 var uWeapon = weapons.ElementAt(Random.Range(0, len));
                 // Random.Range with int arguments excludes the upper bound, so the index is always
                 // valid.
-                WeaponVoice.Play(uWeapon.weapon_id, 26);
+                Nordatro.WeaponVoice.Play(uWeapon.weapon_id, 26);
             }
 
             var loadEffect = SupplyManager.Asset.LoadSupplyEffect();

@@ -148,7 +148,7 @@ namespace Supply.UI
             // A tap on a locked page plays a sound and changes nothing.
             if (lockFilter.activeSelf)
             {
-                SoundController.PlaySE(Sound.SE.KeyOpen, null, null);
+                SoundController.PlaySE(Nordatro.Sound.SE.KeyOpen, null, null);
                 return;
             }
 
@@ -157,12 +157,12 @@ namespace Supply.UI
             // The filter's shown state is the toggle: selected removes all, otherwise adds all.
             if (selectFilter.activeSelf)
             {
-                SoundController.PlaySE(Sound.SE.TapBack, null, null);
+                SoundController.PlaySE(Nordatro.Sound.SE.TapBack, null, null);
                 foreach (var uWeapon in uWeapons) SupplyManager.Data.RemoveSupply(uWeapon);
             }
             else
             {
-                SoundController.PlaySE(Sound.SE.TapNext, null, null);
+                SoundController.PlaySE(Nordatro.Sound.SE.TapNext, null, null);
                 foreach (var uWeapon in uWeapons) SupplyManager.Data.AddSupply(uWeapon);
             }
 

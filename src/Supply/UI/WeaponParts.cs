@@ -423,17 +423,17 @@ namespace Supply.UI
 			// A locked card only plays a sound; selection and refresh are skipped.
 			if (lockFilter.activeSelf)
 			{
-				SoundController.PlaySE(Sound.SE.KeyOpen);
+				SoundController.PlaySE(Nordatro.Sound.SE.KeyOpen);
 				return;
 			}
 			else if (selectFilter.activeSelf)
 			{
-				SoundController.PlaySE(Sound.SE.TapBack);
+				SoundController.PlaySE(Nordatro.Sound.SE.TapBack);
 				SupplyManager.Data.RemoveSupply(uWeapon);
 			}
 			else
 			{
-				SoundController.PlaySE(Sound.SE.TapNext);
+				SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 				SupplyManager.Data.AddSupply(uWeapon);
 			}
 			SupplyManager.UI.Deck.Refresh();

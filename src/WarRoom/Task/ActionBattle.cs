@@ -3,7 +3,6 @@ using UnityEngine;
 using Nordatro;
 using Menu;
 using Model;
-using StringEngine;
 using WarRoom;
 using WarRoom.UI;
 

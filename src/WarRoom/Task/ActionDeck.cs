@@ -1,7 +1,6 @@
 using System.Collections;
 using Nordatro;
 using Model;
-using StringEngine;
 using WarRoom;
 using WarRoom.UI;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using Nordatro;
 using Menu;
 using Model;
-using StringEngine;
 using WarRoom;
 using WarRoom.UI;
 

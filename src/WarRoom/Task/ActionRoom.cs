@@ -74,7 +74,7 @@ namespace WarRoom.Task
 
 			bool limited	= WarRoomManager.State.IsLimited;
 			int sequence	= WarRoomManager.State.DeckSequence;
-			ApiCall.RoomCategory category = WarRoomManager.State.SeniorBattle ? ApiCall.RoomCategory.Senior : ApiCall.RoomCategory.Multi;
+			ApiCall.RoomCategory category = WarRoomManager.State.SeniorBattle ? ApiCall.RoomCategory.Senior : ApiCall.RoomCategory.Beginner;
 
 			Model.RoomCreateResult result = null;
 			ApiCall.CreateRoom(

@@ -1,6 +1,7 @@
 namespace WarRoom.UI
 {
 	using Nordatro;
+	using Sound = Nordatro.Sound;
 	using UnityEngine;
 
 	/// <summary>

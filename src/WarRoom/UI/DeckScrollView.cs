@@ -2,7 +2,6 @@ namespace WarRoom.UI
 {
 	using System;
 	using System.Linq;
-	using Extensions;
 	using UnityEngine;
 
 	/// <summary>

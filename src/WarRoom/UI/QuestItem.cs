@@ -1,6 +1,5 @@
 namespace WarRoom.UI
 {
-	using Extensions;
 	using UnityEngine;
 
 	/// <summary>

@@ -3,7 +3,6 @@ namespace WarRoom.UI
 	using System;
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Extensions;
 	using DG.Tweening;
 
 	/// <summary>

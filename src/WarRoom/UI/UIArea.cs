@@ -1,7 +1,6 @@
 namespace WarRoom.UI
 {
 	using UnityEngine;
-	using Extensions;
 	using System.Collections.Generic;
 
 	/// <summary>

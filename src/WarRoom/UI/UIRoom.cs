@@ -1,7 +1,9 @@
 using UnityEngine;
+using Material = UnityEngine.Material;
 using Model;
 using System;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using UnityEngine.UI;
 using Global.UI;
 using LogChatEngine;

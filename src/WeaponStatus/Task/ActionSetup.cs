@@ -82,15 +82,18 @@ namespace WeaponStatus.Task
 			StatusData data = StatusManager.Data;
 
 			// The assistant button state comes from comparing ids, not from a field on the weapon.
-			bool isAssistant = data.UserWeapon.id == Nordatro.GameData.AssistantUserWeaponId;
+			// A weapon shown without a user weapon (StatusManager.Show(Weapon)) is a preview: no
+			// level or status values, no favourite, and its gem slots are shown empty.
+			bool isAssistant = data.UserWeapon != null && data.UserWeapon.id == Nordatro.GameData.AssistantUserWeaponId;
 
 			StatusManager.UI.Header.SetWeapon(data.CurrentWeapon);
-			StatusManager.UI.Header.SetUserWeapon(data.UserWeapon);
+			if (data.UserWeapon != null) StatusManager.UI.Header.SetUserWeapon(data.UserWeapon);
 
 			StatusManager.UI.Parameter.SetWeapon(data.CurrentWeapon);
-			StatusManager.UI.Parameter.SetUserWeapon(data.UserWeapon);
+			if (data.UserWeapon != null) StatusManager.UI.Parameter.SetUserWeapon(data.UserWeapon);
+			else StatusManager.UI.Parameter.Data.SetWeapon(data.CurrentWeapon);
 
-			StatusManager.UI.Menu.SetFavorite(data.UserWeapon.favorite);
+			StatusManager.UI.Menu.SetFavorite(data.UserWeapon != null && data.UserWeapon.favorite);
 			StatusManager.UI.Menu.SetAssistant(isAssistant);
 
 			StatusManager.UI.Picture.Setup();

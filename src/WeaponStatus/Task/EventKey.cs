@@ -8,6 +8,7 @@ namespace WeaponStatus.Task
 		/// </summary>
 		Ridy,
 		Picture,
+		Materia,
 		Close,
 	}
 }

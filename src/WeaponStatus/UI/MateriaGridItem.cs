@@ -107,7 +107,7 @@ namespace WeaponStatus.UI {
 				// Only accepts a selection when none is pending, so a second tap before the state
 				// handles the first is ignored.
 				if (StatusManager.State.UserMaterialId == 0) {
-					SoundController.PlaySE (Sound.SE.TapNext);
+					SoundController.PlaySE (Nordatro.Sound.SE.TapNext);
 					StatusManager.State.UserMaterialId = uMaterial.id;
 				}
 			}
@@ -115,7 +115,7 @@ namespace WeaponStatus.UI {
 
 		private void LockedAction(int id)
 		{
-			SoundController.PlaySE (Sound.SE.KeyOpen);
+			SoundController.PlaySE (Nordatro.Sound.SE.KeyOpen);
 		}
 
 		private void LongAction(int id)
@@ -124,7 +124,7 @@ namespace WeaponStatus.UI {
 			if (uMaterial != null) {
 				// Same single-pending rule for the long-press lock request.
 				if (StatusManager.State.LockUserMaterialId == 0) {
-					SoundController.PlaySE (Sound.SE.TapNext);
+					SoundController.PlaySE (Nordatro.Sound.SE.TapNext);
 					StatusManager.State.LockUserMaterialId = uMaterial.id;
 				}
 			}

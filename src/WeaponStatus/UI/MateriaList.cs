@@ -179,7 +179,7 @@ namespace WeaponStatus.UI
 		/// <summary>
 		/// A null result means the sort menu was cancelled and nothing changes.
 		/// </summary>
-		private void SortClose(MateriaSort sort)
+		private void SortClose(Nordatro.Sort.MateriaSort sort)
 		{
 			if (sort == null)
 			{

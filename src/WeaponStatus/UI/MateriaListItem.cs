@@ -83,7 +83,7 @@ namespace WeaponStatus.UI {
 			var uMaterial = StatusManager.Data.GetUserMaterial (id);
 			if (uMaterial != null) {
 				if (StatusManager.State.UserMaterialId == 0) {
-					SoundController.PlaySE (Sound.SE.TapNext);
+					SoundController.PlaySE (Nordatro.Sound.SE.TapNext);
 					StatusManager.State.UserMaterialId = uMaterial.id;
 				}
 			}
@@ -91,7 +91,7 @@ namespace WeaponStatus.UI {
 
 		private void LockedAction(int id)
 		{
-			SoundController.PlaySE (Sound.SE.KeyOpen);
+			SoundController.PlaySE (Nordatro.Sound.SE.KeyOpen);
 		}
 
 		private void LongAction(int id)
@@ -100,7 +100,7 @@ namespace WeaponStatus.UI {
 			if (uMaterial != null)
 			{
 				if (StatusManager.State.LockUserMaterialId == 0) {
-					SoundController.PlaySE (Sound.SE.TapNext);
+					SoundController.PlaySE (Nordatro.Sound.SE.TapNext);
 					StatusManager.State.LockUserMaterialId = uMaterial.id;
 				}
 			}

@@ -60,7 +60,7 @@ namespace WeaponStatus.UI {
 				StatusManager.State.SlotNumber = item.number;
 				HideWindow();
 			}
-			SoundController.PlaySE(Sound.SE.TapNext);
+			SoundController.PlaySE(Nordatro.Sound.SE.TapNext);
 		}
 
 		private void CloseEvent()

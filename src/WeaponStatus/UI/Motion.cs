@@ -50,7 +50,7 @@ namespace WeaponStatus.UI {
 
 			var asset = StatusManager.Asset;
 			var bone = motion.GetComponent<FighterBone>();
-			bone.Setup(asset.MotionObject(),asset.PartnerAtlas(),asset.WeaponAtlas(),TriggerEvent);
+			bone.Setup(asset.MotionObject(),asset.PartnerAtlas(),asset.WeaponAtlas(),TriggerEvent,null);
 			motion.SetLayerRecursively(this.gameObject.layer);
 
 			// CanvasのSortingOrderを、Rendererに設定する.
@@ -156,7 +156,7 @@ namespace WeaponStatus.UI {
 				fighter.PlayWait(false);
 				fighter.HideAlphaTween ();
 			}
-			Sequence sequence = DOTween.Sequence();
+			DG.Tweening.Sequence sequence = DOTween.Sequence();
 			sequence.Append(stage.DOScaleY(0.0f,0.3f).SetEase(Ease.InCubic));
 			foreach (var mask in masks)
 			{
@@ -167,7 +167,7 @@ namespace WeaponStatus.UI {
 
 		public Tween ShowFlame()
 		{
-			Sequence sequence = DOTween.Sequence();
+			DG.Tweening.Sequence sequence = DOTween.Sequence();
 			sequence.Append(stage.DOScaleY(1.0f,0.3f).SetEase(Ease.OutCubic));
 			foreach (var mask in masks)
 			{
@@ -178,7 +178,7 @@ namespace WeaponStatus.UI {
 
 		public void OnBack()
 		{
-			StatusManager.State.SendEvent (EventKey.Status);
+			StatusManager.State.SendEvent (Task.EventKey.Status);
 		}
 	}
 }

@@ -20,6 +20,14 @@ namespace WeaponStatus.UI
 		[SerializeField]
 		Image	specBaseImage	= null;
 
+		/// <summary>
+		/// The data tab: gem slots, motion, hits and the weapon's face.
+		/// </summary>
+		[SerializeField]
+		ParameterData	data		= null;
+
+		public ParameterData Data { get { return data; } }
+
 
 
 		[Header("[Status]")]
@@ -222,6 +230,8 @@ namespace WeaponStatus.UI
 
 
 			blazeLeve.text	= "Lv." + userWeapon.weapon_arts_level;
+
+			data.SetUserWeapon(userWeapon);
 		}
 
 		public void SetWeapon (Model.Weapon weapon)
@@ -265,6 +275,8 @@ namespace WeaponStatus.UI
 			favouriteText.text	= weapon.like;
 			unfavouriteText.text= weapon.dislike;
 			voiceText.text		= weapon.cv;
+
+			data.UpdateWeapon(weapon);
 		}
 
 		public void StartTween ()
@@ -373,6 +385,7 @@ namespace WeaponStatus.UI
 		{
 			currentFaceId = nextFaceId = -1;
 			faceIcon.enabled = false;
+			data.Reset();
 		}
 
 	}

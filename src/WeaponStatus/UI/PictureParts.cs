@@ -18,6 +18,9 @@ namespace WeaponStatus.UI
 		[SerializeField]
 		PinchDragRect	pinchDrag		= null;
 
+		[SerializeField]
+		float			voiceScale		= 0.6f;
+
 		public int		Order			{ get; private set; }
 		public int		WeaponId		{ get; private set; }
 		public Type		ImageType		{ get; private set; }
@@ -76,6 +79,14 @@ namespace WeaponStatus.UI
 			if (animator.GetBool("IsShow") != weaponImage.enabled) {
 				animator.SetBool("IsShow", weaponImage.enabled);
 			}
+		}
+
+		/// <summary>
+		/// Brings the picture to the middle at voiceScale, the size it has beside the voice list.
+		/// </summary>
+		public void VoiceScale ()
+		{
+			pinchDrag.ResetScale(voiceScale, 0.4f);
 		}
 
 		public void Reset ()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using LegacyNodeCanvas;
 
 namespace BattleEngine.Task.Defeat

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using DG.Tweening;
 
 namespace BattleEngine.Task.Result

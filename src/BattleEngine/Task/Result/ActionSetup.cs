@@ -3,8 +3,7 @@ using LegacyNodeCanvas;
 using System.Collections;
 using System.Collections.Generic;
 using UI = BattleEngine.UI;
-using API = ActionApi;
-using BattleEngine.Model;
+using API = BattleEngine.Task.Result.ActionApi;
 using BattleEngine.UI;
 using System.Linq;
 

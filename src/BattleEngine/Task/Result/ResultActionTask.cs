@@ -1,7 +1,6 @@
 using System;
 using LegacyNodeCanvas;
-using API = ActionApi;
-using BattleEngine.Model;
+using API = BattleEngine.Task.Result.ActionApi;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -4,7 +4,6 @@ namespace BattleEngine.Task.Scene
     using UnityEngine;
     using UI;
     using Model;
-    using Parameter;
 
     /// <summary>
     /// Per-frame fight step: ticks buff and item timers, then checks for the end of the wave or a

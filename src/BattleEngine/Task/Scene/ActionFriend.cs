@@ -1,6 +1,5 @@
 namespace BattleEngine.Task.Scene
 {
-    using Parameter;
     
     /// <summary>
     /// Turns friend actions on or off and finishes in the same step.

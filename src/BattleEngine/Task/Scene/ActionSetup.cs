@@ -3,7 +3,6 @@ namespace BattleEngine.Task.Scene
     using System.Collections;
     using Nordatro;
     using UI;
-    using Parameter;
 
     /// <summary>
     /// Builds the background, effects, fighters and HUD, then sends MultiReady for multiplayer or

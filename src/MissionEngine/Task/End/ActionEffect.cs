@@ -1,5 +1,6 @@
 using System.Collections;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using UnityEngine;
 
 namespace MissionEngine.Task.End

@@ -1,6 +1,7 @@
 using System.Collections;
 using DG.Tweening;
 using Nordatro;
+using Sound = Nordatro.Sound;
 using MissionEngine.UI;
 
 namespace MissionEngine.Task.Result

@@ -32,7 +32,7 @@ namespace Nordatro.Sort.UI
 		/// </summary>
 		public void SelectAll()
 		{
-			jobSort.element = Element.None;
+			jobSort.element = ElementType.None;
 			jobSort.type = WeaponType.None;
 			Refresh();
 		}
@@ -64,7 +64,7 @@ namespace Nordatro.Sort.UI
 		/// </summary>
 		private void Refresh()
 		{
-			selectAll.SetPress(jobSort.element == Element.None && jobSort.type == WeaponType.None);
+			selectAll.SetPress(jobSort.element == ElementType.None && jobSort.type == WeaponType.None);
 			foreach (SelectElement element in selectElements)
 				element.SetPress(jobSort.element == element.element);
 			foreach (SelectType type in selectTypes)

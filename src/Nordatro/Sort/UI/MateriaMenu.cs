@@ -55,7 +55,7 @@ namespace Nordatro.Sort.UI
 		/// </summary>
 		public void OnElement(SelectElement order)
 		{
-			if (order.element == Element.None) 
+			if (order.element == ElementType.None) 
 			{
 				materiaSort.elements.Clear();
 			}

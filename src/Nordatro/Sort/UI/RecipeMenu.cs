@@ -53,7 +53,7 @@ namespace Nordatro.Sort.UI
 		/// </summary>
 		public void OnElement(SelectElement order)
 		{
-			if (order.element == Element.None) 
+			if (order.element == ElementType.None) 
 			{
                 recipeSort.elements.Clear();
 			}

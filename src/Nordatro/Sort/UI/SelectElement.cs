@@ -15,7 +15,7 @@ namespace Nordatro.Sort.UI
 		[SerializeField] private Sprite offButton = default;
 
 		[Space(10)]
-		public Element element;
+		public ElementType element;
 
 		/// <summary>
 		/// SetNativeSize is needed because the on and off sprites may differ in size.

@@ -1,0 +1,7 @@
+namespace AssetLoad
+{
+	/// <summary>
+	/// バンドルアンロード終了時処理
+	/// </summary>
+	public delegate void UnloadEventHandler();
+}

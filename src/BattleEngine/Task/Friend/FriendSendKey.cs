@@ -1,0 +1,13 @@
+namespace BattleEngine.Task.Friend
+{
+	/// <summary>
+	/// フレンドのイベントキー (FriendActionTask, ConditionEvent); None: no event
+	/// </summary>
+	public enum FriendSendKey
+	{
+		None,
+		Idle,
+		Skip,
+		Stop,
+	}
+}

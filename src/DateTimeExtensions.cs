@@ -1,0 +1,19 @@
+using System;
+
+public static class DateTimeExtensions
+{
+	static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+	/// <summary>
+	/// 1970-01-01 00:00 UTC; a server *_time added as seconds gives the UTC time.
+	/// </summary>
+	public static readonly DateTime unixEpoch = Epoch;
+
+	/// <summary>
+	/// Unix time in seconds, the unit of the server's *_time fields.
+	/// </summary>
+	public static int UnixTime(this DateTime time)
+	{
+		return (int)(time.ToUniversalTime() - Epoch).TotalSeconds;
+	}
+}

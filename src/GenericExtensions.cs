@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// Null-tolerant lookups over arrays and lists.
+/// </summary>
+public static class GenericExtensions
+{
+	/// <summary>
+	/// A null source counts as empty.
+	/// </summary>
+	public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
+	{
+		return source == null || !source.Any();
+	}
+
+	/// <summary>
+	/// The first element that matches, or default when none does or the source is null.
+	/// </summary>
+	public static T FindData<T>(this IEnumerable<T> source, Func<T, bool> match)
+	{
+		return source == null ? default(T) : source.FirstOrDefault(match);
+	}
+
+	/// <summary>
+	/// The index of the first element that matches, or -1.
+	/// </summary>
+	public static int FindDataIndex<T>(this IEnumerable<T> source, Func<T, bool> match)
+	{
+		if (source == null) return -1;
+		int index = 0;
+		foreach (var item in source)
+		{
+			if (match(item)) return index;
+			index++;
+		}
+		return -1;
+	}
+
+	public static bool AnyData<T>(this IEnumerable<T> source, Func<T, bool> match)
+	{
+		return source != null && source.Any(match);
+	}
+
+	/// <summary>
+	/// The value under key, or default when the key is missing.
+	/// </summary>
+	public static V TryGetValue<K, V>(this Dictionary<K, V> dictionary, K key)
+	{
+		V value;
+		return dictionary.TryGetValue(key, out value) ? value : default(V);
+	}
+}

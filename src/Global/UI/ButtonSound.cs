@@ -1,0 +1,12 @@
+namespace Global.UI
+{
+    /// <summary>
+    /// Sound a ButtonEvent plays on a tap; None plays nothing.
+    /// </summary>
+    public enum ButtonSound
+    {
+        None,
+        TapNext,
+        TapBack,
+    }
+}

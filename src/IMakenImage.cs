@@ -1,0 +1,6 @@
+/// <summary>
+/// An image fetched from a URL, held until Release.
+/// </summary>
+public interface IMakenImage : RMakenImage, INordatroImage
+{
+}

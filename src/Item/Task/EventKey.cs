@@ -1,0 +1,12 @@
+namespace Item.Task
+{
+	/// <summary>
+	/// アイテム画面のイベントキー: sent through ItemFSM.SendEvent and matched by ConditionEvent.
+	/// </summary>
+	public enum EventKey
+	{
+		Item,
+		Weapon,
+		Generate,
+	}
+}

@@ -1,0 +1,5 @@
+// Replacement for the DOTween plug-in: LoopType.
+namespace DG.Tweening
+{
+	public enum LoopType { Restart, Yoyo, Incremental }
+}

@@ -1,0 +1,226 @@
+// Part of the game server's stand-in: the state changes a route asks for in seed.json
+// ("$do" names one of the handlers below; "$set", "$add", "$sub", "$push" and "$remove" are
+// generic), run before the route's reply is rendered. No game rules: plain bookkeeping.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public static class Handlers
+	{
+		/// <summary>A handler may answer an error map instead of the route's reply; null goes on.</summary>
+		public delegate Dictionary<string, object> Handler(World world, Ctx ctx, Session session);
+
+		public static readonly Dictionary<string, Handler> Named = new Dictionary<string, Handler>
+		{
+			["register"] = Register,
+			["login"] = Login,
+			["takeover"] = Takeover,
+			["user_account"] = UserAccount,
+			["decks_update"] = DecksUpdate,
+			["gifts_receive"] = GiftsReceive,
+			["use_item"] = UseItem,
+		};
+
+		public static Dictionary<string, object> Error(string type, string message)
+		{
+			return Plain.Map("error_type", type, "error_message", message);
+		}
+
+		/// <summary>Runs the route's state changes in a fixed order; an error map stops them.</summary>
+		public static Dictionary<string, object> Apply(World world, Dictionary<string, object> route, Ctx ctx, Session session)
+		{
+			// "serial" is always at hand for new ids.
+			ctx.Vars["serial"] = world.NextSerial();
+			if (route.TryGetValue("$do", out var todo))
+			{
+				foreach (var name in todo is List<object> l ? l.Select(Plain.AsString) : new[] { Plain.AsString(todo) })
+				{
+					if (!Named.TryGetValue(name, out var h)) throw new InvalidOperationException("no handler " + name);
+					var err = h(world, ctx, session);
+					if (err != null) return err;
+				}
+			}
+			if (ctx.Player == null) return null;
+			foreach (var kv in Ops(route, "$set")) Set(ctx, kv.Key, kv.Value);
+			foreach (var kv in Ops(route, "$add")) Add(ctx, kv.Key, kv.Value, 1);
+			foreach (var kv in Ops(route, "$sub")) Add(ctx, kv.Key, kv.Value, -1);
+			foreach (var kv in Ops(route, "$push")) Push(ctx, kv.Key, kv.Value);
+			foreach (var kv in Ops(route, "$remove")) Remove(ctx, kv.Key, kv.Value);
+			return null;
+		}
+
+		static IEnumerable<KeyValuePair<string, object>> Ops(Dictionary<string, object> route, string op)
+		{
+			return route.TryGetValue(op, out var v) && v is Dictionary<string, object> m ? m : Enumerable.Empty<KeyValuePair<string, object>>();
+		}
+
+		// A "@x" value that the request does not carry leaves the state as it is.
+		static bool Value(object tpl, Ctx ctx, out object value)
+		{
+			if (tpl is string s && s.Length > 1 && s[0] == '@')
+			{
+				value = Template.Param(s.Substring(1), ctx, out var found);
+				return found;
+			}
+			if (tpl is string lit && lit.StartsWith("="))
+			{
+				value = Template.Interpolate(lit.Substring(1), ctx);
+				return true;
+			}
+			value = Template.Resolve(tpl, ctx);
+			return true;
+		}
+
+		static void Set(Ctx ctx, string path, object tpl)
+		{
+			if (!Value(tpl, ctx, out var value)) return;
+			var parent = Template.Parent(path, ctx, out var key);
+			if (parent != null) parent[key] = value;
+		}
+
+		static void Add(Ctx ctx, string path, object tpl, int sign)
+		{
+			if (!Value(tpl, ctx, out var value)) return;
+			var parent = Template.Parent(path, ctx, out var key);
+			if (parent == null) return;
+			parent.TryGetValue(key, out var current);
+			if (current is double d) parent[key] = d + sign * Convert.ToDouble(value ?? 0d);
+			else parent[key] = Plain.AsLong(current) + sign * Plain.AsLong(value);
+		}
+
+		static void Push(Ctx ctx, string path, object tpl)
+		{
+			if (!Value(tpl, ctx, out var value)) return;
+			var parent = Template.Parent(path, ctx, out var key);
+			if (parent == null) return;
+			if (!(parent.TryGetValue(key, out var current) && current is List<object> list))
+			{
+				list = new List<object>();
+				parent[key] = list;
+			}
+			list.Add(value);
+		}
+
+		static void Remove(Ctx ctx, string path, object tpl)
+		{
+			if (!Value(tpl, ctx, out var value)) return;
+			var parent = Template.Parent(path, ctx, out var key);
+			if (parent == null || !(parent.TryGetValue(key, out var current) && current is List<object> list)) return;
+			var ids = new HashSet<string>((value is List<object> l ? l : new List<object> { value }).Select(Plain.AsString));
+			int removed = list.RemoveAll(i => ids.Contains(Plain.AsString(Plain.Get(i, "id"))));
+			ctx.Vars["removed"] = (long)removed;
+		}
+
+		// ---- named handlers ----
+
+		static Dictionary<string, object> Register(World world, Ctx ctx, Session session)
+		{
+			var key = Plain.AsString(Plain.Get(ctx.Req, "unique_key"));
+			ctx.Player = world.ByKey(key) ?? world.Register(key);
+			return null;
+		}
+
+		static Dictionary<string, object> Login(World world, Ctx ctx, Session session)
+		{
+			var key = Plain.AsString(Plain.Get(ctx.Req, "unique_key"));
+			if (string.IsNullOrEmpty(key)) return Error("InvalidParameter", "unique_key がありません");
+			// A key the server has not seen (it was restarted) is registered on the spot.
+			ctx.Player = world.ByKey(key) ?? world.Register(key);
+			var s = world.NewSession(ctx.Player);
+			ctx.Vars["session_id"] = s.Id;
+			ctx.Vars["encryption_key"] = Convert.ToBase64String(s.Key);
+			ctx.Vars["new_session"] = s;
+			return null;
+		}
+
+		static Dictionary<string, object> UserAccount(World world, Ctx ctx, Session session)
+		{
+			var me = ctx.Player.Me;
+			if (string.IsNullOrEmpty(Plain.AsString(Plain.Get(me, "password"))))
+			{
+				me["password"] = Guid.NewGuid().ToString("N").Substring(0, 8);
+			}
+			me["account_present"] = true;
+			return null;
+		}
+
+		static Dictionary<string, object> Takeover(World world, Ctx ctx, Session session)
+		{
+			var code = Plain.AsString(Plain.Get(ctx.Req, "user_code"));
+			var password = Plain.AsString(Plain.Get(ctx.Req, "password"));
+			var target = world.ByCode(code);
+			bool ok = target != null && !string.IsNullOrEmpty(password) && Plain.AsString(Plain.Get(target.Me, "password")) == password;
+			if (ok && ctx.Player != null)
+			{
+				// This device's key now logs in as the taken-over player.
+				world.Rebind(ctx.Player.UniqueKey, target);
+			}
+			ctx.Vars["result"] = ok;
+			return null;
+		}
+
+		static Dictionary<string, object> DecksUpdate(World world, Ctx ctx, Session session)
+		{
+			if (!(Plain.Get(ctx.Req, "user_decks") is List<object> decks)) return null;
+			var stored = ctx.Player.State.TryGetValue("user_decks", out var v) ? v as List<object> : null;
+			if (stored == null) return null;
+			foreach (var d in decks)
+			{
+				var type = Plain.AsLong(Plain.Get(d, "deck_type"));
+				var seq = Plain.AsLong(Plain.Get(d, "sequence"));
+				var deck = stored.OfType<Dictionary<string, object>>().FirstOrDefault(x =>
+					Plain.AsLong(Plain.Get(x, "deck_type")) == type && Plain.AsLong(Plain.Get(x, "sequence")) == seq);
+				if (deck == null) continue;
+				deck["user_jobs"] = Members(d, "user_job_id", "user_jobs");
+				deck["user_weapons"] = Members(d, "user_weapon_id", "user_weapons");
+			}
+			return null;
+		}
+
+		// The deck holds references to the player's own entries, so later changes show in it.
+		static List<object> Members(object deck, string field, string list)
+		{
+			var result = new List<object>();
+			for (int i = 1; i <= 3; i++)
+			{
+				var id = Plain.AsLong(Plain.Get(deck, field + i));
+				if (id != 0) result.Add("$" + list + "#" + id);
+			}
+			return result;
+		}
+
+		static Dictionary<string, object> GiftsReceive(World world, Ctx ctx, Session session)
+		{
+			var gifts = ctx.Player.State.TryGetValue("user_gifts", out var v) ? v as List<object> : null;
+			if (gifts == null) { ctx.Vars["received_count"] = 0L; return null; }
+			var ids = Plain.Get(ctx.Req, "id") as List<object>;
+			var wanted = ids == null ? null : new HashSet<string>(ids.Select(Plain.AsString));
+			var received = gifts.Where(g => wanted == null || wanted.Contains(Plain.AsString(Plain.Get(g, "id")))).ToList();
+			var me = ctx.Player.Me;
+			foreach (var g in received)
+			{
+				// Currency gifts go onto the player's balance (content_type "ruby" -> ruby_amount).
+				var field = Plain.AsString(Plain.Get(g, "content_type")) + "_amount";
+				if (me.ContainsKey(field)) me[field] = Plain.AsLong(me[field]) + Plain.AsLong(Plain.Get(g, "quantity"));
+				gifts.Remove(g);
+			}
+			ctx.Vars["received_count"] = (long)received.Count;
+			ctx.Vars["last_gift"] = received.Count > 0 ? received[received.Count - 1] : new Dictionary<string, object>();
+			return null;
+		}
+
+		static Dictionary<string, object> UseItem(World world, Ctx ctx, Session session)
+		{
+			var itemId = Plain.AsString(Plain.Get(ctx.Req, "item_id"));
+			var quantity = Plain.AsLong(Plain.Get(ctx.Req, "quantity"), 1);
+			if (ctx.Player.State.TryGetValue("user_items", out var v) && v is List<object> items)
+			{
+				var entry = items.FirstOrDefault(i => Plain.AsString(Plain.Get(i, "item_id")) == itemId) as Dictionary<string, object>;
+				if (entry != null) entry["quantity"] = Math.Max(0, Plain.AsLong(entry["quantity"]) - Math.Max(1, quantity));
+			}
+			return null;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine: UnityEngine.AndroidActivityIndicatorStyle.
+namespace UnityEngine
+{
+    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: UnityEngine.CircleCollider2D.
+
+namespace UnityEngine
+{
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: UnityEngine.SpriteRenderer, a holder of its sprite and colour.
+namespace UnityEngine
+{
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+        public override Bounds bounds { get { return sprite != null ? sprite.bounds : new Bounds(); } set { } }
+    }
+}

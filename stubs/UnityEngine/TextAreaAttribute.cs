@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: UnityEngine.TextAreaAttribute.
+namespace UnityEngine
+{
+    [System.AttributeUsage(System.AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class TextAreaAttribute : PropertyAttribute
+    {
+        public readonly int minLines;
+        public readonly int maxLines;
+        public TextAreaAttribute() { minLines = 3; maxLines = 3; }
+        public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
+    }
+}

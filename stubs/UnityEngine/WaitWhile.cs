@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: UnityEngine.WaitWhile.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> m_Predicate;
+        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
+        public override bool keepWaiting { get { return m_Predicate(); } }
+    }
+}
