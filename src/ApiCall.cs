@@ -1887,19 +1887,40 @@ public static class ApiCall
         All = 4,
     }
 
-    private class UpdateOptionsRequest : ApiRequest
+    public class UpdateOptionsRequest : ApiRequest
     {
         public int bgm_volume;
         public int voice_volume;
         public int se_volume;
+        public int ridy_voice_volume;
         public int push_sound;
         public bool enable_gyro;
         public bool hide_world_messages;
 
+        public bool enable_all_push;//全プッシュ通知フラグ
         public bool enable_pvp_push;//PVPプッシュ通知フラグ
         public bool enable_guild_chat_push;//ギルドチャットのプッシュ通知フラグ
+        public bool enable_guild_invite_push;//ギルド勧誘のプッシュ通知フラグ
         public bool enable_news_push;//ニュースのプッシュ通知フラグ
         public bool enable_etc_push;//その他プッシュ通知フラグ
+        public bool enable_hunt_finish_push;//討伐完了のプッシュ通知フラグ
+        public bool enable_repair_finish_push;//修理完了のプッシュ通知フラグ
+        public bool enable_mp_recover_push;//MP回復のプッシュ通知フラグ
+
+        public bool show_footprint_messages;//足跡ログ表示
+        public bool show_world1_messages;//ワールド1ログ表示
+        public bool show_world2_messages;//ワールド2ログ表示
+        public bool show_world3_messages;//ワールド3ログ表示
+        public bool show_area_messages;//エリアログ表示
+        public bool show_guild_messages;//ギルドログ表示
+        public bool show_private_messages;//個人ログ表示
+    }
+
+    public static void UpdateOptions(UpdateOptionsRequest req, Action<EmptyResponse> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_options/bulk_update";
+
+        RequestPut(url, req, callback, autoRetry: false, showError: false, enableRetry: false);
     }
 
     public static void UpdateOptions(int bgmVolume, int voiceVolume, int seVolume, SoundOption pushSound, bool enableGyro,
@@ -2869,6 +2890,20 @@ public static class ApiCall
         RequestPost(url, req, callback, autoRetry: false);
     }
 
+    // ページ形式シナリオ(Story)の既読を書き込み、報酬を受け取る
+    private class ReadScenarioByIdRequest : ApiRequest
+    {
+        public int scenario_id;
+    }
+
+    public static void ReadScenario(int scenarioId, Action<ReadScenarioResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_scenarios/read";
+        ReadScenarioByIdRequest req = new ReadScenarioByIdRequest() { scenario_id = scenarioId };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
     // URLスキーマ
     private class SendLaunchParamsRequest : ApiRequest
     {
@@ -3036,7 +3071,7 @@ public static class ApiCall
 
     private class DrawSlotMachineRequest : ApiRequest
     {
-        public int count;
+        public int draw_count;
     }
 
     public static void DrawSlotMachine(int slotMachineId, int count, Action<SlotMachineResult> callback)
@@ -3044,7 +3079,7 @@ public static class ApiCall
         string url = MakenConfig.Api.URL + string.Format("/slot_machines/{0}/draw", slotMachineId);
         DrawSlotMachineRequest req = new DrawSlotMachineRequest()
         {
-            count = count
+            draw_count = count
         };
 
         RequestPost(url, req, callback, autoRetry: false);
@@ -3334,8 +3369,8 @@ public static class ApiCall
     private class VoteRequest : ApiRequest
     {
         public int weapon_id;
-        public int ticket1_quantity;
-        public int ticket2_quantity;
+        public int ticket1_count;
+        public int ticket2_count;
     }
 
     public static void Vote(int weaponId, int ticket1, int ticket2, Action<VoteResult> callback)
@@ -3344,8 +3379,8 @@ public static class ApiCall
         VoteRequest req = new VoteRequest()
         {
             weapon_id = weaponId,
-            ticket1_quantity = ticket1,
-            ticket2_quantity = ticket2
+            ticket1_count = ticket1,
+            ticket2_count = ticket2
         };
 
         RequestPost(url, req, callback, autoRetry: false);
@@ -3353,7 +3388,7 @@ public static class ApiCall
 
     public static void GenerateTopicUrl(string topicCode, Action<Url> callback)
     {
-        string url = MakenConfig.Api.URL + "/urls/topic?code=" + Uri.EscapeDataString(topicCode ?? string.Empty);
+        string url = MakenConfig.Api.URL + "/urls/generate_topic?code=" + Uri.EscapeDataString(topicCode ?? string.Empty);
 
         RequestGet(url, callback);
     }
@@ -3431,6 +3466,39 @@ public static class ApiCall
         ReportMessageRequest req = new ReportMessageRequest()
         {
             message_gid = messageGid
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+    // プレゼントを受け取る(gid指定)
+    private class ReceiveUserGiftByGidRequest : ApiRequest
+    {
+        public string[] id;
+    }
+
+    public static void ReceiveUserGift(string gid, Action<ReceiveGiftResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_gifts/receive";
+        ReceiveUserGiftByGidRequest req = new ReceiveUserGiftByGidRequest()
+        {
+            id = new string[] { gid }
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // プレゼントを受け取る(一括、timestampから続きを受け取る)
+    private class ReceiveAllUserGiftsFromRequest : ApiRequest
+    {
+        public int timestamp;
+    }
+
+    public static void ReceiveAllUserGifts(int timestamp, Action<ReceiveGiftResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/user_gifts/receive_all";
+        ReceiveAllUserGiftsFromRequest req = new ReceiveAllUserGiftsFromRequest()
+        {
+            timestamp = timestamp
         };
 
         RequestPost(url, req, callback, autoRetry: false);

@@ -38,6 +38,22 @@ public static class GenericExtensions
 		return -1;
 	}
 
+	/// <summary>
+	/// The element at index, or default when the source is null or the index is out of range.
+	/// </summary>
+	public static T TryFindIndex<T>(this IList<T> source, int index)
+	{
+		return source != null && 0 <= index && index < source.Count ? source[index] : default(T);
+	}
+
+	/// <summary>
+	/// The number of elements; a null source counts 0.
+	/// </summary>
+	public static int TryCount<T>(this ICollection<T> source)
+	{
+		return source == null ? 0 : source.Count;
+	}
+
 	public static bool AnyData<T>(this IEnumerable<T> source, Func<T, bool> match)
 	{
 		return source != null && source.Any(match);

@@ -10,16 +10,23 @@ public static class JobAbilityExtensions
 	const string Element = "Element";
 	const string WeaponType = "WeaponType";
 
-	/// <summary>Rank of the job's ability for the element; 0 when it has none.</summary>
-	public static int GetElementAbilityRank(this Job job, int elementId)
+	/// <summary>
+	/// Rank code (rank_string, as IconAtlas.ParameterRank takes it) of the job's ability for the
+	/// element; null when it has none.
+	/// </summary>
+	public static string GetElementAbilityRank(this Job job, int elementId)
 	{
-		return AbilityRank(job, Element, elementId);
+		var ability = BestAbility(job, Element, elementId);
+		return ability != null ? ability.ability_rank.rank_string : null;
 	}
 
-	/// <summary>Rank of the job's ability for the weapon type; 0 when it has none.</summary>
-	public static int GetWeaponTypeAbilityRank(this Job job, int weaponTypeId)
+	/// <summary>
+	/// Rank code of the job's ability for the weapon type; null when it has none.
+	/// </summary>
+	public static string GetWeaponTypeAbilityRank(this Job job, int weaponTypeId)
 	{
-		return AbilityRank(job, WeaponType, weaponTypeId);
+		var ability = BestAbility(job, WeaponType, weaponTypeId);
+		return ability != null ? ability.ability_rank.rank_string : null;
 	}
 
 	/// <summary>Abilities for the element with a rank above zero.</summary>
@@ -37,13 +44,13 @@ public static class JobAbilityExtensions
 	/// <summary>The element's rank is above border.</summary>
 	public static bool IsGoodElement(this Job job, int elementId, int border)
 	{
-		return border < job.GetElementAbilityRank(elementId);
+		return border < AbilityRank(job, Element, elementId);
 	}
 
 	/// <summary>The weapon type's rank is above border.</summary>
 	public static bool IsGoodWeaponType(this Job job, int weaponTypeId, int border)
 	{
-		return border < job.GetWeaponTypeAbilityRank(weaponTypeId);
+		return border < AbilityRank(job, WeaponType, weaponTypeId);
 	}
 
 	/// <summary>
@@ -51,17 +58,23 @@ public static class JobAbilityExtensions
 	/// </summary>
 	public static int GoodValue(this Job job, int elementId, int weaponTypeId)
 	{
-		return job.GetElementAbilityRank(elementId) + job.GetWeaponTypeAbilityRank(weaponTypeId);
+		return AbilityRank(job, Element, elementId) + AbilityRank(job, WeaponType, weaponTypeId);
 	}
 
+	/// <summary>Rank of the job's best ability of the kind; 0 when it has none.</summary>
 	static int AbilityRank(Job job, string dataType, int dataId)
 	{
-		if (job == null || job.job_abilities == null) return 0;
-		var ability = job.job_abilities
+		var ability = BestAbility(job, dataType, dataId);
+		return ability != null ? ability.ability_rank.rank : 0;
+	}
+
+	static JobAbility BestAbility(Job job, string dataType, int dataId)
+	{
+		if (job == null || job.job_abilities == null) return null;
+		return job.job_abilities
 			.Where(a => a.data_type == dataType && a.data_id == dataId && a.ability_rank != null)
 			.OrderByDescending(a => a.ability_rank.rank)
 			.FirstOrDefault();
-		return ability != null ? ability.ability_rank.rank : 0;
 	}
 
 	static int GoodCount(Job job, string dataType, int dataId)

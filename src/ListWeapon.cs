@@ -31,7 +31,33 @@ public class ListWeapon : MonoBehaviour {
     [SerializeField] private GameObject damagedEffectObject;
     [SerializeField] private UISprite blackMask;
 
+    /// <summary>
+    /// The panel that Menu.Maker moves under the list's contents (it holds the "Face" texture) and
+    /// the status widgets shown over it.
+    /// </summary>
+    [Space(5)]
+    [SerializeField] private GameObject displayPanel;
+    [SerializeField] private GameObject displayUI;
+
     protected ClientWeapon _weapon;
+
+    /// <summary>
+    /// Sets up from the player's weapon as the deck holds it; onSetup is called once done.
+    /// </summary>
+    public void SetupWeapon(Model.UserWeapon userWeapon, Menu.WeaponDetailType type, System.Action onSetup) {
+        SetupWeapon(DeckManager.userWeapons[userWeapon.id]);
+        if (onSetup != null) {
+            onSetup();
+        }
+    }
+
+    public void DisplayUI(bool value) {
+        displayUI.SetActive(value);
+    }
+
+    public GameObject DisplayPanel() {
+        return displayPanel;
+    }
 
     /// <summary>
     /// Setup order is title, weapon, status; each step reads _weapon, which must be set first.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 
 using Model;
@@ -52,5 +53,24 @@ public static class UserJobExtensions
 			.Where(w => w.data_type == "WeaponType" && typeId == w.data_id)
 			.OrderByDescending(v => v.ability_rank.rank)
 			.First();
+	}
+
+	/// <summary>
+	/// The owned job that suits the weapon best (Job.GoodValue for its element and type, then the
+	/// higher level), leaving out the jobs whose job_id is in excludeJobIds (already in the deck);
+	/// null when none is left.
+	/// </summary>
+	public static UserJob FindBestUserJob(this IEnumerable<UserJob> userJobs, Weapon weapon, int[] excludeJobIds)
+	{
+		var candidates = userJobs.Where(uj => uj != null && uj.TryGetJob() != null && !excludeJobIds.Contains(uj.job_id));
+		if (weapon != null)
+		{
+			candidates = candidates.OrderByDescending(uj => uj.TryGetJob().GoodValue(weapon.element_id, weapon.weapon_type_id)).ThenByDescending(uj => uj.level);
+		}
+		else
+		{
+			candidates = candidates.OrderByDescending(uj => uj.level);
+		}
+		return candidates.FirstOrDefault();
 	}
 }

@@ -32,4 +32,21 @@ public static class UserWeaponExtensions
 	{
 		return System.Math.Max(0, userWeapon.max_mp - userWeapon.mp);
 	}
+
+	/// <summary>素材を装着: into the first empty slot, else added after the others.</summary>
+	public static void EquipUserMaterial(this UserWeapon userWeapon, UserMaterial material)
+	{
+		var list = new System.Collections.Generic.List<UserMaterial>(userWeapon.user_materials ?? new UserMaterial[0]);
+		var index = list.FindIndex(m => m == null);
+		if (index < 0) list.Add(material);
+		else list[index] = material;
+		userWeapon.user_materials = list.ToArray();
+	}
+
+	/// <summary>素材を外す: the material with that user material id leaves the weapon.</summary>
+	public static void RemoveUserMaterial(this UserWeapon userWeapon, int userMaterialId)
+	{
+		if (userWeapon.user_materials == null) return;
+		userWeapon.user_materials = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(userWeapon.user_materials, m => m == null || m.id != userMaterialId));
+	}
 }

@@ -417,6 +417,7 @@ namespace Asset
                         IEnumerator<SmoothMoves.TextureAtlas> atlasEnumerator = parts.GetSmoothMoveEnumerator(key.id);
                         while (atlasEnumerator.MoveNext())
                         {
+                            if (atlasEnumerator.Current != null) tex.AddSMAtlas(new[] { atlasEnumerator.Current });
                             yield return atlasEnumerator.Current;
                         }
                     }
@@ -425,6 +426,7 @@ namespace Asset
                         IEnumerator<UnityEngine.Texture2D> enumerator = parts.GetTextureEnumerator();
                         while (enumerator.MoveNext())
                         {
+                            if (enumerator.Current != null) tex.stand = enumerator.Current;
                             yield return enumerator.Current;
                         }
                     }

@@ -24,6 +24,11 @@ namespace BattleEngine
         public ObscuredBool RandomTarget { get; set; }
         public Dictionary<int, ObscuredFloat> HitRates { get; set; }
         public ApiRetrySec RetrySec { get; set; }
+        /// <summary>
+        /// 簡易ドロップ演出: dropped items fade out instead of flying to the counter (DropItem).
+        /// Nothing in the session or the options sets it yet, so it stays off.
+        /// </summary>
+        public ObscuredBool SimpleDrop { get; set; }
 
         /// <summary>
         /// Only a positive RoomId marks a multiplayer battle; 0 or below means solo.

@@ -614,6 +614,40 @@ namespace BattleEngine
 			lockedWeapons.Remove(id);
 		}
 
+		/// <summary>
+		/// The cheering player's weapon girl is shown like a friend's (stand or damage, medium
+		/// size), so it loads the same textures.
+		/// </summary>
+		public IEnumerator LoadCheerAsset(int id, bool isBreak)
+		{
+			return LoadWeaponFriendAsset(id, isBreak);
+		}
+
+		Dictionary<int, Sprite> materiaIcons = new Dictionary<int, Sprite>();
+
+		/// <summary>
+		/// マテリアのアイコン (the result's materia growth); a loaded icon is kept until the scene
+		/// ends.
+		/// </summary>
+		public IEnumerator LoadMateriaIcon(int id)
+		{
+			if (materiaIcons.ContainsKey(id)) yield break;
+
+			using (var asset = new AssetLoad.MateriaIconParts(id))
+			{
+				var bundle = asset.LoadBundle();
+				while (bundle.MoveNext()) yield return null;
+				var load = asset.FindSubAssetAsync<Sprite>(AssetLoad.MateriaIconParts.Icon);
+				while (load.MoveNext()) yield return null;
+				materiaIcons[id] = load.Current;
+			}
+		}
+
+		public Sprite MateriaIcon(int id)
+		{
+			return materiaIcons.ContainsKey(id) ? materiaIcons[id] : null;
+		}
+
 		public IEnumerator LoadWeaponDropAsset(int id, WeaponDropParts parts)
 		{
 			while (lockedWeapons.Contains(id))

@@ -164,7 +164,7 @@ namespace BattleEngine
             JobAbilities abilities = CreateJobAbilities(job.job_abilities);
             PassiveSkillList skills = CreateJobSkillList(job.job_skills);
 
-            return new PlayerJob(abilities, skills, userPartner.level, job.max_level);
+            return new PlayerJob(abilities, skills, userPartner.level, job.max_level, userPartner.partner.name);
         }
 
         /// <summary>

@@ -152,6 +152,28 @@ namespace BattleEngine
 			return result;
 		}
 
+		/// <summary>
+		/// The weapon that dealt the most damage in the battle and that damage (the damage
+		/// ranking of the result). With no damage at all, id and damage are left as given.
+		/// </summary>
+		public void MaxTurnDamage(ref int id, ref long damage)
+		{
+			var ids = new HashSet<int>();
+			foreach (var wave in WaveLogs)
+			{
+				foreach (var weapon in wave.Weapons) ids.Add(weapon.Key);
+			}
+			foreach (var weaponId in ids)
+			{
+				long total = TotalWeaponDamage(weaponId);
+				if (damage < total)
+				{
+					id = weaponId;
+					damage = total;
+				}
+			}
+		}
+
 		public void WeaponBattleCountUp(int id)
 		{
 			LastWave.GetWeapon(id).BattleCount += 1;

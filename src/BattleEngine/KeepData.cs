@@ -4,6 +4,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using Nordatro;
 using MsgPack;
 using BattleEngine.Task;
+using Debug = UnityEngine.Debug;
 
 namespace BattleEngine
 {

@@ -23,5 +23,17 @@ namespace BattleEngine
             this.Level = level;
             this.MaxLevel = maxLevel;
         }
+
+        public PlayerJob(
+            JobAbilities abilities, PassiveSkillList skills, int level, int maxLevel, string name)
+            : this(abilities, skills, level, maxLevel)
+        {
+            this.Name = name;
+        }
+
+        /// <summary>
+        /// The partner's name, shown on the result damage panel.
+        /// </summary>
+        public string Name { get; private set; }
     }
 }

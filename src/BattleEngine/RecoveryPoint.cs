@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using MsgPack;
+using Debug = UnityEngine.Debug;
 
 namespace BattleEngine
 {

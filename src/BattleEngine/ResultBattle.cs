@@ -73,6 +73,11 @@ namespace BattleEngine
     /// </summary>
     public ResultDrops Drops { get; private set; }
 
+    /// <summary>
+    /// ブレイブゲージの増加. The finish reply carries no brave gauge, so it is not shown.
+    /// </summary>
+    public ResultBrave Brave { get; set; } = new ResultBrave(false, 0, 0);
+
   }
 
   /// <summary>
@@ -298,6 +303,13 @@ namespace BattleEngine
     /// レベルアップの経験値
     /// </summary>
     public int[] NextExp { get; set; }
+
+    /// <summary>
+    /// 装備マテリアの成長. The finish reply carries no materia growth, so the list stays empty and
+    /// the materia step is skipped.
+    /// </summary>
+    public ResultMateria[] Materias { get; set; } = new ResultMateria[0];
+    public int MateriaExpAddition { get; set; }
   }
 
   /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace ChatEngine
 {

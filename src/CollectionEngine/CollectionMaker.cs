@@ -29,6 +29,17 @@ namespace CollectionEngine
 		[SerializeField]
 		private Texture noface;
 
+		/// <summary>
+		/// One entry of the book (face, element, rarity and frame), made under each parent.
+		/// </summary>
+		[SerializeField]
+		private GameObject contentsPrefab;
+
+		/// <summary>
+		/// Stand textures of the owned weapons by weapon id, loaded by LoadWeaponTextures.
+		/// </summary>
+		private Dictionary<int, Texture2D> weaponTextures = new Dictionary<int, Texture2D>();
+
 		public void HeaderObjectEnable(bool value)
 		{
 			backButtonObject.SetActive(value);
@@ -215,7 +226,7 @@ namespace CollectionEngine
 			if (cw.userWeapon.id > 0)
 			{
 				AddLoadingIcon(cw.weaponId, trans);
-				rarityLabelSprite.sprite2D = Nordatro.UI.IconAtlas.RarityIcon(cw.rarity);
+				rarityLabelSprite.sprite2D = Nordatro.UI.IconAtlas.RarityIcon(Nordatro.MasterData.GetWeapon(cw.weaponId).rarity_code);
 				rarityLabelSprite.MakePixelPerfect();
 			}
 			else

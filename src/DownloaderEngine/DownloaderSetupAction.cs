@@ -65,7 +65,7 @@ namespace DownloaderEngine {
 					tips = call.tips;
 					isApi = false;
 				});
-				using(var asset = new AssetLoad.BackgroundParts()){
+				using(var asset = new AssetLoad.BackgroundParts(0)){
 					var load = asset.LoadBundle();
 					while(load.MoveNext()){
 						yield return null;

@@ -88,6 +88,47 @@ namespace EventQuestEngine
 		public float loadTime;
 
 		/// <summary>
+		/// 開催中の降臨スケジュール (set when the advent list loads, read by the advent list items).
+		/// </summary>
+		public Model.AdventSchedule[] Advents { get; private set; }
+
+		/// <summary>
+		/// イベントアイテムの保有数 (shown by EventItem). No event quest reply carries the counts
+		/// yet, so it stays empty until SetItems is given them.
+		/// </summary>
+		public Model.ItemQuantity[] Items { get; private set; } = new Model.ItemQuantity[0];
+
+		public void SetAdvents(Model.AdventSchedule[] advents)
+		{
+			Advents = advents;
+		}
+
+		public void SetItems(Model.ItemQuantity[] items)
+		{
+			Items = items ?? new Model.ItemQuantity[0];
+		}
+
+		/// <summary>
+		/// The loaded user area of the id, or null.
+		/// </summary>
+		public Model.UserArea GetUserArea(int areaId)
+		{
+			Model.UserArea result = null;
+			if (UserAreas != null) UserAreas.TryGetValue(areaId, out result);
+			return result;
+		}
+
+		/// <summary>
+		/// The loaded user quest of the id, or null.
+		/// </summary>
+		public Model.UserQuest GetUserQuest(int questId)
+		{
+			Model.UserQuest result = null;
+			if (UserQuests != null) UserQuests.TryGetValue(questId, out result);
+			return result;
+		}
+
+		/// <summary>
 		/// ToDictionary throws on duplicate area_id; each call also restarts the load timer.
 		/// </summary>
 		public void SetUserAreas(Model.UserArea[] userAreas)

@@ -27,6 +27,13 @@ namespace EventQuestEngine
 		/// <summary>
 		/// ステートイベント受信用
 		/// </summary>
+		/// <summary>
+		/// エリアジャンプ先のエリアとクエスト (0: none), and the area whose unlock is being confirmed.
+		/// </summary>
+		public int AreaId { get; set; }
+		public int QuestId { get; set; }
+		public int UnlockAreaId { get; set; }
+
 		public void SendEvent(StateEventKey key){
 			// The event name is the enum member name, so renaming a member breaks the matching
 			// transition.

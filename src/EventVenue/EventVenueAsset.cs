@@ -148,7 +148,7 @@ namespace EventVenue
 
             foreach (var sprite in eventSprites)
             {
-                Unloader.Sprites(sprite);
+                Unloader.Sprite(sprite);
             }
             eventSprites.Clear();
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Menu;
 using Nordatro;
 
@@ -77,6 +78,28 @@ namespace FormationEngine
 				yield return StartCoroutine(MakePartyFrameObject(deck,key));
 			}
 			frameParent.GetComponent<UIGrid>().Reposition();
+		}
+
+		/// <summary>
+		/// Builds one page per deck, in deck order, each with its three slots; then the page dots
+		/// follow the centred page and the view centres on the first deck (AfterProcess).
+		/// </summary>
+		public IEnumerator MakePartyObject()
+		{
+			GridEnable(false);
+			var decks = DeckManager.UserDecks.Values
+				.OrderBy(d => d.deckType).ThenBy(d => d.deckSequence).ToList();
+			foreach (var deck in decks)
+			{
+				GameObject obj = Instantiate(partyObject) as GameObject;
+				obj.transform.parent = objectsParent.transform;
+				obj.transform.localPosition = Vector3.zero;
+				obj.transform.localScale = Vector3.one;
+				SingletonMonoBehaviour<PartyMaker>.Instance.partyList[new DeckKey(deck.deckType, deck.deckSequence)] = obj;
+				yield return StartCoroutine(MakePartyParent(deck, obj));
+			}
+			pagedots.Setup(centerOnChild, false, null);
+			yield return StartCoroutine(AfterProcess(0f));
 		}
 
 		private GameObject MakeParent(Transform frameParent)

@@ -143,7 +143,7 @@ namespace GachaEngine
             }
 
             var elementType = Nordatro.Element.GetType(elementId);
-            var effectId = elementType.EffectId();
+            var effectId = BattleEngine.ElementTypeExtension.EffectId(elementType);
             ElementAsset = new AssetLoad.EffectAnimation(effectId);
             var load = ElementAsset.LoadBundle();
             while(load.MoveNext()) { yield return null; }

@@ -6,6 +6,7 @@ using AssetLoad;
 using LegacyNodeCanvas.StateMachines;
 using Nordatro;
 using Menu;
+using Sound = Nordatro.Sound;
 
 namespace GuildEngine {
 	public class GuildSceneManager : Menu.SceneManager<GuildSceneManager> {

@@ -31,6 +31,9 @@ public class HomeAsset
 		/// <summary> ホーム背景差分色テクスチャ.</summary>
 		public Texture2D BonusChrominance { get; private set; }
 
+		/// <summary> ログインボーナスシート.</summary>
+		public Material DailyBonusSheet { get; private set; }
+
 		/// <summary> バナー画像ロードキュー.</summary>
 		public Queue<BannerImage> LoadBannerQueue { get { return loadBannerQueue; } }
 
@@ -277,6 +280,76 @@ public class HomeAsset
 		}
 
 		/// <summary>
+		/// ログインボーナスシートロード
+		/// </summary>
+		///
+		/// <param name="sheetId">Login bonus campaign sheet id.</param>
+		public IEnumerator LoadDailyBonus(int sheetId)
+		{
+				// The sheet of the previous campaign is released first, so one sheet is held at a
+				// time.
+				UnloadDailyBonus();
+				using (var asset = new AssetLoad.DailyBonusSheet(sheetId))
+				{
+						var load = asset.LoadBundle();
+						while (load.MoveNext())
+						{
+								yield return null;
+						}
+						var sheet = asset.LoadSheet();
+						while (sheet.MoveNext())
+						{
+								yield return null;
+						}
+						DailyBonusSheet = sheet.Current;
+				}
+		}
+
+		/// <summary>
+		/// ログインボーナスシートアンロード
+		/// </summary>
+		///
+		public void UnloadDailyBonus()
+		{
+				Unloader.Material(DailyBonusSheet);
+				DailyBonusSheet = null;
+		}
+
+		/// <summary>
+		/// ログインボーナスエフェクトロード
+		/// </summary>
+		///
+		public IEnumerator LoadDailyBonusEffect()
+		{
+				// The same effect as the special bonus; BonusGet takes it through BonusEffect.
+				bonusEffectAnim = new EffectAnimation(28);
+				var effectLoad = bonusEffectAnim.LoadBundle();
+				while (effectLoad.MoveNext())
+				{
+						yield return null;
+				}
+				bonusEffectObj = bonusEffectAnim.LoadObject("effect_m");
+		}
+
+		/// <summary>
+		/// ログインボーナスエフェクトアンロード
+		/// </summary>
+		///
+		public IEnumerator UnloadDailyBonusEffect()
+		{
+				bonusEffectObj = null;
+				if (bonusEffectAnim != null)
+				{
+						var close = false;
+						bonusEffectAnim.Close(() =>	{ close = true; });
+						while (!close)
+						{
+								yield return null;
+						}
+				}
+		}
+
+		/// <summary>
 		/// アンロード
 		/// </summary>
 		///
@@ -286,6 +359,7 @@ public class HomeAsset
 				Unloader.Texture(ChampionTexture);
 				Unloader.Texture(DecorationTexture);
 				Unloader.Texture(BonusChrominance);
+				Unloader.Material(DailyBonusSheet);
 				// The luminance texture is unloaded before bonusParts is cleared below, because
 				// the property reads the first part.
 				Unloader.Texture(BonusLuminance);
@@ -294,6 +368,7 @@ public class HomeAsset
 				ChampionTexture = null;
 				DecorationTexture = null;
 				BonusChrominance = null;
+				DailyBonusSheet = null;
 
 				loadWeaponId = 0;
 				loadJobId = 0;

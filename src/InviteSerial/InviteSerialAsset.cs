@@ -73,7 +73,7 @@ namespace InviteSerial
         public Sprite GetReward(InviteSerialReward reward)
         {
             if ("Weapon" == reward.type)
-                return girls.GetIcon(reward.texture_id).TryGetSprite();
+                return girls.GetIcon(reward.texture_id, false).TryGetSprite();
             else if ("Job" == reward.type)
                 return souls.GetThumbnail(reward.texture_id).TryGetSprite();
             else

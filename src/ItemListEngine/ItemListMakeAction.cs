@@ -15,7 +15,7 @@ namespace ItemListEngine
 		protected override void OnExecute()
 		{
 			SingletonMonoBehaviour<ItemListMaker>.Instance.MakeItems();
-			StartCoroutine(SingletonMonoBehaviour<ItemListMaker>.Instance.LoadWeaponTextures());
+			SingletonMonoBehaviour<ItemListMaker>.Instance.LoadWeaponTextures();
 		}
 		
 		protected override void OnUpdate()

@@ -218,7 +218,7 @@ namespace JobListEngine
 				obj.transform.parent = parentList[n.v.userJob.id].transform;
 				obj.transform.localScale = Vector3.one;
 				obj.transform.localPosition = new Vector3(0f, 0f, 1f);
-				obj.GetComponent<JobFrame>().Setup(n.v, deckMarkPrefab, frameList, false);
+				obj.GetComponent<JobFrame>().Setup(n.v);
 				frameList[n.v.userJob.id] = obj;
 				
 				// ジョブ一覧の表示のための遅延処理

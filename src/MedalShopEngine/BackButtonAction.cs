@@ -1,3 +1,5 @@
+using Sound = Nordatro.Sound;
+
 namespace MedalShopEngine
 {
 	using Nordatro;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Model;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace MedalShopEngine
 {

@@ -31,5 +31,16 @@ namespace Menu
 
             return new List<Dictionary<int, ClientJob>> { tmpJobList, jobList2 };
         }
+
+        /// <summary>
+        /// Same split rule as WeaponListSplitter, for the weapon book's entries.
+        /// </summary>
+        public static List<Dictionary<int, WeaponCollection>> WeaponListSplitter(Dictionary<int, WeaponCollection> weaponList, int splitCount)
+        {
+            Dictionary<int, WeaponCollection> first = weaponList.Take(splitCount).ToDictionary(t => t.Key, t => t.Value);
+            Dictionary<int, WeaponCollection> second = weaponList.Skip(splitCount).ToDictionary(t => t.Key, t => t.Value);
+
+            return new List<Dictionary<int, WeaponCollection>> { first, second };
+        }
     }
 }

@@ -291,7 +291,7 @@ namespace Menu
             // enumeration.
             var idList = tmpList.ToList();
 
-            foreach (zt<int, int> tmp in idList.Select((v, i) => new zt<int, int>(v, i)))
+            foreach (var tmp in idList.Select((v, i) => new { v, i }))
             {
                 // Each portrait's name becomes its rank in the sorted order, e.g. ids [7, 3, 9]
                 // give names "7"→"0", "3"→"1", "9"→"2". This needs every userJob id to be a

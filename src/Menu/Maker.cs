@@ -306,7 +306,7 @@ namespace Menu {
 
 		public virtual void LoadWeaponTextures() {
 			foreach (var pair in DeckManager.userWeapons) {
-				Cache.GirlsFace.Load(pair.Value.userWeapon.weapon_id, pair.Value.userWeapon.IsBreak());
+				Nordatro.Cache.GirlsFace.Load(pair.Value.userWeapon.weapon_id, pair.Value.userWeapon.IsBreak());
 			}
 		}
 
@@ -344,7 +344,7 @@ namespace Menu {
 					// Polls the cache every frame until the face is loaded; this does not end if
 					// the texture never arrives.
 					while (true) {
-						tex.mainTexture = Cache.GirlsFace.Fetch(cw.userWeapon.weapon_id, cw.userWeapon.IsBreak());
+						tex.mainTexture = Nordatro.Cache.GirlsFace.Fetch(cw.userWeapon.weapon_id, cw.userWeapon.IsBreak());
 						if (tex.mainTexture != null) {
 							tex.MakePixelPerfect();
 							break;

@@ -27,7 +27,7 @@ namespace MissionEngine
 		/// Fades the black mask to the given alpha. A fade already in progress is cancelled first,
 		/// so its callback is dropped.
 		/// </summary>
-		public void TweenAlpha(float value, float time, System.Action onComplete)
+		public void TweenAlpha(float value, float time, System.Action onComplete = null)
 		{
 			if (tween != null)
 			{

@@ -250,6 +250,7 @@ namespace Model
 		public int texture_id;
 		public int quantity;
 		public string message;
+		public int timestamp;
 	}
 
 	[Serializable]
@@ -410,6 +411,10 @@ namespace Model
 		public string name_prefix;
 		public string name;
 		public string sheet_name;
+		/// <summary>
+		/// True when the scenario is read in the page viewer (Story) instead of the Utage scene.
+		/// </summary>
+		public bool has_pages;
 	}
 
 	[Serializable]
@@ -545,6 +550,10 @@ namespace Model
 		public int pvp_class_id;
 		public string last_login;
 		public int job_texture_id;
+		/// <summary>
+		/// Weapon shown on the profile in place of the leader weapon; 0 means the leader weapon.
+		/// </summary>
+		public int weapon_texture_id;
 		public Title title;
 		public Job current_job;
 		public Weapon leader_weapon;
@@ -557,6 +566,7 @@ namespace Model
 	[Serializable]
 	public class UserAccount : ApiResponse
 	{
+		public string user_name;
 		public string user_code;
 		public string password;
 	}
@@ -653,6 +663,7 @@ namespace Model
 		public int daily_attack_lose_count;
 		public int daily_defense_win_count;
 		public int daily_defense_lose_count;
+		public int title_count;
 		public User user;
 		public UserDetail_PvpRecord[] pvp_records;
 	}
@@ -702,6 +713,7 @@ namespace Model
 		public int texture_id;
 		public string content_name;
 		public bool important;
+		public string gid;
 	}
 
 	[Serializable]
@@ -730,6 +742,7 @@ namespace Model
 	[Serializable]
 	public class UserInviteSerial
 	{
+		public int id;
 		public int used_count;
 		public string code;
 		public User user;

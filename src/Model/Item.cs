@@ -10,6 +10,7 @@ namespace Model
 	{
 		public int id;
 		public string type;
+		public string category;
 		public string name;
 		public string description;
 		public int target_rarity;

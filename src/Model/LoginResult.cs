@@ -54,5 +54,6 @@ namespace Model
 		public bool show_area_messages;
 		public bool show_guild_messages;
 		public bool show_private_messages;
+		public LoginResult_Voice[] voices;
 	}
 }

@@ -58,6 +58,14 @@ namespace Model
 		public int decoration_texture_id;
 		public bool in_pvp_event;
 		public bool has_unreceived_daily_login_bonus;
+		/// <summary>
+		/// Login bonus campaigns not yet received; the home screen claims them in one call.
+		/// </summary>
+		public int[] unreceived_login_bonus_campaign_ids;
+		/// <summary>
+		/// The server asks the home screen to show the news list once.
+		/// </summary>
+		public bool show_information;
 		public int lottery_topic_id;
 
 		/// <summary>

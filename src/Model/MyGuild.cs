@@ -21,6 +21,8 @@ namespace Model
 		public GuildBattleGroup guild_battle_group;
 		public GuildInviteWaitingUser guild_invite_waiting_user;
 		public GuildUser guild_user;
+		public ItemQuantity[] guild_event_item_quantities;
+		public ItemQuantity[] personal_event_item_quantities;
 		public GuildCharacter[] characters;
 	}
 }

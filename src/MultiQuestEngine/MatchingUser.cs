@@ -112,10 +112,10 @@ namespace MultiQuestEngine
             bool isBreak = userWeapon.IsBreak();
             // A load is requested, and Fetch is polled once each frame until it returns a texture.
             // If the load never finishes, this loop never ends.
-            Cache.GirlsFace.Load(userWeapon.weapon_id, isBreak);
+            Nordatro.Cache.GirlsFace.Load(userWeapon.weapon_id, isBreak);
             while (true)
             {
-                this.weaponTexture.texture = Cache.GirlsFace.Fetch(userWeapon.weapon_id, isBreak);
+                this.weaponTexture.texture = Nordatro.Cache.GirlsFace.Fetch(userWeapon.weapon_id, isBreak);
                 if (this.weaponTexture.texture != null)
                 {
                     break;

@@ -23,7 +23,7 @@ namespace MultiQuestEngine
 			// Runs only if the global UI manager exists.
 			SingletonMonoBehaviour<Global.UI.Manager>.TryAction(manager =>
 			{
-				manager.HeaderText.SetTips(HeaderTips.MultiEventSelect);
+				manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiEventSelect);
 			});
 		}
 

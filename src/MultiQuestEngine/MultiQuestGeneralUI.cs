@@ -51,7 +51,7 @@ namespace MultiQuestEngine {
 							manager.SendEvent<MultiQuestSceneManager.SceneSendKey>(MultiQuestSceneManager.SceneSendKey.RoomList);
 						}else{
 							// Home opens on the recruit or entry page to match the current mode.
-							if(manager.sceneType == MultiQuestSceneManager.SelectSceneType.Recruit){
+							if(manager.sceneType == MultiQuestSceneManager.SelectSceneType.Create){
 								SceneUtil.PageType = SceneUtil.Type.MultiRecruit;
 							}else{
 								SceneUtil.PageType = SceneUtil.Type.MultiEntry;
@@ -69,7 +69,7 @@ namespace MultiQuestEngine {
 					case "Ready":
 						// A recruiter goes back to the quest list; any other mode leaves for Home
 						// on the entry page.
-						if(manager.sceneType == MultiQuestSceneManager.SelectSceneType.Recruit){
+						if(manager.sceneType == MultiQuestSceneManager.SelectSceneType.Create){
 							manager.SendEvent<MultiQuestSceneManager.SceneSendKey>(MultiQuestSceneManager.SceneSendKey.QuestList);
 						}else{
 							SceneUtil.PageType = SceneUtil.Type.MultiEntry;

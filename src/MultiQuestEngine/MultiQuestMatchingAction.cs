@@ -21,11 +21,11 @@ namespace MultiQuestEngine
 			{
 				if(MultiQuestSceneManager.Instance.sceneType == MultiQuestSceneManager.SelectSceneType.Create)
 				{
-					manager.HeaderText.SetTips(Data.HeaderTips.MultiWaitRecruit);
+					manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiWaitRecruit);
 				}
 				else
 				{
-					manager.HeaderText.SetTips(Data.HeaderTips.MultiWaitEntry);
+					manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiWaitEntry);
 				}
 			});
 		}

@@ -17,7 +17,7 @@ namespace MultiQuestEngine
 
 			Nordatro.SingletonMonoBehaviour<Manager>.TryAction(manager =>
 			{
-				manager.HeaderText.SetTips(Data.HeaderTips.MultiNumberEntry);
+				manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiNumberEntry);
 			});
 		}
 

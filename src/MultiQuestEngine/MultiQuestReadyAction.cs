@@ -34,11 +34,11 @@ namespace MultiQuestEngine
 			{
 				if(MultiQuestSceneManager.Instance.sceneType == MultiQuestSceneManager.SelectSceneType.Create)
 				{
-					manager.HeaderText.SetTips(Data.HeaderTips.MultiSubmitRecruit);
+					manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiSubmitRecruit);
 				}
 				else
 				{
-					manager.HeaderText.SetTips(Data.HeaderTips.MultiSubmitEntry);
+					manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiSubmitEntry);
 				}
 			});
 		}

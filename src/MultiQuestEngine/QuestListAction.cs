@@ -17,7 +17,7 @@ namespace MultiQuestEngine
 			MultiQuestSceneManager.Instance.QuestListUI.SetActive(true);
 			Nordatro.SingletonMonoBehaviour<Manager>.TryAction(manager =>
 			{
-				manager.HeaderText.SetTips(Data.HeaderTips.MultiQuestSelect);
+				manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiQuestSelect);
 			});
 
 		}

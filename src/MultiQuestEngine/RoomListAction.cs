@@ -28,7 +28,7 @@ namespace MultiQuestEngine
 			}
 			Nordatro.SingletonMonoBehaviour<Manager>.TryAction(manager =>
 			{
-				manager.HeaderText.SetTips(Data.HeaderTips.MultiListEntry);
+				manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiListEntry);
 			});
 
 			//StandbyOff

@@ -104,6 +104,14 @@ public partial class FighterBone : MonoBehaviour
 		}
 	}
 
+	// テクスチャの差し替え: the given atlases join the motion's own first, then the character and the
+	// weapon textures are swapped (as EnemyBone does).
+	void SwapBoneTexture () {
+		AddTextureAtlases ();
+		SwapCharacterTexture ();
+		SwapWeaponTexture ();
+	}
+
 	/// <summary>
 	/// ビルドを行わない状況下でテクスチャの割り当てを行う
 	/// </summary>

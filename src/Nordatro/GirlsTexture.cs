@@ -147,7 +147,7 @@ namespace Nordatro
         {
             // Same id with damage true or false maps to two distinct entries that must each be
             // released.
-            this._key.type = (!damage) ? WeaponLoader.Type.Stand : WeaponLoader.Type.Stand_Damage;
+            this._key.type = (!damage) ? WeaponLoader.Type.StandLL : WeaponLoader.Type.DamageLL;
             this._key.id = id;
         }
 
@@ -183,7 +183,7 @@ namespace Nordatro
 
         private void SetFaceKey(int id, bool damage)
         {
-            this._key.type = (!damage) ? WeaponLoader.Type.Face : WeaponLoader.Type.Face_Damage;
+            this._key.type = (!damage) ? WeaponLoader.Type.StandM : WeaponLoader.Type.DamageM;
             this._key.id = id;
         }
 
@@ -219,7 +219,7 @@ namespace Nordatro
 
         private void SetFaceInfoKey(int id, bool damage)
         {
-            this._key.type = (!damage) ? WeaponLoader.Type.FaceInfo : WeaponLoader.Type.FaceInfo_Damage;
+            this._key.type = (!damage) ? WeaponLoader.Type.StandM1 : WeaponLoader.Type.DamageM1;
             this._key.id = id;
         }
 
@@ -255,7 +255,7 @@ namespace Nordatro
 
         private void SetIconKey(int id, bool damage)
         {
-            this._key.type = (!damage) ? WeaponLoader.Type.Icon : WeaponLoader.Type.Icon_Damage;
+            this._key.type = (!damage) ? WeaponLoader.Type.StandS : WeaponLoader.Type.DamageS;
             this._key.id = id;
         }
 
@@ -291,7 +291,7 @@ namespace Nordatro
 
         private void SetIconInfoKey(int id, bool damage)
         {
-            this._key.type = (!damage) ? WeaponLoader.Type.IconInfo : WeaponLoader.Type.IconInfo_Damage;
+            this._key.type = (!damage) ? WeaponLoader.Type.StandS1 : WeaponLoader.Type.DamageS1;
             this._key.id = id;
         }
 
@@ -327,7 +327,7 @@ namespace Nordatro
 
         private void SetBattleKey(int id, bool damage)
         {
-            this._key.type = (!damage) ? WeaponLoader.Type.Battle : WeaponLoader.Type.Battle_Damage;
+            this._key.type = (!damage) ? WeaponLoader.Type.StandSB : WeaponLoader.Type.DamageSB;
             this._key.id = id;
         }
 

@@ -18,6 +18,12 @@ namespace Nordatro
         [SerializeField]
         private Text message;
 
+        /// <summary>
+        /// Heading shown over the message; hidden when none is given.
+        /// </summary>
+        [SerializeField]
+        private Text title;
+
         private bool yes;
         private Action<bool> onSelect;
 
@@ -50,8 +56,19 @@ namespace Nordatro
             gameObject.SetActive(value);
         }
 
+        public void Show(string text, string title, Action<bool> onSelect)
+        {
+            Show(text, onSelect);
+            this.title.gameObject.SetActive(true);
+            this.title.text = title;
+        }
+
         public void Show(string text, Action<bool> onSelect)
         {
+            if (this.title != null)
+            {
+                this.title.gameObject.SetActive(false);
+            }
             receiver.SetActive(true);
             SetActive(true);
 

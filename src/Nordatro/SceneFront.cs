@@ -38,6 +38,14 @@ namespace Nordatro
 		private Leaflet leaflet;
 		[SerializeField]
 		private SupplyEngine.SupplyRecoveryConfirm recoveryBox;
+		[SerializeField]
+		private GiftConfirm giftConfirm;
+		[SerializeField]
+		private AssetDownload assetDownload;
+		[SerializeField]
+		private AssetConfirm assetConfirm;
+		[SerializeField]
+		private ContentGet contentGet;
 		
 		private Transform _transform;
 
@@ -45,6 +53,46 @@ namespace Nordatro
 		public TouchReceiver Receiver {
 			get {
 				return receiver;
+			}
+		}
+
+
+		/// <summary>
+		/// Asks whether to download the listed asset files (count and size in megabytes).
+		/// </summary>
+		public AssetDownload AssetDownload {
+			get {
+				return assetDownload;
+			}
+		}
+
+
+		/// <summary>
+		/// Two-line confirm or select popup of the asset screens.
+		/// </summary>
+		public AssetConfirm AssetConfirm {
+			get {
+				return assetConfirm;
+			}
+		}
+
+
+		/// <summary>
+		/// The popup that shows the contents a story reward gave, one after another.
+		/// </summary>
+		public ContentGet ContentGet {
+			get {
+				return contentGet;
+			}
+		}
+
+
+		/// <summary>
+		/// The popup that shows what a received gift gave.
+		/// </summary>
+		public GiftConfirm GiftConfirm {
+			get {
+				return giftConfirm;
 			}
 		}
 
@@ -158,6 +206,12 @@ namespace Nordatro
 		}
 
 
+		public void ShowSelect (string text, string title, Action<bool> onSelect)
+		{
+			selectBox.Show (text, title, onSelect);
+		}
+
+
 		public void ShowSelect (string text, Action<bool> onSelect)
 		{
 			selectBox.Show (text, onSelect);
@@ -255,6 +309,18 @@ namespace Nordatro
 		/// Without an instance, onSelect gets false, so a missing front layer counts as declined
 		/// rather than accepted.
 		/// </summary>
+		public static void TryShowSelect (string text, string title, Action<bool> onSelect)
+		{
+			if (Instance != null) {
+				Instance.ShowSelect (text, title, onSelect);
+			} else {
+				if (onSelect != null) {
+					onSelect (false);	
+				}
+			}
+		}
+
+
 		public static void TryShowSelect (string text, Action<bool> onSelect = null)
 		{
 			if (Instance != null) {

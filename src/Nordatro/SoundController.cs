@@ -13,6 +13,14 @@ namespace Nordatro
 		static int playBgmId = -1;
 		static ISoundPlayer bgmSound;
 
+		/// <summary>
+		/// The BGM now requested or playing, -1 when stopped; screens keep it to play it again on
+		/// closing.
+		/// </summary>
+		public static int PlayBgmId {
+			get { return playBgmId; }
+		}
+
 
 		#region SE
 		public static ISoundPlayer PlaySE (Sound.SE se, System.Action<ISoundPlayer> onStart = null, System.Action<ISoundPlayer> onFinish = null)
@@ -89,6 +97,30 @@ namespace Nordatro
 		public static void LoadVoice (System.Action onFinish, int assetId, params int[] audioIds)
 		{
 			SoundManager.Instance.LoadVoice (onFinish, assetId, audioIds);
+		}
+
+
+		/// <summary>
+		/// Ridy's system voices (menu voices), played at their own volume.
+		/// </summary>
+		public static ISoundPlayer PlaySystemVoice (int assetId, int audioId, bool raise = false, System.Action<ISoundPlayer> onFinish = null)
+		{
+			return SoundManager.Instance.PlaySystemVoice (assetId, audioId, raise, null, onFinish);
+		}
+
+
+		public static void SetVolumeRidyVoice (float value, bool save = true)
+		{
+			SoundManager.Instance.RidyVolume = value;
+			if (save) {
+				GameData.VolumeRidy = value;
+			}
+		}
+
+
+		public static float GetVolumeRidyVoice ()
+		{
+			return SoundManager.Instance.RidyVolume;
 		}
 		#endregion
 		

@@ -83,6 +83,12 @@ namespace Nordatro
             /// </summary>
             [SerializeField]
             public AudioMixerGroup raiseVoice;
+
+            /// <summary>
+            /// システムボイス (リディ)
+            /// </summary>
+            [SerializeField]
+            public AudioMixerGroup systemVoice;
         }
 
         /// <summary>
@@ -166,6 +172,15 @@ namespace Nordatro
         {
             get { return GetVolume("Voice_Volume"); }
             set { SetVolume(value, "Voice_Volume"); }
+        }
+
+        /// <summary>
+        /// リディボイス音量
+        /// </summary>
+        public float RidyVolume
+        {
+            get { return GetVolume("Ridy_Volume"); }
+            set { SetVolume(value, "Ridy_Volume"); }
         }
 
         /// <summary>
@@ -358,6 +373,35 @@ namespace Nordatro
 			}
 
             // playerを返す
+            return sound;
+        }
+
+        /// <summary>
+        /// システムボイス (リディ) の再生: PlayVoice と同じく、リディボイス音量で
+        /// </summary>
+        public ISoundPlayer PlaySystemVoice(int bundleId, int audioId, bool raise, System.Action<ISoundPlayer> onStart, System.Action<ISoundPlayer> onFinish)
+        {
+            var sound = GetFreeSoundPlayer();
+            sound.Setup(AudioType.Voice, bundleId, audioId);
+            sound.OnStart = onStart;
+            sound.OnFinish = onFinish;
+
+            if (0f < RidyVolume)
+            {
+                var mixer = raise ? this.mixerGroup.raiseVoice : this.mixerGroup.systemVoice;
+                var play = Play(sound, mixer, false);
+                if (play.MoveNext())
+                {
+                    playList.Add(play);
+                }
+            }
+            else
+            {
+                sound.CallStart();
+                sound.CallFinish();
+                sound.Clear();
+            }
+
             return sound;
         }
 

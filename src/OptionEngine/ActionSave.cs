@@ -23,7 +23,7 @@ namespace OptionEngine
 		protected override void OnExecute()
 		{
 			// Preferences are copied before the request is built from GameData.
-			Notification.OptionCopyPrefs();
+			Nordatro.Notification.OptionCopyPrefs();
 
 			var request = new ApiCall.UpdateOptionsRequest()
 			{

@@ -41,7 +41,7 @@ namespace OptionEngine
 					manager.SetHideGlobal(HideKey.Option, HideType.Header);
 
 					// ヘッダー上部の文言
-					manager.HeaderText.SetTips(Data.HeaderTips.Option);
+					manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.Option);
 
 					// ヘッダーのどのタブがアクティブになっているのか
 					manager.HeaderButton.ActiveLabel(HeaderLabel.Conf);

@@ -2,7 +2,6 @@ using DownloaderEngine;
 using Global.UI;
 using Nordatro;
 using Nordatro.UI;
-using Nordatro.UI.Talk;
 using Model;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;

@@ -24,6 +24,9 @@ namespace OptionEngine
         UIScrollView scrollView;
 
         [SerializeField]
+        OptionCanvas ui;
+
+        [SerializeField]
         OptionMenu optionMenu;
         [SerializeField]
         Header header;
@@ -33,6 +36,13 @@ namespace OptionEngine
         public bool IsEnable
         {
             get { return this.isEnable; }
+        }
+        /// <summary>
+        /// The option canvas (configuration and notification screens).
+        /// </summary>
+        public static OptionCanvas UI
+        {
+            get { return Instance.ui; }
         }
         public bool IsSave
         {
@@ -88,6 +98,14 @@ namespace OptionEngine
         }
 
         #endregion
+
+        /// <summary>
+        /// Sends an event to the option state machine; ConditionEvent tasks filter it by key.
+        /// </summary>
+        public void SendEvent(EventKey key)
+        {
+            this.owner.SendEvent(string.Empty, key);
+        }
 
         /// <summary>
         /// Leaves the option screen for home.

@@ -47,7 +47,7 @@ namespace OptionEngine
     {
         protected override void OnExecute()
         {
-            Notification.OptionCopyPrefs();
+            Nordatro.Notification.OptionCopyPrefs();
             ApiCall.UpdateOptions(
                 (int)(GameData.VolumeBGM * 100),
                 (int)(GameData.VolumeVoice * 100),

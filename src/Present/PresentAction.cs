@@ -40,7 +40,7 @@ namespace Present
       // is reused.
       if (!SingletonMonoBehaviour<PresentManager>.HasInstance) {
         SceneFront.TryShowLoading(true, true);
-        AsyncOperation load = SceneManager.LoadSceneAsync("Present", LoadSceneMode.Additive);
+        AsyncOperation load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Present", LoadSceneMode.Additive);
         while (!load.isDone)
           yield return null;
       }

@@ -5,6 +5,7 @@ using Nordatro;
 using Global;
 using Global.UI;
 using Model;
+using Data = Nordatro.Data;
 
 namespace PresentEngine
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Nordatro;
 using Model;
+using Sound = Nordatro.Sound;
 
 namespace PresentEngine
 {

@@ -34,6 +34,11 @@ namespace QuestEngine
 		}
 
 		/// <summary>イベント通知</summary>
+		/// <summary>
+		/// The quest picked in the story quest list (0: none).
+		/// </summary>
+		public int QuestId { get; set; }
+
 		public void SendEvent (Task.StateEventKey key)
 		{
 			// The enum member name is sent as the event string, so FSM transitions must use the

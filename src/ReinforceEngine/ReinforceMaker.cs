@@ -709,12 +709,12 @@ namespace ReinforceEngine
         {
             foreach(Texture2D texture in partsTextures.Values)
             {
-                Nordatro.AssetLoad.Unloader.Texture(texture);
+                AssetLoad.Unloader.Texture(texture);
             }
 
             foreach(Sprite sprite in thunderTextures.Values)
             {
-                Nordatro.AssetLoad.Unloader.Sprite(sprite);
+                AssetLoad.Unloader.Sprite(sprite);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace RepairEngine
             boxCollider.enabled = true;
             if (dock != null)
             {
-                Notification.Add(dock.notification);
+                Nordatro.Notification.Add(dock.notification);
 
                 SingletonMonoBehaviour<RepairSceneManager>.Instance.SendEvent(RepairSceneManager.SceneSendKey
                     .EffectSetup);

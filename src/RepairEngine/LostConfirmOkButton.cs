@@ -66,7 +66,7 @@ namespace RepairEngine
             SingletonMonoBehaviour<RepairSceneManager>.Instance.SendEvent(RepairSceneManager.SceneSendKey.EffectSetup);
             var userWeaponID = dock.user_weapon.id;
             var dockSequence = dock.dock.sequence;
-            Notification.Add(dock.notification);
+            Nordatro.Notification.Add(dock.notification);
             if (SingletonMonoBehaviour<RepairMaker>.Instance.contentsList.ContainsKey(dock.user_weapon.id))
             {
                 var weaponObject = SingletonMonoBehaviour<RepairMaker>.Instance.contentsList[dock.user_weapon.id];

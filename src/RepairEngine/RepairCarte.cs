@@ -281,7 +281,7 @@ namespace RepairEngine
             var weaponId = result.user_weapon.id;
             var dockNum = result.dock.sequence;
 
-            Notification.Add(result.notification);
+            Nordatro.Notification.Add(result.notification);
 
             // The list row is refreshed only when it exists; a missing key is skipped.
             if (SingletonMonoBehaviour<RepairMaker>.Instance.contentsList.ContainsKey(result.user_weapon.id))
@@ -319,7 +319,7 @@ namespace RepairEngine
             var weaponId = dock.user_weapon.weapon_id;
             var userWeaponId = dock.user_weapon.id;
 
-            Notification.Add(dock.notification);
+            Nordatro.Notification.Add(dock.notification);
             Nordatro.WeaponVoice.Play(weaponId, (int)Nordatro.Sound.Voice.WeaponGirl.Hospital, false, 0, null, null);
 
             // Runs under the closed curtain, so the dock swap and the move to Top are hidden

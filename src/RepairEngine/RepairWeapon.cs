@@ -63,7 +63,7 @@ namespace RepairEngine
 		/// </summary>
 		void RepairStart (RepairResult dock)
 		{              
-			Notification.Add (dock.notification);          
+			Nordatro.Notification.Add(dock.notification);          
 			RepairDock repairDock = RepairMaker.Instance.repairDockList [RepairMaker.Instance.dockSequence];          
 			int weaponId = DeckManager.userWeapons [this.uniqueId].userWeapon.weapon_id;            
 			Nordatro.WeaponVoice.Play (weaponId, 29, false, 0);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Nordatro;
 using Global;
-using Global.Data;
 
 namespace StatusEngine
 {

@@ -143,13 +143,13 @@ namespace Story
         }
         /// <summary>
         /// After a skip the current page is saved as the resume point and the story is marked
-        /// Reading only if it was Unknown. A full read marks it Finished and resets the page to 0.
+        /// Reading only if it was Unread. A full read marks it Finished and resets the page to 0.
         /// </summary>
         public void Save()
         {
             if (IsSkip)
             {
-                if (Nordatro.StoryData.GetStoryState(StoryId) == Nordatro.StoryData.State.Unknown)
+                if (Nordatro.StoryData.GetStoryState(StoryId) == Nordatro.StoryData.State.Unread)
                 {
                     Nordatro.StoryData.SaveStoryState(StoryId, Nordatro.StoryData.State.Reading);
                 }

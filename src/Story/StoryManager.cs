@@ -5,6 +5,7 @@ using NodeCanvas.StateMachines;
 using Story.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 namespace Story
 {

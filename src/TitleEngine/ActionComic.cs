@@ -4,6 +4,8 @@ namespace TitleEngine
 {
 	public class ActionComic : TitleActionTask
 	{
+		public int ComicId;
+
 		protected override string info
 		{
 			get { return "Comic"; }

@@ -60,7 +60,7 @@ namespace TitleEngine {
                 GameData.ShowSerialCode = login.show_serial;
 
                 // ログインデータをセット
-                UserManager.SetLoginData(login);
+                TitleScene.Data.SetLoginResult(login);
 
                 // APNSトークン送信許可
                 AppToken.TokenSend = true;

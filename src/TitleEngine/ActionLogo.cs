@@ -18,6 +18,18 @@ namespace TitleEngine
 		public Type type;
 		private IEnumerator enumerator;
 
+		/// <summary>
+		/// True when the login handed out title call voices of its own.
+		/// </summary>
+		private bool CustomVoice
+		{
+			get
+			{
+				var login = TitleScene.Data.Login;
+				return login != null && login.voices != null && 0 < login.voices.Length;
+			}
+		}
+
 		protected override string info
 		{
 			get { return (type + "Logo"); }

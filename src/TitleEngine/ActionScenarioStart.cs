@@ -10,6 +10,14 @@ namespace TitleEngine
 {
 	public class ActionScenarioStart : TitleActionTask
 	{
+		/// <summary>
+		/// The story or comic that must be finished first (0 for none) and the scenario played after it.
+		/// </summary>
+		public int StoryId;
+		public int ComicId;
+		public string ScenarioStory;
+		public string ScenarioComic;
+
 		protected override string info
 		{
 			get { return "ScenarioStart"; }
@@ -26,14 +34,14 @@ namespace TitleEngine
 			// no id it always plays.
 			if (0 < StoryId && !string.IsNullOrEmpty(ScenarioStory))
 			{
-				if (StoryData.GetStoryState(StoryId) == StoryData.State.Finished)
+				if (Nordatro.StoryData.GetStoryState(StoryId) == Nordatro.StoryData.State.Finished)
 				{
 					Menu.MenuManager.epilogueId = ScenarioStory;
 				}
 			}
 			else if (0 < ComicId && !string.IsNullOrEmpty(ScenarioComic))
 			{
-				if (StoryData.GetComicState(ComicId) == StoryData.State.Finished)
+				if (Nordatro.StoryData.GetComicState(ComicId) == Nordatro.StoryData.State.Finished)
 				{
 					Menu.MenuManager.epilogueId = ScenarioComic;
 				}

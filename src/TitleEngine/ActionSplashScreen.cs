@@ -8,6 +8,13 @@ namespace TitleEngine
 {
 	public class ActionSplashScreen : TitleActionTask
 	{
+		/// <summary>
+		/// BGM and SE played with the splash (0 or less for none) and the id of the splash image's bundle.
+		/// </summary>
+		public int SplashBGM;
+		public int SplashSE;
+		public int SplashImageId;
+
 		private IEnumerator enumerator;
 
 		protected override string info

@@ -65,7 +65,7 @@ namespace TitleEngine {
             AppToken.TokenSend = false;
 
             // オプション設定をプレイヤーデータへコピー
-            Notification.OptionCopyPrefs();
+            Nordatro.Notification.OptionCopyPrefs();
         }
 
         private IEnumerator Setup() {

@@ -5,6 +5,8 @@ namespace TitleEngine
 {
 	public class ActionStory : TitleActionTask
 	{
+		public int StoryId;
+
 		protected override string info
 		{
 			get { return "Story"; }

@@ -93,7 +93,17 @@ namespace UtageEngine
 		public void SkipButtonActive(bool active) { if (skipButton != null) skipButton.SetActive(active); }
 		public void SkipModeEnable(bool enable) { Engine.IsSkip = enable; }
 		public void SoundStop() { Nordatro.AudioManager.StopBGM(); }
-		public void SetTutorialWeapon() { }
+		// The first weapon is picked inside the tutorial scenario (tutorial_001_b): its SendMessage command
+		// "TutorialWeapon" carries the chosen number in Arg2, and SetTutorialWeapon hands it to
+		// selectedWeaponId, which UtageFinishAction sends to ApiCall.ChooseFirstWeapon.
+		int tutorialWeapon;
+
+		void OnDoCommand(AdvCommandSendMessage param)
+		{
+			if (param.Name == "TutorialWeapon") tutorialWeapon = int.Parse(param.Arg2);
+		}
+
+		public void SetTutorialWeapon() { selectedWeaponId = tutorialWeapon; }
 
 		public void BattleSceneStart() { UnityEngine.SceneManagement.SceneManager.LoadScene("Battle"); }
 		public void RootSceneStart() { UnityEngine.SceneManagement.SceneManager.LoadScene("Root"); }

@@ -3,6 +3,7 @@ using UnityEngine;
 using StatusEngine;
 using Data = Nordatro.Data;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace ViralCampaignEngine{
 	public class BackButton : MonoBehaviour {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Data = Nordatro.Data;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace ViralCampaignEngine{
 	public class LoginBonusPopupCloseButton : MonoBehaviour {

@@ -6,6 +6,7 @@ using Menu;
 using Nordatro;
 using AssetLoad;
 using DG.Tweening;
+using Sound = Nordatro.Sound;
 
 namespace ViralCampaignEngine
 {

@@ -79,10 +79,12 @@ namespace ViralCampaignEngine
 
 		/// <summary>
 		/// ログインボーナストップの表示準備. The logo opens only when a bonus was received; the tap
-		/// prompt then starts the effect.
+		/// prompt then starts the effect. The scene reports ready here, as the campaign and story
+		/// tops do when they are shown.
 		/// </summary>
 		public void LoginBonusSetup()
 		{
+			SingletonMonoBehaviour<ViralCampaignScene>.Instance.LoadFinish();
 			loginBonusUI.Reset();
 			loginBonusUI.RewardPopup.DestroyBonus();
 			loginBonusUI.RewardPopup.gameObject.SetActive(false);

@@ -82,9 +82,12 @@ namespace BestHTTP
 			return this;
 		}
 
+		/// <summary>The request reads as Aborted at once; its callback still comes on the frame loop.</summary>
 		public void Abort()
 		{
-			if (abort != null && State < HTTPRequestStates.Finished) abort.Cancel();
+			if (abort == null || State >= HTTPRequestStates.Finished) return;
+			State = HTTPRequestStates.Aborted;
+			abort.Cancel();
 		}
 
 		async Task Run(CancellationToken aborted)
@@ -164,6 +167,11 @@ namespace BestHTTP
 		/// <summary>Runs on the frame loop: a last progress with the whole length, then the callback.</summary>
 		void Finish(HTTPRequestStates state, HTTPResponse response, Exception error)
 		{
+			if (State == HTTPRequestStates.Aborted)
+			{
+				state = HTTPRequestStates.Aborted;
+				response = null;
+			}
 			Response = response;
 			Exception = error;
 			State = state;

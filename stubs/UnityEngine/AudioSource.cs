@@ -35,9 +35,6 @@ namespace UnityEngine
 
         public void Play() { playing = clip != null; pausedAt = -1f; startTime = Time.time; }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); startTime += delay; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { playing = false; pausedAt = -1f; }
         public void Pause() { if (playing && pausedAt < 0f) pausedAt = Time.time; }
         public void UnPause() { if (pausedAt >= 0f) { startTime += Time.time - pausedAt; pausedAt = -1f; } }

@@ -24,16 +24,6 @@ namespace UnityEngine
             }
         }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras
-        {
-            get
-            {
-                var list = new List<Camera>();
-                foreach (Object o in Engine.LiveObjectsOfType(typeof(Camera), false)) if (((Camera)o).enabled) list.Add((Camera)o);
-                return list.ToArray();
-            }
-        }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         public float depth { get; set; }
         public bool orthographic { get; set; } = true;
@@ -57,7 +47,7 @@ namespace UnityEngine
         // Half sizes of the view at distance z in front of the camera.
         Vector2 HalfSize(float z)
         {
-            float h = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float h = orthographic ? orthographicSize : z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             return new Vector2(h * aspect, h);
         }
 
@@ -83,7 +73,6 @@ namespace UnityEngine
             Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, 1f));
             return new Ray(Position, far - Position);
         }
-        public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
         public void Render() { }
     }
 }

@@ -6,14 +6,12 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        readonly HashSet<string> keywords = new HashSet<string>();
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {
             shader = source.shader; name = source.name; renderQueue = source.renderQueue;
             foreach (var p in source.props) props[p.Key] = p.Value;
-            foreach (var k in source.keywords) keywords.Add(k);
         }
 
         public Shader shader { get; set; }
@@ -47,9 +45,5 @@ namespace UnityEngine
         public void SetTexture(int id, Texture v) { SetTexture(Shader.IDToName(id), v); }
         public Texture GetTexture(string n) { return Get<Texture>(n, null); }
         public Texture GetTexture(int id) { return GetTexture(Shader.IDToName(id)); }
-        public void EnableKeyword(string k) { keywords.Add(k); }
-        public void DisableKeyword(string k) { keywords.Remove(k); }
-        public bool IsKeywordEnabled(string k) { return keywords.Contains(k); }
-        public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m.props) props[p.Key] = p.Value; }
     }
 }

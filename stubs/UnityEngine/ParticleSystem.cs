@@ -16,7 +16,6 @@ namespace UnityEngine
         public void Pause(bool withChildren) { if (isPlaying) { isPlaying = false; isPaused = true; } }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
-        public void Simulate(float t) { time = t; }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren) { return isPlaying; }
     }

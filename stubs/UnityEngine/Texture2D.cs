@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Texture2D, a holder of its size and pixels; LoadImage reads the size from a PNG or JPEG header.
+// Stand-in for the Unity engine: UnityEngine.Texture2D, a holder of its size; LoadImage reads the size from a PNG or JPEG header.
 using System;
 
 namespace UnityEngine
@@ -7,8 +7,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
@@ -22,8 +20,8 @@ namespace UnityEngine
         public bool LoadImage(byte[] data, bool markNonReadable)
         {
             int w, h;
-            if (!ReadSize(data, out w, out h)) { width = 8; height = 8; pixels = null; return false; }
-            width = w; height = h; pixels = null;
+            if (!ReadSize(data, out w, out h)) { width = 8; height = 8; return false; }
+            width = w; height = h;
             return true;
         }
 
@@ -62,29 +60,10 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
-        public bool Resize(int width, int height) { this.width = width; this.height = height; pixels = null; return true; }
+        public bool Resize(int width, int height) { this.width = width; this.height = height; return true; }
         public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
 
-        // Pixels that were never set read as opaque white.
-        public Color GetPixel(int x, int y)
-        {
-            if (pixels == null || width <= 0 || height <= 0) return Color.white;
-            x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1);
-            return pixels[y * width + x];
-        }
-        public void SetPixel(int x, int y, Color c)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            if (pixels == null) { pixels = new Color[width * height]; Array.Fill(pixels, Color.white); }
-            pixels[y * width + x] = c;
-        }
-        public Color[] GetPixels()
-        {
-            var r = new Color[Math.Max(0, width * height)];
-            if (pixels != null) Array.Copy(pixels, r, Math.Min(r.Length, pixels.Length)); else Array.Fill(r, Color.white);
-            return r;
-        }
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-        public byte[] EncodeToPNG() { return new byte[0]; }
+        // The pixels are not decoded: every pixel reads as opaque white.
+        public Color GetPixel(int x, int y) { return Color.white; }
     }
 }

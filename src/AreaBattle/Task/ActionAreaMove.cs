@@ -114,7 +114,7 @@ namespace AreaBattle.Task
 			AreaBattleManager.UI.AreaMove.SetActive(true);
 			AreaBattleManager.UI.AreaMove.SetupList();
 
-			Manager.TryAction(manager => manager.HeaderText.SetTips(Data.HeaderTips.PvpAreaMove));
+			Manager.TryAction(manager => manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.PvpAreaMove));
 		}
 
 		/// <summary>

@@ -154,7 +154,7 @@ namespace AreaBattle.Task
             // パス設定.
             AreaBattleManager.Front.TopicPath.SetPath("エリアランキング " + AreaBattleManager.Data.AreaRankDate);
 
-            Manager.TryAction(manager => manager.HeaderText.SetTips(Data.HeaderTips.PvpAreaRanking));
+            Manager.TryAction(manager => manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.PvpAreaRanking));
             SoundController.PlayBGM(Sound.BGM.PvPClose);
         }
     }

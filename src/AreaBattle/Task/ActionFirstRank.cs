@@ -113,7 +113,7 @@ namespace AreaBattle.Task
             AreaBattleManager.UI.FirstRankers.SetupList();
 
             AreaBattleManager.Front.TopicPath.SetPath("歴代魔闘王");
-            Manager.TryAction(manager => manager.HeaderText.SetTips(Data.HeaderTips.PvpRankerHistory));
+            Manager.TryAction(manager => manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.PvpRankerHistory));
             SoundController.PlayBGM(Sound.BGM.PvPClose);
         }
     }

@@ -28,6 +28,12 @@ namespace BattleEngine.UI
 		RewardMulti			multi;
 		[SerializeField]
 		RewardAssist		assist;
+		[SerializeField]
+		BattleBrave			brave;
+		[SerializeField]
+		BattleDamage		damage;
+		[SerializeField]
+		RewardMateria		materia;
 
 		public BattleRecord	Record			{ get { return record; } }
 		public BattleBonus	Bonus			{ get { return bonus; } }
@@ -39,6 +45,9 @@ namespace BattleEngine.UI
 		public BattleDefeat	Defeat			{ get { return defeat; } }
 		public RewardMulti	Multi			{ get { return multi; } }
 		public RewardAssist	Assist			{ get { return assist; } }
+		public BattleBrave	Brave			{ get { return brave; } }
+		public BattleDamage	Damage			{ get { return damage; } }
+		public RewardMateria	Materia		{ get { return materia; } }
 
 		/// <summary>
 		/// Hiding the screen leaves each section's own active flag as it was.

@@ -38,7 +38,7 @@ namespace BattleEngine.UI
 
 	public void OnPointerDown(PointerEventData eventData)
 	{
-	    if (Nordatro.SingletonMonoBehaviour<BattleManager>.Instance.IsTouchForbid())
+	    if (BattleManager.Instance.IsTouchForbid())
 		return;
 
 	    if (BattleManager.Data.Blaze.IsLock)

@@ -68,7 +68,7 @@ namespace BattleEngine.UI
             animator.SetBool("IsCharge", true);
             animator.SetBool("IsMax", maximum);
 
-            var se = maximum ? Sound.SE.BraveMax : Sound.SE.BraveCharge;
+            var se = maximum ? Sound.SE.SkillGaugeMax : Sound.SE.SkillGaugeCharge;
             var playSE = SoundController.PlaySE(se, null, null);
             var skip = false;
 

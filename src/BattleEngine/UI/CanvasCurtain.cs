@@ -50,6 +50,24 @@ namespace BattleEngine.UI
 	    curtain.color = color;
 	}
 	
+	/// <summary>
+	/// A short white flash over the screen: the curtain shows white at once and fades out; its
+	/// colour returns to black afterwards so Close and Open keep their black curtain.
+	/// </summary>
+	public void WhiteFlash()
+	{
+	    SetActive(true);
+	    curtain.color = Color.white;
+	    var tween = curtain.DOFade(0.0f, 0.3f);
+	    tween.OnComplete(() =>
+		{
+		    this.SetActive(false);
+		    curtain.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+		});
+	    tween.SetUpdate(true);
+	    tween.Play();
+	}
+
 	public void Close(float time, Action onComplete)
 	{
 	    // Activated first so the fade in is visible.

@@ -54,6 +54,9 @@ namespace BattleEngine.UI
 		[SerializeField]
 		EnemyStatus enemyStatus = null;
 
+		[SerializeField]
+		MateriaGrowth materiaGrowth = null;
+
 		Player player;
 
 		bool isGuardLock;
@@ -81,6 +84,8 @@ namespace BattleEngine.UI
 		public MultiAssist MultiAssist { get { return multiAssist; } }
 
 		public EnemyStatus EnemyStatus { get { return enemyStatus; } }
+
+		public MateriaGrowth MateriaGrowth { get { return materiaGrowth; } }
 
 		public bool IsGuard { get { return isGuard; } }
 

@@ -21,7 +21,7 @@ public class ActionShow : ComicActionTask
         var state = StoryData.GetComicState(comicId);
 
         // 未開封の場合
-        if (state == StoryData.State.None)
+        if (state == StoryData.State.Unread)
         {
             // 開いた状態にしておく
             StoryData.SaveComicState(comicId, StoryData.State.Reading);

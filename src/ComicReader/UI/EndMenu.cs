@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Nordatro;
-using View;
 
 namespace ComicReader.UI
 {

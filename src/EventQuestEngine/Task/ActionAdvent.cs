@@ -61,6 +61,7 @@ namespace EventQuestEngine.Task
 			ApiCall.GetEventAdventSchedules(data => { list = data; });
 			// Waits for the server reply before loading banners, because the ids come from it.
 			while (list == null) { yield return null; }
+			EventQuestScene.Data.SetAdvents(list.advent_schedules);
 			var load = EventQuestScene.Asset.LoadAdventSchedule(list.advent_schedules);
 			while (load.MoveNext()) { yield return null; }
 			ActiveAdvent();

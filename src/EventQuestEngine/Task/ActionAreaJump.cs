@@ -72,8 +72,8 @@ public class ActionAreaJump : EventQuestActionTask {
 				while( result == null ) yield return null;
 
 			Nordatro.GameData.ChatArea = result.area.id;
-			LogChatEngine.ChatManager.ClearType( LogChatEngine.ChatType.Area );
-			Menu.UserManager.BgColor = StringExtensions.ToColor32( result.area.color_code ); 
+			Nordatro.SingletonMonoBehaviour<LogChatEngine.ChatManager>.TryAction( chat => chat.ClearType( LogChatEngine.ChatType.Area ) );
+			Menu.UserManager.bgColor = StringExtensions.ToColor32( result.area.color_code ); 
 			}				
 				
 			//던전, 쿼스트 로드

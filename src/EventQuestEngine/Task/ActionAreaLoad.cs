@@ -32,7 +32,7 @@ namespace EventQuestEngine.Task
 				SingletonMonoBehaviour<EventQuestScene>.Instance.LoadFinish();
 			}
 		}
-		private IEnumerator LoadData()
+		internal static IEnumerator LoadData()
 		{
 			// データ取得終了まで待つ
 			var loadMap = EventQuestScene.UI.WorldMap.LoadMap();

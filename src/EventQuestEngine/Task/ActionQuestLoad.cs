@@ -39,7 +39,7 @@ namespace EventQuestEngine.Task
             }
         }
 
-        private IEnumerator QuestLoad()
+        internal static IEnumerator QuestLoad()
         {
             EventQuestData data = EventQuestScene.Data;
 
@@ -63,13 +63,13 @@ namespace EventQuestEngine.Task
                 // position falls back to the current one.
                 if (userDungeonList.current_position != null)
                 {
-                    currentPosition = new Vector2(userDungeonList.current_position.x, userDungeonList.current_position.y);
+                    currentPosition = new Vector2((float)userDungeonList.current_position.x, (float)userDungeonList.current_position.y);
                 }
 
                 Vector2 previousPosition = currentPosition;
                 if (userDungeonList.previous_position != null)
                 {
-                    previousPosition = new Vector2(userDungeonList.previous_position.x, userDungeonList.previous_position.y);
+                    previousPosition = new Vector2((float)userDungeonList.previous_position.x, (float)userDungeonList.previous_position.y);
                 }
 
                 Vector2[] nextPositions;
@@ -81,10 +81,10 @@ namespace EventQuestEngine.Task
                 }
                 else
                 {
-                    nextPositions = userDungeonList.next_positions.Select(pos => new Vector2(pos.x, pos.y)).ToArray();
+                    nextPositions = userDungeonList.next_positions.Select(pos => new Vector2((float)pos.x, (float)pos.y)).ToArray();
                 }
 
-                mapData = new MapData(userDungeonList.map_texture_id, userDungeonList.current_position_scale, userDungeonList.next_positions_scale, previousPosition, currentPosition, nextPositions);
+                mapData = new MapData(userDungeonList.map_texture_id, (float)userDungeonList.current_position_scale, (float)userDungeonList.next_positions_scale, previousPosition, currentPosition, nextPositions);
             }
 
             // When show_map is false, null is stored on purpose so that no map is shown.

@@ -61,7 +61,7 @@ namespace EventQuestEngine.UI
             parts.Setup(userArea);
             // Counters are measured from the data's load time and are refreshed again every frame
             // in Update.
-            parts.UpdateCounter(EventQuestScene.Data.LoadDeltaTime);
+            parts.UpdateCounter(EventQuestScene.Data.DeltaLoadTime());
             parts.SetScrollView(scrollView);
             parts.onClick = OnClickAction;
         }
@@ -78,7 +78,7 @@ namespace EventQuestEngine.UI
 
         private void Update()
         {
-            parts.UpdateCounter(EventQuestScene.Data.LoadDeltaTime);
+            parts.UpdateCounter(EventQuestScene.Data.DeltaLoadTime());
         }
 
         // ボタンアクション.

@@ -25,14 +25,14 @@ namespace EventQuestEngine.UI
 
             parts.Setup(userArea);
             // The counter starts from the load time and is refreshed every frame in Update below.
-            parts.UpdateCounter(EventQuestScene.Data.LoadDeltaTime);
+            parts.UpdateCounter(EventQuestScene.Data.DeltaLoadTime());
             parts.SetScrollView(null);
             parts.onClick = null;
         }
 
         protected override void Update()
         {
-            parts.UpdateCounter(EventQuestScene.Data.LoadDeltaTime);
+            parts.UpdateCounter(EventQuestScene.Data.DeltaLoadTime());
         }
     }
 }

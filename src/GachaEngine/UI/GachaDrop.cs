@@ -33,7 +33,7 @@ namespace GachaEngine.UI
 		{
 			basement.material = material;
 			// The texture comes from the material, so the basement matches the loaded background.
-			basement.texture = MaterialExtensions.GetLuminanceTex(material);
+			basement.texture = material.GetLuminanceTex();
 			basement.SetNativeSize();
 		}
 	}

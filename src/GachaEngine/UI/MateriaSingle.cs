@@ -65,7 +65,7 @@ namespace GachaEngine.UI
             // Safe to call repeatedly; the sprite is nulled after unloading.
             if (materiaIcon.sprite != null)
             {
-                Unloader.Sprites(materiaIcon.sprite);
+                Unloader.Sprite(materiaIcon.sprite);
                 materiaIcon.sprite = null;
             }
         }

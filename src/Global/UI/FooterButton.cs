@@ -74,7 +74,7 @@ namespace Global.UI
 				var homeScene = SingletonMonoBehaviour<HomeScene>.Instance;
 				if (homeScene != null && homeScene.IsEnable)
 				{
-					HomeScene.State.SendEvent(Task.HomeSendKey.HomeTop);
+					HomeScene.State.SendEvent(HomeEngine.Task.HomeSendKey.HomeTop);
 				}
 				else
 				{

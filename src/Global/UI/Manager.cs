@@ -62,6 +62,43 @@ namespace Global.UI
 
         #endregion
 
+        /// <summary>
+        /// The screens now asking the global menus to hide, with how much each hides.
+        /// </summary>
+        readonly System.Collections.Generic.Dictionary<HideKey, HideType> hideKeys =
+            new System.Collections.Generic.Dictionary<HideKey, HideType>();
+
+        /// <summary>
+        /// Hides the footer and one-line log while any key is set (Header), and the header as well
+        /// while any key asks for Wide. Setting a key again replaces its type.
+        /// </summary>
+        public void SetHideGlobal( HideKey key, HideType type )
+        {
+            hideKeys[key] = type;
+            UpdateHideGlobal();
+        }
+
+        /// <summary>
+        /// Releases one screen's key; the menus come back once no key is left.
+        /// </summary>
+        public void ResetHideKey( HideKey key )
+        {
+            if ( hideKeys.Remove( key ) )
+            {
+                UpdateHideGlobal();
+            }
+        }
+
+        void UpdateHideGlobal()
+        {
+            bool hide = 0 < hideKeys.Count;
+            bool wide = hideKeys.ContainsValue( HideType.Wide );
+            headerButton.gameObject.SetActive( !wide );
+            headerText.gameObject.SetActive( !wide );
+            footerButton.gameObject.SetActive( !hide );
+            oneLineLog.gameObject.SetActive( !hide );
+        }
+
         public IEnumerator LoadMenuAsset()
         {
             var asset = new AssetLoad.MenuParts();

@@ -3,6 +3,7 @@ using System.Collections;
 using Nordatro;
 using Guild.UI;
 using Model;
+using Sound = Nordatro.Sound;
 
 namespace Guild.Task
 {

@@ -1,3 +1,6 @@
+using Sound = Nordatro.Sound;
+using Data = Nordatro.Data;
+
 namespace Guild.Task
 {
     using Global.UI;

@@ -1,3 +1,5 @@
+using Data = Nordatro.Data;
+
 namespace Guild.Task
 {
     using System.Collections;

@@ -38,7 +38,7 @@ namespace Guild.UI
 			image.SetNativeSize ();
 			if (voice != null && voice.IsPlaying) voice.Stop ();
 			if (0 < character.character_id && 0 < character.voice_id) {
-				voice = SoundController.PlaySystemVoice (character.character_id, character.voice_id, true, null, null);
+				voice = SoundController.PlaySystemVoice (character.character_id, character.voice_id, true, null);
 			}
 			enumerator = Cutin ();
 		}

@@ -1,6 +1,5 @@
 using Global.UI;
 using HomeEngine.UI;
-using HomeEngine.Utility;
 using Nordatro;
 using Menu;
 using Model;

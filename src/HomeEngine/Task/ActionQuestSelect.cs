@@ -1,5 +1,6 @@
 using Global.UI;
 using Nordatro;
+using Nordatro.Data;
 using Menu;
 using Model;
 using NodeCanvas.Framework;

@@ -21,7 +21,7 @@ namespace HomeEngine.Task
 
         protected override void OnExecute()
         {
-            SoundController.PlayBGM(Sound.BGM.Mission);
+            SoundController.PlayBGM(Nordatro.Sound.BGM.Mission);
             HomeScene.Instance.LoadFinish();
             HomeScene.Instance.SetEnable(true);
         }

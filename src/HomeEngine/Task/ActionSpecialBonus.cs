@@ -91,7 +91,7 @@ namespace HomeEngine.Task {
 				bonusGet |= item.PlayGetAnimation();
 			}
 			if (bonusGet) {
-				SoundController.PlaySE(Sound.SE.Chokyouka);
+				SoundController.PlaySE(Nordatro.Sound.SE.Chokyouka);
 			}
 
 			// The half-second gap lets the group sound finish before the day items start theirs.
@@ -110,7 +110,7 @@ namespace HomeEngine.Task {
 				}
 			}
 			if (miniBonusGet) {
-				SoundController.PlaySE(Sound.SE.Chokyouka);
+				SoundController.PlaySE(Nordatro.Sound.SE.Chokyouka);
 			}
 
 			// One frame is yielded so the Animator enters "Show" before IsGetAnimation checks the

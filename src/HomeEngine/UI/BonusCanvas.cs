@@ -18,7 +18,7 @@ namespace HomeEngine.UI {
         [SerializeField]
         GameObject background;
         [SerializeField]
-        Material partsMaterial;
+        UnityEngine.Material partsMaterial;
         [SerializeField]
         Animator animator;
         [SerializeField]
@@ -29,9 +29,36 @@ namespace HomeEngine.UI {
         Image whiteMask;
         [SerializeField]
         BonusItem[] bonusItems;
+        [SerializeField]
+        DailyBonus daily;
+        [SerializeField]
+        Billboard billboard;
+        [SerializeField]
+        Information information;
 
         public BonusItem[] BonusItems {
             get { return bonusItems; }
+        }
+
+        /// <summary>
+        /// Login bonus campaign sheets (ActionDailyBonus).
+        /// </summary>
+        public DailyBonus Daily {
+            get { return daily; }
+        }
+
+        /// <summary>
+        /// Banner list (ActionBanner).
+        /// </summary>
+        public Billboard Billboard {
+            get { return billboard; }
+        }
+
+        /// <summary>
+        /// News list (ActionInformation).
+        /// </summary>
+        public Information Information {
+            get { return information; }
         }
 
         public bool IsClose { get; set; }

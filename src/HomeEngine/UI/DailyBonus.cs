@@ -27,7 +27,7 @@ namespace HomeEngine.UI {
 			gameObject.SetActive(value);
 		}
 
-		public void SetSheet(Material mat) {
+		public void SetSheet(UnityEngine.Material mat) {
 			uiSheet.material = mat;
 			uiSheet.texture = mat.GetLuminanceTex();
 			uiSheet.SetNativeSize();
@@ -56,7 +56,7 @@ namespace HomeEngine.UI {
 					items[index].SetParent(iconParent);
 				}
 				items[index].SetActive(true);
-				items[index].SetPosition(item.x, item.y);
+				items[index].SetPosition((float)item.x, (float)item.y);
 				// Only the entry for today gets the pending icon and the get effect; earlier days
 				// show as already received.
 				if (day == item.day) {

@@ -92,6 +92,16 @@ namespace HomeEngine.UI
 		}
 
 		/// <summary>
+		/// Turns the present badge on or off after a gift arrives (login bonus campaigns).
+		/// </summary>
+		public void EnablePresentAttention(bool value)
+		{
+			presentButton.sprite = value ? presentOnSprite : presentOffSprite;
+			presentButton.SetNativeSize();
+			presentAttention.SetActive(value);
+		}
+
+		/// <summary>
 		/// A null texture hides the decoration rather than showing an empty image.
 		/// </summary>
 		public void SetDecoration(Texture2D texture)

@@ -41,7 +41,7 @@ namespace HomeEngine.UI {
 			loadIcon.SetActive(true);
 			// Polls the cache once per frame until the image arrives; there is no timeout.
 			while (!image.enabled) {
-				image.texture = HomeScene.State.Asset.GetBannerImage(info.image_url);
+				image.texture = HomeScene.State.Asset.GetBannerImage(info.image_url).Image;
 				if (image.texture != null) {
 					image.enabled = true;
 					loadIcon.SetActive(false);

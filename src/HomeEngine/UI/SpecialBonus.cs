@@ -7,7 +7,7 @@ namespace HomeEngine.UI {
 	public class SpecialBonus : MonoBehaviour {
 		[SerializeField] private GameObject bonusFlame = null;
 		[SerializeField] private GameObject background = null;
-		[SerializeField] private Material partsMaterial = null;
+		[SerializeField] private UnityEngine.Material partsMaterial = null;
 		[SerializeField] private Animator animator = null;
 		[SerializeField] private Image flameImage = null;
 		[SerializeField] private Image titleImage = null;

@@ -76,13 +76,18 @@ namespace HomeEngine.UI
 
 		void OnClick()
 		{
+			LinkEvent(linkTo);
+		}
+
+		public static void LinkEvent(string linkTo)
+		{
 			if (string.IsNullOrEmpty(linkTo)) return;
 
 			// Links of the form "Scene,Name[,args]" go to a scene; any other value is opened as a
 			// URL.
 			if(linkTo.StartsWith("Scene,"))
 			{
-				SendEvent();
+				SendEvent(linkTo);
 			}
 			else
 			{
@@ -90,7 +95,7 @@ namespace HomeEngine.UI
 			}
 		}
 
-		void SendEvent()
+		static void SendEvent(string linkTo)
 		{
 			string[] eventComands = linkTo.Split(',');
 			if(eventComands.Length < 2) return;

@@ -34,9 +34,9 @@ namespace Memory.Task {
 				MemoryData.PartId = MemoryManager.State.PartId;
 				MemoryData.ChapterId = MemoryManager.State.ChapterId;
 				// ScenarioData set
-				UserManager.ScenarioType = ScenarioType.Epilogue;
-				UserManager.PrologueName = null;
-				UserManager.EpilogueName = userScenario.scenario.sheet_name;
+				MenuManager.scenarioType = ScenarioType.Epilogue;
+				MenuManager.prologueId = null;
+				MenuManager.epilogueId = userScenario.scenario.sheet_name;
 				UnityEngine.SceneManagement.SceneManager.LoadScene("Utage");
 			}
 		}

@@ -199,7 +199,7 @@ namespace OptionEngine.UI
         public void PlaySampleRidy()
         {
             int weaponId = 2001;
-            Nordatro.SoundController.PlaySystemVoice(weaponId, 21, false, null, null);
+            Nordatro.SoundController.PlaySystemVoice(weaponId, 21, false, null);
         }
         public void PlaySampleSE()
         {

@@ -145,7 +145,7 @@ namespace OptionEngine.UI
         {
             var weaponId = GameData.AssistantWeaponId;
             var id = 2;
-            WeaponVoice.Play(weaponId, id, false, 0, null, null);
+            Nordatro.WeaponVoice.Play(weaponId, id, false, 0, null, null);
         }
 
         public void PlaySampleSE()

@@ -3,6 +3,7 @@ using NodeCanvas.Framework;
 using UnityEngine;
 using ParadoxNotion.Design;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 namespace Present.Task
 {

@@ -3,6 +3,7 @@ using NodeCanvas.Framework;
 using Nordatro;
 using ParadoxNotion.Design;
 using UnityEngine;
+using Sound = Nordatro.Sound;
 
 namespace Present.Task
 {

@@ -2,6 +2,7 @@ using System;
 using Nordatro;
 using UnityEngine;
 using UnityEngine.UI;
+using Sound = Nordatro.Sound;
 
 namespace Present.UI
 {

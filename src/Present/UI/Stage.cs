@@ -3,6 +3,7 @@ using DG.Tweening;
 using Nordatro;
 using UnityEngine;
 using UnityEngine.UI;
+using Sound = Nordatro.Sound;
 
 namespace Present.UI
 {

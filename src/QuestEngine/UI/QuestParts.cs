@@ -42,6 +42,20 @@ namespace QuestEngine.UI
 
         public UIDragScrollView DragView { get { return dragView; } }
 
+        /// <summary>
+        /// When set, a click calls this instead of selecting the quest here (the story quest list
+        /// and the war room pick the quest themselves).
+        /// </summary>
+        public Action onClick;
+
+        /// <summary>
+        /// Lets a drag on this entry scroll the list that holds it.
+        /// </summary>
+        public void SetScrollView(UIScrollView scrollView)
+        {
+            dragView.scrollView = scrollView;
+        }
+
         public void Setup(Model.UserQuest userQuest)
         {
             questId = userQuest.quest_id;
@@ -85,6 +99,12 @@ namespace QuestEngine.UI
 
         public virtual void OnClick()
         {
+            if (onClick != null)
+            {
+                onClick();
+                return;
+            }
+
             // Selection must be stored before the state event, because Preparation.Setup reads it.
             QuestScene.Data.SelectQuestId = questId;
             QuestScene.State.SendEvent(StateEventKey.Preparation);

@@ -167,7 +167,7 @@ namespace Story.Task
             }
             if (switchBg)
             {
-                Material bgMat = StoryManager.Asset.Background(newPage.background);
+                UnityEngine.Material bgMat = StoryManager.Asset.Background(newPage.background);
                 StoryManager.UI.Background.Switch(0.2f, bgMat, () => switchBg = false);
             }
 

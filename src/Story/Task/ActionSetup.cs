@@ -153,7 +153,7 @@ namespace Story.Task
             SceneFront.TryShowLoading(false, true);
 
             bool showBg = true;
-            Material bgMat = StoryManager.Asset.Background(currentPage.background);
+            UnityEngine.Material bgMat = StoryManager.Asset.Background(currentPage.background);
             StoryManager.UI.Background.SetActive(true);
             StoryManager.UI.Background.Show(0.25f, bgMat, () => showBg = false);
             while (showBg)
@@ -199,7 +199,7 @@ namespace Story.Task
             SceneFront.TryShowLoading(false, true);
             //カバー
             bool showBg = true;
-            Material bgMat = StoryManager.Asset.Background(coverId);
+            UnityEngine.Material bgMat = StoryManager.Asset.Background(coverId);
             StoryManager.UI.Cover.SetActive(true);
             // The cover fades in while the first page's background loads behind it.
             StoryManager.UI.Cover.Show(0.25f, bgMat, () => showBg = false);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 namespace TitleEngine.UI
 {
@@ -27,6 +28,23 @@ namespace TitleEngine.UI
 			statcAnimator.speed = staticSpeed;
 			middleAnimator.speed = middleSpeed;
 			nearAnimator.speed = nearSpeed;
+		}
+
+		/// <summary>
+		/// Fades every layer in from transparent.
+		/// </summary>
+		public void ShowFade()
+		{
+			foreach (var images in new[] { staticImages, middleImages, nearImages })
+			{
+				foreach (var image in images)
+				{
+					var color = image.color;
+					color.a = 0f;
+					image.color = color;
+					image.DOFade(1f, 1f);
+				}
+			}
 		}
 
 		public void SetTexture(Texture2D staticTop, Texture2D staticBottom, Texture2D middleTop, Texture2D middleBottom, Texture2D nearTop, Texture2D nearBottom)

@@ -11,7 +11,33 @@ namespace TitleEngine.UI
         [UnityEngine.SerializeField]
         private UserPolicy userPolicy;
 
+        [UnityEngine.SerializeField]
+        private SplashScreen splash;
+
+        [UnityEngine.SerializeField]
+        private Takeover takeover;
+
+        [UnityEngine.SerializeField]
+        private Password password;
+
+        /// <summary>
+        /// Catches touches over the title while the takeover panels are open.
+        /// </summary>
+        [UnityEngine.SerializeField]
+        private Nordatro.TouchReceiver receiver;
+
         public UserPolicy UserPolicy { get { return this.userPolicy; } }
+
+        public SplashScreen Splash { get { return this.splash; } }
+
+        public Takeover Takeover { get { return this.takeover; } }
+
+        public Password Password { get { return this.password; } }
+
+        public void ActiveReceiver(bool value)
+        {
+            this.receiver.SetActive(value);
+        }
 
         public void SetUserCode(string code)
         {

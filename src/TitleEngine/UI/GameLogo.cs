@@ -13,13 +13,21 @@ namespace TitleEngine.UI
         /// </summary>
         public bool IsShowed { get { return 1f <= this.animator.GetCurrentAnimatorStateInfo(0).normalizedTime; } }
 
+        /// <summary>
+        /// Jumps the current state to its end, so IsShowed turns true.
+        /// </summary>
+        public void SkipLogo()
+        {
+            this.animator.Play(this.animator.GetCurrentAnimatorStateInfo(0).shortNameHash, 0, 1f);
+        }
+
         public void SetActive(bool value)
         {
             this.gameObject.SetActive(value);
         }
 
         /// <summary>
-        /// Only stores the id; PlayVoice uses whatever was set last, or 0 if never set.
+        /// Only stores the id; PlayVoice plays the title call (audio 2) of whatever was set last, or 0 if never set.
         /// </summary>
         public void SetVoice(int voiceAssetId)
         {
@@ -28,7 +36,7 @@ namespace TitleEngine.UI
 
         public void PlayVoice()
         {
-            Nordatro.SoundController.PlayVoice(this.assetId);
+            Nordatro.SoundController.PlayVoice(this.assetId, 2);
         }
     }
 }

@@ -25,6 +25,14 @@ namespace TitleEngine.UI
         /// </summary>
         public bool IsLoop { get { return this.animator.GetCurrentAnimatorStateInfo(0).IsName("Loop"); } }
 
+        /// <summary>
+        /// Skips the opening straight to the Loop state.
+        /// </summary>
+        public void SkipOpen()
+        {
+            this.animator.Play("Loop", 0, 0f);
+        }
+
         public void SetActive(bool value)
         {
             this.gameObject.SetActive(value);

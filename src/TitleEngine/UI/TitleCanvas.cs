@@ -25,6 +25,9 @@ namespace TitleEngine.UI
         [SerializeField]
         private DeviceChangeFinish changeFinish;
 
+        [SerializeField]
+        private TouchReceive touch;
+
         /// <summary>
         /// Every texture loaded in Setup is recorded here so OnDestroy can unload it; a texture
         /// added elsewhere without being listed would not be released.
@@ -42,6 +45,8 @@ namespace TitleEngine.UI
         public GameStart GameStart { get { return this.gameStart; } }
 
         public DeviceChangeFinish DeviceChangeFinish { get { return this.changeFinish; } }
+
+        public TouchReceive Touch { get { return this.touch; } }
 
         /// <summary>
         /// Coroutine: the bundle must finish loading before any texture is read, so it is stepped

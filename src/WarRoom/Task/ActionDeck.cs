@@ -139,11 +139,11 @@ namespace WarRoom.Task
             {
                 if (WarRoomManager.State.IsHost)
                 {
-                    manager.HeaderText.SetTips(Data.HeaderTips.MultiSubmitRecruit);
+                    manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiSubmitRecruit);
                 }
                 else
                 {
-                    manager.HeaderText.SetTips(Data.HeaderTips.MultiSubmitEntry);
+                    manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiSubmitEntry);
                 }
 
                 manager.OneLineLog.EnableBackButton(true);

@@ -85,7 +85,7 @@ namespace WarRoom.Task
 
             SingletonMonoBehaviour<Global.UI.Manager>.TryAction((manager) => 
             {
-                manager.HeaderText.SetTips(Data.HeaderTips.MultiQuestSelect);
+                manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiQuestSelect);
             });
 
             var areaId = WarRoomManager.State.AreaId;
@@ -143,8 +143,8 @@ namespace WarRoom.Task
             {
                 Nordatro.GameData.ChatArea = result.area.id;
 
-                UserManager.BgColor = result.area.color_code.ToColor32();
-                LogChatEngine.ChatManager.ClearType(LogChatEngine.ChatType.Area);
+                UserManager.bgColor = result.area.color_code.ToColor32();
+                Nordatro.SingletonMonoBehaviour<LogChatEngine.ChatManager>.TryAction(chat => chat.ClearType(LogChatEngine.ChatType.Area));
             }
 
             while (dungeons == null) { yield return null; }

@@ -11,7 +11,5 @@ namespace UnityEngine.Audio
 
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
         public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
-        public bool ClearFloat(string name) { return values.Remove(name); }
-        public AudioMixerGroup[] FindMatchingGroups(string subPath) { return new AudioMixerGroup[0]; }
     }
 }

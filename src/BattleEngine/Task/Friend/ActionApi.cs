@@ -225,7 +225,7 @@ namespace BattleEngine.Task.Friend
 			var cacheEnemies = BattleManager.Data.Wave.EnemyCash;
 			foreach (var recovery in roomData.enemy_recoveries)
 			{
-				Enemy enemy;
+				BattleEngine.Enemy enemy;
 				if (!cacheEnemies.TryGetValue(recovery.quest_wave_enemy_id, out enemy))
 				{
 					continue;

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
+using Debug = UnityEngine.Debug;
 
 namespace BattleEngine.Task.Result
 {

@@ -370,7 +370,7 @@ namespace BattleEngine.Task.Scene
         private IEnumerator LoadWeaponVoice(int weaponId, params int[] ids)
         {
             bool isLoad = true;
-            WeaponVoice.Load(() => isLoad = false, weaponId, ids);
+            Nordatro.WeaponVoice.Load(() => isLoad = false, weaponId, ids);
             while ( isLoad ) yield return null;
         }
     }

@@ -1,0 +1,309 @@
+// The start: the scenes' objects and flows. Unity builds each scene from an asset that we do not have;
+// here each scene's builder creates the scene's real root classes (their serialized references filled as
+// the editor would have them) and runs the scene's real tasks, in the order of the scene's flow, on an
+// FSMOwner. All game classes are named, so that the host builds whatever part of the game compiles.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+using static Host.Kit;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		/// <summary>The builders of the scenes that the start's flow goes through.</summary>
+		public static Dictionary<string, Action<Game, bool>> Defaults()
+		{
+			return new Dictionary<string, Action<Game, bool>>
+			{
+				{ "Initialize", Initialize },
+				{ "Title", Title },
+				{ "Downloader", Downloader },
+				{ "Tutorial", Tutorial },
+				{ "Utage", Utage },
+				{ "Root", Root },
+				{ "Maintenance", Maintenance },
+			};
+		}
+
+		/// <summary>A scene's root object, inactive while it is built; Open() then wakes it (Awake, OnEnable), as a loaded scene.</summary>
+		public static GameObject SceneRoot(string name)
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			return go;
+		}
+
+		public static void Open(GameObject root) { root.SetActive(true); }
+
+		// ---------------- objects that last across scenes ----------------
+
+		/// <summary>
+		/// The objects that the game keeps across scene loads and finds through their singletons (the front layer
+		/// with its dialogs and loading overlay, the sound managers), made once, and the host's taps on the
+		/// front layer's dialogs.
+		/// </summary>
+		public static void Lasting(Game g)
+		{
+			Type frontType = Find("Nordatro.SceneFront");
+			if (frontType != null && !All("Nordatro.SceneFront").Any())
+			{
+				var root = SceneRoot("SceneFront");
+				Component front = Add(root, frontType);
+				Set(front, "dontDestroyOnLoad", true);
+				Open(root);
+				FrontTaps(g, front);
+			}
+			foreach (string name in new[] { "Nordatro.SoundManager", "Nordatro.AudioManager" })
+			{
+				Type t = Find(name);
+				if (t == null || All(name).Any()) continue;
+				var root = SceneRoot("~" + t.Name);
+				Add(root, t);
+				Open(root);
+			}
+		}
+
+		/// <summary>The host answers the front layer's dialogs as a player would: OK, retry (a bounded number of times), yes.</summary>
+		static void FrontTaps(Game g, Component front)
+		{
+			object confirm = Get(front, "confirmBox");
+			g.AddTap("OK on the confirm dialog", () => Shown(confirm) && !Closing(confirm), () =>
+			{
+				string text = Get<string>(confirm, "message.text");
+				g.Print("dialog: " + text);
+				if (text != null && text.StartsWith("通信に失敗しました"))
+				{
+					g.Retries++;
+					if (g.Retries > g.MaxRetries)
+					{
+						g.Stopped = "the server did not answer; retry pressed " + g.MaxRetries + " times";
+						return;
+					}
+					g.Print("retry " + g.Retries + " of " + g.MaxRetries);
+				}
+				Call(confirm, "Close");
+			}, lasting: true);
+			object message = Get(front, "messageBox");
+			g.AddTap("close on the message dialog", () => Shown(message) && !Closing(message), () =>
+			{
+				g.Print("dialog: " + Get<string>(message, "message.text"));
+				Call(message, "Close");
+			}, lasting: true);
+			object select = Get(front, "selectBox");
+			g.AddTap("yes on the select dialog", () => Shown(select) && !Closing(select), () => Call(select, "YesBtn"), lasting: true);
+			object update = Get(front, "updateAlert");
+			g.AddTap("(update required)", () => Shown(update), () => g.Stopped = "the server asks for a newer app version", lasting: true);
+		}
+
+		/// <summary>True once a dialog's close was asked for (its animator's IsClose is set).</summary>
+		static bool Closing(object box)
+		{
+			var anim = Get(box, "animator") as Animator;
+			return anim != null && anim.GetBool("IsClose");
+		}
+
+		// ---------------- Initialize ----------------
+
+		public static void Initialize(Game g, bool additive)
+		{
+			var root = SceneRoot("Initialize");
+			Add(root, "Initialize");
+			Open(root);
+		}
+
+		// ---------------- Title ----------------
+
+		/// <summary>
+		/// The title: the splash, the version check, register (no stored key) or log in, terms of use, master and
+		/// player data, the title's art and logos, then the start button; a login error goes to the error step.
+		/// </summary>
+		public static void Title(Game g, bool additive)
+		{
+			Lasting(g);
+			var root = SceneRoot("Title");
+			Component scene = Add(root, "TitleEngine.TitleScene");
+			var owner = (FSMOwner)Get(scene, "owner");
+			Add(owner.gameObject, "TitleEngine.LoginState");
+			Add(owner.gameObject, "TitleEngine.TitleState");
+
+			ActionTask login = Action("TitleEngine.ActionLogin");
+			var fsm = g.Flow(owner, "Title",
+				("Splash", new[] { Action("TitleEngine.ActionSplashScreen", ("SplashImageId", 1)) }),
+				("Startup", new[] { Action("TitleEngine.ActionStartup") }),
+				("Register", new[] { Action("TitleEngine.ActionRegister") }),
+				("Login", new[] { login }),
+				("UserPolicy", new[] { Action("TitleEngine.ActionUserPolicy") }),
+				("DataLoad", new[] { Action("TitleEngine.ActionDataLoad") }),
+				("Download", new[] { Action("TitleEngine.ActionDownload") }),
+				("LoadLogo", new[] { Action("TitleEngine.ActionLogo", ("type", "Load")) }),
+				("CompanyLogo", new[] { Action("TitleEngine.ActionLogo", ("type", "Company")) }),
+				("GameLogo", new[] { Action("TitleEngine.ActionLogo", ("type", "Game")) }),
+				("GameStart", new[] { Action("TitleEngine.ActionGameStart") }));
+			// A failed login (the server's error_reason) goes to the error step instead of the terms.
+			FSMState loginState = fsm.GetStateWithName("Login");
+			FSMState error = fsm.AddState("Error", Action("TitleEngine.ActionError"));
+			Func<bool> failed = () => loginState.status.ToString() != "Running" && !string.IsNullOrEmpty(Get<string>(login, "loginError.value"));
+			loginState.outConnections.Insert(0, new FSMConnection { sourceNode = loginState, targetNode = error, condition = Game.When(failed) });
+			Open(root);
+
+			Type titleType = scene.GetType();
+			g.AddTap("the splash screen (touch)", () =>
+			{
+				object splash = Get(titleType, "Front.Splash");
+				return Shown(splash) && !Get<bool>(splash, "Touched");
+			}, () => Call(Get(titleType, "Front.Splash"), "OnClick"), every: 10);
+			g.AddTap("\"agree\" on the terms of use", () => Shown(Get(titleType, "Front.UserPolicy")) && !Get<Animator>(titleType, "Front.UserPolicy.confirmAnim").GetBool("IsClose"),
+				() => Call(Get(titleType, "Front.UserPolicy"), "ConfirmOkButton"));
+			g.AddTap("the start button", () => Shown(Get(titleType, "Title.GameStart")) && owner.currentStateName == "GameStart",
+				() => Call(Get(titleType, "Title.GameStart"), "OnClick"), every: 100000);
+		}
+
+		// ---------------- Downloader ----------------
+
+		/// <summary>The asset download: set up (tips and gauge), download each file of the list, then go on (Root or the tutorial).</summary>
+		public static void Downloader(Game g, bool additive)
+		{
+			Lasting(g);
+			var root = SceneRoot("Downloader");
+			Add(root, "DownloaderEngine.DownloaderScene");
+			var owner = (FSMOwner)Child(root, "FSM").AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			g.Flow(owner, "Downloader",
+				("Setup", new[] { Action("DownloaderEngine.DownloaderSetupAction") }),
+				("Download", new[] { Action("DownloaderEngine.DownloaderDownloadAction") }),
+				("Finish", new[] { Action("DownloaderEngine.DownloaderFinishAction") }));
+			Open(root);
+			Type files = Find("DownloaderEngine.FileManager");
+			if (files != null) g.Print("files to download: " + string.Join(", ", (IEnumerable<string>)Get(files, "Files") ?? new string[0]));
+			Type mochi = Find("Mochicoptor.MochicoptorManager");
+			if (mochi != null)
+				g.AddTap("finish on the mini game", () => Shown(Get(mochi, "Instance.UI.downloadFinishButton")),
+					() => Call(Get(mochi, "Instance.UI"), "OnDownloadFinishButton"));
+		}
+
+		// ---------------- Tutorial ----------------
+
+		/// <summary>The tutorial's hub: its manager sends the new player on to the tutorial's next step (a download, a story, Root).</summary>
+		public static void Tutorial(Game g, bool additive)
+		{
+			Lasting(g);
+			var root = SceneRoot("Tutorial");
+			Component manager = Add(root, "Tutorial.TutorialManager");
+			Type data = Find("Nordatro.GameData");
+			if (data != null) g.Print("tutorial step " + Get(data, "TuteeStep") + (Get<bool>(data, "IsTutee") ? "" : " (not a tutee)"));
+			Open(root);
+			object skip = Get(manager, "skipConfirm");
+			g.AddTap("the tutorial's skip question", () => Shown(skip) && !Get<Animator>(skip, "animator").GetBool("IsClose"), () =>
+			{
+				g.Print(g.SkipTutorial ? "skip the tutorial" : "play the tutorial");
+				Call(skip, "OnSelect", g.SkipTutorial);
+			});
+		}
+
+		// ---------------- Utage ----------------
+
+		/// <summary>A story of the novel engine: stand by, load the scenario, start the engine, play the sheet, finish (read, go on).</summary>
+		public static void Utage(Game g, bool additive)
+		{
+			Lasting(g);
+			var root = SceneRoot("Utage");
+			Component manager = Add(root, "UtageEngine.UtageSceneManager");
+			var owner = (FSMOwner)Get(manager, "owner");
+			var fsm = g.Flow(owner, "Utage",
+				("Standby", new[] { Action("UtageEngine.UtageStandbyAction") }),
+				("Setup", new[] { Action("UtageEngine.UtageSetupAction") }),
+				("EngineStart", new[] { Action("UtageEngine.UtageEngineStartAction") }),
+				("ScenarioStart", new[] { Action("UtageEngine.UtageScenarioStartAction") }),
+				("Scenario", new[] { Action("UtageEngine.UtageScenarioAction") }),
+				("Finish", new[] { Action("UtageEngine.UtageFinishAction") }));
+			// Each step goes on when the manager sends the event named for the next one (SceneSendKey).
+			string[] keys = { "Setup", "EngineStart", "ScenerioStart", "Scenario", "Finish" };
+			List<FSMState> states = fsm.states;
+			for (int i = 0; i < keys.Length; i++)
+			{
+				states[i].outConnections.Clear();
+				states[i].AddTransition(Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", keys[i])), states[i + 1]);
+			}
+			Open(root);
+			g.Print("scenario " + Get(manager, "CurrentSheetName"));
+		}
+
+		// ---------------- Root ----------------
+
+		/// <summary>The home scene's first data load: loading shown, the player's data, the master data when the server's is newer.</summary>
+		public static void Root(Game g, bool additive)
+		{
+			Lasting(g);
+			var root = SceneRoot("Root");
+			Component home = Add(root, "HomeEngine.HomeScene");
+			var state = Get(home, "homeState") as Component;
+			var owner = (FSMOwner)Get(state, "owner");
+			g.Flow(owner, "Root",
+				("LoadStart", new[] { Action("HomeEngine.Task.ActionLoadStart") }),
+				("LoadMyData", new[] { Action("HomeEngine.Task.ActionLoadMyData") }),
+				("LoadMaster", new[] { Action("HomeEngine.Task.ActionLoadMaster") }),
+				("Loaded", new[] { Game.Do(() => g.HomeLoaded = true) }));
+			Open(root);
+		}
+
+		// ---------------- Maintenance ----------------
+
+		/// <summary>
+		/// The maintenance screen: its scene class shows the server's message; the host presses reload (a bounded
+		/// number of times), which goes back to the title once the server is in service again.
+		/// </summary>
+		public static void Maintenance(Game g, bool additive)
+		{
+			Lasting(g);
+			var root = SceneRoot("Maintenance");
+			Add(root, "MaintenanceEngine.MaintenanceScene");
+			Component reload = Add(Child(root, "ReloadButton"), "MaintenanceEngine.ReloadButton");
+			Open(root);
+			g.Print("maintenance: " + Get(T("MaintenanceEngine.MaintenanceScene"), "ErrorMessage"));
+			int presses = 0;
+			g.AddTap("reload on the maintenance screen", () => true, () =>
+			{
+				if (++presses > g.MaxRetries) g.Stopped = "the server stays in maintenance; reload pressed " + g.MaxRetries + " times";
+				else Call(reload, "OnClick");
+			}, every: 90);
+		}
+
+		// ---------------- what the flows bring back ----------------
+
+		public static Dictionary<string, Action<Game, string>> DefaultReports()
+		{
+			return new Dictionary<string, Action<Game, string>>
+			{
+				{ "Register", (g, s) => g.Print("unique key " + Get(T("Nordatro.PersonalData"), "UUID")) },
+				{ "Login", (g, s) => g.Print("user id " + Get(T("Menu.UserManager"), "userId") + ", user code " + Get(T("Nordatro.PersonalData"), "UserCode")) },
+				{ "DataLoad", (g, s) => { MasterCounts(g); PlayerData(g); } },
+				{ "LoadMyData", (g, s) => PlayerData(g) },
+				{ "LoadMaster", (g, s) => MasterCounts(g) },
+			};
+		}
+
+		/// <summary>Prints the row count of each table of Nordatro.MasterData.</summary>
+		public static void MasterCounts(Game g)
+		{
+			Type t = T("Nordatro.MasterData");
+			var parts = new List<string>();
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				var c = f.GetValue(null) as ICollection;
+				if (c != null && f.Name.IndexOf('<') < 0) parts.Add(f.Name + " " + c.Count);
+			}
+			g.Print("master data version " + Get(t, "Version") + ": " + string.Join(", ", parts));
+		}
+
+		static void PlayerData(Game g)
+		{
+			Type u = T("Menu.UserManager");
+			g.Print("player " + Get(u, "playerName") + " (user id " + Get(u, "userId") + ")");
+		}
+	}
+}
