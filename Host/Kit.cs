@@ -190,12 +190,13 @@ namespace Host
 		/// to MaxDepth), empty arrays, lists and strings, and new instances of serializable classes. Fields
 		/// already set (by the scene's builder) are kept.
 		/// </summary>
-		public static void Wire(object target) { Wire(target, 0, new HashSet<object>()); }
+		public static void Wire(object target) { Wire(target, null, 0, new HashSet<object>()); }
 
-		static void Wire(object target, int depth, HashSet<object> seen)
+		/// <summary>owner: the GameObject under which new objects go (the component's own, or the one holding a plain serializable object).</summary>
+		static void Wire(object target, GameObject owner, int depth, HashSet<object> seen)
 		{
 			if (target == null || !seen.Add(target)) return;
-			GameObject owner = (target as Component) != null ? ((Component)target).gameObject : null;
+			if ((target as Component) != null) owner = ((Component)target).gameObject;
 			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 			{
 				if (t.Assembly != Game) continue;
@@ -207,7 +208,7 @@ namespace Host
 					if (v is UnityEngine.Object && (UnityEngine.Object)v == null) v = null;
 					if (v != null)
 					{
-						if (depth < MaxDepth && Serializable(ft) && !(v is UnityEngine.Object)) Wire(v, depth + 1, seen);
+						if (depth < MaxDepth && Serializable(ft) && !(v is UnityEngine.Object)) Wire(v, owner, depth + 1, seen);
 						continue;
 					}
 					object made = Make(ft, f.Name, owner, depth, seen);
@@ -221,38 +222,60 @@ namespace Host
 			if (ft == typeof(string)) return string.Empty;
 			if (ft.IsArray)
 			{
-				// A scene's arrays of assets (sprites, textures, clips) are filled in the editor: blank ones here.
+				// A scene's arrays of assets (sprites, textures, clips) and of its objects are filled in the editor:
+				// a few blank assets or child objects here (none for deeper levels, where they would multiply).
 				Type et = ft.GetElementType();
 				bool asset = typeof(UnityEngine.Object).IsAssignableFrom(et) && !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject);
-				Array a = Array.CreateInstance(et, asset ? AssetArrayLength : 0);
-				for (int i = 0; i < a.Length; i++) a.SetValue(Blank(et), i);
+				bool objects = owner != null && depth < ArrayDepth && (et == typeof(GameObject) || (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract && !et.ContainsGenericParameters));
+				Array a = Array.CreateInstance(et, asset ? AssetArrayLength : objects ? ObjectArrayLength : 0);
+				for (int i = 0; i < a.Length; i++) a.SetValue(asset ? Blank(et) : Make(et, name + i, owner, depth, seen), i);
 				return a;
 			}
 			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
+			// A reference named as a prefab is a prefab asset (out of the scene, cloned by the code); others are the scene's objects.
+			bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
 			if (ft == typeof(GameObject))
 			{
-				if (owner == null || depth >= MaxDepth) return null;
-				return Child(owner, name);
+				if (owner == null || depth >= MaxDepth || seen.Count > Budget) return null;
+				return prefab ? AsPrefab(Child(owner, name)) : Child(owner, name);
 			}
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
-				if (owner == null || depth >= MaxDepth || ft.IsAbstract || ft.ContainsGenericParameters) return null;
+				if (owner == null || depth >= MaxDepth || seen.Count > Budget || ft.IsAbstract || ft.ContainsGenericParameters) return null;
 				GameObject go = Child(owner, name);
 				Component c = ft == typeof(Transform) ? go.transform : (go.GetComponent(ft) ?? go.AddComponent(ft));
-				Wire(c, depth + 1, seen);
+				Wire(c, go, depth + 1, seen);
+				if (prefab) AsPrefab(go);
 				return c;
 			}
+			// Assets (materials, textures, mixers, clips ...) that the scene refers to: blank ones.
+			if (typeof(UnityEngine.Object).IsAssignableFrom(ft)) return Blank(ft);
 			if (Serializable(ft) && depth < MaxDepth && ft.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object o = Activator.CreateInstance(ft);
-				Wire(o, depth + 1, seen);
+				Wire(o, owner, depth + 1, seen);
 				return o;
 			}
 			return null;
 		}
 
+		/// <summary>Makes a (not yet awake) object a prefab asset, out of the scene.</summary>
+		public static GameObject AsPrefab(GameObject go)
+		{
+			EngineHost.MarkAsPrefab(go);
+			go.transform.SetParent(null, false);
+			return go;
+		}
+
 		/// <summary>How many blank entries an array of assets gets.</summary>
 		public static int AssetArrayLength = 8;
+
+		/// <summary>How many child objects an array of a scene's objects gets, down to ArrayDepth.</summary>
+		public static int ObjectArrayLength = 4;
+		public static int ArrayDepth = 4;
+
+		/// <summary>How many objects one Wire call may make at most.</summary>
+		public static int Budget = 3000;
 
 		static object Blank(Type t)
 		{

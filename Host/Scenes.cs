@@ -64,7 +64,12 @@ namespace Host
 				Type t = Find(name);
 				if (t == null || All(name).Any()) continue;
 				var root = SceneRoot("~" + t.Name);
-				Add(root, t);
+				Component c = Add(root, t);
+				// The sound manager clones its players from a prefab that carries a SoundPlayer.
+				Type player = Find("Nordatro.SoundPlayer");
+				var prefab = t.Name == "SoundManager" ? Get(c, "soundPlayerPrefab.prefab") as GameObject : null;
+				if (player != null && prefab != null) Add(prefab, player);
+				if (t.Name == "SoundManager") g.Print("sound player prefab " + (prefab != null) + " " + player);
 				Open(root);
 			}
 		}
@@ -156,9 +161,9 @@ namespace Host
 			g.AddTap("the splash screen (touch)", () =>
 			{
 				object splash = Get(titleType, "Front.Splash");
-				return Shown(splash) && !Get<bool>(splash, "Touched");
+				return owner.currentStateName == "Splash" && Shown(splash) && !Get<bool>(splash, "Touched");
 			}, () => Call(Get(titleType, "Front.Splash"), "OnClick"), every: 10);
-			g.AddTap("\"agree\" on the terms of use", () => Shown(Get(titleType, "Front.UserPolicy")) && !Get<Animator>(titleType, "Front.UserPolicy.confirmAnim").GetBool("IsClose"),
+			g.AddTap("\"agree\" on the terms of use", () => owner.currentStateName == "UserPolicy" && Shown(Get(titleType, "Front.UserPolicy")) && !Get<Animator>(titleType, "Front.UserPolicy.confirmAnim").GetBool("IsClose"),
 				() => Call(Get(titleType, "Front.UserPolicy"), "ConfirmOkButton"));
 			g.AddTap("the start button", () => Shown(Get(titleType, "Title.GameStart")) && owner.currentStateName == "GameStart",
 				() => Call(Get(titleType, "Title.GameStart"), "OnClick"), every: 100000);
@@ -280,7 +285,7 @@ namespace Host
 			return new Dictionary<string, Action<Game, string>>
 			{
 				{ "Register", (g, s) => g.Print("unique key " + Get(T("Nordatro.PersonalData"), "UUID")) },
-				{ "Login", (g, s) => g.Print("user id " + Get(T("Menu.UserManager"), "userId") + ", user code " + Get(T("Nordatro.PersonalData"), "UserCode")) },
+				{ "Login", (g, s) => g.Print("user id " + Get(T("TitleEngine.TitleScene"), "Data.Login.user_id") + ", user code " + Get(T("Nordatro.PersonalData"), "UserCode")) },
 				{ "DataLoad", (g, s) => { MasterCounts(g); PlayerData(g); } },
 				{ "LoadMyData", (g, s) => PlayerData(g) },
 				{ "LoadMaster", (g, s) => MasterCounts(g) },

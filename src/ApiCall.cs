@@ -2798,6 +2798,7 @@ public static class ApiCall
         public int user_id;
         public int user_deck_sequence;
         public bool random_matching;
+        public int[] item_ids;
     }
 
     public static void StartPvpBattle(int userId, int userDeckSequence, bool randomMatching, Action<BattleSession> callback)
@@ -3499,6 +3500,58 @@ public static class ApiCall
         ReceiveAllUserGiftsFromRequest req = new ReceiveAllUserGiftsFromRequest()
         {
             timestamp = timestamp
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // 部屋を作る(部屋とスタンプを返す)
+    public static void CreateRoom(int questId, int difficulty, bool limited, int userDeckSequence,
+                                  RoomCategory category, Action<RoomCreateResult> callback)
+    {
+        string url = MakenConfig.Api.URL + "/rooms";
+        CreateRoomRequest req = new CreateRoomRequest()
+        {
+            quest_id = questId,
+            difficulty = difficulty,
+            limited = limited,
+            user_deck_sequence = userDeckSequence,
+            category = (int) category
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // 部屋に入室する(部屋とスタンプを返す) 指定のユーザー編成デッキで入室
+    public static void EnterRoom(int roomId, int userDeckSequence, Action<RoomEnterResult> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/rooms/{0}/enter", roomId);
+        EnterRoomRequest req = new EnterRoomRequest()
+        {
+            user_deck_sequence = userDeckSequence
+        };
+
+        RequestPost(url, req, callback, autoRetry: false);
+    }
+
+    // 部屋一覧を取得 指定のユーザー編成デッキで入室できる部屋
+    public static void GetRooms(int deckSequence, Action<RoomList> callback)
+    {
+        string url = MakenConfig.Api.URL + string.Format("/rooms?deck_sequence={0}", deckSequence);
+
+        RequestGet(url, callback);
+    }
+
+    // バトル開始 使うアイテムを指定
+    public static void StartPvpBattle(int userId, int userDeckSequence, bool randomMatching, int[] itemIds, Action<BattleSession> callback)
+    {
+        string url = MakenConfig.Api.URL + "/pvp/start_battle";
+        StartPvpBattleRequest req = new StartPvpBattleRequest()
+        {
+            user_id = userId,
+            user_deck_sequence = userDeckSequence,
+            random_matching = randomMatching,
+            item_ids = itemIds
         };
 
         RequestPost(url, req, callback, autoRetry: false);

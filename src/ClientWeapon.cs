@@ -249,6 +249,18 @@ public class ClientWeapon
     get { return this.userWeapon.lp == 0; }
   }
 
+  /// <summary>
+  /// Name of the face texture (m1) in the weapon's bundle: the damage picture once the weapon is
+  /// broken, as Nordatro.Cache.GirlsFace loads it.
+  /// </summary>
+  public string TextureM1Label
+  {
+    get
+    {
+      return this.userWeapon.IsBreak() ? "damage_m1" : "stand_m1";
+    }
+  }
+
   public string RarityLabel
   {
     get

@@ -16,4 +16,20 @@ public static class DateTimeExtensions
 	{
 		return (int)(time.ToUniversalTime() - Epoch).TotalSeconds;
 	}
+
+	/// <summary>
+	/// A server *_time (Unix seconds) as a UTC time.
+	/// </summary>
+	public static DateTime EpochAddSeconds(this int seconds)
+	{
+		return Epoch.AddSeconds(seconds);
+	}
+
+	/// <summary>
+	/// The time in the device's time zone.
+	/// </summary>
+	public static DateTime ConvertCurrent(this DateTime time)
+	{
+		return time.ToLocalTime();
+	}
 }

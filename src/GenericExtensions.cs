@@ -60,6 +60,39 @@ public static class GenericExtensions
 	}
 
 	/// <summary>
+	/// True when every element matches; a null source counts as empty.
+	/// </summary>
+	public static bool AllData<T>(this IEnumerable<T> source, Func<T, bool> match)
+	{
+		return source == null || source.All(match);
+	}
+
+	/// <summary>
+	/// The number of elements that match; a null match counts every element, a null source 0.
+	/// </summary>
+	public static int CountData<T>(this IEnumerable<T> source, Func<T, bool> match)
+	{
+		if (source == null) return 0;
+		return match == null ? source.Count() : source.Count(match);
+	}
+
+	/// <summary>
+	/// The element with the smallest key (the first of equals), or default when there is none.
+	/// </summary>
+	public static T FindMin<T, K>(this IEnumerable<T> source, Func<T, K> key) where K : IComparable<K>
+	{
+		return source == null ? default(T) : source.OrderBy(key).FirstOrDefault();
+	}
+
+	/// <summary>
+	/// The element with the largest key (the first of equals), or default when there is none.
+	/// </summary>
+	public static T FindMax<T, K>(this IEnumerable<T> source, Func<T, K> key) where K : IComparable<K>
+	{
+		return source == null ? default(T) : source.OrderByDescending(key).FirstOrDefault();
+	}
+
+	/// <summary>
 	/// The value under key, or default when the key is missing.
 	/// </summary>
 	public static V TryGetValue<K, V>(this Dictionary<K, V> dictionary, K key)

@@ -26,6 +26,14 @@ public static class UserDeckExtensions
 		// Position is 1-based: with 3 weapons, 4 is empty and 3 is not.
 		return userDeck.user_weapons.Length < position;
 	}
+
+	/// <summary>
+	/// A deck holding a weapon away hunting cannot be rewritten: its slots stay locked.
+	/// </summary>
+	public static bool IsEdit(this UserDeck userDeck)
+	{
+		return userDeck.user_weapons.All(uw => null == uw || !uw.hunting);
+	}
 }
 
 public static class UserJobExtensions

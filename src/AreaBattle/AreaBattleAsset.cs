@@ -62,6 +62,7 @@ namespace AreaBattle
 		private Dictionary<int, Texture2D> areaBanner = new Dictionary<int, Texture2D>();
 		private Dictionary<int, Sprite> weaponStandS1Sprite = new Dictionary<int, Sprite>();
 		private Dictionary<int, Sprite> npcCircleSprite = new Dictionary<int, Sprite>();
+		private Dictionary<string, Sprite> externalSprite = new Dictionary<string, Sprite>();
 		private Queue<IEnumerator> weaponLoad = new Queue<IEnumerator>();
 		private Queue<IEnumerator> npcLoad = new Queue<IEnumerator>();
 
@@ -631,6 +632,55 @@ namespace AreaBattle
 		}
 
 		//--------------------------------------
+		// External Resources (area-battle bundle)
+		//--------------------------------------
+		/// <summary>
+		/// Loads the item panel sprites of the "area-battle" bundle once; later calls end at once
+		/// until Clear empties the cache.
+		/// </summary>
+		public IEnumerator LoadExternalResources()
+		{
+			if (0 < externalSprite.Count)
+			{
+				// すでにロード済みなら終了
+				yield break;
+			}
+
+			using (var asset = new AssetLoad.AreaBattleParts())
+			{
+				var load = asset.LoadBundle();
+				while (load.MoveNext())
+				{
+					yield return null;
+				}
+
+				Sprite[] sprites = null;
+				var spriteLoad = asset.LoadSprites();
+				while (spriteLoad.MoveNext())
+				{
+					sprites = spriteLoad.Current;
+					if (sprites == null)
+					{
+						yield return null;
+					}
+				}
+
+				if (sprites != null)
+				{
+					foreach (var sprite in sprites)
+					{
+						externalSprite[sprite.name] = sprite;
+					}
+				}
+			}
+		}
+
+		public Sprite ExternalSprite(string name)
+		{
+			return externalSprite.ContainsKey(name) ? externalSprite[name] : null;
+		}
+
+		//--------------------------------------
 		// Clear
 		//--------------------------------------
 		public void Clear()
@@ -649,6 +699,7 @@ namespace AreaBattle
 				AssetLoad.Unloader.Texture(kvp.Value);
 			}
 			areaBanner.Clear();
+			externalSprite.Clear();
 
 			// The flag is raised first. The unload runs now only if nothing is queued; otherwise
 			// LoadAssetQueue does it when the head load ends.

@@ -45,6 +45,18 @@ namespace AreaBattle
 		public int SelectAreaId { get; set; }
 		public int SelectDefenseId { get; set; }
 		public int SelectUserId { get; set; }
+		/// <summary>
+		/// 統一戦で使えるアイテム (fetched once by ActionItem) and the ids picked on the item panel.
+		/// </summary>
+		public Model.UserItem[] UserItems { get; private set; }
+		public System.Collections.Generic.List<int> SelectItemIds { get { return selectItemIds; } }
+		private System.Collections.Generic.List<int> selectItemIds = new System.Collections.Generic.List<int>();
+
+		public void SetUserItems(Model.UserItem[] items)
+		{
+			UserItems = items;
+		}
+
 		public string TotalRankDate { get; private set; }
 		public string AreaRankDate { get; private set; }
 		public DefensePlan CurrentDefensePlan

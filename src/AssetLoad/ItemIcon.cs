@@ -83,6 +83,14 @@ namespace AssetLoad
         }
 
         /// <summary>
+        /// The "?" icon of a rank (rarity), e.g. rank 2 looks up "item_none_2"; falls back to IconNone.
+        /// </summary>
+        public static Sprite GetNoneIcon(int rank)
+        {
+            return GetIcon(IconNone + "_" + rank);
+        }
+
+        /// <summary>
         /// Unknown names fall back to the IconNone sprite. The result is null only when no atlas is
         /// loaded or the fallback is also missing.
         /// </summary>

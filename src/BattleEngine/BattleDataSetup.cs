@@ -127,12 +127,35 @@ namespace BattleEngine
         }
 
         /// <summary>
-        /// Returns an empty item list; the session argument is not read.
+        /// The items of the session (the ones picked for a PvP battle); a session without items
+        /// gives an empty list.
         /// </summary>
         private static BattleItem CreateBattleItem(BattleSession session)
         {
             var res = new BattleItem();
+            foreach (var item in session.items ?? new Model.Item[0])
+            {
+                res.AddItem(new ItemData(CreateItemEffects(item.effects),
+                                         CreateItemEffects(item.expired_effects),
+                                         item.condition_type.Parse<Item.Condition>(),
+                                         (float)item.condition_value,
+                                         item.duration_type.Parse<Item.Duration>(),
+                                         (float)item.duration_value));
+            }
             return res;
+        }
+
+        private static List<ItemEffect> CreateItemEffects(ItemBattleEffect[] effects)
+        {
+            var list = new List<ItemEffect>();
+            foreach (var effect in effects ?? new ItemBattleEffect[0])
+            {
+                list.Add(new ItemEffect(effect.math_type.Parse<Item.MathType>(),
+                                        effect.parameter_type.Parse<Item.Parameter>(),
+                                        (float)effect.parameter_value,
+                                        effect.target_element_id));
+            }
+            return list;
         }
         
         private static Player CreatePlayer(UserPartner user_partner, UserWeapon user_weapon)

@@ -74,7 +74,7 @@ namespace BattleEngine
     public ResultDrops Drops { get; private set; }
 
     /// <summary>
-    /// ブレイブゲージの増加. The finish reply carries no brave gauge, so it is not shown.
+    /// ブレイブゲージの増加 (set from the finish reply; not shown until then).
     /// </summary>
     public ResultBrave Brave { get; set; } = new ResultBrave(false, 0, 0);
 
@@ -305,8 +305,8 @@ namespace BattleEngine
     public int[] NextExp { get; set; }
 
     /// <summary>
-    /// 装備マテリアの成長. The finish reply carries no materia growth, so the list stays empty and
-    /// the materia step is skipped.
+    /// 装備マテリアの成長 (filled from the finish reply on a win; empty otherwise, and the
+    /// materia step is then skipped).
     /// </summary>
     public ResultMateria[] Materias { get; set; } = new ResultMateria[0];
     public int MateriaExpAddition { get; set; }

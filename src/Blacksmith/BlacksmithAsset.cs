@@ -116,7 +116,7 @@ namespace Blacksmith
         {
             // Releases the stand for this id before loading it again.
             UnloadWeaponGirl(id);
-            var tex = girls.LoadStand(id, false);
+            var tex = girls.LoadStand(id, false, true);
             while (!tex.complete) {
                 yield return null;
             }
@@ -164,7 +164,7 @@ namespace Blacksmith
 
         public void LoadGirlsFace(UserWeapon userWeapon)
         {
-            girls.LoadFaceInfo(userWeapon.weapon_id, userWeapon.IsBreak());
+            girls.LoadFaceInfo(userWeapon.weapon_id, userWeapon.IsBreak(), true);
         }
 
         public Texture2D GetGirlFace(UserWeapon userWeapon)

@@ -32,7 +32,7 @@ namespace Blacksmith
 		{
 			// The server's ruby amount replaces the local value instead of subtracting a cost
 			// locally.
-			Menu.UserManager.Ruby = result.ruby_amount;
+			Menu.UserManager.ruby = result.ruby_amount;
 
 			DeckData.UpdateUserWeapon (result.user_weapon);
 		}
@@ -60,7 +60,7 @@ namespace Blacksmith
 				// Item id 2000 is charged against rubies, and it is still looked up among owned
 				// items below.
 				if (item.item_id == 2000) {
-					Menu.UserManager.Ruby = Mathf.Max (0, Menu.UserManager.Ruby - item.quantity);
+					Menu.UserManager.ruby = Mathf.Max (0, Menu.UserManager.ruby - item.quantity);
 				}
 
 				var userItem = userItems.FindData (ui => ui.item_id == item.item_id);

@@ -16,12 +16,12 @@ namespace CollectionEngine
         /// </summary>
         public void LoadWeaponImages(int id)
         {
-            girls.LoadIconInfo(id, isUser: false, isUpper: true, isReduction: false);
+            girls.LoadIconInfo(id, false, true);
         }
 
         public Texture2D GetWeaponImage(int id)
         {
-            return girls.GetIconInfo(id, isUser: false).TryGetTexture();
+            return girls.GetIconInfo(id, false).TryGetTexture();
         }
 
         public void LoadJobImages(int textureId)

@@ -112,7 +112,7 @@ namespace DownloaderEngine {
 		}
 
 		void TutorialStep() {
-			Nordatro.TutorialManager.Step (Nordatro.GameData.TuteeStep);
+			Tutorial.TutorialManager.Step (Nordatro.GameData.TuteeStep);
 			Application.LoadLevel ("Tutorial");
 
 			DownloaderScene.Mochicoptor.SetActive (false);

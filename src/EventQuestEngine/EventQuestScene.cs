@@ -8,6 +8,12 @@ namespace EventQuestEngine
 	/// </summary>
 	public class EventQuestScene : Nordatro.SingletonMonoBehaviour<EventQuestScene>, Nordatro.ISceneRootEnable
 	{
+		/// <summary>
+		/// Values handed in by the screen that opens the event quest (EventVenue); static, so they
+		/// outlive the scene object, like WarRoomManager.Page.
+		/// </summary>
+		public static PageData Page = new PageData();
+
 		[SerializeField]
 		private UICanvas uiCanvas = null;
 		public static UI.UICanvas UI {

@@ -25,15 +25,15 @@ namespace EventQuestEngine
 		public bool IsQuestList { get { return owner.currentStateName == "QuestList"; } }
 		public bool IsPreparation { get { return owner.currentStateName == "Preparation"; } }
 		/// <summary>
-		/// ステートイベント受信用
-		/// </summary>
-		/// <summary>
 		/// エリアジャンプ先のエリアとクエスト (0: none), and the area whose unlock is being confirmed.
 		/// </summary>
 		public int AreaId { get; set; }
 		public int QuestId { get; set; }
 		public int UnlockAreaId { get; set; }
 
+		/// <summary>
+		/// ステートイベント受信用
+		/// </summary>
 		public void SendEvent(StateEventKey key){
 			// The event name is the enum member name, so renaming a member breaks the matching
 			// transition.

@@ -33,7 +33,7 @@ namespace Formation
         {
             if(userJob != null)
             {
-                souls.LoadStandM(userJob.TryGetJob().texture_id);
+                souls.LoadStandM(userJob.TryGetJob().texture_id, true);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Formation
             {
                 // The face depends on the break state, so a broken and an unbroken weapon load
                 // different images.
-                girls.LoadFaceInfo(userWeapon.weapon_id, userWeapon.IsBreak());
+                girls.LoadFaceInfo(userWeapon.weapon_id, userWeapon.IsBreak(), true);
             }
         }
 

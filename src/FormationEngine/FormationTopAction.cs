@@ -10,10 +10,10 @@ namespace FormationEngine
 	{
 		protected override void OnExecute ()
 		{
-			// The UI manager may be missing, so its back button is touched only when one exists.
-			var backButton = SingletonMonoBehaviour<Global.UI.Manager>.DoesInstanceExist();
+			// The scene manager may be missing, so its back button is touched only when one exists.
+			var backButton = SingletonMonoBehaviour<Nordatro.SceneManager>.DoesInstanceExist();
 			if(backButton)
-				backButton.Backbutton.IsEnable = true;
+				backButton.BackButton.IsEnable = true;
 
 			var scenefront = BattleEngine.SingletonMonoBehaviour<Nordatro.SceneFront>.Instance;
 			if(scenefront)
@@ -57,9 +57,9 @@ namespace FormationEngine
 		protected override void OnStop ()
 		{
 			// The back button is enabled only while the top state is active.
-			var backButton = SingletonMonoBehaviour<Global.UI.Manager>.DoesInstanceExist();
+			var backButton = SingletonMonoBehaviour<Nordatro.SceneManager>.DoesInstanceExist();
 			if(backButton)
-				backButton.Backbutton.IsEnable = false;
+				backButton.BackButton.IsEnable = false;
 		}
 	}
 }

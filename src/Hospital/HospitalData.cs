@@ -67,7 +67,7 @@ namespace Hospital
         public UserWeapon SetRepairResult(RepairResult result)
         {
             Nordatro.Notification.Add(result.notification);
-            Menu.UserManager.Emerald = result.emerald_amount;
+            Menu.UserManager.emerald = result.emerald_amount;
             
             // Index in the sorted array, not the dock sequence value; the new dock replaces the
             // old one in place.

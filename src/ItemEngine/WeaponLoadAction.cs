@@ -62,7 +62,7 @@ namespace ItemEngine
             SetRarity (SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.SelectedItem.item, SingletonMonoBehaviour<ItemScene>.Instance.IconUi.WeaponListCache);
             // Preloads the face images for the filtered weapons before the list is built.
             foreach (var weapon in SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.WeaponList) {
-                Cache.GirlsFace.Load (weapon.userWeapon.weapon_id, UserWeaponExtensions.IsBreak (weapon.userWeapon));
+                Nordatro.Cache.GirlsFace.Load (weapon.userWeapon.weapon_id, UserWeaponExtensions.IsBreak (weapon.userWeapon));
             }
 
             SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.gameObject.SetActive(true);

@@ -36,7 +36,7 @@ namespace JobStatus
 
             var assetName = "detail_weapon";
             // The material is kept after Dispose and released later by Clear through Unloader.
-            this.background = asset.FindMaterial(assetName);
+            this.background = asset.LoadYCgACo(assetName);
             asset.Dispose();
         }
 

@@ -134,7 +134,7 @@ namespace Materia {
         // is still released.
         if (this.unloadMateria) {
           foreach (var icon in this.materiaIcons) {
-            Unloader.Sprites(icon.Value);
+            Unloader.Sprite(icon.Value);
           }
 
           this.materiaIcons.Clear();
@@ -209,11 +209,11 @@ namespace Materia {
     }
 
     public void LoadGirlIconEnqueue(int id) {
-      this.girls.LoadIconInfo(id);
+      this.girls.LoadIconInfo(id, false, true);
     }
 
     public Texture2D GetGirlIcon(int id) {
-      return this.girls.GetIconInfo(id).TryGetTexture();
+      return this.girls.GetIconInfo(id, false).TryGetTexture();
     }
 
     public void Clear() {
@@ -223,13 +223,13 @@ namespace Materia {
       Unloader.Texture(this.MascotTexture);
       this.MascotTexture = null;
 
-      Unloader.Sprites(this.CreationMateria);
+      Unloader.Sprite(this.CreationMateria);
       this.CreationMateria = null;
 
       Unloader.Material(this.BackgroundMaterial);
       this.BackgroundMaterial = null;
 
-      Unloader.Sprites(this.BackgroundParticle);
+      Unloader.Sprite(this.BackgroundParticle);
       this.BackgroundParticle = null;
 
       Unloader.Sprites(this.effectLabels);

@@ -351,10 +351,10 @@ namespace Materia
             materialRecipes = null;
             userItems = null;
             // Currency totals are replaced with the server's amounts, not added to.
-            Menu.UserManager.Emerald = result.emerald_amount;
-            Menu.UserManager.Medal = result.medal_amount;
-            Menu.UserManager.Ruby = result.ruby_amount;
-            Menu.UserManager.Diamond = result.diamond_amount;
+            Menu.UserManager.emerald = result.emerald_amount;
+            Menu.UserManager.medal = result.medal_amount;
+            Menu.UserManager.ruby = result.ruby_amount;
+            Menu.UserManager.diamond = result.diamond_amount;
         }
 
         private void DeleteUserMaterial(int[] ids)
@@ -409,10 +409,10 @@ namespace Materia
             // The crafted material is marked as not new before it is stored.
             result.user_material.is_new = false;
             Nordatro.DeckData.UpdateUserMaterial(new Model.UserMaterial[] { result.user_material });
-            Menu.UserManager.Emerald = result.emerald_amount;
-            Menu.UserManager.Medal = result.medal_amount;
-            Menu.UserManager.Ruby = result.ruby_amount;
-            Menu.UserManager.Diamond = result.diamond_amount;
+            Menu.UserManager.emerald = result.emerald_amount;
+            Menu.UserManager.medal = result.medal_amount;
+            Menu.UserManager.ruby = result.ruby_amount;
+            Menu.UserManager.diamond = result.diamond_amount;
         }
 
         /// <summary>何かイベント発生時にソート結果をリセット</summary>

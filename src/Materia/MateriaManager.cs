@@ -41,7 +41,6 @@ namespace Materia
                 assetId,
                 voiceId,
                 true,
-                null,
                 _ => Instance.characterVoice = null
             );
         }

@@ -253,6 +253,22 @@ namespace Menu {
 			repositionEnd = false;
 		}
 
+		/// <summary>
+		/// Takes the face textures off the built frames and drops the loading icons still waiting
+		/// for one. The textures themselves belong to Nordatro.Cache.GirlsFace, which frees them.
+		/// </summary>
+		public void DestroyTextures() {
+			foreach (var contents in contentsList.Values) {
+				if (contents != null) {
+					contents.transform.FindChild("Face").GetComponent<UITexture>().mainTexture = null;
+				}
+			}
+			foreach (var loading in loadingIcons.Values) {
+				Destroy(loading);
+			}
+			loadingIcons.Clear();
+		}
+
 		protected IEnumerator MakeStart(Dictionary<int, ClientWeapon> firstList, Dictionary<int, ClientWeapon> secondList) {
 			// Waits one frame so MakeParents and SetupCamera finish before frames are added.
 			yield return null;

@@ -74,6 +74,17 @@ public static class UserManager
 			set { currentPartId = value; }
 		}
 
+		/// <summary>
+		/// Clears the prologue and epilogue of an earlier quest, so a battle that has no scenario
+		/// (multi battle) neither starts nor ends in the Utage scene.
+		/// </summary>
+		public static void ScenarioReset()
+		{
+			MenuManager.scenarioType = ScenarioType.None;
+			MenuManager.prologueId = null;
+			MenuManager.epilogueId = null;
+		}
+
 
 
 		/// <summary>ユーザID通知.</summary>
@@ -113,8 +124,16 @@ public static class UserManager
 		/// <summary> 背景色通知.</summary>
 		public static NotificationObject<Color> BgColor = new NotificationObject<Color>();
 
+		/// <summary>
+		/// Seconds each held event item stays shown before the next (guild room, event quest). No
+		/// source gives the value; 3 is a placeholder.
+		/// </summary>
+		public const float ItemSwitchInterval = 3f;
+
 		/// <summary> アイテム所有数.</summary>
 		private static Dictionary<int, int> itemList = new Dictionary<int, int>();
+		/// <summary> 所有アイテムのレコード.</summary>
+		private static Dictionary<int, UserItem> userItemList = new Dictionary<int, UserItem>();
 
 		/// <summary> ユーザID.</summary>
 		public static int userId {
@@ -327,6 +346,16 @@ public static class UserManager
 		}
 
 		/// <summary>
+		/// ユーザ所有アイテムのレコード更新
+		/// </summary>
+		/// <param name="itemId">商品ID</param>
+		/// <param name="userItem">所有アイテムのレコード</param>
+		public static void SetItem(int itemId, UserItem userItem)
+		{
+				userItemList[itemId] = userItem;
+		}
+
+		/// <summary>
 		/// MP比率取得
 		/// </summary>
 		public static float MpRate {
@@ -384,6 +413,7 @@ public static class UserManager
 		{
 				// Clearing the cache makes ItemQuantity return 0 until SetItem fills it again.
 				itemList.Clear();
+				userItemList.Clear();
 		}
 }
 }

@@ -36,6 +36,17 @@ namespace Model
 		public long all_guard_score_bonus;
 		public ExpGrowth user_growth;
 		public ExpGrowth[] partner_growths;
+		/// <summary>
+		/// The brave gauge before and after the battle, and whether the result shows it.
+		/// </summary>
+		public bool show_brave;
+		public int before_brave;
+		public int after_brave;
+		/// <summary>
+		/// Growth of the materia each partner's weapon has equipped, by partner like
+		/// partner_growths.
+		/// </summary>
+		public MaterialGrowth[] material_growths;
 		public DropItem[] drop_items;
 		public UserWeapon[] drop_user_weapons;
 		/// <summary>

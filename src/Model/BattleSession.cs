@@ -28,5 +28,9 @@ namespace Model
 		public Weapon drop_weapon;
 		public User[] room_members;
 		public HitRate[] hit_rates;
+		/// <summary>
+		/// Items in effect in this battle (the ones picked for a PvP battle).
+		/// </summary>
+		public Item[] items;
 	}
 }

@@ -17,6 +17,7 @@ namespace Model
 		public int rule_image_id;
 		public Area area;
 		public PvpUser pvp_user;
+		public string condition_error_message;
 	}
 
 	[Serializable]
@@ -156,6 +157,9 @@ namespace Model
 		public string epilogue;
 		public int time_limit;
 		public int divergent_wave_sequence;
+		public bool divergent;
+		public bool allow_solo;
+		public ItemQuantity cost;
 		public QuestWave[] quest_waves;
 		public QuestDifficulty[] quest_difficulties;
 		public QuestWave[] secret_quest_waves;
@@ -341,9 +345,13 @@ namespace Model
 		public int member_count;
 		public string status;
 		public int room_reload_interval;
+		public bool for_senior;
+		public bool forbidden;
+		public bool guild_member_hosting;
+		public Area area;
 		public Quest quest;
 		public User owner_user;
-		public User[] members;
+		public RoomUser[] members;
 	}
 
 	[Serializable]
@@ -771,6 +779,7 @@ namespace Model
 	public class UserItemList : ApiResponse
 	{
 		public string item_not_usable_error_message;
+		public string limit_over_error_message;
 		public UserItem[] user_items;
 	}
 
@@ -869,6 +878,7 @@ namespace Model
 	public class UserQuestList : ApiResponse
 	{
 		public UserQuest[] user_quests;
+		public ItemQuantity[] item_quantities;
 	}
 
 	[Serializable]
@@ -1027,6 +1037,8 @@ namespace Model
 		public int weapon_type_id;
 		public int attack_motion_id;
 		public double motion_speed;
+		public double motion_speed2;
+		public double motion_speed3;
 		public int attack_type_id;
 		public int reach_id;
 		public int talent_id;
@@ -1046,6 +1058,8 @@ namespace Model
 		public int max_break;
 		public int initial_defense;
 		public int max_defense;
+		public string max_attack_rank;
+		public string max_defense_rank;
 		public int recovery_rank_id;
 		public int initial_speed;
 		public int max_speed;
@@ -1054,8 +1068,10 @@ namespace Model
 		public int hit_rate_rank;
 		public int evade_rate_rank;
 		public string height;
+		public int height_value;
 		public string weight;
 		public string three_size;
+		public int bust;
 		public int mental_id;
 		public int weapon_group_id;
 		public int blood_id;
@@ -1088,6 +1104,7 @@ namespace Model
 		public HitRate evade_rate;
 		public WeaponArts weapon_arts;
 		public WeaponSkill weapon_skill;
+		public WeaponSkill[] weapon_skills;
 		public RecoveryRank recovery_rank;
 	}
 

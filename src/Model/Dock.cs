@@ -22,6 +22,7 @@ namespace Model
 	public class DockData : ApiResponse
 	{
 		public int lost_repair_emerald_cost;
+		public string open_confirm_message;
 		public Dock[] docks;
 		public UserWeapon[] user_weapons;
 	}

@@ -16,8 +16,10 @@ namespace Model
 		public int target_rarity;
 		public bool consumable;
 		public bool displayable;
+		public int max_quantity;
 		public string condition_type;
 		public double condition_value;
+		public int condition_effect_percentage;
 		public string duration_type;
 		public double duration_value;
 

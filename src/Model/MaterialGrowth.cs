@@ -12,5 +12,10 @@ namespace Model
 		public int exp;
 
 		public ExpGrowth[] growths;
+
+		/// <summary>
+		/// The materia of each growth entry, by index.
+		/// </summary>
+		public int[] material_ids;
 	}
 }

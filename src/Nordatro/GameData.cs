@@ -71,6 +71,15 @@ namespace Nordatro
 			set{ Instance.Save( Datakey.BattleRandom, value ); }
 		}
 
+		/// <summary>
+		/// Ids of the items picked for the next PvP battle (the area battle's item panel).
+		/// </summary>
+		public static int[] BattleItems
+		{
+			get{ return Instance.LoadArray<int>( "BattleItems", new int[0] ); }
+			set{ Instance.Save( "BattleItems", value ); }
+		}
+
 		public static string DungeonName
 		{
 			get{ return Instance.Load<string>( Datakey.DungeonName ); }

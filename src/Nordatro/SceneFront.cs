@@ -371,7 +371,7 @@ namespace Nordatro
 		/// Without an instance the loading state is not changed at all; the shadow flag is set each
 		/// time the overlay is toggled.
 		/// </summary>
-		public static void TryShowLoading (bool value, bool shadow = true)
+		public static void TryShowLoading (bool value = true, bool shadow = true)
 		{
 			if (Instance != null) {
 				Instance.Loading.SetActive (value);

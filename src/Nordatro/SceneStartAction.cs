@@ -94,7 +94,7 @@ namespace Nordatro
                 }
                 else
                 {
-                    TutorialManager.Step(GameData.TuteeStep);
+                    Tutorial.TutorialManager.Step(GameData.TuteeStep);
                     Application.LoadLevel("Tutorial");
                 }
                 // 以下のリターン通信セットはチュートリアルでは使用しない為、ここで抜ける。

@@ -41,7 +41,7 @@ namespace PartyEngine
                         var id = item.weapon_id;
                         var isBreak = item.IsBreak();
 
-                        Cache.GirlsFace.Load(id, isBreak);
+                        Nordatro.Cache.GirlsFace.Load(id, isBreak);
                     }
                 }
 
@@ -53,7 +53,7 @@ namespace PartyEngine
                 foreach (ClientWeapon weapon in SingletonMonoBehaviour<PartyScene>.Instance.WeaponUI.WeaponList) {
                     var id = weapon.userWeapon.weapon_id;
                     var isBreak = weapon.userWeapon.IsBreak();
-                    Cache.GirlsFace.Load(id, isBreak);
+                    Nordatro.Cache.GirlsFace.Load(id, isBreak);
                 }
 
                 isApi = false;

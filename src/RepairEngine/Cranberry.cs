@@ -65,9 +65,9 @@ namespace RepairEngine
             // Voice 12 plays when every dock is full, voice 11 otherwise; CranReceiver stops both
             // by the same ids.
             if (SingletonMonoBehaviour<RepairMaker>.Instance.IsFull)
-                SoundController.PlayVoice(2016, 12, loop: false);
+                SoundController.PlayVoice(2016, 12);
             else
-                SoundController.PlayVoice(2016, 11, loop: false);
+                SoundController.PlayVoice(2016, 11);
             cranReceiver.SetActive(true);
             FadeIn(callback);
         }

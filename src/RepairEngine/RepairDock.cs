@@ -211,7 +211,7 @@ namespace RepairEngine
         {
             while (true)
             {
-                faceTexture.mainTexture = Cache.GirlsFace.Fetch(userWeapon.weapon_id, userWeapon.IsBreak());
+                faceTexture.mainTexture = Nordatro.Cache.GirlsFace.Fetch(userWeapon.weapon_id, userWeapon.IsBreak());
                 if (faceTexture.mainTexture != null)
                 {
                     faceTexture.gameObject.SetActive(true);

@@ -299,7 +299,7 @@ namespace RepairEngine
 			UpdateSortedWeaponList ();
 			foreach (KeyValuePair<int, ClientWeapon> item in weaponList)
 			{
-				Cache.GirlsFace.Load (item.Value.userWeapon.weapon_id, item.Value.userWeapon.IsBreak ());
+				Nordatro.Cache.GirlsFace.Load (item.Value.userWeapon.weapon_id, item.Value.userWeapon.IsBreak ());
 			}
 		}
 		
@@ -334,7 +334,7 @@ namespace RepairEngine
 			ClientWeapon weapon;
 			if (DeckManager.userWeapons.TryGetValue (userWeaponId, out weapon))
 			{
-				Cache.GirlsFace.Load (weapon.userWeapon.weapon_id, weapon.userWeapon.IsBreak ());
+				Nordatro.Cache.GirlsFace.Load (weapon.userWeapon.weapon_id, weapon.userWeapon.IsBreak ());
 			}
 		}
 

@@ -38,7 +38,7 @@ namespace Supply
             while (loadBundle.MoveNext()) yield return null;
 
             // The bundle must be fully loaded before objects can be read from it.
-            var loadEffect = this.supplyAsset.LoadObjectAsync<GameObject>("effect_m");
+            var loadEffect = this.supplyAsset.LoadObjectAsync("effect_m");
             while (loadEffect.MoveNext()) yield return null;
             this.supplyEffect = loadEffect.Current;
         }

@@ -81,8 +81,8 @@ namespace Supply
                 }
             }
 
-            Menu.UserManager.NextMpRecoveryTime = result.next_mp_recovery_time;
-            Menu.UserManager.Mp = result.mp;
+            Menu.UserManager.nextMpRecoveryTime = result.next_mp_recovery_time;
+            Menu.UserManager.mp = result.mp;
         }
 
         public void AddSupply(UserWeapon uWeapon)

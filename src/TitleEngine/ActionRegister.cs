@@ -51,7 +51,7 @@ namespace TitleEngine {
             PersonalData.UUID = guid;
 
             // チュートリアルを初期化
-            TutorialManager.Init();
+            Tutorial.TutorialManager.Init();
         }
     }
 }

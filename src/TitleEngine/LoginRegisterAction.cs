@@ -55,7 +55,7 @@ namespace TitleEngine
 			// The key is stored only after the server accepts it.
 			Nordatro.PersonalData.UUID = LoginState.UniqueKey;
 
-			Nordatro.TutorialManager.Init();
+			Tutorial.TutorialManager.Init();
 		}
 	}
 }

@@ -108,7 +108,7 @@ namespace UtageEngine
                         yield return null;
                     }
                 }
-                Nordatro.TutorialManager.Step(Nordatro.GameData.TuteeStep);
+                Tutorial.TutorialManager.Step(Nordatro.GameData.TuteeStep);
                 manager.TutorialSceneStart();
             }
             else if (Menu.MenuManager.prologueId != null)

@@ -61,7 +61,7 @@ namespace ViralCampaignEngine
                 LogChatEngine.ChatManager.SetType(LogChatEngine.ChatType.Spell);
                 // The chat template gets the campaign title as {0} and the code as {1}. Nothing is
                 // posted unless a ChatManager exists.
-                LogChatEngine.ChatManager.Front.SpellConfirm.Show(_userInviteSerial.invite_serial.id, string.Format(template, titleLabel.text, code.text));
+                LogChatEngine.ChatManager.Front.SpellConfirm.Show(_userInviteSerial.id, string.Format(template, titleLabel.text, code.text));
             }
         }
         public void ClipboardCopy()

@@ -46,7 +46,7 @@ namespace WarRoom
 			if (!SingletonMonoBehaviour<WarRoomManager>.HasInstance)
 			{
 				SceneFront.TryShowLoading(true, true);
-				var load = SceneManager.LoadSceneAsync("WarRoom", LoadSceneMode.Additive);
+				var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("WarRoom", LoadSceneMode.Additive);
 				while (!load.isDone) { yield return null; }
 			}
 

@@ -199,7 +199,7 @@ namespace WarRoom
 
 		public void LoadStamp(int id)
 		{
-			Coroutine.Entry(LoadStampImage(id));
+			Nordatro.Coroutine.Entry(LoadStampImage(id));
 		}
 
 		/// <summary>

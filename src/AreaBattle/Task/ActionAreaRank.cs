@@ -86,7 +86,7 @@ namespace AreaBattle.Task
             }
 
             // ランキング情報.
-            AreaBatlleData data = AreaBattleManager.Data;
+            AreaBattleData data = AreaBattleManager.Data;
             // Ranks are cached before the textures load, so a later run takes the cached path.
             data.SetAreaRanks(ranking);
             AreaBattleAsset asset = AreaBattleManager.Asset;

@@ -73,6 +73,8 @@ namespace AreaBattle.Task {
 			// set first.
 			Nordatro.GameData.BattleUser = data.TargetUser.pvp_user.user_id;
 			Nordatro.GameData.BattleRandom = this.randomMatch;
+			// アイテム設定 (picked on the item panel)
+			Nordatro.GameData.BattleItems = data.SelectItemIds.ToArray();
 
 			// デッキ設定
 			int leaderId = data.MyRanking.pvp_user.weapon_id;

@@ -77,7 +77,7 @@ namespace AreaBattle.Task
             }
 
             // ランキング情報.
-            AreaBatlleData data = AreaBattleManager.Data;
+            AreaBattleData data = AreaBattleManager.Data;
             // Cached before waiting on other loads, so later runs skip the request.
             data.SetFirstRanks(champions);
 

@@ -259,7 +259,7 @@ namespace AreaBattle.Task {
 			);
 
 			// 統一戦戻す
-			TopicPath topic = AreaBattleManager.Front.TopicPath;
+			Nordatro.UI.TopicPath topic = AreaBattleManager.Front.TopicPath;
 			topic.SetPath( "魔界統一戦" );
 
 			// BGM再生

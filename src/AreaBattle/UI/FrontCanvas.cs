@@ -19,5 +19,11 @@ namespace AreaBattle.UI {
 
 
 
+		[SerializeField]
+		private ItemSelect itemSelect = null;
+		public ItemSelect ItemSelect { get { return this.itemSelect; } }
+
+
+
 	}// class
 }// namespace

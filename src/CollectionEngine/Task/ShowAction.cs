@@ -31,14 +31,14 @@ namespace CollectionEngine.Task
                 CollectionScene.Scroll.Job.SetEnable(false);
                 // Images load a step at a time in OnUpdate while the list is already on screen.
                 imageLoad = CollectionScene.Manager.LoadWeaponImages();
-                tips = Data.HeaderTips.WeaponPictureBook;
+                tips = Nordatro.Data.HeaderTips.WeaponPictureBook;
             }
             if( CollectionType.Job == type )
             {
                 CollectionScene.Scroll.Weapon.SetEnable(false);
                 CollectionScene.Scroll.Job.SetEnable(true);
                 imageLoad = CollectionScene.Manager.LoadJobImages();
-                tips = Data.HeaderTips.JobPictureBook;
+                tips = Nordatro.Data.HeaderTips.JobPictureBook;
             }
             if( null != tips)
             {

@@ -63,6 +63,8 @@ public class ActionAreaJump : EventQuestActionTask {
 				EventQuestEngine.EventQuestScene.State.AreaId = 0;
 				yield break;
 			}
+			// The dungeon and quest loads below read the area from the selection.
+			EventQuestScene.Data.SelectAreaId = areaId;
 				
 			// The server move is skipped when already in that area, so chat and background colour
 			// are kept.

@@ -34,8 +34,21 @@ namespace EventQuestEngine.UI
             gameObject.SetActive(value);
         }
 
+        /// <summary>
+        /// Set by the war room, which has no event quest state: Submit and Cancel then report to
+        /// it (true: submit) instead of sending the state events.
+        /// </summary>
+        private Action<bool> onClose;
+
+        public void Setup(Area area, Texture2D texture, Action<bool> onClose)
+        {
+            Setup(area, texture);
+            this.onClose = onClose;
+        }
+
         public void Setup(Area area, Texture2D texture)
         {
+            onClose = null;
             int medal = area.medal_price;
             int stock = Menu.UserManager.medal;
 
@@ -79,12 +92,14 @@ namespace EventQuestEngine.UI
         {
             // Submit does not close the popup itself; that is left to the state that handles
             // UnlockSubmit.
+            if (onClose != null) { onClose(true); return; }
             EventQuestScene.State.SendEvent(StateEventKey.UnlockSubmit);
         }
 
         public void Cancel()
         {
             Close();
+            if (onClose != null) { onClose(false); return; }
             EventQuestScene.State.SendEvent(StateEventKey.UnlockCancel);
         }
 

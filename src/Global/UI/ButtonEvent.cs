@@ -49,6 +49,8 @@ namespace Global.UI
 
         public bool IsTaboo { get { return isTaboo; } }
 
+        public bool IsActive { get { return gameObject.activeSelf; } }
+
         public void SetActive(bool value)
         {
             gameObject.SetActive(value);
@@ -86,6 +88,27 @@ namespace Global.UI
             }
         }
         /// <summary>
+        /// Puts the sprite on the button's Image, and sizes the Image to it when nativeSize is set.
+        /// </summary>
+        public void SetImage(Sprite sprite, bool nativeSize)
+        {
+            if (btnImage == null)
+            {
+                btnImage = GetComponent<MaskableGraphic>();
+            }
+
+            var image = btnImage as Image;
+            if (image != null)
+            {
+                image.sprite = sprite;
+                if (nativeSize)
+                {
+                    image.SetNativeSize();
+                }
+            }
+        }
+
+        /// <summary>
         /// Called by NGUI on press and release.
         /// </summary>
         void OnPress(bool isDown)
@@ -119,7 +142,7 @@ namespace Global.UI
             SetTrigger(AnimatorClickTrigger);
         }
 
-        void TapAction()
+        public void TapAction()
         {
             // A taboo button plays the lock sound and its own trigger, and onClick is not invoked.
             if (isTaboo)

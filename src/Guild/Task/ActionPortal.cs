@@ -142,7 +142,7 @@ namespace Guild.Task
             GuildManager.UI.Portal.SetActive(true);
             GuildManager.UI.Portal.Setup();
 
-            Sound.BGM bgm = Sound.BGM.GuildPortal;
+            Sound.BGM bgm = Sound.BGM.GuildCharacter;
             // BGM 変更！
             SoundController.PlayBGM(bgm);
 

@@ -18,9 +18,9 @@ namespace Guild.Task
 		{
 			Nordatro.SceneFront.TryShowLoading (true, true);
 			UserManager.GuildScenarioId = GuildManager.State.Scenario;
-			UserManager.ScenarioType = ScenarioType.Epilogue;
-			UserManager.PrologueName = null;
-			UserManager.EpilogueName = UserManager.GuildScenarioId;
+			MenuManager.scenarioType = ScenarioType.Epilogue;
+			MenuManager.prologueId = null;
+			MenuManager.epilogueId = UserManager.GuildScenarioId;
 			// The flag marks that the scenario was started from the guild screens.
 			UserManager.IsGuildReturn = true;
 			// Guild assets are cleared before the scene load starts.

@@ -231,7 +231,7 @@ namespace Hospital.Task
                 yield return null;
             }
             
-            Menu.UserManager.Diamond = result.diamond_amount;
+            Menu.UserManager.diamond = result.diamond_amount;
 
             // データをここでもらいに行く
             Model.DockData data = null;

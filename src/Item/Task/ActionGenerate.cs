@@ -84,10 +84,10 @@ namespace Item.Task {
 			}
 			
 			if (string.IsNullOrEmpty(result.error_reason)) {
-				Menu.UserManager.Diamond = result.diamond_amount;
-				Menu.UserManager.Medal = result.medal_amount;
-				Menu.UserManager.Emerald = result.emerald_amount;
-				Menu.UserManager.Ruby = result.ruby_amount;
+				Menu.UserManager.diamond = result.diamond_amount;
+				Menu.UserManager.medal = result.medal_amount;
+				Menu.UserManager.emerald = result.emerald_amount;
+				Menu.UserManager.ruby = result.ruby_amount;
 
 				// When the server asks for a reload, the whole list is fetched again. Otherwise
 				// counts are patched locally, e.g. crafting 3 from a material that needs 2 each

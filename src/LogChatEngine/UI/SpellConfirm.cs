@@ -54,7 +54,7 @@ namespace LogChatEngine.UI
 			}
 			if (submit)
 			{
-				SingletonMonoBehaviour<ChatManager>.Instance.SetMessage(ChatType.Spell, this.message, this.serialId);
+				SingletonMonoBehaviour<ChatManager>.Instance.SetMessage(ChatType.Spell, this.message, this.serialId, this.serialId);
 				SceneFront.TryShowLoading(true, true);
 			}
 			else

@@ -107,7 +107,7 @@ namespace Materia.Task {
 
         private void SelectGrind() {
             SingletonMonoBehaviour<Global.UI.Manager>.TryAction(manager => {
-                manager.HeaderText.SetTips(Data.HeaderTips.MateriaGrind);
+                manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MateriaGrind);
             });
             MateriaManager.UI.Menu.EnablePathName(true, "記憶結晶 粉砕");
             MateriaManager.UI.MateriaList.SetActive(true);

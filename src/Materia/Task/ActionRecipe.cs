@@ -85,7 +85,7 @@ namespace Materia.Task {
 
         private void ListRecipe() {
             SingletonMonoBehaviour<Global.UI.Manager>.TryAction(manager => {
-                manager.HeaderText.SetTips(Data.HeaderTips.MateriaRecipe);
+                manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MateriaRecipe);
             });
             MateriaManager.UI.Menu.EnablePathName(true, "記憶結晶 生成");
             MateriaManager.UI.RecipeList.SetActive(true);

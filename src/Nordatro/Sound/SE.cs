@@ -23,6 +23,9 @@ namespace Nordatro.Sound
 		PvPRanking = 3004,
 		PvPReward = 3004,
 		Guild = 3007,
+		// GuildCharacter, ShopPortal: no source gives their ids; these are placeholders.
+		GuildCharacter = 3008,
+		ShopPortal = 3009,
 	}
 
     public enum SE
@@ -140,6 +143,8 @@ namespace Nordatro.Sound
 		/// Defeat. A collision only comes once 101 more members have been added.
 		/// </summary>
 		QuestStart = 203,
+		// No source gives Cheer's id; 204 is the free number of this run, a placeholder.
+		Cheer = 204,
 		Defeat = 205,
     }
 }

@@ -312,7 +312,7 @@ namespace Note.Task
 			}
 
 			// The diamond balance is taken from the server result rather than computed locally.
-			Menu.UserManager.Diamond = result.diamond_amount;
+			Menu.UserManager.diamond = result.diamond_amount;
 			
 			Model.UserDeckPatternList partnerList = null;
 			ApiCall.GetUserDeckPatterns((Model.UserDeckPatternList res) =>

@@ -18,7 +18,7 @@ namespace Present.Task
 
 			PresentManager.UI.Menu.SetActive(true);
 			PresentManager.UI.Stage.SetActive(true);
-			SoundController.PlayBGM(Sound.BGM.Present);
+			SoundController.PlayBGM(Sound.BGM.LoginBonus);
 
 			// With no received items, the screen sends the Home event right away and plays no
 			// animation.

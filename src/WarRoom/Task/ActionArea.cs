@@ -191,7 +191,7 @@ namespace WarRoom.Task
 		SingletonMonoBehaviour<Global.UI.Manager>.TryAction(manager => 
 			{
 				manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiEventSelect);
-				manager.OneLineLog.EnableBackButton(true);
+				manager.OneLineLog.SetReducedSize(true);
 			});
 		}
 
@@ -253,7 +253,7 @@ namespace WarRoom.Task
 			while(result == null) yield return null;
 
 			//	メダル数更新
-		Menu.UserManager.Medal = result.medal_amount;
+		Menu.UserManager.medal = result.medal_amount;
 
 			//	リストを更新する
 		IEnumerator load = LoadArea ();

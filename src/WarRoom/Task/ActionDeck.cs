@@ -146,7 +146,7 @@ namespace WarRoom.Task
                     manager.HeaderText.SetTips(Nordatro.Data.HeaderTips.MultiSubmitEntry);
                 }
 
-                manager.OneLineLog.EnableBackButton(true);
+                manager.OneLineLog.SetReducedSize(true);
             });
         }
     }

@@ -122,7 +122,7 @@ namespace WarRoom.Task
             var uArea = uAreas.FindData(ua => ua.area_id == areaId);
             WarRoomManager.UI.Menu.SetPathName(uArea.area.name);
 
-            SingletonMonoBehaviour<Global.UI.Manager>.TryAction((manager) => { manager.OneLineLog.EnableBackButton(true); });
+            SingletonMonoBehaviour<Global.UI.Manager>.TryAction((manager) => { manager.OneLineLog.SetReducedSize(true); });
         }
 
         public static IEnumerator LoadQuest(int areaId)

@@ -61,7 +61,7 @@ namespace WarRoom.Task
 
 			assetClear = WarRoomManager.Asset.Clear();
 
-			Global.UI.Manager.TryAction(manager=> manager.OneLineLog.EnableBackButton(false));
+			Global.UI.Manager.TryAction(manager=> manager.OneLineLog.SetReducedSize(false));
 		}
 
 		protected override void OnStop()
@@ -81,7 +81,7 @@ namespace WarRoom.Task
 
 			if(WarRoomManager.Scene.IsLoad)
 			{
-				if(WarRoomManager.Page.role != WarRoom.Role.None)
+				if(WarRoomManager.Page.role != RoleType.None)
 				{
 					WarRoomManager.State.SetRoll(WarRoomManager.Page.role);
 				}

@@ -73,7 +73,7 @@ namespace WarRoom.UI
 		private void OnCenterCallback(GameObject centeredObject)
 		{
 			var party = centeredObject.GetComponent<Nordatro.UI.PartySelect>();
-			var sequence = party.Sequence;
+			var sequence = party.UserDeck.sequence;
 			var deck = WarRoomManager.Data.UserDecks.FindData(
 				ud => ud.sequence == sequence);
 

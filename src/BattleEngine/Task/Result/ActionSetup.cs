@@ -176,6 +176,19 @@ namespace BattleEngine.Task.Result
 				}
 			}
 
+			// 装備マテリアのアイコン (each materia once)
+			var materiaIcons = new HashSet<int>();
+			foreach ( ResultPlayer player in result.Players ){
+				foreach ( ResultMateria materia in player.Materias ){
+					materiaIcons.Add( materia.MateriaId );
+				}
+			}
+			foreach ( int materiaId in materiaIcons ) {
+				if ( 0 < materiaId ) {
+					loadQueue.Enqueue( battleAsset.LoadMateriaIcon( materiaId ) );
+				}
+			}
+
 			var itemIcon = new AssetLoad.ItemIcon();
 			loadQueue.Enqueue( itemIcon.LoadBundle() );
 

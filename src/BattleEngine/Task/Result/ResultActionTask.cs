@@ -94,7 +94,7 @@ namespace BattleEngine.Task.Result
 		{
 			// チュートリアルデータ更新
 			if ( Nordatro.GameData.IsTutee ) {
-				Nordatro.TutorialManager.Step( Nordatro.GameData.TuteeStep );
+				Tutorial.TutorialManager.Step( Nordatro.GameData.TuteeStep );
 			}
 
 			// エリア情報更新
@@ -149,6 +149,21 @@ namespace BattleEngine.Task.Result
 					player.JobExpCurrent	= growth.before_exp;
 					player.JobExpAddition	= growth.exp_difference;
 					player.NextExp			= growth.level_up_exps;
+
+					// 装備マテリアの成長
+					Model.MaterialGrowth materia = result.material_growths[i];
+					player.MateriaExpAddition	= materia.exp;
+					player.Materias				= new ResultMateria[materia.growths.Length];
+					for ( int j = 0; j < materia.growths.Length; j++ ) {
+						Model.ExpGrowth materiaGrowth = materia.growths[j];
+						player.Materias[j] = new ResultMateria() {
+							MateriaId	= materia.material_ids[j],
+							Level		= materiaGrowth.before_level,
+							MaxLevel	= materiaGrowth.max_level,
+							Exp			= materiaGrowth.before_exp,
+							NextExp		= materiaGrowth.level_up_exps,
+						};
+					}
 				}
 
 				resultPlayers.Add( player );
@@ -239,6 +254,7 @@ namespace BattleEngine.Task.Result
 			// after a loss.
 			BattleManager.Data.Result = new ResultBattle( API.ResultType.Win == type, Nordatro.GameData.QuestName,
 		         bonusRecord, rank, ruby, fame, resultPlayers, drops );
+			BattleManager.Data.Result.Brave = new ResultBrave( result.show_brave, result.before_brave, result.after_brave );
 		}
 
 		/// <summary>

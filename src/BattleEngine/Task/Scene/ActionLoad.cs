@@ -246,6 +246,10 @@ namespace BattleEngine.Task.Scene
 
             bool isRandom = Nordatro.GameData.BattleRandom;
 
+            // The picked items are sent once; a later battle starts with none.
+            int[] itemIds = Nordatro.GameData.BattleItems;
+            Nordatro.GameData.BattleItems = new int[0];
+
             if ( BattleManager.IsDebug )
             {
                 BattleDebug.Setup();
@@ -257,7 +261,7 @@ namespace BattleEngine.Task.Scene
                 BattleSession session = null;
 
                 // The second argument is fixed at 1.
-                ApiCall.StartPvpBattle(targetId, 1, isRandom, call => session = call);
+                ApiCall.StartPvpBattle(targetId, 1, isRandom, itemIds, call => session = call);
 
                 while ( session == null ) yield return null;
 
