@@ -33,8 +33,25 @@ namespace Host
 		{
 			public string Label;
 			public FSMOwner Owner;
-			public string State;
 		}
+
+		/// <summary>Puts in front of each state's tasks one that prints the state entered (and what the state before brought back).</summary>
+		void Announce(string label, FSM fsm)
+		{
+			foreach (FSMState st in fsm.states)
+			{
+				if (st.actions.Count > 0 && st.actions[0] is Announcer) continue;
+				string tasks = string.Join(", ", st.actions.Where(a => a != null).Select(a => a.GetType().Name));
+				FSMState state = st;
+				st.actions.Insert(0, new Announcer { act = () =>
+				{
+					if (fsm.previousState != null) Left(label, fsm.previousState.name);
+					Print("[" + label + "] task " + state.name + (tasks.Length > 0 ? " (" + tasks + ")" : ""));
+				} });
+			}
+		}
+
+		class Announcer : Run1 { }
 
 		public string Api { get; private set; }
 		public string DataFolder { get; private set; }
@@ -114,7 +131,12 @@ namespace Host
 				Print("scene " + name + ": no builder, left empty");
 				return;
 			}
-			try { build(this, additive); }
+			try
+			{
+				build(this, additive);
+				// The scene's flows start within this frame: their states are announced from the start.
+				foreach (Tracked t in tracked) if (t.Owner != null && t.Owner.graph != null) Announce(t.Label, t.Owner.graph);
+			}
 			catch (Exception e) { Print("scene " + name + " could not be built: " + e.Message); Log(e.ToString()); }
 		}
 
@@ -124,20 +146,8 @@ namespace Host
 			EngineHost.Step();
 			Frame++;
 			foreach (Tracked t in tracked.ToArray())
-			{
-				if (t.Owner == null) { tracked.Remove(t); continue; }
-				string now = t.Owner.currentStateName;
-				if (now == t.State) continue;
-				string left = t.State;
-				t.State = now;
-				if (left != null) Left(t.Label, left);
-				if (now != null)
-				{
-					FSMState s = t.Owner.currentState;
-					string tasks = s == null ? "" : string.Join(", ", s.actions.Where(a => a != null).Select(a => a.GetType().Name));
-					Print("[" + t.Label + "] task " + now + (tasks.Length > 0 ? " (" + tasks + ")" : ""));
-				}
-			}
+				if (t.Owner == null) tracked.Remove(t);
+				else if (t.Owner.graph != null) Announce(t.Label, t.Owner.graph);
 			foreach (Tap tap in Taps.ToArray())
 			{
 				if (Frame < tap.next) continue;
@@ -146,8 +156,11 @@ namespace Host
 				if (!when) continue;
 				tap.next = Frame + tap.Every;
 				tap.Times++;
-				Print("press " + tap.Name);
-				try { tap.Press(); }
+				try
+				{
+					tap.Press();
+					if (Stopped == null) Print("pressed " + tap.Name);
+				}
 				catch (Exception e) { Print("press " + tap.Name + " failed: " + e.Message); }
 			}
 			foreach (string url in EngineHost.TakeOpenedUrls()) Print("open url " + url);
@@ -167,11 +180,12 @@ namespace Host
 			return done();
 		}
 
-		/// <summary>Steps until the code has asked for the scene (and it was built).</summary>
+		/// <summary>Steps until the code has asked for the scene (and it was built); true at once if it is the current scene.</summary>
 		public bool RunUntil(string sceneName, int maxFrames)
 		{
+			if (Scene == sceneName) return true;
 			int seen = SceneLoads.Count;
-			return RunUntil(() => SceneLoads.Skip(seen).Contains(sceneName) || (seen == 0 && Scene == sceneName), maxFrames);
+			return RunUntil(() => SceneLoads.Skip(seen).Contains(sceneName), maxFrames);
 		}
 
 		/// <summary>The whole start: boot, then frames until Root is reached and its home data loaded.</summary>

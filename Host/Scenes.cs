@@ -69,7 +69,6 @@ namespace Host
 				Type player = Find("Nordatro.SoundPlayer");
 				var prefab = t.Name == "SoundManager" ? Get(c, "soundPlayerPrefab.prefab") as GameObject : null;
 				if (player != null && prefab != null) Add(prefab, player);
-				if (t.Name == "SoundManager") g.Print("sound player prefab " + (prefab != null) + " " + player);
 				Open(root);
 			}
 		}
@@ -125,7 +124,7 @@ namespace Host
 		// ---------------- Title ----------------
 
 		/// <summary>
-		/// The title: the splash, the version check, register (no stored key) or log in, terms of use, master and
+		/// The title: the version check (first, as it may point the asset server elsewhere), the splash, register (no stored key) or log in, terms of use, master and
 		/// player data, the title's art and logos, then the start button; a login error goes to the error step.
 		/// </summary>
 		public static void Title(Game g, bool additive)
@@ -133,14 +132,22 @@ namespace Host
 			Lasting(g);
 			var root = SceneRoot("Title");
 			Component scene = Add(root, "TitleEngine.TitleScene");
+			// The title's panels that the steps open start hidden, as in the scene.
+			foreach (string panel in new[] { "frontCanvas.userPolicy", "frontCanvas.splash", "frontCanvas.takeover", "frontCanvas.password" })
+			{
+				var c = Get(scene, panel) as Component;
+				if (c != null) c.gameObject.SetActive(false);
+			}
+			string key = Get<string>(T("Nordatro.PersonalData"), "UUID");
+			g.Print(string.IsNullOrEmpty(key) ? "no stored unique key: a new player" : "stored unique key " + key);
 			var owner = (FSMOwner)Get(scene, "owner");
 			Add(owner.gameObject, "TitleEngine.LoginState");
 			Add(owner.gameObject, "TitleEngine.TitleState");
 
 			ActionTask login = Action("TitleEngine.ActionLogin");
 			var fsm = g.Flow(owner, "Title",
-				("Splash", new[] { Action("TitleEngine.ActionSplashScreen", ("SplashImageId", 1)) }),
 				("Startup", new[] { Action("TitleEngine.ActionStartup") }),
+				("Splash", new[] { Action("TitleEngine.ActionSplashScreen", ("SplashImageId", 1)) }),
 				("Register", new[] { Action("TitleEngine.ActionRegister") }),
 				("Login", new[] { login }),
 				("UserPolicy", new[] { Action("TitleEngine.ActionUserPolicy") }),
@@ -161,7 +168,8 @@ namespace Host
 			g.AddTap("the splash screen (touch)", () =>
 			{
 				object splash = Get(titleType, "Front.Splash");
-				return owner.currentStateName == "Splash" && Shown(splash) && !Get<bool>(splash, "Touched");
+				// Once the splash has faded in (a touch before that is not counted).
+				return owner.currentStateName == "Splash" && Shown(splash) && !Get<bool>(splash, "Touched") && Get<float>(splash, "image.color.a") >= 1f;
 			}, () => Call(Get(titleType, "Front.Splash"), "OnClick"), every: 10);
 			g.AddTap("\"agree\" on the terms of use", () => owner.currentStateName == "UserPolicy" && Shown(Get(titleType, "Front.UserPolicy")) && !Get<Animator>(titleType, "Front.UserPolicy.confirmAnim").GetBool("IsClose"),
 				() => Call(Get(titleType, "Front.UserPolicy"), "ConfirmOkButton"));
@@ -203,11 +211,8 @@ namespace Host
 			if (data != null) g.Print("tutorial step " + Get(data, "TuteeStep") + (Get<bool>(data, "IsTutee") ? "" : " (not a tutee)"));
 			Open(root);
 			object skip = Get(manager, "skipConfirm");
-			g.AddTap("the tutorial's skip question", () => Shown(skip) && !Get<Animator>(skip, "animator").GetBool("IsClose"), () =>
-			{
-				g.Print(g.SkipTutorial ? "skip the tutorial" : "play the tutorial");
-				Call(skip, "OnSelect", g.SkipTutorial);
-			});
+			g.AddTap((g.SkipTutorial ? "\"skip\"" : "\"play\"") + " on the tutorial's skip question", () => Shown(skip) && !Get<Animator>(skip, "animator").GetBool("IsClose"),
+				() => Call(skip, "OnSelect", g.SkipTutorial));
 		}
 
 		// ---------------- Utage ----------------
@@ -284,7 +289,7 @@ namespace Host
 		{
 			return new Dictionary<string, Action<Game, string>>
 			{
-				{ "Register", (g, s) => g.Print("unique key " + Get(T("Nordatro.PersonalData"), "UUID")) },
+				{ "Register", (g, s) => g.Print("unique key " + Get(T("Nordatro.PersonalData"), "UUID") + ", tutorial " + (Get<bool>(T("Nordatro.GameData"), "IsTutee") ? "to do" : "done")) },
 				{ "Login", (g, s) => g.Print("user id " + Get(T("TitleEngine.TitleScene"), "Data.Login.user_id") + ", user code " + Get(T("Nordatro.PersonalData"), "UserCode")) },
 				{ "DataLoad", (g, s) => { MasterCounts(g); PlayerData(g); } },
 				{ "LoadMyData", (g, s) => PlayerData(g) },

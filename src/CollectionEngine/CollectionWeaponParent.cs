@@ -5,13 +5,14 @@ using WeaponDetailEngine;
 namespace CollectionEngine
 {
 	/// <summary>
-	/// Opens the simplified detail for the owned weapon stored in uniqueId.
+	/// Opens the weapon status screen for the owned weapon stored in uniqueId, as the book's
+	/// list parts do.
 	/// </summary>
 	public class CollectionWeaponParent : FormationEngine.OpenWeaponDetail
 	{
 		void OnClick()
 		{
-			WeaponDetail.ShowSimplified(DeckManager.userWeapons[uniqueId].userWeapon, null);
+			WeaponStatus.StatusManager.Show(DeckManager.userWeapons[uniqueId].userWeapon, null);
 		}
 	}
 }

@@ -93,8 +93,8 @@ namespace EventQuestEngine
 		public Model.AdventSchedule[] Advents { get; private set; }
 
 		/// <summary>
-		/// イベントアイテムの保有数 (shown by EventItem). No event quest reply carries the counts
-		/// yet, so it stays empty until SetItems is given them.
+		/// イベントアイテムの保有数 (shown by EventItem), set with the quest list of the dungeon;
+		/// empty until then.
 		/// </summary>
 		public Model.ItemQuantity[] Items { get; private set; } = new Model.ItemQuantity[0];
 

@@ -13,6 +13,7 @@ namespace Menu
 		public static bool IsUserJobLoaded;
 		public static bool IsFormationWeaponLoaded;
 		public static bool IsFormationJobLoaded; 
+		public static bool IsWeaponTextureLoaded;
 		public static bool IsMakeItemEnd;
 		public static bool IsUtageEngineLoaded;
 		public static bool IsUtageScenarioLoaded;

@@ -17,6 +17,9 @@ namespace Menu
 	    
 		private Dictionary<int,ClientWeapon> filteredWeapons;
 		private WeaponSort sort;
+
+		private UIGrid grid;
+		private Dictionary<int,WeaponCollection> collections;
 		
 		public WeaponFilter(UITable parent, Dictionary<int,GameObject> parentList, Dictionary<int,ClientWeapon> weapons)
 		{
@@ -26,6 +29,57 @@ namespace Menu
 			this.sort = new WeaponSort(this.table, this.parentList, this.weapons);
 		}
 		
+		/// <summary>
+		/// The weapon book's filter: its rows sit in a grid, keyed by weapon id, one for each
+		/// book entry.
+		/// </summary>
+		public WeaponFilter(UIGrid parent, Dictionary<int,GameObject> parentList, Dictionary<int,WeaponCollection> collections)
+		{
+			this.grid = parent;
+			this.parentList = parentList;
+			this.collections = collections;
+		}
+
+		/// <summary>
+		/// Filtering for the weapon book: element 0 shows every entry, another element only the
+		/// entries of that element. The rows left shown are named after their rank in weapon id
+		/// order, and the grid lays them out again after the callback.
+		/// </summary>
+		public void CollectionFiltering(int elementId, Action callback)
+		{
+			foreach (var item in parentList.Values)
+			{
+				item.SetActive(true);
+			}
+
+			var ids = collections.Values
+				.Where(c => elementId == 0 || c.elementId == elementId)
+				.Select(c => c.weaponId)
+				.OrderBy(id => id)
+				.ToList();
+
+			foreach (var item in parentList)
+			{
+				int index = ids.IndexOf(item.Key);
+				if (index < 0)
+				{
+					item.Value.SetActive(false);
+				}
+				else
+				{
+					item.Value.name = index.ToString();
+				}
+			}
+
+			callback();
+
+			if (this.grid != null)
+			{
+				this.grid.onCustomSort = WeaponSort.SortByNumericName;
+				this.grid.repositionNow = true;
+			}
+		}
+
 		/// <summary>
 		/// Every entry is shown first, so a previous filter never leaves items hidden.
 		/// </summary>

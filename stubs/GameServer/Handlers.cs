@@ -38,6 +38,9 @@ namespace GameServer
 				foreach (var name in todo is List<object> l ? l.Select(Plain.AsString) : new[] { Plain.AsString(todo) })
 				{
 					if (!Named.TryGetValue(name, out var h)) throw new InvalidOperationException("no handler " + name);
+					// A request without a session has no player to change (only these three make or find one).
+					if (ctx.Player == null && name != "register" && name != "login" && name != "takeover")
+						return Error("SessionExpired", "セッションがありません");
 					var err = h(world, ctx, session);
 					if (err != null) return err;
 				}
@@ -201,8 +204,8 @@ namespace GameServer
 			var me = ctx.Player.Me;
 			foreach (var g in received)
 			{
-				// Currency gifts go onto the player's balance (content_type "ruby" -> ruby_amount).
-				var field = Plain.AsString(Plain.Get(g, "content_type")) + "_amount";
+				// Currency gifts go onto the player's balance (content_type "Ruby" -> ruby_amount).
+				var field = (Plain.AsString(Plain.Get(g, "content_type")) ?? "").ToLowerInvariant() + "_amount";
 				if (me.ContainsKey(field)) me[field] = Plain.AsLong(me[field]) + Plain.AsLong(Plain.Get(g, "quantity"));
 				gifts.Remove(g);
 			}

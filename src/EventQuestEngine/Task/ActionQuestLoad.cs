@@ -100,7 +100,7 @@ namespace EventQuestEngine.Task
             }
 
             UserQuest[] userQuests = null;
-            ApiCall.GetUserQuests(data.SelectDungeonId, (call) => { userQuests = call.user_quests; });
+            ApiCall.GetUserQuests(data.SelectDungeonId, (call) => { data.SetItems(call.item_quantities); userQuests = call.user_quests; });
 
             while (userQuests == null)
             {

@@ -1,0 +1,216 @@
+// The start: builders of the scenes of the "Home" group of jobs (invite serial, gift box, mini missions,
+// options, profile, login bonus, home hub), each creating the scene's real root classes and running its
+// real tasks in the order of the scene's flow.
+using System;
+using System.Linq;
+using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+using static Host.Kit;
+
+namespace Host
+{
+	public static class ScenesHome
+	{
+		/// <summary>
+		/// The home's scene switcher (Nordatro.SceneManager with its state machine): one state for each scene
+		/// action given as (scene key, action class), the first running at once and each entered on the event
+		/// of its key (SceneSendKey), as the Root scene's switcher does when the menu asks for a screen.
+		/// </summary>
+		public static Component Switcher(Game g, params (string key, string action)[] scenes)
+		{
+			var root = Scenes.SceneRoot("SceneManager");
+			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			Component manager = Add(root, "Nordatro.SceneManager");
+			Set(manager, "owner", owner);
+			var fsm = g.Flow(owner, "Switcher", (scenes[0].key, new[] { Action(scenes[0].action) }));
+			foreach (var scene in scenes.Skip(1)) fsm.AddState(scene.key, Action(scene.action));
+			foreach (FSMState from in fsm.states)
+				foreach (FSMState to in fsm.states.Where(t => t != from))
+					from.AddTransition(Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", to.name)), to);
+			Scenes.Open(root);
+			return manager;
+		}
+
+		/// <summary>
+		/// Puts in place of holder's scroll list (field) one as the editor makes it: a UI object (RectTransform)
+		/// with its NGUI panel and widget, and its row prefab (a UI object with the row's class).
+		/// </summary>
+		public static void ScrollPanel(object holder, string field, string rowType)
+		{
+			var old = (Component)Get(holder, field);
+			var go = new GameObject(field, typeof(RectTransform));
+			go.transform.SetParent(old.transform.parent, false);
+			UnityEngine.Object.DestroyImmediate(old.gameObject);
+			Add(go, "UIPanel");
+			var row = new GameObject(rowType.Split('.').Last(), typeof(RectTransform));
+			Add(row, rowType);
+			Component scroll = go.AddComponent(old.GetType());
+			Set(scroll, "itemBase", AsPrefab(row));
+			var widget = new GameObject("Widget", typeof(RectTransform));
+			widget.transform.SetParent(go.transform, false);
+			Set(scroll, "uiWidget", Add(widget, "UIWidget"));
+			Set(holder, field, Add(go, old.GetType()));
+		}
+
+		/// <summary>Invite serial (additive): standby, then (once asked for) load the player's serials and show the list.</summary>
+		public static void InviteSerial(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("InviteSerial");
+			Component manager = Add(root, "InviteSerial.InviteSerialManager");
+			ScrollPanel(Get(manager, "uiCanvas.uiSerials"), "reuseScroll", "InviteSerial.UI.SerialParts");
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			g.Flow(owner, "InviteSerial",
+				("Standby", new[] { Action("InviteSerial.Task.ActionStandby") }),
+				("Load", new[] { Action("InviteSerial.Task.ActionLoad") }),
+				("Show", new[] { Action("InviteSerial.Task.ActionShow") }));
+			Scenes.Open(root);
+		}
+
+		/// <summary>
+		/// Gift box (additive): standby, load the gifts, show the list; a row's receive (its gid on the
+		/// blackboard) runs the receive, then the list loads again. The host closes the received-gift dialog.
+		/// </summary>
+		public static void Gift(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Gift");
+			Component manager = Add(root, "GiftEngine.GiftManager");
+			var template = (GameObject)Get(manager, "giftList.giftItem");
+			Add(template, "GiftEngine.UI.GiftItem");
+			Component scroll = (Component)Get(manager, "giftList.scrollRect");
+			Set(scroll, "content", new GameObject("Content", typeof(RectTransform)).transform);
+			((Transform)Get(scroll, "content")).SetParent(scroll.transform, false);
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			object state = Get(manager, "state");
+			var fsm = g.Flow(owner, "Gift",
+				("Standby", new[] { Action("GiftEngine.Task.ActionsStandby") }),
+				("Load", new[] { Action("GiftEngine.Task.ActionLoad") }),
+				("List", new[] { Action("GiftEngine.Task.ActionList") }),
+				("Receive", new[] { Action("GiftEngine.Task.ActionReceive") }));
+			fsm.GetStateWithName("List").outConnections.Clear();
+			fsm.GetStateWithName("List").AddTransition(Game.When(() => Get(state, "ReceiveGift") != null), fsm.GetStateWithName("Receive"));
+			fsm.GetStateWithName("Receive").AddTransition(null, fsm.GetStateWithName("Load"));
+			Scenes.Open(root);
+			object confirm = Get(All("Nordatro.SceneFront").First(), "GiftConfirm");
+			g.AddTap("OK on the received gift", () => owner.currentStateName == "Receive" && Shown(confirm) && !Get<Animator>(confirm, "animator").GetBool("IsClose"), () => Call(confirm, "Close"));
+		}
+
+		/// <summary>
+		/// Mini missions (additive): standby, load the missions, show the list; a row's submit (its id on the
+		/// blackboard) runs the reward claim, then the list shows again. The host closes the reward popup.
+		/// </summary>
+		public static void MiniMission(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("MiniMission");
+			Component manager = Add(root, "MiniMission.MiniMissionManager");
+			Component scroll = (Component)Get(manager, "scrollCanvas");
+			var camera = (Transform)Get(scroll, "uiCamera");
+			Add(camera.gameObject, "UIDraggableCamera");
+			camera.gameObject.AddComponent<Camera>();
+			// The pool's first row, the template of the others, under the list's content.
+			var content = new GameObject("Content", typeof(RectTransform));
+			content.transform.SetParent(scroll.transform, false);
+			Set(scroll, "content", content.transform);
+			var row = new GameObject("ListParts", typeof(RectTransform));
+			row.transform.SetParent(content.transform, false);
+			Call(Get(scroll, "pool"), "Add", Add(row, "MiniMission.ListParts"));
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			object state = Get(manager, "state");
+			var fsm = g.Flow(owner, "MiniMission",
+				("Standby", new[] { Action("MiniMission.Task.ActionStandby") }),
+				("Load", new[] { Action("MiniMission.Task.ActionLoad") }),
+				("Show", new[] { Action("MiniMission.Task.ActionShow") }),
+				("Receive", new[] { Action("MiniMission.Task.ActionReceive") }));
+			fsm.GetStateWithName("Show").outConnections.Clear();
+			fsm.GetStateWithName("Show").AddTransition(Game.When(() => Get<int>(state, "UserMiniMissionId") != 0), fsm.GetStateWithName("Receive"));
+			fsm.GetStateWithName("Receive").AddTransition(null, fsm.GetStateWithName("Show"));
+			Scenes.Open(root);
+			object popup = Get(manager, "frontCanvas.rewardPopup");
+			g.AddTap("close on the reward popup", () => Shown(popup) && !Get<Animator>(popup, "animator").GetBool("IsClose"), () => Call(popup, "Close"));
+		}
+
+		/// <summary>
+		/// Player profile (additive, scene "Status"): standby until shown, set up (the user's detail), the
+		/// profile; the name's edit button opens the name form, whose submit renames the player.
+		/// </summary>
+		public static void Status(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Status");
+			Component manager = Add(root, "PlayerStatus.Manager");
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			var fsm = g.Flow(owner, "Status",
+				("Standby", new[] { Action("PlayerStatus.Task.ActionStandby") }),
+				("Setup", new[] { Action("PlayerStatus.Task.ActionSetup") }),
+				("Status", new[] { Action("PlayerStatus.Task.ActionStatus") }));
+			FSMState status = fsm.GetStateWithName("Status");
+			FSMState confirm = fsm.AddState("UserName", Action("PlayerStatus.Task.ActionUserName", ("type", "Confirm")));
+			FSMState submit = fsm.AddState("UserNameSubmit", Action("PlayerStatus.Task.ActionUserName", ("type", "Submit")));
+			status.AddTransition(Condition("PlayerStatus.Task.ConditionEvent", ("sendKey", "UserName")), confirm);
+			confirm.AddTransition(Condition("PlayerStatus.Task.ConditionEvent", ("sendKey", "Submit")), submit);
+			submit.AddTransition(Condition("PlayerStatus.Task.ConditionEvent", ("sendKey", "Error")), status);
+			submit.AddTransition(null, status);
+			Scenes.Open(root);
+		}
+
+		/// <summary>
+		/// The home (scene Root) as far as its banners: the player's data, then the billboard of the server's
+		/// banners. The host closes the billboard as the player does.
+		/// </summary>
+		public static void Home(Game g, bool additive)
+		{
+			Scenes.Lasting(g);
+			var root = Scenes.SceneRoot("Root");
+			Component home = Add(root, "HomeEngine.HomeScene");
+			var state = (Component)Get(home, "homeState");
+			// The home's state machine sits on the HomeState's object (its tasks find HomeState on their agent).
+			var owner = state.gameObject.AddComponent<FSMOwner>();
+			Set(state, "owner", owner);
+			object billboard = Get(home, "bonus.billboard");
+			ScrollPanel(billboard, "reuseScroll", "HomeEngine.UI.ListBanner");
+			var fsm = g.Flow(owner, "Home",
+				("LoadMyData", new[] { Action("HomeEngine.Task.ActionLoadMyData") }),
+				("Banner", new[] { Action("HomeEngine.Task.ActionBanner") }),
+				("Standby", new[] { Action("HomeEngine.Task.ActionStandby") }),
+				("LoadOrCache", new[] { Action("HomeEngine.Task.ActionLoad", ("isCache", true)) }),
+				("Home", new[] { Game.Do(() => g.HomeLoaded = true) }));
+			FSMState standby = fsm.GetStateWithName("Standby");
+			standby.outConnections.Clear();
+			standby.AddTransition(Condition("HomeEngine.Task.ConditionEvent", ("sendKey", "HomeTop")), fsm.GetStateWithName("LoadOrCache"));
+			Scenes.Open(root);
+			Option(g, Scenes.SceneRoot("Option"));
+			g.AddTap("close on the billboard", () => owner.currentStateName == "Banner" && Shown(billboard) && !Get<Animator>(billboard, "animator").GetBool("IsClose"), () => Call(billboard, "Close"));
+		}
+
+		/// <summary>Login bonus (additive): standby, then (once asked for) receive today's bonus and show the bonus bar.</summary>
+		public static void LoginBonus(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("LoginBonus");
+			Component manager = Add(root, "LoginBonus.LoginBonusManager");
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			g.Flow(owner, "LoginBonus",
+				("Standby", new[] { Action("LoginBonus.Task.ActionStandby") }),
+				("Load", new[] { Action("LoginBonus.Task.ActionLoad") }),
+				("Show", new[] { Action("LoginBonus.Task.ActionShow") }));
+			Scenes.Open(root);
+		}
+
+		/// <summary>
+		/// The option screen (part of the Root scene): waiting until the switcher enables it, shown, its settings
+		/// saved to the server once the player leaves it, then waiting for the next visit.
+		/// </summary>
+		public static void Option(Game g, GameObject root)
+		{
+			Component scene = Add(root, "OptionEngine.OptionScene");
+			var owner = (FSMOwner)Get(scene, "owner");
+			var fsm = g.Flow(owner, "Option",
+				("Wait", new[] { Action("OptionEngine.ActionWait") }),
+				("Show", new[] { Action("OptionEngine.ActionShow") }),
+				("Save", new[] { Action("OptionEngine.ActionSave") }));
+			FSMState show = fsm.GetStateWithName("Show");
+			show.outConnections.Clear();
+			show.AddTransition(Condition("OptionEngine.OptionEndCondition"), fsm.GetStateWithName("Save"));
+			fsm.GetStateWithName("Save").AddTransition(null, fsm.GetStateWithName("Wait"));
+			Scenes.Open(root);
+		}
+	}
+}

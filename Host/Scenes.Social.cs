@@ -1,0 +1,161 @@
+// The start: the builders of the "Social" group's scenes (gacha, purchase, shops, guild, chat, story, poll,
+// mini game). Each creates the scene's real root classes (their serialized references filled as the editor
+// would have them) and runs the scene's real tasks, in the order of the scene's flow, on the scene's FSMOwner.
+using System;
+using System.Linq;
+using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+using static Host.Kit;
+
+namespace Host
+{
+	public static class ScenesSocial
+	{
+		/// <summary>
+		/// The home scene's scene manager (Nordatro.SceneManager on its legacy FSMOwner), running one of the home's
+		/// scene tasks that load a sub-scene additively and switch to it.
+		/// </summary>
+		public static Component Home(Game g, string label, ActionTask loader)
+		{
+			Scenes.Lasting(g);
+			var root = Scenes.SceneRoot("Home");
+			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			Component manager = Add(root, "Nordatro.SceneManager");
+			Set(manager, "owner", owner);
+			g.Flow(owner, label, (label, new[] { loader }));
+			Scenes.Open(root);
+			return manager;
+		}
+
+		// ---------------- Gacha (part of Root) ----------------
+
+		/// <summary>The gacha: wait, load the groups, set up the menu, then (once a group and plan are picked) confirm and draw.</summary>
+		public static void Gacha(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Gacha");
+			Component scene = Add(root, "GachaEngine.GachaScene");
+			// The flow runs on the state's own object (its tasks find the GachaState on their agent).
+			var gachaState = (Component)Get(scene, "gachaState");
+			var owner = gachaState.gameObject.AddComponent<FSMOwner>();
+			Set(gachaState, "owner", owner);
+			Type draw = T("GachaEngine.DrawGacha");
+			var fsm = g.Flow(owner, "Gacha",
+				("Wait", new[] { Action("GachaEngine.Task.ActionWait") }),
+				("Load", new[] { Action("GachaEngine.Task.ActionLoad") }),
+				("Setup", new[] { Action("GachaEngine.Task.ActionSetup") }),
+				("Select", new ActionTask[0]),
+				("Confirm", new[] { Action("GachaEngine.Task.ActionConfirm", ("type", "Free")) }),
+				("Draw", new[] { Action("GachaEngine.Task.ActionDraw", ("type", "Free")) }));
+			FSMState select = fsm.GetStateWithName("Select");
+			select.outConnections.Clear();
+			select.AddTransition(Game.When(() => Get(draw, "Instance.PlanType").ToString() != "None"), fsm.GetStateWithName("Confirm"));
+			Scenes.Open(root);
+		}
+
+		// ---------------- Diamond shop (part of Root) ----------------
+
+		/// <summary>
+		/// The diamond shop with the store's manager that lasts across scenes: wait, load the packs, resume the
+		/// store, show the packs, buy the picked one (once a buy button set it), and the store's answer (cancel).
+		/// </summary>
+		public static void DiamondShop(Game g, bool additive)
+		{
+			if (!All("Store.Manager").Any()) Scenes.Open(AddTo(Scenes.SceneRoot("~StoreManager"), "Store.Manager"));
+			var root = Scenes.SceneRoot("DiamondShop");
+			Component scene = Add(root, "PurchaseEngine.DiamondShopScene");
+			var task = (Component)Get(scene, "task");
+			var owner = task.gameObject.AddComponent<FSMOwner>();
+			Set(task, "owner", owner);
+			var fsm = g.Flow(owner, "DiamondShop",
+				("Wait", new[] { Action("PurchaseEngine.PurchaseWaitAction") }),
+				("StoreLoad", new[] { Action("PurchaseEngine.PurchaseStoreLoadAction") }),
+				("Restore", new[] { Action("PurchaseEngine.PurchaseRestoreAction") }),
+				("StoreSale", new[] { Action("PurchaseEngine.PurchaseStoreSaleAction") }),
+				("Execution", new[] { Action("PurchaseEngine.PurchaseExecutionAction") }),
+				("Cancel", new[] { Action("PurchaseEngine.PurchaseCancelAction") }));
+			On(fsm, "StoreLoad", "Restore", Condition("PurchaseEngine.PurchaseEventCondition", ("sendKey", "Restore")));
+			On(fsm, "StoreSale", "Execution", Condition("PurchaseEngine.PurchaseExecutionCondition"));
+			On(fsm, "Execution", "Cancel", Condition("PurchaseEngine.PurchaseEventCondition", ("sendKey", "Cancel")));
+			fsm.GetStateWithName("Cancel").AddTransition(Condition("PurchaseEngine.PurchaseEventCondition", ("sendKey", "StoreLoad")), fsm.GetStateWithName("StoreLoad"));
+			Scenes.Open(root);
+		}
+
+		// ---------------- Shop (part of Root) ----------------
+
+		/// <summary>The item shop: wait for the shop's type, load its item sets and list them, show them, trade the one picked.</summary>
+		public static void Shop(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Shop");
+			Component manager = Add(root, "ShopEngine.ShopManager");
+			var state = (Component)Get(manager, "shopState");
+			var owner = (FSMOwner)state.gameObject.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			Set(state, "owner", owner);
+			// The list's row prefab (a UI object) carries its row class.
+			GameObject row = Get<GameObject>(manager, "scrollCanvas.itemGrid.itemPrefab.prefab");
+			row.AddComponent<RectTransform>();
+			Add(row, "ShopEngine.UI.ItemParts");
+			var fsm = g.Flow(owner, "Shop",
+				("Wait", new[] { Action("ShopEngine.Task.ActionWait") }),
+				("Load", new[] { Action("ShopEngine.Task.ActionLoad", ("type", "Item")) }),
+				("Item", new[] { Action("ShopEngine.Task.ActionShow", ("type", "Item")) }),
+				("Trade", new[] { Action("ShopEngine.Task.ActionTrade", ("type", "ItemData")) }));
+			On(fsm, "Wait", "Load", Condition("ShopEngine.Task.ConditionEvent", ("sendKey", "ItemShop")));
+			On(fsm, "Item", "Trade", Condition("ShopEngine.Task.ConditionEvent", ("sendKey", "Trade")));
+			Scenes.Open(root);
+		}
+
+		// ---------------- Guild portal ----------------
+
+		/// <summary>The guild portal: stand by, load my guild, finish loading, the create menu, then create once it is submitted.</summary>
+		public static void GuildPortal(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("GuildPortal");
+			Component manager = Add(root, "Guild.GuildManager");
+			object state = Get(manager, "state");
+			var owner = (FSMOwner)Get(state, "owner");
+			var fsm = g.Flow(owner, "Guild",
+				("Standby", new[] { Action("Guild.Task.ActionStandby") }),
+				("Load", new[] { Action("Guild.Task.ActionLoad") }),
+				("LoadFinish", new[] { Action("Guild.Task.ActionLoadFinish") }),
+				("CreateMenu", new[] { Action("Guild.Task.ActionGuildCreate", ("type", "Menu")) }),
+				("CreateSubmit", new[] { Action("Guild.Task.ActionGuildCreate", ("type", "Submit")) }));
+			On(fsm, "CreateMenu", "CreateSubmit", Game.When(() => Get(state, "PortalState").ToString() == "Submit"));
+			Scenes.Open(root);
+		}
+
+		/// <summary>The state goes on to the next one when the condition holds (instead of when its tasks end).</summary>
+		static void On(FSM fsm, string from, string to, ConditionTask condition)
+		{
+			FSMState s = fsm.GetStateWithName(from);
+			s.outConnections.Clear();
+			s.AddTransition(condition, fsm.GetStateWithName(to));
+		}
+
+		static GameObject AddTo(GameObject go, string type)
+		{
+			Add(go, type);
+			return go;
+		}
+
+		// ---------------- Poll ----------------
+
+		/// <summary>The poll: stand by, load the voting, then vote once the confirm dialog has set the tickets.</summary>
+		public static void Poll(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Poll");
+			Component manager = Add(root, "Poll.PollManager");
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			object state = Get(manager, "state");
+			var fsm = g.Flow(owner, "Poll",
+				("Standby", new[] { Action("Poll.Task.ActionStandby") }),
+				("Load", new[] { Action("Poll.Task.ActionLoad") }),
+				("Ballot", new[] { Action("Poll.Task.ActionBallot") }),
+				("Vote", new[] { Action("Poll.Task.ActionVote") }));
+			FSMState ballot = fsm.GetStateWithName("Ballot");
+			ballot.outConnections.Clear();
+			ballot.AddTransition(Game.When(() => Get<int>(state, "Ticket1") + Get<int>(state, "Ticket2") > 0), fsm.GetStateWithName("Vote"));
+			Scenes.Open(root);
+		}
+	}
+}

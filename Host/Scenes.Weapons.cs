@@ -1,0 +1,163 @@
+// The start: the builders of the weapon screens' additive scenes (supply, repair, reinforce, items, materia,
+// formation, collection, weapon status), each the scene's real manager and its flow of the scene's real tasks,
+// and the home menu's step that loads such a scene by name.
+using System;
+using System.Linq;
+using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+using static Host.Kit;
+
+namespace Host
+{
+	public static class ScenesWeapons
+	{
+		/// <summary>
+		/// The home menu's state that opens a screen: the root scene manager (Nordatro.SceneManager) with its flow
+		/// running the menu's task (e.g. Supply.SupplyAction), which loads the screen's scene and switches to it.
+		/// </summary>
+		public static Component MenuAction(Game g, string task)
+		{
+			var root = Scenes.SceneRoot("Menu " + task);
+			var owner = root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			Component manager = Add(root, "Nordatro.SceneManager");
+			Set(manager, "owner", owner);
+			g.Flow(owner, "Menu", (task, new[] { Action(task) }));
+			Scenes.Open(root);
+			return manager;
+		}
+
+		/// <summary>Adds a transition taken on an event of the scene's EventKey (its ConditionEvent task, as in the graph).</summary>
+		static void OnEvent(FSM fsm, string from, string to, string condition, string key)
+		{
+			FSMState a = fsm.GetStateWithName(from), b = fsm.GetStateWithName(to);
+			a.AddTransition(Condition(condition, ("sendKey", key)), b);
+		}
+
+		/// <summary>
+		/// A reusing scroll list (Nordatro.ReuseScroll) as the scene has it: a panel with a rect, and its row prefab
+		/// that carries the row's class (the list clones the prefab for each row).
+		/// </summary>
+		public static void Rows(object scroll, string rowType)
+		{
+			var go = ((Component)scroll).gameObject;
+			if (go.GetComponent<RectTransform>() == null) go.AddComponent(typeof(RectTransform));
+			Add(go, "UIPanel");
+			var row = new GameObject("row", typeof(RectTransform));
+			Add(row, rowType);
+			Set(scroll, "itemBase", AsPrefab(row));
+		}
+
+		/// <summary>
+		/// An endless scroll list (InfiniteScroll) as the scene has it: its row prefab carrying the row's class, and
+		/// its onUpdateItem wired (in the editor) to the screen's method that fills a row.
+		/// </summary>
+		public static void Endless(object scroll, string rowType, object screen, string fill)
+		{
+			var go = ((Component)scroll).gameObject;
+			if (go.GetComponent<RectTransform>() == null) go.AddComponent(typeof(RectTransform));
+			var row = new GameObject("row", typeof(RectTransform));
+			Add(row, rowType);
+			((RectTransform)row.transform).sizeDelta = new Vector2(100, 100);
+			Set(scroll, "itemBase", AsPrefab(row).transform);
+			var m = screen.GetType().GetMethod(fill, new[] { typeof(int), typeof(GameObject) });
+			var onUpdate = (UnityEngine.Events.UnityEvent<int, GameObject>)Get(scroll, "onUpdateItem");
+			onUpdate.AddListener((UnityEngine.Events.UnityAction<int, GameObject>)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<int, GameObject>), screen, m));
+		}
+
+		/// <summary>The project's icon atlas (a Resources asset that the engine's stand-in does not load): a blank one, no sprites.</summary>
+		public static void IconAtlas()
+		{
+			Type atlas = T("Nordatro.UI.IconAtlas");
+			if (Get(atlas, "instance") != null) return;
+			var blank = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
+			Wire(blank);
+			Set(atlas, "instance", blank);
+		}
+
+		// ---------------- Supply ----------------
+
+		/// <summary>Supply: stand by, load the decks, show; the menu's supply button (blackboard supply_execute) runs the supply.</summary>
+		public static void Supply(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Supply");
+			Component manager = Add(root, "Supply.SupplyManager");
+			object state = Get(manager, "state");
+			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Supply",
+				("Standby", new[] { Action("Supply.Task.ActionStandby") }),
+				("Load", new[] { Action("Supply.Task.ActionLoad") }),
+				("Show", new[] { Action("Supply.Task.ActionShow") }),
+				("Supply", new[] { Action("Supply.Task.ActionSupply") }));
+			FSMState show = fsm.GetStateWithName("Show"), supply = fsm.GetStateWithName("Supply");
+			show.outConnections.Clear();
+			show.AddTransition(Game.When(() => Get<bool>(state, "SupplyExecute")), supply);
+			show.AddTransition(Condition("Supply.Task.ConditionStandby"), fsm.GetStateWithName("Standby"));
+			supply.AddTransition(null, show);
+			Scenes.Open(root);
+		}
+
+		// ---------------- Hospital (repair) ----------------
+
+		/// <summary>
+		/// Repair: stand by, load the docks, welcome, show the beds; a bed's tap (Weapons) lists the weapons, a
+		/// weapon's tap confirms (the carte) or puts it in the bed (BedIn: the repair), then the beds again.
+		/// </summary>
+		public static void Hospital(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Hospital");
+			Component manager = Add(root, "Hospital.HospitalManager");
+			Rows(Get(manager, "uiCanvas.bedList.reuseScroll"), "Hospital.UI.BedItem");
+			Rows(Get(manager, "uiCanvas.weaponList.reuseScroll"), "Hospital.UI.WeaponItem");
+			const string bed = "Hospital.Task.ActionBed", repair = "Hospital.Task.ActionRepair", ev = "Hospital.Task.ConditionEvent";
+			var fsm = g.Flow((FSMOwner)Get(manager, "state.owner"), "Hospital",
+				("Standby", new[] { Action("Hospital.Task.ActionStandby") }),
+				("Load", new[] { Action(bed, ("state", "Load")) }),
+				("Welcome", new[] { Action(bed, ("state", "Welcome")) }),
+				("Beds", new[] { Action(bed, ("state", "Show")) }),
+				("Weapons", new[] { Action("Hospital.Task.ActionWeapon") }),
+				("Confirm", new[] { Action(repair, ("type", "Confirm")) }),
+				("Repair", new[] { Action(repair, ("type", "Execute")) }),
+				("Refresh", new[] { Action(bed, ("state", "Refresh")) }));
+			foreach (string s in new[] { "Beds", "Weapons", "Confirm", "Repair" }) fsm.GetStateWithName(s).outConnections.Clear();
+			OnEvent(fsm, "Beds", "Weapons", ev, "Weapons");
+			OnEvent(fsm, "Weapons", "Confirm", ev, "Confirm");
+			OnEvent(fsm, "Weapons", "Repair", ev, "BedIn");
+			fsm.GetStateWithName("Confirm").AddTransition(null, fsm.GetStateWithName("Weapons"));
+			fsm.GetStateWithName("Repair").AddTransition(null, fsm.GetStateWithName("Refresh"));
+			fsm.GetStateWithName("Refresh").AddTransition(null, fsm.GetStateWithName("Beds"));
+			fsm.GetStateWithName("Beds").AddTransition(Condition("Hospital.Task.ConditionStandby"), fsm.GetStateWithName("Standby"));
+			Scenes.Open(root);
+		}
+	
+		// ---------------- Blacksmith (reinforce, remodel) ----------------
+
+		/// <summary>
+		/// Reinforce: stand by, load the weapons, the weapon list; a weapon's tap (weapon_id) sets up the reinforce
+		/// screen; its submit (up_level) reinforces, then the screen again.
+		/// </summary>
+		public static void Blacksmith(Game g, bool additive)
+		{
+			IconAtlas();
+			var root = Scenes.SceneRoot("Blacksmith");
+			Component manager = Add(root, "Blacksmith.BlacksmithManager");
+			object weapons = Get(manager, "uiCanvas.uiWeapon");
+			Endless(Get(weapons, "scroll"), "Blacksmith.WeaponItem", weapons, "OnUpdateItem");
+			object state = Get(manager, "state");
+			const string weapon = "Blacksmith.Task.ActionWeapon", reinforce = "Blacksmith.Task.ActionReinforce";
+			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Blacksmith",
+				("Standby", new[] { Action("Blacksmith.Task.ActionStandby") }),
+				("Load", new[] { Action(weapon, ("type", "Load")) }),
+				("Weapons", new[] { Action(weapon, ("type", "Reinforce")) }),
+				("Setup", new[] { Action(reinforce, ("type", "Setup")) }),
+				("Reinforce", new[] { Action(reinforce, ("type", "Show")) }),
+				("Submit", new[] { Action(reinforce, ("type", "Submit")) }));
+			FSMState list = fsm.GetStateWithName("Weapons"), show = fsm.GetStateWithName("Reinforce"), submit = fsm.GetStateWithName("Submit");
+			list.outConnections.Clear();
+			show.outConnections.Clear();
+			list.AddTransition(Game.When(() => Get<int>(state, "WeaponId") != 0), fsm.GetStateWithName("Setup"));
+			show.AddTransition(Game.When(() => Get<int>(state, "UpLevel") > 0), submit);
+			submit.AddTransition(null, show);
+			Scenes.Open(root);
+		}
+	}
+}
