@@ -252,14 +252,14 @@ namespace Host
 		void Left(string label, string state)
 		{
 			Action<Game, string> report;
-			if (Reports.TryGetValue(state, out report))
+			if (Reports.TryGetValue(label + "." + state, out report) || Reports.TryGetValue(state, out report))
 			{
 				try { report(this, state); }
 				catch (Exception e) { Print("(" + state + ": " + e.Message + ")"); }
 			}
 		}
 
-		/// <summary>What to print when a flow leaves a state of the given name.</summary>
+		/// <summary>What to print when a flow leaves a state: by "flow.state" (e.g. "Downloader.Download") or by the state's name.</summary>
 		public readonly Dictionary<string, Action<Game, string>> Reports = Scenes.DefaultReports();
 	}
 }

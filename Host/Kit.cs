@@ -176,10 +176,10 @@ namespace Host
 			return c;
 		}
 
-		/// <summary>A new child GameObject of parent (or a root object when parent is null).</summary>
+		/// <summary>A new child GameObject of parent (or a root object when parent is null), with a RectTransform as the UI's objects have.</summary>
 		public static GameObject Child(GameObject parent, string name)
 		{
-			var go = new GameObject(name);
+			var go = new GameObject(name, typeof(RectTransform));
 			if (parent != null) go.transform.SetParent(parent.transform, false);
 			return go;
 		}

@@ -21,7 +21,7 @@ namespace Host
 		static FSMOwner OwnerOf(Component state, string field = "owner")
 		{
 			var made = (FSMOwner)Get(state, field);
-			var owner = (FSMOwner)state.gameObject.AddComponent(made.GetType());
+			var owner = (FSMOwner)(state.gameObject.GetComponent(made.GetType()) ?? state.gameObject.AddComponent(made.GetType()));
 			Set(state, field, owner);
 			UnityEngine.Object.Destroy(made.gameObject);
 			return owner;
@@ -49,6 +49,27 @@ namespace Host
 			return c;
 		}
 
+		/// <summary>A reference that the scene leaves empty and the code fills at run time (a clone it makes).</summary>
+		static void Unset(object holder, string field)
+		{
+			var made = Get(holder, field) as Component;
+			if (made != null) UnityEngine.Object.Destroy(made.gameObject);
+			Set(holder, field, null);
+		}
+
+		/// <summary>
+		/// The project's Resources assets that the screens read (the engine stand-in loads none): the icon
+		/// atlas, blank (its sprites are art).
+		/// </summary>
+		static void Resources()
+		{
+			Type icons = Find("Nordatro.UI.IconAtlas");
+			if (icons == null || Get(icons, "instance") != null) return;
+			var atlas = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
+			Set(atlas, "sprites", Array.CreateInstance(typeof(Sprite), 0));
+			Set(icons, "instance", atlas);
+		}
+
 		/// <summary>Makes the state wait for the named event (sent by the UI) instead of going on at once.</summary>
 		static void OnEvent(FSM fsm, string state, ConditionTask condition)
 		{
@@ -58,8 +79,12 @@ namespace Host
 			s.AddTransition(condition, next);
 		}
 
-		/// <summary>Makes the state go on once the check holds.</summary>
-		static void OnCheck(FSM fsm, string state, Func<bool> check) { OnEvent(fsm, state, Game.When(check)); }
+		/// <summary>Makes the state go on once its tasks have ended and the check holds.</summary>
+		static void OnCheck(FSM fsm, string state, Func<bool> check)
+		{
+			FSMState s = fsm.GetStateWithName(state);
+			OnEvent(fsm, state, Game.When(() => s.status.ToString() != "Running" && check()));
+		}
 
 		// ---------------- Quest ----------------
 
@@ -72,6 +97,7 @@ namespace Host
 		public static void Quest(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
+			Resources();
 			var root = Scenes.SceneRoot("Quest");
 			Component scene = Add(root, "QuestEngine.QuestScene");
 			var owner = OwnerOf((Component)Get(scene, "questState"));
@@ -85,8 +111,19 @@ namespace Host
 			Component dungeonParts = PrefabOf(dungeonScroll, "partsPrefab", "QuestEngine.UI.DungeonParts");
 			Component questScroll = PrefabOf(dungeonParts, "scrollParts", "QuestEngine.UI.QuestScroll");
 			PrefabOf(questScroll, "partsPrefab", "QuestEngine.UI.QuestParts");
+			Unset(Get(ui, "Area"), "scroll");
+			Unset(Get(ui, "Dungeon"), "scroll");
+			Unset(Get(ui, "Preparation"), "scroll");
+			// The difficulty buttons: normal, hard, lunatic.
+			var levels = (Array)Get(Get(ui, "Preparation"), "levelSelects");
+			for (int i = 0; i < levels.Length; i++) Set(levels.GetValue(i), "type", Math.Min(i + 1, 3));
 			Component deckScroll = PrefabOf(Get(ui, "Preparation"), "scrollViewPrefab", "QuestEngine.UI.DeckScroll");
-			PrefabOf(deckScroll, "deckPartsPrefab", "Nordatro.UI.PartySelect");
+			// The page dots under the lists.
+			foreach (Component dots in root.GetComponentsInChildren(T("Nordatro.UI.ScrollPosition"), true)) PrefabOf(dots, "prefab", "Nordatro.UI.ScrollDot");
+			Component deck = PrefabOf(deckScroll, "deckPartsPrefab", "Nordatro.UI.PartySelect");
+			// A drag on a deck's long-tap areas scrolls the list.
+			foreach (string taps in new[] { "weaponLongTaps", "partnerLongTaps" })
+				foreach (Component tap in (Array)Get(deck, taps)) Add(tap.gameObject, "UIDragScrollView");
 			string task = "QuestEngine.Task.";
 			var fsm = g.Flow(owner, "Quest",
 				("AreaLoad", new[] { Action(task + "ActionAreaLoad") }),
@@ -107,6 +144,159 @@ namespace Host
 			Open(root);
 			// Shown as Root's scene switch shows it (SceneActionTask.SwitchScene).
 			Call(scene, "SetEnable", true);
+		}
+
+		// ---------------- Root's scene switch ----------------
+
+		/// <summary>
+		/// The part of Root's flow that opens one of its screens: Root's scene manager and a state that runs
+		/// the screen's scene task (it loads the screen's scene if need be, then switches to it).
+		/// </summary>
+		public static void RootSwitch(Game g, string label, string sceneTask)
+		{
+			var root = Scenes.SceneRoot("Root " + label);
+			Add(root, "Nordatro.SceneManager");
+			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			g.Flow(owner, "Root " + label, (label, new[] { Action(sceneTask) }));
+			Open(root);
+		}
+
+		// ---------------- EventQuest ----------------
+
+		/// <summary>
+		/// The event quest screen of Root: the event schedules and their banners, then the event areas and
+		/// the world map, then the area list.
+		/// </summary>
+		public static void EventQuest(Game g, bool additive)
+		{
+			Scenes.Lasting(g);
+			Resources();
+			var root = Scenes.SceneRoot("EventQuest");
+			Component scene = Add(root, "EventQuestEngine.EventQuestScene");
+			var owner = OwnerOf((Component)Get(scene, "state"));
+			Rects(root);
+			Component ui = (Component)Get(scene, "uiCanvas");
+			foreach (string list in new[] { "adventList", "eventList" }) Unset(Get(ui, list), "scroll");
+			Component advents = PrefabOf(Get(ui, "adventList"), "scrollViewPrefab", "EventQuestEngine.UI.AdventScrollView");
+			PrefabOf(advents, "eventPartsPrefab", "EventQuestEngine.UI.AdventParts");
+			Component events = PrefabOf(Get(ui, "eventList"), "scrollViewPrefab", "EventQuestEngine.UI.EventScrollView");
+			PrefabOf(events, "eventPartsPrefab", "EventQuestEngine.UI.EventParts");
+			string task = "EventQuestEngine.Task.";
+			g.Flow(owner, "EventQuest",
+				("Advent", new[] { Action(task + "ActionAdvent", ("type", "Setup")) }),
+				("AreaLoad", new[] { Action(task + "ActionAreaLoad") }),
+				("AreaList", new[] { Action(task + "ActionAreaList") }));
+			Open(root);
+			Call(scene, "SetEnable", true);
+		}
+
+		// ---------------- EventVenue ----------------
+
+		/// <summary>
+		/// The event venue (loaded additively by EventVenueAction): stand by until the load is asked for,
+		/// then load the event that the opener named, with its art, and show it.
+		/// </summary>
+		public static void EventVenue(Game g, bool additive)
+		{
+			Scenes.Lasting(g);
+			Resources();
+			var root = Scenes.SceneRoot("EventVenue");
+			Component manager = Add(root, "EventVenue.EventVenueManager");
+			var owner = (FSMOwner)Get(manager, "fsm.owner");
+			Rects(root);
+			string task = "EventVenue.Task.";
+			g.Flow(owner, "EventVenue",
+				("Standby", new[] { Action(task + "ActionStandby") }),
+				("Load", new[] { Action(task + "ActionLoad") }),
+				("Show", new[] { Action(task + "ActionShow") }));
+			Open(root);
+		}
+
+		// ---------------- WarRoom ----------------
+
+		/// <summary>
+		/// The multiplayer room screen of Root, as the room's host: load the decks, wait for the entry
+		/// button (UIDeck sends Entry once the quest and deck are picked), create the room, wait in it for
+		/// the members (its status polled until the server starts it: Battle), then start: the code loads
+		/// Battle for the room.
+		/// </summary>
+		public static void WarRoom(Game g, bool additive)
+		{
+			Scenes.Lasting(g);
+			Resources();
+			var root = Scenes.SceneRoot("WarRoom");
+			Component manager = Add(root, "WarRoom.WarRoomManager");
+			var owner = (FSMOwner)Get(manager, "state.owner");
+			Rects(root);
+			string task = "WarRoom.Task.";
+			var fsm = g.Flow(owner, "WarRoom",
+				("DeckLoad", new[] { Action(task + "ActionDeck", ("type", "Load")) }),
+				("Deck", new ActionTask[0]),
+				("Room", new[] { Action(task + "ActionRoom", ("type", "Create")) }),
+				("Match", new[] { Action(task + "ActionMatch") }),
+				("Battle", new[] { Action(task + "ActionBattle") }));
+			OnEvent(fsm, "Deck", Condition(task + "ConditionEvent", ("sendKey", "Entry")));
+			OnEvent(fsm, "Match", Condition(task + "ConditionEvent", ("sendKey", "Battle")));
+			Open(root);
+			Call(Get(manager, "scene"), "SetEnable", true);
+		}
+
+		// ---------------- AreaBattle ----------------
+
+		/// <summary>
+		/// The area battle screen of Root: the top (the player's rank, the area), the battle button (AreaTop
+		/// sends MatchView), the rival picked and shown, the entry button (BattleMatch sends Entry), then the
+		/// entry: the code loads Battle against that rival.
+		/// </summary>
+		public static void AreaBattle(Game g, bool additive)
+		{
+			Scenes.Lasting(g);
+			Resources();
+			var root = Scenes.SceneRoot("AreaBattle");
+			Component manager = Add(root, "AreaBattle.AreaBattleManager");
+			var owner = (FSMOwner)Get(manager, "fsm.owner");
+			Rects(root);
+			string task = "AreaBattle.Task.";
+			var fsm = g.Flow(owner, "AreaBattle",
+				("TopView", new[] { Action(task + "ActionTop", ("type", "Load")) }),
+				("MatchView", new[] { Action(task + "ActionMatch", ("type", "Load")) }),
+				("RankMatchView", new ActionTask[0]),
+				("Entry", new[] { Action(task + "ActionEntry") }));
+			OnEvent(fsm, "TopView", Condition(task + "ConditionEvent", ("sendKey", "MatchView")));
+			OnEvent(fsm, "RankMatchView", Condition(task + "ConditionEvent", ("sendKey", "Entry")));
+			Open(root);
+			Call(Get(manager, "scene"), "SetEnable", true);
+		}
+
+		// ---------------- Battle ----------------
+
+		/// <summary>
+		/// The battle: load (the server's battle session for the quest, room or rival that the game data
+		/// names, then the first wave's assets), then the finish (the outcome sent, the server's result).
+		/// The fight between them is the player's: a test runs it or goes on to the finish with what it set.
+		/// </summary>
+		public static void Battle(Game g, bool additive)
+		{
+			Scenes.Lasting(g);
+			Resources();
+			var root = Scenes.SceneRoot("Battle");
+			Component manager = Add(root, "BattleEngine.BattleManager");
+			var owner = OwnerOf((Component)Get(manager, "sceneState"));
+			Rects(root);
+			var fsm = g.Flow(owner, "Battle",
+				("Load", new[] { Action("BattleEngine.Task.Scene.ActionLoad") }),
+				("Fight", new ActionTask[0]),
+				("Result", new[] { Action("BattleEngine.Task.Result.ActionApi", ("type", "Win")) }),
+				("ResultShown", new ActionTask[0]));
+			// The fight ends in victory (SceneState.SetEvent(Victory)).
+			OnEvent(fsm, "Fight", Condition("BattleEngine.Task.Scene.ConditionEvent", ("sendKey", "Victory")));
+			// A multiplayer battle's finish ends in failure: the room's result is fetched next.
+			FSMState result = fsm.GetStateWithName("Result");
+			FSMState multi = fsm.AddState("MultiResult", Action("BattleEngine.Task.Result.ActionMultiResult", ("type", "Win")));
+			multi.AddTransition(null, fsm.GetStateWithName("ResultShown"));
+			result.outConnections.Insert(0, new FSMConnection { sourceNode = result, targetNode = multi,
+				condition = Game.When(() => result.status.ToString() != "Running" && (bool)Get(T("BattleEngine.BattleManager"), "Data.Basic.IsMulti")) });
+			Open(root);
 		}
 
 		// ---------------- Mission (hunts) ----------------

@@ -124,6 +124,88 @@ namespace Host
 			Scenes.Open(root);
 		}
 
+		// ---------------- Chat log (part of Root) ----------------
+
+		/// <summary>The chat log: init, set up the area chat (its messages), post the message typed, set it up again (reload).</summary>
+		public static void LogChat(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("LogChat");
+			Component manager = Add(root, "LogChatEngine.ChatManager");
+			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			Set(manager, "owner", owner);
+			// The area log's message prefabs (UI objects) carry their message classes.
+			foreach (var (field, type) in new[] { ("mineMessage", "ChatMessage"), ("otherMessage", "ChatMessage"), ("infoMessage", "InfoMessage") })
+			{
+				GameObject prefab = Get<GameObject>(manager, "areaCanvas." + field + ".prefab");
+				prefab.AddComponent<RectTransform>();
+				Add(prefab, "LogChatEngine.UI." + type);
+			}
+			IconAtlas();
+			var fsm = g.Flow(owner, "LogChat",
+				("Init", new[] { Action("LogChatEngine.Task.ActionInit") }),
+				("Area", new[] { Action("LogChatEngine.Task.ActionSetup", ("type", "Area")) }),
+				("PostMessage", new[] { Action("LogChatEngine.Task.ActionMessage") }),
+				("Reload", new[] { Action("LogChatEngine.Task.ActionSetup", ("type", "Area")) }));
+			On(fsm, "Area", "PostMessage", Game.When(() => Get<int>(manager, "PostMessages.Count") > 0));
+			Scenes.Open(root);
+		}
+
+		// ---------------- Story ----------------
+
+		/// <summary>A page story: stand by, load its pages, show the cover (the setup's Cover event), close once the player closes it (read).</summary>
+		public static void Story(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Story");
+			Component manager = Add(root, "Story.StoryManager");
+			var owner = (FSMOwner)Get(manager, "owner");
+			// The page layout's first item of each kind, which it clones for more.
+			Component layout = (Component)Get(manager, "storyUI.Story.Layout");
+			foreach (var (list, type) in new[] { ("images", "ItemImage"), ("spaces", "ItemSpace"), ("texts", "ItemText"), ("buttons", "ItemButton"), ("musics", "ItemSound") })
+			{
+				GameObject item = Child(layout.gameObject, type);
+				item.AddComponent<RectTransform>();
+				item.SetActive(false);
+				((System.Collections.IList)Get(layout, list)).Add(Add(item, "Story.UI." + type));
+			}
+			var fsm = g.Flow(owner, "Story",
+				("Standby", new[] { Action("Story.Task.ActionStandby") }),
+				("SetupApi", new[] { Action("Story.Task.ActionSetup", ("type", "Api")) }),
+				("SetupCover", new[] { Action("Story.Task.ActionSetup", ("type", "Cover")) }),
+				("Show", new ActionTask[0]),
+				("Close", new[] { Action("Story.Task.ActionClose") }));
+			On(fsm, "SetupApi", "SetupCover", Condition("Story.Task.ConditionEvent", ("sendKey", "Cover")));
+			On(fsm, "Show", "Close", Condition("Story.Task.ConditionActive"));
+			Scenes.Open(root);
+		}
+
+		// ---------------- Mini game (part of Downloader) ----------------
+
+		/// <summary>The mini game played while assets download: playing, then (the finish button's Finish event) the score popup.</summary>
+		public static void Mochicoptor(Game g, bool additive)
+		{
+			var root = Scenes.SceneRoot("Mochicoptor");
+			Component manager = Add(root, "Mochicoptor.MochicoptorManager");
+			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			Set(manager, "owner", owner);
+			// The player counts into the UI's own score popup.
+			Set(Get(manager, "ui.player"), "popup", Get(manager, "ui.popup"));
+			var fsm = g.Flow(owner, "Mochicoptor",
+				("Playing", new[] { Action("Mochicoptor.MochiCoptorPlayingAction") }),
+				("Finish", new[] { Action("Mochicoptor.MochiCoptorFinishAction") }));
+			On(fsm, "Playing", "Finish", Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", "Finish")));
+			Scenes.Open(root);
+		}
+
+		/// <summary>The icon atlas that the game loads from its Resources (Resources.Load("IconAtlas")): a blank one, no sprites.</summary>
+		static void IconAtlas()
+		{
+			Type atlas = T("Nordatro.UI.IconAtlas");
+			if (Get(atlas, "instance") != null) return;
+			var data = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
+			Set(data, "sprites", Array.CreateInstance(typeof(Sprite), 0));
+			Set(atlas, "instance", data);
+		}
+
 		/// <summary>The state goes on to the next one when the condition holds (instead of when its tasks end).</summary>
 		static void On(FSM fsm, string from, string to, ConditionTask condition)
 		{

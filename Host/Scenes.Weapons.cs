@@ -1,6 +1,6 @@
-// The start: the builders of the weapon screens' additive scenes (supply, repair, reinforce, items, materia,
-// formation, collection, weapon status), each the scene's real manager and its flow of the scene's real tasks,
-// and the home menu's step that loads such a scene by name.
+// The start: the builders of the weapon screens' additive scenes (supply, repair, reinforce, items, materia, decks)
+// and of the weapon status overlay, each the screen's real manager and its flow of the screen's real tasks, and the
+// home menu's step that loads such a scene by name.
 using System;
 using System.Linq;
 using NodeCanvas.Framework;
@@ -71,7 +71,7 @@ namespace Host
 			Type atlas = T("Nordatro.UI.IconAtlas");
 			if (Get(atlas, "instance") != null) return;
 			var blank = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
-			Wire(blank);
+			Set(blank, "sprites", new Sprite[0]);
 			Set(atlas, "instance", blank);
 		}
 
@@ -157,6 +157,138 @@ namespace Host
 			list.AddTransition(Game.When(() => Get<int>(state, "WeaponId") != 0), fsm.GetStateWithName("Setup"));
 			show.AddTransition(Game.When(() => Get<int>(state, "UpLevel") > 0), submit);
 			submit.AddTransition(null, show);
+			Scenes.Open(root);
+		}
+	
+		// ---------------- Item ----------------
+
+		/// <summary>
+		/// Items: stand by, load the items, the item list; an item's use button (use_item_id) loads the weapons it
+		/// fits; a weapon's tap (user_weapon_id) asks how many; the answer (use_quantity) uses them.
+		/// </summary>
+		public static void Item(Game g, bool additive)
+		{
+			IconAtlas();
+			var root = Scenes.SceneRoot("Item");
+			Component manager = Add(root, "Item.ItemManager");
+			Rows(Get(manager, "uiCanvas.itemList.listScroll"), "Item.UI.ItemListParts");
+			Rows(Get(manager, "uiCanvas.itemList.gridScroll"), "Item.UI.ItemGridParts");
+			Rows(Get(manager, "uiCanvas.weaponList.reuseScroll"), "Item.UI.WeaponItem");
+			object state = Get(manager, "fsm");
+			const string item = "Item.Task.ActionItem", weapon = "Item.Task.ActionWeapon";
+			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Item",
+				("Standby", new[] { Action("Item.Task.ActionStandby") }),
+				("Load", new[] { Action(item, ("type", "Load")) }),
+				("Items", new[] { Action(item, ("type", "List")) }),
+				("WeaponLoad", new[] { Action(weapon, ("type", "Load")) }),
+				("Weapons", new[] { Action(weapon, ("type", "List")) }),
+				("Confirm", new[] { Action(weapon, ("type", "Confirm")) }),
+				("Use", new[] { Action(weapon, ("type", "Success")) }));
+			FSMState items = fsm.GetStateWithName("Items"), weapons = fsm.GetStateWithName("Weapons"), confirm = fsm.GetStateWithName("Confirm"), use = fsm.GetStateWithName("Use");
+			foreach (var st in new[] { items, weapons, confirm, use }) st.outConnections.Clear();
+			items.AddTransition(Game.When(() => Get<int>(state, "UseItemId") != 0), fsm.GetStateWithName("WeaponLoad"));
+			weapons.AddTransition(Game.When(() => Get<int>(state, "UserWeaponId") != 0), confirm);
+			confirm.AddTransition(Game.When(() => Get<int>(state, "UseQuantity") > 0), use);
+			confirm.AddTransition(Game.When(() => Get<int>(state, "UserWeaponId") == 0), weapons);
+			use.AddTransition(Game.When(() => Get<int>(state, "UserWeaponId") == 0), weapons);
+			Scenes.Open(root);
+		}
+	
+		// ---------------- WeaponStatus ----------------
+
+		/// <summary>
+		/// The weapon status overlay that the home scene holds (no scene of its own: the weapon screens' rows open it
+		/// with StatusManager.Show): stand by until shown, set up the weapon's status, show; closed, stand by again.
+		/// </summary>
+		public static Component WeaponStatus(Game g)
+		{
+			IconAtlas();
+			var root = Scenes.SceneRoot("WeaponStatus");
+			Component manager = Add(root, "WeaponStatus.StatusManager");
+			var fsm = g.Flow((FSMOwner)Get(manager, "owner"), "WeaponStatus",
+				("Standby", new[] { Action("WeaponStatus.Task.ActionStandby") }),
+				("Setup", new[] { Action("WeaponStatus.Task.ActionSetup") }),
+				("Show", new[] { Action("WeaponStatus.Task.ActionShow") }));
+			fsm.GetStateWithName("Show").AddTransition(Condition("WeaponStatus.Task.ConditionActive"), fsm.GetStateWithName("Standby"));
+			Scenes.Open(root);
+			return manager;
+		}
+	
+		// ---------------- Formation ----------------
+
+		/// <summary>
+		/// Decks: stand by, load the decks, show them; a slot's tap (weapon_position) lists the weapons; a weapon's tap
+		/// (weapon_id) puts it in the slot and sends the decks (setup), then the decks again.
+		/// </summary>
+		public static void Formation(Game g, bool additive)
+		{
+			IconAtlas();
+			var root = Scenes.SceneRoot("Formation");
+			Component manager = Add(root, "Formation.FormationManager");
+			object party = Get(manager, "uiCanvas.uiParty");
+			Endless(Get(party, "scroll"), "Formation.UI.DeckParts", party, "OnUpdateItem");
+			// A deck row's three slots, numbered in the row prefab.
+			var deckRow = ((Component)Get(party, "scroll.itemBase")).GetComponent(T("Formation.UI.DeckParts"));
+			var slots = (Array)Get(deckRow, "partners");
+			var three = Array.CreateInstance(slots.GetType().GetElementType(), 3);
+			for (int i = 0; i < 3; i++) { three.SetValue(slots.GetValue(i), i); Set(slots.GetValue(i), "index", i + 1); }
+			Set(deckRow, "partners", three);
+			// The page dots under the decks: the scene has the first one, the others are cloned from it.
+			var point = (Component)Get(party, "point");
+			((System.Collections.IList)Get(point, "dotIcons")).Add(Add(Child(point.gameObject, "dot"), typeof(UnityEngine.UI.Image)));
+			object weapons = Get(manager, "frontCanvas.weaponList");
+			Endless(Get(weapons, "scroll"), "Formation.UI.WeaponItem", weapons, "OnUpdateItem");
+			object state = Get(manager, "fsm");
+			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Formation",
+				("Standby", new[] { Action("Formation.Task.ActionStandby") }),
+				("Load", new[] { Action("Formation.Task.ActionDeck", ("type", "Load")) }),
+				("Decks", new[] { Action("Formation.Task.ActionDeck", ("type", "Show")) }),
+				("Weapons", new[] { Action("Formation.Task.ActionWeapon") }),
+				("Setup", new[] { Action("Formation.Task.ActionSetup") }),
+				("Back", new[] { Game.Do(() => { Set(state, "WeaponPosition", 0); Set(state, "WeaponId", 0); }) }));
+			FSMState decks = fsm.GetStateWithName("Decks"), list = fsm.GetStateWithName("Weapons");
+			decks.outConnections.Clear();
+			list.outConnections.Clear();
+			decks.AddTransition(Game.When(() => Get<int>(state, "WeaponPosition") > 0), list);
+			list.AddTransition(Game.When(() => Get<int>(state, "WeaponId") != 0), fsm.GetStateWithName("Setup"));
+			fsm.GetStateWithName("Back").AddTransition(null, decks);
+			Scenes.Open(root);
+		}
+	
+		// ---------------- Materia ----------------
+
+		/// <summary>
+		/// Materia: stand by, load, the top; its materia button (MateriaList) shows the player's materia, back
+		/// (MateriaTop) returns to the top; its grind button (GrindList) loads the materia list; the list's grind
+		/// button (GrindConfirm) asks the server what crushing gives; yes (GrindExecute) crushes, the result's close
+		/// (GrindClose) goes back to the list.
+		/// </summary>
+		public static void Materia(Game g, bool additive)
+		{
+			IconAtlas();
+			var root = Scenes.SceneRoot("Materia");
+			Component manager = Add(root, "Materia.MateriaManager");
+			Rows(Get(manager, "uiCanvas.materiaList.listScroll"), "Materia.UI.MateriaListItem");
+			Rows(Get(manager, "uiCanvas.materiaList.gridScroll"), "Materia.UI.MateriaGridItem");
+			const string top = "Materia.Task.ActionTop", grind = "Materia.Task.ActionGrind", ev = "Materia.Task.ConditionEvent";
+			var fsm = g.Flow((FSMOwner)Get(manager, "fsm.owner"), "Materia",
+				("Standby", new[] { Action("Materia.Task.ActionStandby") }),
+				("TopLoad", new[] { Action(top, ("type", "Load")) }),
+				("Top", new[] { Action(top, ("type", "Show")) }),
+				("MateriaLoad", new[] { Action("Materia.Task.ActionMateria", ("type", "Load")) }),
+				("Materias", new[] { Action("Materia.Task.ActionMateria", ("type", "Show")) }),
+				("GrindLoad", new[] { Action(grind, ("type", "Load")) }),
+				("Grind", new[] { Action(grind, ("type", "Select")) }),
+				("GrindConfirm", new[] { Action(grind, ("type", "Confirm")) }),
+				("GrindExecute", new[] { Action(grind, ("type", "Execute")) }));
+			foreach (string s in new[] { "Top", "Materias", "Grind", "GrindConfirm", "GrindExecute" }) fsm.GetStateWithName(s).outConnections.Clear();
+			OnEvent(fsm, "Top", "MateriaLoad", ev, "MateriaList");
+			OnEvent(fsm, "Materias", "Top", ev, "MateriaTop");
+			OnEvent(fsm, "Top", "GrindLoad", ev, "GrindList");
+			OnEvent(fsm, "Grind", "GrindConfirm", ev, "GrindConfirm");
+			OnEvent(fsm, "GrindConfirm", "GrindExecute", ev, "GrindExecute");
+			OnEvent(fsm, "GrindConfirm", "Grind", ev, "GrindClose");
+			OnEvent(fsm, "GrindExecute", "Grind", ev, "GrindClose");
 			Scenes.Open(root);
 		}
 	}

@@ -173,6 +173,8 @@ namespace Host
 			}, () => Call(Get(titleType, "Front.Splash"), "OnClick"), every: 10);
 			g.AddTap("\"agree\" on the terms of use", () => owner.currentStateName == "UserPolicy" && Shown(Get(titleType, "Front.UserPolicy")) && !Get<Animator>(titleType, "Front.UserPolicy.confirmAnim").GetBool("IsClose"),
 				() => Call(Get(titleType, "Front.UserPolicy"), "ConfirmOkButton"));
+			g.AddTap("(login failed)", () => owner.currentStateName == "Error",
+				() => g.Stopped = "login failed: " + Get<string>(login, "loginError.value"));
 			g.AddTap("the start button", () => Shown(Get(titleType, "Title.GameStart")) && owner.currentStateName == "GameStart",
 				() => Call(Get(titleType, "Title.GameStart"), "OnClick"), every: 100000);
 		}
@@ -184,8 +186,9 @@ namespace Host
 		{
 			Lasting(g);
 			var root = SceneRoot("Downloader");
-			Add(root, "DownloaderEngine.DownloaderScene");
+			Component scene = Add(root, "DownloaderEngine.DownloaderScene");
 			var owner = (FSMOwner)Child(root, "FSM").AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
+			MiniGame(g, Get(scene, "mochiCoptor") as Component);
 			g.Flow(owner, "Downloader",
 				("Setup", new[] { Action("DownloaderEngine.DownloaderSetupAction") }),
 				("Download", new[] { Action("DownloaderEngine.DownloaderDownloadAction") }),
@@ -193,10 +196,33 @@ namespace Host
 			Open(root);
 			Type files = Find("DownloaderEngine.FileManager");
 			if (files != null) g.Print("files to download: " + string.Join(", ", (IEnumerable<string>)Get(files, "Files") ?? new string[0]));
-			Type mochi = Find("Mochicoptor.MochicoptorManager");
-			if (mochi != null)
-				g.AddTap("finish on the mini game", () => Shown(Get(mochi, "Instance.UI.downloadFinishButton")),
-					() => Call(Get(mochi, "Instance.UI"), "OnDownloadFinishButton"));
+		}
+
+		/// <summary>
+		/// The mini game played during the tutorial's last download: stand by until the download starts it, load its
+		/// parts, play; the finish button (shown once the download is done) ends the play, and the result popup's OK
+		/// sends the score and goes on.
+		/// </summary>
+		public static void MiniGame(Game g, Component manager)
+		{
+			if (manager == null) return;
+			var owner = (FSMOwner)Get(manager, "owner");
+			var fsm = g.Flow(owner, "MiniGame",
+				("Standby", new[] { Action("Mochicoptor.MochiCoptorStandbyAction") }),
+				("Load", new[] { Action("Mochicoptor.MochiCoptorLoadAction") }),
+				("Playing", new[] { Action("Mochicoptor.MochiCoptorPlayingAction") }),
+				("Finish", new[] { Action("Mochicoptor.MochiCoptorFinishAction") }));
+			List<FSMState> states = fsm.states;
+			states[2].outConnections.Clear();
+			states[2].AddTransition(Condition("Mochicoptor.MochiCoptorCondition", ("sendKey", "Finish")), states[3]);
+			states[3].AddTransition(Condition("Mochicoptor.MochiCoptorCondition", ("sendKey", "Playing")), states[2]);
+			// The result popup's heart count starts at 0, as its label has it in the scene.
+			var count = Get(manager, "ui.popup.heartCount") as UnityEngine.UI.Text;
+			if (count != null && string.IsNullOrEmpty(count.text)) count.text = "0";
+			g.AddTap("finish on the mini game", () => owner.currentStateName == "Playing" && Shown(Get(manager, "ui.downloadFinishButton")),
+				() => Call(Get(manager, "ui"), "OnDownloadFinishButton"));
+			g.AddTap("OK on the mini game's result", () => owner.currentStateName == "Finish" && Shown(Get(manager, "ui.popup")),
+				() => Call(Get(manager, "ui.popup"), "OnEnter"), every: 60);
 		}
 
 		// ---------------- Tutorial ----------------
@@ -289,6 +315,14 @@ namespace Host
 		{
 			return new Dictionary<string, Action<Game, string>>
 			{
+				{ "Title.Startup", (g, s) => g.Print("app version " + Get(T("AppVersion"), "VersionName") + " accepted by the server (api " + MakenConfig.Api.URL + ")") },
+				{ "Downloader.Download", (g, s) =>
+				{
+					var files = ((IEnumerable<string>)Get(T("DownloaderEngine.FileManager"), "Files") ?? new string[0]).ToList();
+					var known = Get(T("Nordatro.AssetManager"), "Instance.Versions") as IDictionary;
+					g.Print("downloaded " + string.Join(", ", files.Where(f => known != null && known.Contains(f)))
+						+ (files.Any(f => known == null || !known.Contains(f)) ? "; not on the asset server's list: " + string.Join(", ", files.Where(f => known == null || !known.Contains(f))) : ""));
+				} },
 				{ "Register", (g, s) => g.Print("unique key " + Get(T("Nordatro.PersonalData"), "UUID") + ", tutorial " + (Get<bool>(T("Nordatro.GameData"), "IsTutee") ? "to do" : "done")) },
 				{ "Login", (g, s) => g.Print("user id " + Get(T("TitleEngine.TitleScene"), "Data.Login.user_id") + ", user code " + Get(T("Nordatro.PersonalData"), "UserCode")) },
 				{ "DataLoad", (g, s) => { MasterCounts(g); PlayerData(g); } },

@@ -34,6 +34,8 @@ namespace Blacksmith
 				finished = false;
 				locked = uWeapon.IsLocked(type);
 				weaponId = uWeapon.weapon_id;
+				// 武器に合わせた画像をロードする.
+				BlacksmithManager.Asset.LoadGirlsFace(uWeapon);
 			}
 			else {
 				locked = false;
@@ -41,8 +43,6 @@ namespace Blacksmith
 				weaponId = -1;
 			}
 
-			// 武器に合わせた画像をロードする.
-			BlacksmithManager.Asset.LoadGirlsFace(uWeapon);
 			parts.Setup(uWeapon);
 			parts.SetScrollRect(scroll);
 			parts.EnableClick(true);

@@ -1,5 +1,6 @@
-// Part of the game server's stand-in: writes a one-file 7z archive (Copy method), the form in
-// which the asset server hands out its packages (NAME.vN.cmp holding NAME.dat).
+// Part of the game server's stand-in: writes a 7z archive (Copy method, one folder a file), the form
+// in which the asset server hands out its packages (NAME.vN.cmp holding NAME.dat) and scenarios.
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -9,24 +10,38 @@ namespace GameServer
 	{
 		public static byte[] Store(string name, byte[] data)
 		{
+			return Store(new List<KeyValuePair<string, byte[]>> { new KeyValuePair<string, byte[]>(name, data) });
+		}
+
+		public static byte[] Store(IList<KeyValuePair<string, byte[]>> files)
+		{
+			ulong n = (ulong)files.Count;
+			var packed = new MemoryStream();
 			var header = new MemoryStream();
 			header.WriteByte(0x01);                       // Header
 			header.WriteByte(0x04);                       // MainStreamsInfo
-			header.WriteByte(0x06); Number(header, 0); Number(header, 1);      // PackInfo: pos 0, 1 stream
-			header.WriteByte(0x09); Number(header, (ulong)data.Length); header.WriteByte(0x00);
-			header.WriteByte(0x07); header.WriteByte(0x0B); Number(header, 1); header.WriteByte(0x00); // 1 folder
-			Number(header, 1); header.WriteByte(0x01); header.WriteByte(0x00);  // 1 coder: Copy
-			header.WriteByte(0x0C); Number(header, (ulong)data.Length); header.WriteByte(0x00);
-			header.WriteByte(0x08); header.WriteByte(0x0A); header.WriteByte(0x01);   // SubStreamsInfo: the file's CRC
-			header.Write(System.BitConverter.GetBytes(Crc(data)), 0, 4); header.WriteByte(0x00);
+			header.WriteByte(0x06); Number(header, 0); Number(header, n);      // PackInfo: pos 0, a stream a file
+			header.WriteByte(0x09);
+			foreach (var f in files) { Number(header, (ulong)f.Value.Length); packed.Write(f.Value, 0, f.Value.Length); }
+			header.WriteByte(0x00);
+			header.WriteByte(0x07); header.WriteByte(0x0B); Number(header, n); header.WriteByte(0x00); // a folder a file
+			foreach (var f in files) { Number(header, 1); header.WriteByte(0x01); header.WriteByte(0x00); }  // 1 coder: Copy
+			header.WriteByte(0x0C);
+			foreach (var f in files) Number(header, (ulong)f.Value.Length);
+			header.WriteByte(0x00);
+			header.WriteByte(0x08); header.WriteByte(0x0A); header.WriteByte(0x01);   // SubStreamsInfo: the files' CRCs
+			foreach (var f in files) header.Write(System.BitConverter.GetBytes(Crc(f.Value)), 0, 4);
+			header.WriteByte(0x00);
 			header.WriteByte(0x00);                       // end of MainStreamsInfo
-			header.WriteByte(0x05); Number(header, 1);    // FilesInfo: 1 file
-			byte[] utf16 = Encoding.Unicode.GetBytes(name + "\0");
-			header.WriteByte(0x11); Number(header, (ulong)utf16.Length + 1); header.WriteByte(0x00);
-			header.Write(utf16, 0, utf16.Length);
+			header.WriteByte(0x05); Number(header, n);    // FilesInfo
+			var names = new MemoryStream();
+			foreach (var f in files) { byte[] u = Encoding.Unicode.GetBytes(f.Key + "\0"); names.Write(u, 0, u.Length); }
+			header.WriteByte(0x11); Number(header, (ulong)names.Length + 1); header.WriteByte(0x00);
+			names.WriteTo(header);
 			header.WriteByte(0x00);                       // end of FilesInfo
 			header.WriteByte(0x00);                       // end of Header
 			byte[] next = header.ToArray();
+			byte[] data = packed.ToArray();
 
 			var start = new MemoryStream();
 			var w = new BinaryWriter(start);
