@@ -47,9 +47,7 @@ namespace Host
 				("Select", new ActionTask[0]),
 				("Confirm", new[] { Action("GachaEngine.Task.ActionConfirm", ("type", "Free")) }),
 				("Draw", new[] { Action("GachaEngine.Task.ActionDraw", ("type", "Free")) }));
-			FSMState select = fsm.GetStateWithName("Select");
-			select.outConnections.Clear();
-			select.AddTransition(Game.When(() => Get(draw, "Instance.PlanType").ToString() != "None"), fsm.GetStateWithName("Confirm"));
+			On(fsm, "Select", "Confirm", Game.When(() => Get(draw, "Instance.PlanType").ToString() != "None"));
 			Scenes.Open(root);
 		}
 
@@ -234,9 +232,7 @@ namespace Host
 				("Load", new[] { Action("Poll.Task.ActionLoad") }),
 				("Ballot", new[] { Action("Poll.Task.ActionBallot") }),
 				("Vote", new[] { Action("Poll.Task.ActionVote") }));
-			FSMState ballot = fsm.GetStateWithName("Ballot");
-			ballot.outConnections.Clear();
-			ballot.AddTransition(Game.When(() => Get<int>(state, "Ticket1") + Get<int>(state, "Ticket2") > 0), fsm.GetStateWithName("Vote"));
+			On(fsm, "Ballot", "Vote", Game.When(() => Get<int>(state, "Ticket1") + Get<int>(state, "Ticket2") > 0));
 			Scenes.Open(root);
 		}
 	}

@@ -47,6 +47,7 @@ namespace Maken.Tests
 			// Downloads that the scene started (icons) finish before the server goes: the asset loaders outlive a test.
 			game.RunUntil(() => false, 100);
 			server.Stop();
+			ApiCall.Logout();
 		}
 
 		/// <summary>Runs the home's scene task that loads the named scene additively and switches to it.</summary>
@@ -63,10 +64,13 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => Poll.PollManager.HasInstance && Poll.PollManager.Data.Voting != null && Poll.PollManager.Scene.IsEnable, 600));
 			Assert.Equal(0, Poll.PollManager.Data.GetVoteCount(102));
 
-			// The candidate's vote button opens the confirm dialog; two tickets, submit.
-			Poll.PollManager.State.WeaponId = 102;
+			// A girl's icon in the list, the candidate's vote button, then two tickets and submit on the confirm dialog.
+			var icon = (Poll.UI.GirlIcon)Add(new GameObject("Girl"), typeof(Poll.UI.GirlIcon));
+			Set(icon, "weaponId", 102);
+			icon.OpenGirl();
+			Poll.PollManager.UI.Candidate.OpenVote();
 			var confirm = Poll.PollManager.Front.VoteConfirm;
-			confirm.Show(102);
+			Assert.True(Shown(confirm));
 			confirm.IncrementTicket1();
 			confirm.IncrementTicket1();
 			confirm.OnSubmit();

@@ -21,6 +21,7 @@ namespace GameServer
 			["decks_update"] = DecksUpdate,
 			["gifts_receive"] = GiftsReceive,
 			["use_item"] = UseItem,
+			["depot"] = Depot,
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)
@@ -222,6 +223,19 @@ namespace GameServer
 			{
 				var entry = items.FirstOrDefault(i => Plain.AsString(Plain.Get(i, "item_id")) == itemId) as Dictionary<string, object>;
 				if (entry != null) entry["quantity"] = Math.Max(0, Plain.AsLong(entry["quantity"]) - Math.Max(1, quantity));
+			}
+			return null;
+		}
+
+		/// <summary>TakeInAndOutFromDepot: the listed user weapons' in_depot, true for take_in, false for take_out.</summary>
+		static Dictionary<string, object> Depot(World world, Ctx ctx, Session session)
+		{
+			if (!(ctx.Player.State.TryGetValue("user_weapons", out var v) && v is List<object> weapons)) return null;
+			foreach (var (key, inDepot) in new[] { ("take_in_user_weapon_ids", true), ("take_out_user_weapon_ids", false) })
+			{
+				if (!(Plain.Get(ctx.Req, key) is List<object> ids)) continue;
+				var set = new HashSet<string>(ids.Select(Plain.AsString));
+				foreach (var w in weapons.OfType<Dictionary<string, object>>().Where(w => set.Contains(Plain.AsString(Plain.Get(w, "id"))))) w["in_depot"] = inDepot;
 			}
 			return null;
 		}

@@ -19,7 +19,7 @@ namespace Materia.UI
 
         private bool finished;
 
-        private MateriaListType listType;
+        [SerializeField] private MateriaListType listType;
         #endregion
 
         #region Property

@@ -1,6 +1,7 @@
 namespace Materia.UI
 {
     using System.Collections.Generic;
+    using System.Linq;
     using UnityEngine;
     using UnityEngine.UI;
     using Global.UI;
@@ -110,6 +111,8 @@ namespace Materia.UI
                 var mgi = gridScroll.ItemBase.GetComponent<MateriaGridItem>();
 
                 gridScroll.InitPanel();
+                // The rows take their list type before Setup fills them (new rows are cloned from the item base).
+                foreach (var row in gridScroll.ListItems.Select(r => r.gameObject).Concat(new[] { gridScroll.ItemBase })) row.GetComponent<MateriaGridItem>().SetListType(listType);
                 // Rows = gems divided by icons per row, rounded up: 10 gems at 4 per row gives 3
                 // rows.
                 gridScroll.Setup(Mathf.CeilToInt((float)uIds.Length / (float)mgi.IconCount), 0);
@@ -136,6 +139,7 @@ namespace Materia.UI
                 gridView.SetActive(false);
 
                 listScroll.InitPanel();
+                foreach (var row in listScroll.ListItems.Select(r => r.gameObject).Concat(new[] { listScroll.ItemBase })) row.GetComponent<MateriaListItem>().SetListType(listType);
                 listScroll.Setup(uIds.Length, 0);
 
                 listItems.Clear();

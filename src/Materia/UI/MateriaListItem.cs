@@ -22,7 +22,7 @@ namespace Materia.UI
 
         private int weaponId;
 
-        private MateriaListType listType;
+        [SerializeField] private MateriaListType listType;
         #endregion
 
         /// <summary>
