@@ -312,5 +312,15 @@ namespace Host
 			if (t == null) return Enumerable.Empty<Component>();
 			return UnityEngine.Object.FindObjectsOfTypeAll(t).OfType<Component>().Where(c => c != null && c.gameObject != null);
 		}
+
+		/// <summary>The project's icon atlas (a Resources asset that the engine's stand-in does not load): a blank one, no sprites.</summary>
+		public static void IconAtlas()
+		{
+			Type atlas = T("Nordatro.UI.IconAtlas");
+			if (Get(atlas, "instance") != null) return;
+			var blank = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
+			Set(blank, "sprites", new Sprite[0]);
+			Set(atlas, "instance", blank);
+		}
 	}
 }

@@ -57,19 +57,6 @@ namespace Host
 			Set(holder, field, null);
 		}
 
-		/// <summary>
-		/// The project's Resources assets that the screens read (the engine stand-in loads none): the icon
-		/// atlas, blank (its sprites are art).
-		/// </summary>
-		static void Resources()
-		{
-			Type icons = Find("Nordatro.UI.IconAtlas");
-			if (icons == null || Get(icons, "instance") != null) return;
-			var atlas = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
-			Set(atlas, "sprites", Array.CreateInstance(typeof(Sprite), 0));
-			Set(icons, "instance", atlas);
-		}
-
 		/// <summary>Makes the state wait for the named event (sent by the UI) instead of going on at once.</summary>
 		static void OnEvent(FSM fsm, string state, ConditionTask condition)
 		{
@@ -97,7 +84,7 @@ namespace Host
 		public static void Quest(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
-			Resources();
+			IconAtlas();
 			var root = Scenes.SceneRoot("Quest");
 			Component scene = Add(root, "QuestEngine.QuestScene");
 			var owner = OwnerOf((Component)Get(scene, "questState"));
@@ -170,7 +157,7 @@ namespace Host
 		public static void EventQuest(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
-			Resources();
+			IconAtlas();
 			var root = Scenes.SceneRoot("EventQuest");
 			Component scene = Add(root, "EventQuestEngine.EventQuestScene");
 			var owner = OwnerOf((Component)Get(scene, "state"));
@@ -199,7 +186,7 @@ namespace Host
 		public static void EventVenue(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
-			Resources();
+			IconAtlas();
 			var root = Scenes.SceneRoot("EventVenue");
 			Component manager = Add(root, "EventVenue.EventVenueManager");
 			var owner = (FSMOwner)Get(manager, "fsm.owner");
@@ -223,7 +210,7 @@ namespace Host
 		public static void WarRoom(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
-			Resources();
+			IconAtlas();
 			var root = Scenes.SceneRoot("WarRoom");
 			Component manager = Add(root, "WarRoom.WarRoomManager");
 			var owner = (FSMOwner)Get(manager, "state.owner");
@@ -251,7 +238,7 @@ namespace Host
 		public static void AreaBattle(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
-			Resources();
+			IconAtlas();
 			var root = Scenes.SceneRoot("AreaBattle");
 			Component manager = Add(root, "AreaBattle.AreaBattleManager");
 			var owner = (FSMOwner)Get(manager, "fsm.owner");
@@ -278,7 +265,7 @@ namespace Host
 		public static void Battle(Game g, bool additive)
 		{
 			Scenes.Lasting(g);
-			Resources();
+			IconAtlas();
 			var root = Scenes.SceneRoot("Battle");
 			Component manager = Add(root, "BattleEngine.BattleManager");
 			var owner = OwnerOf((Component)Get(manager, "sceneState"));

@@ -22,7 +22,7 @@ namespace Host
 		/// </summary>
 		public static Component Collection(Game g)
 		{
-			ScenesWeapons.IconAtlas();
+			IconAtlas();
 			var root = Scenes.SceneRoot("Collection");
 			// The state and the flow's owner on one object: the tasks take the state from their agent.
 			var stateObject = Child(root, "state");

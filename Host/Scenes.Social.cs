@@ -194,16 +194,6 @@ namespace Host
 			Scenes.Open(root);
 		}
 
-		/// <summary>The icon atlas that the game loads from its Resources (Resources.Load("IconAtlas")): a blank one, no sprites.</summary>
-		static void IconAtlas()
-		{
-			Type atlas = T("Nordatro.UI.IconAtlas");
-			if (Get(atlas, "instance") != null) return;
-			var data = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
-			Set(data, "sprites", Array.CreateInstance(typeof(Sprite), 0));
-			Set(atlas, "instance", data);
-		}
-
 		/// <summary>The state goes on to the next one when the condition holds (instead of when its tasks end).</summary>
 		static void On(FSM fsm, string from, string to, ConditionTask condition)
 		{

@@ -65,16 +65,6 @@ namespace Host
 			onUpdate.AddListener((UnityEngine.Events.UnityAction<int, GameObject>)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<int, GameObject>), screen, m));
 		}
 
-		/// <summary>The project's icon atlas (a Resources asset that the engine's stand-in does not load): a blank one, no sprites.</summary>
-		public static void IconAtlas()
-		{
-			Type atlas = T("Nordatro.UI.IconAtlas");
-			if (Get(atlas, "instance") != null) return;
-			var blank = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
-			Set(blank, "sprites", new Sprite[0]);
-			Set(atlas, "instance", blank);
-		}
-
 		// ---------------- Supply ----------------
 
 		/// <summary>Supply: stand by, load the decks, show; the menu's supply button (blackboard supply_execute) runs the supply.</summary>
