@@ -2,19 +2,17 @@ using System;
 
 public static class DateTimeExtensions
 {
-	static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
 	/// <summary>
 	/// 1970-01-01 00:00 UTC; a server *_time added as seconds gives the UTC time.
 	/// </summary>
-	public static readonly DateTime unixEpoch = Epoch;
+	public static readonly DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 	/// <summary>
 	/// Unix time in seconds, the unit of the server's *_time fields.
 	/// </summary>
 	public static int UnixTime(this DateTime time)
 	{
-		return (int)(time.ToUniversalTime() - Epoch).TotalSeconds;
+		return (int)(time.ToUniversalTime() - unixEpoch).TotalSeconds;
 	}
 
 	/// <summary>
@@ -22,7 +20,7 @@ public static class DateTimeExtensions
 	/// </summary>
 	public static DateTime EpochAddSeconds(this int seconds)
 	{
-		return Epoch.AddSeconds(seconds);
+		return unixEpoch.AddSeconds(seconds);
 	}
 
 	/// <summary>

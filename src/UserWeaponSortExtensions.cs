@@ -95,7 +95,7 @@ public static class UserWeaponSortExtensions
 
 	static int Hits(Weapon weapon)
 	{
-		return string.IsNullOrEmpty(weapon.attack_hits) ? 0 : weapon.attack_hits.ToIntArray().Sum();
+		return weapon.attack_hits.ToIntArray().Sum();
 	}
 
 	/// <summary>
@@ -104,35 +104,35 @@ public static class UserWeaponSortExtensions
 	/// </summary>
 	public static T[] SortIds<T>(this IEnumerable<UserJob> list, JobSort sort, Func<UserJob, T> onSelect)
 	{
-		IEnumerable<UserJob> result = list.Where(uj => uj != null && JobOf(uj) != null);
+		IEnumerable<UserJob> result = list.Where(uj => uj != null && uj.TryGetJob() != null);
 
 		if (sort.element != Nordatro.ElementType.None)
-			result = result.Where(uj => 0 < JobOf(uj).GoodElementAbilityCount((int)sort.element));
+			result = result.Where(uj => 0 < uj.TryGetJob().GoodElementAbilityCount((int)sort.element));
 		if (sort.type != WeaponType.None)
-			result = result.Where(uj => 0 < JobOf(uj).GoodWeaponTypeAbilityCount((int)sort.type));
+			result = result.Where(uj => 0 < uj.TryGetJob().GoodWeaponTypeAbilityCount((int)sort.type));
 
 		switch (sort.order)
 		{
 			case JobSort.Order.Level:
-				result = result.OrderBy(uj => uj.level).ThenBy(uj => JobOf(uj).sort_order);
+				result = result.OrderBy(uj => uj.level).ThenBy(uj => uj.TryGetJob().sort_order);
 				break;
 			case JobSort.Order.Class:
-				result = result.OrderBy(uj => JobOf(uj).rarity).ThenBy(uj => JobOf(uj).sort_order);
+				result = result.OrderBy(uj => uj.TryGetJob().rarity).ThenBy(uj => uj.TryGetJob().sort_order);
 				break;
 			case JobSort.Order.Skill:
-				result = result.OrderBy(uj => JobOf(uj).job_skills != null ? JobOf(uj).job_skills.Length : 0).ThenBy(uj => JobOf(uj).sort_order);
+				result = result.OrderBy(uj => uj.TryGetJob().job_skills != null ? uj.TryGetJob().job_skills.Length : 0).ThenBy(uj => uj.TryGetJob().sort_order);
 				break;
 			case JobSort.Order.Kana:
-				result = result.OrderBy(uj => JobOf(uj).kana, StringComparer.Ordinal).ThenBy(uj => JobOf(uj).sort_order);
+				result = result.OrderBy(uj => uj.TryGetJob().kana, StringComparer.Ordinal).ThenBy(uj => uj.TryGetJob().sort_order);
 				break;
 			case JobSort.Order.Get:
 				result = result.OrderBy(uj => uj.id);
 				break;
 			case JobSort.Order.Good:
-				result = result.OrderBy(uj => JobOf(uj).GoodValue(sort.weaponElementId, sort.weaponTypeId)).ThenBy(uj => JobOf(uj).sort_order);
+				result = result.OrderBy(uj => uj.TryGetJob().GoodValue(sort.weaponElementId, sort.weaponTypeId)).ThenBy(uj => uj.TryGetJob().sort_order);
 				break;
 			default:
-				result = result.OrderBy(uj => JobOf(uj).sort_order);
+				result = result.OrderBy(uj => uj.TryGetJob().sort_order);
 				break;
 		}
 
@@ -142,10 +142,5 @@ public static class UserWeaponSortExtensions
 		}
 
 		return result.Select(onSelect).ToArray();
-	}
-
-	static Job JobOf(UserJob userJob)
-	{
-		return userJob.job ?? Nordatro.MasterData.GetJob(userJob.job_id);
 	}
 }

@@ -80,32 +80,32 @@ namespace Nordatro
 		// The Get methods return null for an id the master does not hold.
 		public static Weapon GetWeapon( int id )
 		{
-			return Find( Weapons, id );
+			return Weapons.TryGetValue( id );
 		}
 
 		public static Job GetJob( int id )
 		{
-			return Find( Jobs, id );
+			return Jobs.TryGetValue( id );
 		}
 
 		public static Model.Item GetItem( int id )
 		{
-			return Find( items, id );
+			return items.TryGetValue( id );
 		}
 
 		public static Material GetMaterial( int id )
 		{
-			return Find( materials, id );
+			return materials.TryGetValue( id );
 		}
 
 		public static AttackMotion GetAttackMotion( int id )
 		{
-			return Find( attackMotions, id );
+			return attackMotions.TryGetValue( id );
 		}
 
 		public static Model.WeaponVoice GetWeaponVoice( int id )
 		{
-			return Find( weaponVoices, id );
+			return weaponVoices.TryGetValue( id );
 		}
 
 		/// <summary>
@@ -113,18 +113,12 @@ namespace Nordatro
 		/// </summary>
 		public static EvolutionRecipe GetEvolutionRecipe( int weaponId )
 		{
-			return Find( evolutionRecipes, weaponId );
+			return evolutionRecipes.TryGetValue( weaponId );
 		}
 
 		public static EmblemLevel GetEmblemLevel( int emblemId, int level )
 		{
 			return EmblemLevels.FirstOrDefault( el => el.emblem_id == emblemId && el.level == level );
-		}
-
-		private static V Find<V>( Dictionary<int, V> table, int id ) where V : class
-		{
-			V value;
-			return table.TryGetValue( id, out value ) ? value : null;
 		}
 	}
 }

@@ -71,6 +71,8 @@ namespace TitleEngine
             }
             else
             {
+                // The list is cleared before being rebuilt so files from an earlier check are not
+                // counted again.
                 DownloaderEngine.FileManager.ClearFiles();
                 DownloaderEngine.FileManager.SetUpdateFile();
                 if (0 < DownloaderEngine.FileManager.Files.Count)

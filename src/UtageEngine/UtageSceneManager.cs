@@ -38,15 +38,10 @@ namespace UtageEngine
 			}
 		}
 
-		// The sheet to play: the prologue or the epilogue that the menu set up.
+		// The sheet to play: the prologue or the epilogue that the menu set up (each id reads null unless its type is set).
 		public string CurrentSheetName
 		{
-			get
-			{
-				if (Menu.MenuManager.scenarioType == Menu.ScenarioType.Prologue) return Menu.MenuManager.prologueId;
-				if (Menu.MenuManager.scenarioType == Menu.ScenarioType.Epilogue) return Menu.MenuManager.epilogueId;
-				return null;
-			}
+			get { return Menu.MenuManager.prologueId ?? Menu.MenuManager.epilogueId; }
 		}
 
 		public void Setup()

@@ -13,26 +13,7 @@ namespace TitleEngine.UI
         /// </summary>
         private void OnClick()
         {
-            Nordatro.SceneFront.TryShowLoading(true);
-
-            var nextScene = "Root";
-            if (Nordatro.GameData.IsTutee)
-            {
-                nextScene = "Tutorial";
-            }
-            else
-            {
-                // The list is cleared before being rebuilt so files from an earlier check are not
-                // counted again.
-                DownloaderEngine.FileManager.ClearFiles();
-                DownloaderEngine.FileManager.SetUpdateFile();
-                if (0 < DownloaderEngine.FileManager.Files.Count)
-                {
-                    nextScene = "Downloader";
-                }
-            }
-
-            UnityEngine.Application.LoadLevel(nextScene);
+            TitleScene.GameStart();
         }
     }
 }
