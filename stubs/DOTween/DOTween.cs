@@ -47,7 +47,7 @@ namespace DG.Tweening
 
 		public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			return Make<float, FloatOptions>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
+			return Make<float, FloatOptions>(getter, setter, endValue, duration, Mathf.LerpUnclamped);
 		}
 		public static TweenerCore<double, double, NoOptions> To(DOGetter<double> getter, DOSetter<double> setter, double endValue, float duration)
 		{
@@ -63,20 +63,16 @@ namespace DG.Tweening
 		}
 		public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
 		{
-			return Make<Vector2, VectorOptions>(getter, setter, endValue, duration, Lerp);
+			return Make<Vector2, VectorOptions>(getter, setter, endValue, duration, Vector2.LerpUnclamped);
 		}
 		public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
 		{
-			return Make<Vector3, VectorOptions>(getter, setter, endValue, duration, Lerp);
+			return Make<Vector3, VectorOptions>(getter, setter, endValue, duration, Vector3.LerpUnclamped);
 		}
 		public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
 		{
-			return Make<Color, ColorOptions>(getter, setter, endValue, duration, Lerp);
+			return Make<Color, ColorOptions>(getter, setter, endValue, duration, Color.LerpUnclamped);
 		}
-
-		internal static Vector2 Lerp(Vector2 a, Vector2 b, float t) { return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-		internal static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
-		internal static Color Lerp(Color a, Color b, float t) { return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
 	}
 
 	// The hidden component whose Update drives every tween.

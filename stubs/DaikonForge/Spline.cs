@@ -24,12 +24,17 @@ namespace DaikonForge.Tween
 			if (n == 1) return ControlPoints[0].Position;
 			float f = Mathf.Clamp01(time) * (n - 1);
 			int i = Math.Min(n - 2, (int)f);
-			float u = f - i, u2 = u * u, u3 = u2 * u;
-			Vector3 a = P(i - 1), b = P(i), c = P(i + 1), d = P(i + 2);
-			return new Vector3(CR(a.x, b.x, c.x, d.x, u, u2, u3), CR(a.y, b.y, c.y, d.y, u, u2, u3), CR(a.z, b.z, c.z, d.z, u, u2, u3));
+			return CatmullRom(P(i - 1), P(i), P(i + 1), P(i + 2), f - i);
 		}
 
 		Vector3 P(int i) { return ControlPoints[Math.Max(0, Math.Min(ControlPoints.Count - 1, i))].Position; }
+
+		// The segment from b to c at u (0..1), a and d shaping its ends; LeanTween's splines use it too.
+		internal static Vector3 CatmullRom(Vector3 a, Vector3 b, Vector3 c, Vector3 d, float u)
+		{
+			float u2 = u * u, u3 = u2 * u;
+			return new Vector3(CR(a.x, b.x, c.x, d.x, u, u2, u3), CR(a.y, b.y, c.y, d.y, u, u2, u3), CR(a.z, b.z, c.z, d.z, u, u2, u3));
+		}
 
 		static float CR(float a, float b, float c, float d, float u, float u2, float u3)
 		{

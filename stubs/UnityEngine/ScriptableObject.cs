@@ -35,14 +35,8 @@ namespace UnityEngine
 
         internal void CallMessage(string message)
         {
-            for (Type t = GetType(); t != null && t != typeof(ScriptableObject); t = t.BaseType)
-            {
-                System.Reflection.MethodInfo m = t.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m == null) continue;
-                try { m.Invoke(this, null); }
-                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, this); }
-                return;
-            }
+            System.Reflection.MethodInfo m = Engine.FindMessage(GetType(), message);
+            if (m != null) Engine.Call(this, m, null);
         }
 
         internal static IEnumerable<ScriptableObject> Live()
