@@ -80,7 +80,7 @@ namespace Host
 		/// <summary>Set when the host gave up (retries used up); RunUntil then returns false.</summary>
 		public string Stopped;
 
-		/// <summary>Set by the Root builder's flow once the home data is loaded.</summary>
+		/// <summary>Set by the home's flow once Root shows the home's top.</summary>
 		public bool HomeLoaded;
 
 		/// <summary>Chosen at the tutorial's skip question (false: play it).</summary>
@@ -104,6 +104,9 @@ namespace Host
 		public void Boot()
 		{
 			EngineHost.Reset();
+			// A new launch: the game's download queue starts empty (a run before may have left requests to a server
+			// that is gone, which retry for ever and hold the queue's slots).
+			Kit.Set(Kit.T("WWWQueue"), "queue", new Queue<IEnumerator>());
 			Directory.CreateDirectory(DataFolder);
 			EngineHost.DataFolder = DataFolder;
 			MakenConfig.Api.URL = Api;
@@ -188,12 +191,18 @@ namespace Host
 			return RunUntil(() => SceneLoads.Skip(seen).Contains(sceneName), maxFrames);
 		}
 
-		/// <summary>The whole start: boot, then frames until Root is reached and its home data loaded.</summary>
+		/// <summary>The state of Root's scene switcher (null before Root).</summary>
+		public string RootState
+		{
+			get { Type t = Kit.Find("Nordatro.SceneManager"); return t != null && Kit.Get(t, "HasInstance") is true ? Kit.Get<string>(t, "Instance.CurrentStateName") : null; }
+		}
+
+		/// <summary>The whole start: boot, then frames until Root shows its home (or, for a new player, the tutorial's quest select).</summary>
 		public bool Run()
 		{
 			Boot();
-			bool ok = RunUntil(() => HomeLoaded, MaxFrames);
-			if (ok) Print("Root reached and home data loaded after " + Frame + " frames");
+			bool ok = RunUntil(() => HomeLoaded || RootState == "Tutorial", MaxFrames);
+			if (ok) Print("Root reached and " + (HomeLoaded ? "its home shown" : "the tutorial's quest select shown") + " after " + Frame + " frames");
 			else if (Stopped != null) Print("stopped: " + Stopped);
 			else Print("timed out after " + Frame + " frames in scene " + Scene);
 			Print("scenes: " + string.Join(" > ", SceneLoads));

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
 using UnityEngine;
 
 namespace Host
@@ -303,6 +304,49 @@ namespace Host
 			if (!t.IsClass || t.IsAbstract || t.ContainsGenericParameters || typeof(UnityEngine.Object).IsAssignableFrom(t)) return false;
 			if (t.Assembly != Game && t.Assembly != Engine) return false;
 			return t.IsDefined(typeof(SerializableAttribute), false);
+		}
+
+		/// <summary>
+		/// The FSMOwner that a scene's state component drives, on the state's own object as in the scene (the
+		/// tasks find the state component on their agent).
+		/// </summary>
+		public static FSMOwner OwnerOf(Component state, string field = "owner")
+		{
+			var made = (FSMOwner)Get(state, field);
+			var owner = (FSMOwner)(state.gameObject.GetComponent(made.GetType()) ?? state.gameObject.AddComponent(made.GetType()));
+			Set(state, field, owner);
+			UnityEngine.Object.Destroy(made.gameObject);
+			return owner;
+		}
+
+		/// <summary>A UI scene's objects sit on RectTransforms (the screen's canvas), as the editor makes them.</summary>
+		public static void Rects(GameObject root)
+		{
+			foreach (Transform t in root.GetComponentsInChildren<Transform>(true).ToArray())
+				if (!(t is RectTransform)) t.gameObject.AddComponent<RectTransform>();
+		}
+
+		/// <summary>
+		/// The prefab asset that a Prefab field holds, carrying the component that the code takes from its
+		/// clones (its own references filled, on RectTransforms as a UI prefab is).
+		/// </summary>
+		public static Component PrefabOf(object holder, string field, string typeName)
+		{
+			object p = Get(holder, field);
+			if (p == null) Set(holder, field, p = Activator.CreateInstance(T("Prefab")));
+			var go = Get(p, "prefab") as GameObject;
+			if (go == null) Set(p, "prefab", go = AsPrefab(new GameObject(field)));
+			Component c = Add(go, typeName);
+			Rects(go);
+			return c;
+		}
+
+		/// <summary>A reference that the scene leaves empty and the code fills at run time (a clone it makes).</summary>
+		public static void Unset(object holder, string field)
+		{
+			var made = Get(holder, field) as Component;
+			if (made != null) UnityEngine.Object.Destroy(made.gameObject);
+			Set(holder, field, null);
 		}
 
 		/// <summary>All live components of a type (by name), active or not.</summary>

@@ -14,47 +14,28 @@ namespace Host
 {
 	public static class ScenesBattle
 	{
-		/// <summary>
-		/// The FSMOwner that a scene's state component drives, on the state's own object as in the scene (the
-		/// tasks find the state component on their agent).
-		/// </summary>
-		static FSMOwner OwnerOf(Component state, string field = "owner")
+		/// <summary>The group's scenes, under the names that the code loads.</summary>
+		public static void Register(Dictionary<string, Action<Game, bool>> d)
 		{
-			var made = (FSMOwner)Get(state, field);
-			var owner = (FSMOwner)(state.gameObject.GetComponent(made.GetType()) ?? state.gameObject.AddComponent(made.GetType()));
-			Set(state, field, owner);
-			UnityEngine.Object.Destroy(made.gameObject);
-			return owner;
+			d["Battle"] = Battle;
+			d["WarRoom"] = WarRoom;
+			d["EventVenue"] = EventVenue;
 		}
 
-		/// <summary>A UI scene's objects sit on RectTransforms (the screen's canvas), as the editor makes them.</summary>
-		static void Rects(GameObject root)
+		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
+		public static void InRoot(Game g, GameObject root, List<(string key, ActionTask task)> keys)
 		{
-			foreach (Transform t in root.GetComponentsInChildren<Transform>(true).ToArray())
-				if (!(t is RectTransform)) t.gameObject.AddComponent<RectTransform>();
-		}
-
-		/// <summary>
-		/// The prefab asset that a Prefab field holds, carrying the component that the code takes from its
-		/// clones (its own references filled, on RectTransforms as a UI prefab is).
-		/// </summary>
-		static Component PrefabOf(object holder, string field, string typeName)
-		{
-			object p = Get(holder, field);
-			if (p == null) Set(holder, field, p = Activator.CreateInstance(T("Prefab")));
-			var go = Get(p, "prefab") as GameObject;
-			if (go == null) Set(p, "prefab", go = AsPrefab(new GameObject(field)));
-			Component c = Add(go, typeName);
-			Rects(go);
-			return c;
-		}
-
-		/// <summary>A reference that the scene leaves empty and the code fills at run time (a clone it makes).</summary>
-		static void Unset(object holder, string field)
-		{
-			var made = Get(holder, field) as Component;
-			if (made != null) UnityEngine.Object.Destroy(made.gameObject);
-			Set(holder, field, null);
+			Quest(g, false);
+			keys.Add(("Quest", Action("QuestEngine.QuestAction")));
+			// The tutorial's quest select (SceneStartAction sets the quest screen's area page, then sends Tutorial).
+			keys.Add(("Tutorial", Action("QuestEngine.QuestAction")));
+			EventQuest(g, false);
+			keys.Add(("EventQuest", Action("EventQuestEngine.EventQuestAction")));
+			Mission(g, false);
+			keys.Add(("Mission", Action("MissionEngine.MissionAction")));
+			AreaBattle(g, false);
+			keys.Add(("AreaBattle", Action("AreaBattle.AreaBattleAction")));
+			keys.Add(("MultiQuest", Action("WarRoom.WarRoomAction")));
 		}
 
 		/// <summary>Makes the state wait for the named event (sent by the UI) instead of going on at once.</summary>
@@ -129,8 +110,6 @@ namespace Host
 			OnEvent(fsm, "DungeonList", Condition(task + "ConditionEvent", ("eventKey", "Preparation")));
 			OnEvent(fsm, "Preparation", Condition(task + "ConditionEvent", ("eventKey", "Entry")));
 			Open(root);
-			// Shown as Root's scene switch shows it (SceneActionTask.SwitchScene).
-			Call(scene, "SetEnable", true);
 		}
 
 		// ---------------- Root's scene switch ----------------
@@ -174,7 +153,6 @@ namespace Host
 				("AreaLoad", new[] { Action(task + "ActionAreaLoad") }),
 				("AreaList", new[] { Action(task + "ActionAreaList") }));
 			Open(root);
-			Call(scene, "SetEnable", true);
 		}
 
 		// ---------------- EventVenue ----------------
@@ -252,7 +230,6 @@ namespace Host
 			OnEvent(fsm, "TopView", Condition(task + "ConditionEvent", ("sendKey", "MatchView")));
 			OnEvent(fsm, "RankMatchView", Condition(task + "ConditionEvent", ("sendKey", "Entry")));
 			Open(root);
-			Call(Get(manager, "scene"), "SetEnable", true);
 		}
 
 		// ---------------- Battle ----------------
@@ -310,8 +287,6 @@ namespace Host
 			Type sceneType = scene.GetType();
 			OnCheck(fsm, "Reload", () => (bool)Call(Get(sceneType, "Data"), "CheckConfirm"));
 			Open(root);
-			// Shown as Root's scene switch shows it (SceneActionTask.SwitchScene).
-			Call(scene, "SetEnable", true);
 		}
 
 		static void Open(GameObject root) { Scenes.Open(root); }

@@ -1,6 +1,8 @@
 // The start: the builder of the collection screen (CollectionEngine.CollectionScene, the weapon book and the depot),
 // a part of the home scene that the home menu's task (CollectionEngine.CollectionAction) starts and switches to.
 using System;
+using System.Collections.Generic;
+using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using UnityEngine;
 using static Host.Kit;
@@ -9,6 +11,13 @@ namespace Host
 {
 	public static class ScenesCollection
 	{
+		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
+		public static void InRoot(Game g, GameObject root, List<(string key, ActionTask task)> keys)
+		{
+			Collection(g);
+			keys.Add(("Collection", Action("CollectionEngine.CollectionAction")));
+		}
+
 		/// <summary>A transition taken on an event of the scene's SendKey (its EventCondition task, as in the graph).</summary>
 		static void OnEvent(FSM fsm, string from, string to, string key)
 		{

@@ -2,6 +2,7 @@
 // options, profile, login bonus, home hub), each creating the scene's real root classes and running its
 // real tasks in the order of the scene's flow.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
@@ -12,6 +13,28 @@ namespace Host
 {
 	public static class ScenesHome
 	{
+		/// <summary>The group's scenes, under the names that the code loads.</summary>
+		public static void Register(Dictionary<string, Action<Game, bool>> d)
+		{
+			d["InviteSerial"] = InviteSerial;
+			d["Gift"] = Gift;
+			d["MiniMission"] = MiniMission;
+			d["Status"] = Status;
+			d["LoginBonus"] = LoginBonus;
+		}
+
+		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
+		public static void InRoot(Game g, GameObject root, List<(string key, ActionTask task)> keys)
+		{
+			Home(g, root);
+			keys.Add(("Home", Action("HomeEngine.HomeAction")));
+			keys.Add(("Home", ScenesRoot.Footer("MyPage")));
+			Option(g, Child(root, "Option"));
+			keys.Add(("Option", Action("OptionEngine.OptionAction")));
+			keys.Add(("MiniMission", Action("MiniMission.MiniMissionAction")));
+			keys.Add(("Present", Action("Present.PresentAction")));
+		}
+
 		/// <summary>
 		/// The home's scene switcher (Nordatro.SceneManager with its state machine): one state for each scene
 		/// action given as (scene key, action class), the first running at once and each entered on the event
@@ -153,32 +176,47 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The home (scene Root) as far as its banners: the player's data, then the billboard of the server's
-		/// banners. The host closes the billboard as the player does.
+		/// The home screen, part of Root: its state machine on the HomeState's object (its tasks find HomeState on
+		/// their agent). Standby until Root's Home task starts a load, then (HomeTop) load the player's data or take
+		/// the cached one, make the home, show its top; from the top the quest menu, the quest select and the multi
+		/// quest pages on the home's own events; a page asked for from elsewhere goes through Redirect. Each goes
+		/// back to Standby once Root switches to another screen (HomeEndCondition).
 		/// </summary>
-		public static void Home(Game g, bool additive)
+		public static void Home(Game g, GameObject root)
 		{
-			Scenes.Lasting(g);
-			var root = Scenes.SceneRoot("Root");
-			Component home = Add(root, "HomeEngine.HomeScene");
+			Component home = Add(Child(root, "Home"), "HomeEngine.HomeScene");
 			var state = (Component)Get(home, "homeState");
-			// The home's state machine sits on the HomeState's object (its tasks find HomeState on their agent).
 			var owner = state.gameObject.AddComponent<FSMOwner>();
 			Set(state, "owner", owner);
 			object billboard = Get(home, "bonus.billboard");
 			ScrollPanel(billboard, "reuseScroll", "HomeEngine.UI.ListBanner");
+			// The slide banners: a scroll view made for each slide show, cloning a banner for each of the server's.
+			Component slides = PrefabOf(Get(home, "canvas.home.dragBanner"), "scrollViewPrefab", "HomeEngine.UI.BannerScrollView");
+			Component banner = PrefabOf(slides, "bannerPrefab", "HomeEngine.UI.SlideBanner");
+			Add(banner.gameObject, "UIDragScrollView");
+			const string task = "HomeEngine.Task.";
 			var fsm = g.Flow(owner, "Home",
-				("LoadMyData", new[] { Action("HomeEngine.Task.ActionLoadMyData") }),
-				("Banner", new[] { Action("HomeEngine.Task.ActionBanner") }),
-				("Standby", new[] { Action("HomeEngine.Task.ActionStandby") }),
-				("LoadOrCache", new[] { Action("HomeEngine.Task.ActionLoad", ("isCache", true)) }),
-				("Home", new[] { Game.Do(() => g.HomeLoaded = true) }));
-			FSMState standby = fsm.GetStateWithName("Standby");
+				("Standby", new[] { Action(task + "ActionStandby") }),
+				("Load", new[] { Action(task + "ActionLoad", ("isCache", true)) }),
+				("Make", new[] { Action(task + "ActionMake") }),
+				("Home", new[] { Action(task + "ActionHomeTop"), Game.Do(() => g.HomeLoaded = true) }));
+			FSMState standby = fsm.GetStateWithName("Standby"), top = fsm.GetStateWithName("Home");
 			standby.outConnections.Clear();
-			standby.AddTransition(Condition("HomeEngine.Task.ConditionEvent", ("sendKey", "HomeTop")), fsm.GetStateWithName("LoadOrCache"));
-			Scenes.Open(root);
-			Option(g, Scenes.SceneRoot("Option"));
-			g.AddTap("close on the billboard", () => owner.currentStateName == "Banner" && Shown(billboard) && !Get<Animator>(billboard, "animator").GetBool("IsClose"), () => Call(billboard, "Close"));
+			FSMState redirect = fsm.AddState("Redirect", Action(task + "ActionRedirect"));
+			FSMState menu = fsm.AddState("Menu", Action(task + "ActionQuestMenu"));
+			FSMState select = fsm.AddState("Select", Action(task + "ActionQuestSelect"));
+			FSMState entry = fsm.AddState("MultiEntry", Action(task + "ActionMultiQuest"));
+			FSMState recruit = fsm.AddState("MultiRecruit", Action(task + "ActionMultiQuest"));
+			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
+			standby.AddTransition(on("HomeTop"), fsm.GetStateWithName("Load"));
+			standby.AddTransition(on("Redirect"), redirect);
+			foreach (FSMState from in new[] { top, redirect, menu, select, entry, recruit })
+			{
+				from.AddTransition(Condition(task + "HomeEndCondition"), standby);
+				foreach (FSMState to in new[] { top, menu, select, entry, recruit })
+					if (to != from) from.AddTransition(on(to == top ? "HomeTop" : to == menu ? "QuestMenu" : to == select ? "QuestSelect" : to.name), to);
+			}
+			g.AddTap("close on the billboard", () => Shown(billboard) && !Get<Animator>(billboard, "animator").GetBool("IsClose"), () => Call(billboard, "Close"));
 		}
 
 		/// <summary>Login bonus (additive): standby, then (once asked for) receive today's bonus and show the bonus bar.</summary>

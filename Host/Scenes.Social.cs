@@ -2,6 +2,7 @@
 // mini game). Each creates the scene's real root classes (their serialized references filled as the editor
 // would have them) and runs the scene's real tasks, in the order of the scene's flow, on the scene's FSMOwner.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
@@ -12,6 +13,29 @@ namespace Host
 {
 	public static class ScenesSocial
 	{
+		/// <summary>The group's scenes, under the names that the code loads.</summary>
+		public static void Register(Dictionary<string, Action<Game, bool>> d)
+		{
+			d["GuildPortal"] = GuildPortal;
+			d["Story"] = Story;
+			d["Poll"] = Poll;
+		}
+
+		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
+		public static void InRoot(Game g, GameObject root, List<(string key, ActionTask task)> keys)
+		{
+			Gacha(g, false);
+			keys.Add(("Gacha", Action("GachaEngine.GachaAction")));
+			keys.Add(("Gacha", ScenesRoot.Footer("Lot")));
+			DiamondShop(g, false);
+			keys.Add(("DiamondShop", Action("PurchaseEngine.DiamondShopAction")));
+			Shop(g, false);
+			keys.Add(("Shop", Action("ShopEngine.ShopAction")));
+			LogChat(g, false);
+			keys.Add(("Guild", Action("Guild.GuildAction")));
+			keys.Add(("Guild", ScenesRoot.Footer("Guild")));
+		}
+
 		/// <summary>
 		/// The home scene's scene manager (Nordatro.SceneManager on its legacy FSMOwner), running one of the home's
 		/// scene tasks that load a sub-scene additively and switch to it.

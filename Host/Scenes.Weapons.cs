@@ -2,6 +2,7 @@
 // and of the weapon status overlay, each the screen's real manager and its flow of the screen's real tasks, and the
 // home menu's step that loads such a scene by name.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
@@ -12,6 +13,33 @@ namespace Host
 {
 	public static class ScenesWeapons
 	{
+		/// <summary>The group's scenes, under the names that the code loads.</summary>
+		public static void Register(Dictionary<string, Action<Game, bool>> d)
+		{
+			d["Supply"] = Supply;
+			d["Hospital"] = Hospital;
+			d["Blacksmith"] = Blacksmith;
+			d["Item"] = Item;
+			d["Formation"] = Formation;
+			d["Materia"] = Materia;
+		}
+
+		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
+		public static void InRoot(Game g, GameObject root, List<(string key, ActionTask task)> keys)
+		{
+			keys.Add(("Supply", Action("Supply.SupplyAction")));
+			keys.Add(("Supply", ScenesRoot.Footer("Supply")));
+			keys.Add(("Repair", Action("Hospital.HospitalAction")));
+			keys.Add(("Repair", ScenesRoot.Footer("Repair")));
+			keys.Add(("Blacksmith", Action("Blacksmith.BlacksmithAction")));
+			keys.Add(("Item", Action("Item.ItemAction")));
+			keys.Add(("Formation", Action("Formation.FormationAction")));
+			keys.Add(("Materia", Action("Materia.MateriaAction")));
+			keys.Add(("FormationMenu", Action("FormationMenu.FormationMenuAction")));
+			keys.Add(("FormationMenu", ScenesRoot.Footer("Party")));
+			keys.Add(("Note", Action("Note.NoteAction")));
+		}
+
 		/// <summary>
 		/// The home menu's state that opens a screen: the root scene manager (Nordatro.SceneManager) with its flow
 		/// running the menu's task (e.g. Supply.SupplyAction), which loads the screen's scene and switches to it.

@@ -16,19 +16,24 @@ namespace Host
 {
 	public static class Scenes
 	{
-		/// <summary>The builders of the scenes that the start's flow goes through.</summary>
+		/// <summary>The builders of every scene that the code loads, by the scene's name: the start's, then each group's.</summary>
 		public static Dictionary<string, Action<Game, bool>> Defaults()
 		{
-			return new Dictionary<string, Action<Game, bool>>
+			var d = new Dictionary<string, Action<Game, bool>>
 			{
 				{ "Initialize", Initialize },
 				{ "Title", Title },
 				{ "Downloader", Downloader },
 				{ "Tutorial", Tutorial },
 				{ "Utage", Utage },
-				{ "Root", Root },
+				{ "Root", ScenesRoot.Root },
 				{ "Maintenance", Maintenance },
 			};
+			ScenesHome.Register(d);
+			ScenesSocial.Register(d);
+			ScenesWeapons.Register(d);
+			ScenesBattle.Register(d);
+			return d;
 		}
 
 		/// <summary>A scene's root object, inactive while it is built; Open() then wakes it (Awake, OnEnable), as a loaded scene.</summary>
@@ -267,24 +272,6 @@ namespace Host
 			}
 			Open(root);
 			g.Print("scenario " + Get(manager, "CurrentSheetName"));
-		}
-
-		// ---------------- Root ----------------
-
-		/// <summary>The home scene's first data load: loading shown, the player's data, the master data when the server's is newer.</summary>
-		public static void Root(Game g, bool additive)
-		{
-			Lasting(g);
-			var root = SceneRoot("Root");
-			Component home = Add(root, "HomeEngine.HomeScene");
-			var state = Get(home, "homeState") as Component;
-			var owner = (FSMOwner)Get(state, "owner");
-			g.Flow(owner, "Root",
-				("LoadStart", new[] { Action("HomeEngine.Task.ActionLoadStart") }),
-				("LoadMyData", new[] { Action("HomeEngine.Task.ActionLoadMyData") }),
-				("LoadMaster", new[] { Action("HomeEngine.Task.ActionLoadMaster") }),
-				("Loaded", new[] { Game.Do(() => g.HomeLoaded = true) }));
-			Open(root);
 		}
 
 		// ---------------- Maintenance ----------------

@@ -48,6 +48,7 @@ namespace Maken.Tests
 			game.Builders["Quest"] = ScenesBattle.Quest;
 			game.Builders["Battle"] = ScenesBattle.Battle;
 			ScenesBattle.Quest(game, true);
+			Kit.Call(QuestEngine.QuestScene.Instance, "SetEnable", true);
 			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsAreaList, 600));
 			// The player taps the area, swipes to the dungeon, taps the quest, swipes to a deck and enters.
 			Kit.Call(Shown<QuestEngine.UI.AreaParts>().Single(p => (int)Kit.Get(p, "areaId") == 1), "OnClick");
@@ -82,6 +83,7 @@ namespace Maken.Tests
 			game.Builders["EventQuest"] = ScenesBattle.EventQuest;
 			game.Builders["EventVenue"] = ScenesBattle.EventVenue;
 			ScenesBattle.EventQuest(game, true);
+			Kit.Call(EventQuestEngine.EventQuestScene.Instance, "SetEnable", true);
 			Assert.True(game.RunUntil(() => EventQuestEngine.EventQuestScene.State.IsAreaList, 600));
 			Assert.Equal("1/1〜12/31", EventQuestEngine.EventQuestScene.Data.Advents.Single().span);
 			Assert.Equal(new[] { 1 }, EventQuestEngine.EventQuestScene.Data.UserAreas.Keys);
@@ -128,6 +130,7 @@ namespace Maken.Tests
 			game.Builders["AreaBattle"] = ScenesBattle.AreaBattle;
 			game.Builders["Battle"] = ScenesBattle.Battle;
 			ScenesBattle.AreaBattle(game, true);
+			Kit.Call(global::AreaBattle.AreaBattleManager.Scene, "SetEnable", true);
 			var data = global::AreaBattle.AreaBattleManager.Data;
 			Assert.True(game.RunUntil(() => global::AreaBattle.AreaBattleManager.FSM.IsTop && data.MyRanking != null, 600));
 			Assert.Equal(2, data.BattleArea.id);
@@ -152,6 +155,7 @@ namespace Maken.Tests
 		{
 			game.Builders["Mission"] = ScenesBattle.Mission;
 			ScenesBattle.Mission(game, true);
+			Kit.Call(MissionEngine.MissionScene.Instance, "SetEnable", true);
 			Assert.True(game.RunUntil(() => MissionEngine.MissionScene.State.IsList, 300));
 			var mission = MissionEngine.MissionScene.Data.Missions.Single();
 			Assert.Equal(2, MissionEngine.MissionScene.Data.UserDecks.Single().deck_type);

@@ -46,16 +46,6 @@ namespace Maken.Tests
 		public void Dispose() { server.Stop(); }
 
 		[Fact]
-		public void HomeShowsTheServersBanners()
-		{
-			game.Builders["Root"] = ScenesHome.Home;
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<HomeEngine.HomeScene>.HasInstance && HomeEngine.HomeScene.State.IsStandby, 900));
-			Assert.Equal("images/banner_1.png", HomeEngine.HomeScene.State.Data.Banners.Single().image_url);
-			Assert.Equal(Menu.UserManager.playerName, HomeEngine.HomeScene.State.Data.MyData.name);
-		}
-
-		[Fact]
 		public void LoginBonusReceivesTodaysBonus()
 		{
 			game.Builders["LoginBonus"] = ScenesHome.LoginBonus;
@@ -102,28 +92,6 @@ namespace Maken.Tests
 			Kit.Call(input, "Close");
 			Assert.True(game.RunUntil(() => PlayerStatus.Manager.Data.UserDetail.user.name == "Renamed1" && PlayerStatus.Manager.State.IsStatus, 600));
 			Assert.Equal("Renamed1", Kit.Get<string>(PlayerStatus.Manager.Status.Detail, "userName.text"));
-		}
-
-		[Fact]
-		public void OptionsAreSavedOnLeaving()
-		{
-			game.Builders["Root"] = ScenesHome.Home;
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<HomeEngine.HomeScene>.HasInstance && HomeEngine.HomeScene.State.IsStandby, 900));
-			ScenesHome.Switcher(game, ("Option", "OptionEngine.OptionAction"), ("Home", "HomeEngine.HomeAction"));
-			var option = OptionEngine.OptionScene.Instance;
-			Assert.True(game.RunUntil(() => option.IsEnable && OptionEngine.OptionScene.UI.IsActive, 120));
-			// The BGM slider moved to 0.3 and let go, then the back button.
-			object config = OptionEngine.OptionScene.UI.Configuration;
-			Kit.Set(Kit.Get(config, "bgmSlider"), "value", 0.3f);
-			Kit.Call(config, "SetVolumeBGM");
-			option.OnBack();
-			Assert.True(game.RunUntil(() => game.HomeLoaded && option.IsWait, 300));
-			// The next login brings back the saved settings.
-			Model.LoginResult login = null;
-			ApiCall.Login(Nordatro.PersonalData.UUID, "test", "test", AppVersion.VersionName, r => login = r);
-			Assert.True(game.RunUntil(() => login != null, 300));
-			Assert.Equal(30, login.bgm_volume);
 		}
 
 		[Fact]

@@ -31,7 +31,9 @@ namespace Maken.Tests
 			Assert.Equal(new[] { "Initialize", "Title", "Tutorial", "Downloader" }, game.SceneLoads.Take(4));
 			Assert.Equal("Root", game.SceneLoads.Last());
 			Assert.Contains("Utage", game.SceneLoads);
-			Assert.True(game.HomeLoaded);
+			// A new player at the tutorial's quest select: Root opens the quest screen's area page.
+			Assert.Equal("Tutorial", game.RootState);
+			Assert.True(Nordatro.GameData.IsTutee);
 			Assert.False(string.IsNullOrEmpty(Nordatro.PersonalData.UUID));
 			Assert.Equal("U00001000", Nordatro.PersonalData.UserCode);
 			Assert.Equal(new[] { 101, 102, 103 }, Nordatro.MasterData.Weapons.Keys.OrderBy(id => id));

@@ -33,6 +33,8 @@ namespace Maken.Tests
 			LoginResult login = null;
 			ApiCall.Login(key, "device", "os", AppVersion.VersionName, r => login = r);
 			Assert.True(game.RunUntil(() => login != null, 300));
+			Nordatro.GameData.IsTutee = false;
+			Nordatro.GameData.TuteeStep = Tutorial.Tutee.End;
 		}
 
 		public void Dispose()

@@ -128,6 +128,11 @@ namespace UnityEngine
             {
                 Object o = (Object)Activator.CreateInstance(type);
                 o.name = assetName;
+                // As Unity's loader leaves them: a serialized array or list field is empty, never null.
+                for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
+                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                        if (f.GetValue(o) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                            f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
                 return o;
             }
             catch (Exception) { return null; }
