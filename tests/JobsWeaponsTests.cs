@@ -33,6 +33,12 @@ namespace Maken.Tests
 			LoginResult login = null;
 			ApiCall.Login(key, "device", "os", AppVersion.VersionName, r => login = r);
 			Assert.True(game.RunUntil(() => login != null, 300));
+			// The title loads the master data after the login (ActionDataLoad); the home loads it only when the
+			// server's version is newer than the one held, which a test before may have set.
+			MasterDataSet master = null;
+			ApiCall.GetMasterData(m => master = m);
+			Assert.True(game.RunUntil(() => master != null, 300));
+			Nordatro.MasterData.Set(master);
 		}
 
 		public void Dispose()
