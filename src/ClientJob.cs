@@ -63,6 +63,8 @@ public class ClientJob
 		newuserJob.user_deck_sequences = new List<int>(userJob.user_deck_sequences).ToArray();
 		newuserJob.user_id = userJob.user_id;
 		newuserJob.exp = userJob.exp;
+		newuserJob.partner = userJob.partner;
+		newuserJob.designated_weapon = userJob.designated_weapon;
 		
 		this.userJob = newuserJob;
 		

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace FormationEngine
@@ -28,6 +29,17 @@ public class JobFrame : MonoBehaviour {
   private Sprite jobClass1, jobClass2, jobClass3, jobClass4, jobClass5;
 
   private ClientJob job;
+
+  /// <summary>
+  /// A frame made by a list that holds its own deck mark prefab and its frames by job id (the job list's maker):
+  /// the deck marks are made from the list's prefab; with addToList the frame also puts itself in the list.
+  /// </summary>
+  public void Setup(ClientJob job, GameObject deckMarkPrefab, Dictionary<int, GameObject> frameList, bool addToList)
+  {
+    this.deckMarkPrefab = deckMarkPrefab;
+    if (addToList) frameList[job.userJob.id] = gameObject;
+    Setup(job);
+  }
 
   public void Setup(ClientJob job) 
   {

@@ -287,18 +287,84 @@ public class JobMaker : SingletonMonoBehaviour<JobMaker>
     foreach(var item in jobList.Values.Select((v, i) => new { v, i }))
     {
       var jobObject = parentList[item.v.userJob.id];
+			
+			AssetLoad.PartnerParts partsArm = AssetLoad.PartnerParts.make_parts(item.v.userJob.partner.id, AssetLoad.PartnerParts.PartnerMotionPattern.arm_normal);
+      AssetLoad.PartnerParts parts = AssetLoad.PartnerParts.make_parts(item.v.userJob.partner.id, AssetLoad.PartnerParts.PartnerMotionPattern.normal);
 
-      // The job's character is its partner bundle's stand picture, drawn on the cell's body
-      // texture (as PartyMaker.LoadJobTexture draws the deck's jobs).
-      using (var parts = new AssetLoad.PartnerParts(item.v.userJob.TryGetJob().texture_id))
+			Texture2D texture = TextureCut.TextureCutter(parts.EyTileTexture, parts.EyTexture.Coord);
+
+			var t = jobObject.transform.Find("Main/Character/Body");
+      UITexture ut = t.GetComponent<UITexture>();
+
+			ut.mShader = ResourceManager.CacheShader("Tw2D/vertexColor");
+			ut.shader = ut.mShader;
+			ut.material.mainTexture = texture;
+			ut.width = parts.EyTexture.Coord.width;
+			ut.height = parts.EyTexture.Coord.height;
+			ut.gameObject.SetActive(true);
+
+			JobFace.Setup(parts.EyTog.eye, ut);
+			JobFace.Setup(parts.EyTog.eye_ba, ut);
+			JobFace.Setup(parts.EyTog.mouth, ut);
+
+			Texture2D texture1 = TextureCut.TextureCutter(parts.EyTileTexture, parts.HeadTexture.Coord);
+      UITexture ut1 = t.Find("Head").GetComponent<UITexture>();
+      ut1.mShader = ResourceManager.CacheShader("Tw2D/vertexColor");
+      ut1.shader = ut1.mShader;
+      ut1.material.mainTexture = texture1;
+      ut1.width = parts.HeadTexture.Coord.width;
+      ut1.height = parts.HeadTexture.Coord.height;
+      ut1.gameObject.SetActive(true);
+
+			Texture2D textureH = TextureCut.TextureCutter(parts.EyTileTexture, parts.HairTexture.Coord);
+			UITexture uth = t.Find("String/Hair_String").GetComponent<UITexture>();
+			uth.mShader = ResourceManager.CacheShader("Tw2D/vertexColor");
+			uth.shader = uth.mShader;
+			uth.material.mainTexture = textureH;
+			uth.width = parts.HairTexture.Coord.width;
+			uth.height = parts.HairTexture.Coord.height;
+			uth.gameObject.SetActive(true);
+
+			Texture2D texture2 = TextureCut.TextureCutter(parts.EyTileTexture, parts.ArmTexture.Coord);
+			UITexture ut2 = t.Find("Arm").GetComponent<UITexture>();
+			ut2.mShader = ResourceManager.CacheShader("Tw2D/vertexColor");
+			ut2.shader = ut2.mShader;
+			ut2.material.mainTexture = texture2;
+			ut2.width = parts.ArmTexture.Coord.width;
+			ut2.height = parts.ArmTexture.Coord.height;
+			ut2.gameObject.SetActive(true);
+
+			PositionUtil.SetPosition(parts);
+			PositionUtil.SetPositionArm(parts);
+
+			var smBody = t.GetComponent<SmoothMoves.BoneController>();
+			JobFace.SetupSort(parts.EyTog.eye, smBody);
+			JobFace.SetupSort(parts.EyTog.eye_ba, smBody);
+			JobFace.SetupSort(parts.EyTog.mouth, smBody);
+      JobFace.SetupSortHead(ut1, smBody);
+			JobFace.SetupSortArm(ut2, smBody);
+
+      // A job with no designated weapon also gets the second body drawn.
+      if(item.v.userJob.designated_weapon == null) 
       {
-        yield return StartCoroutine(parts.LoadBundle());
-        Texture2D texture = parts.LoadTexture(AssetLoad.PartnerParts.StandM);
+        var t2 = jobObject.transform.Find("Main/Character/GranBody");
+        UITexture ut4 = t2.GetComponent<UITexture>();
+        ut4.mShader = ResourceManager.CacheShader("Tw2D/vertexColor");
+        ut4.shader = ut4.mShader;
 
-        UITexture ut = jobObject.transform.Find("Main/Character/Body").GetComponent<UITexture>();
-        ut.mainTexture = texture;
-        ut.MakePixelPerfect();
-        ut.gameObject.SetActive(true);
+        Texture2D textureGranBody = TextureCut.TextureCutter(parts.EyTileTexture, parts.GranTexture.Coord);
+        ut4.material.mainTexture = textureGranBody;
+        ut4.width = parts.GranTexture.Coord.width;
+        ut4.height = parts.GranTexture.Coord.height;
+        ut4.gameObject.SetActive(true);
+        PositionUtil.SetPositionGran(parts);
+        JobFace.Setup(parts.EyTog.eye, ut4);
+        JobFace.Setup(parts.EyTog.eye_ba, ut4);
+        JobFace.Setup(parts.EyTog.mouth, ut4);
+        var smGranBody = t2.GetComponent<SmoothMoves.BoneController>();
+        JobFace.SetupSort(parts.EyTog.eye, smGranBody);
+        JobFace.SetupSort(parts.EyTog.eye_ba, smGranBody);
+        JobFace.SetupSort(parts.EyTog.mouth, smGranBody);
       }
       // Yields once per job so portrait building is spread across frames.
       yield return 0;

@@ -795,6 +795,10 @@ namespace Model
 		public int position;
 		public int[] user_deck_sequences;
 		public Job job;
+		/// <summary>The partner whose parts the job's cell draws (FormationEngine.JobMaker).</summary>
+		public Partner partner;
+		/// <summary>The weapon designated for the job; none (null) draws the cell's second body too.</summary>
+		public Weapon designated_weapon;
 	}
 
 	[Serializable]

@@ -9,5 +9,7 @@ namespace SmoothMoves
 		public Material material;
 		public Texture2D texture;
 		public List<string> textureNames = new List<string>();
+		// Each texture's rectangle in the atlas texture, in uv (0 to 1), in the order of textureNames.
+		public List<Rect> uvs = new List<Rect>();
 	}
 }

@@ -63,7 +63,14 @@ namespace UnityEngine
         public bool Resize(int width, int height) { this.width = width; this.height = height; return true; }
         public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
 
-        // The pixels are not decoded: every pixel reads as opaque white.
+        // The pixels are not decoded: every pixel reads as opaque white, and pixels set are not kept.
         public Color GetPixel(int x, int y) { return Color.white; }
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            var block = new Color[Math.Max(0, blockWidth * blockHeight)];
+            for (int i = 0; i < block.Length; i++) block[i] = Color.white;
+            return block;
+        }
+        public void SetPixels(Color[] colors) { }
     }
 }
