@@ -1,6 +1,9 @@
 // The start: the builder of the collection screen (CollectionEngine.CollectionScene, the weapon book and the depot),
-// a part of the home scene that the home menu's task (CollectionEngine.CollectionAction) starts and switches to.
+// a part of the home scene that the home menu's task (CollectionEngine.CollectionAction) starts and switches to, and of
+// the weapon detail screen (WeaponDetailEngine) that the book's rows open.
 using System;
+using System.Linq;
+using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using UnityEngine;
 using static Host.Kit;
@@ -54,6 +57,35 @@ namespace Host
 			fsm.GetStateWithName("Reload").AddTransition(null, fsm.GetStateWithName("Storage"));
 			Scenes.Open(root);
 			return scene;
+		}
+
+		/// <summary>NodeCanvas's own event check (a condition of the plug-in, not in its replacement): holds when the named event arrives.</summary>
+		[Task.EventReceiver("OnCustomEvent")]
+		class CheckEvent : ConditionTask
+		{
+			public string eventName;
+			protected override bool OnCheck() { return false; }
+			void OnCustomEvent(ParadoxNotion.EventData data) { if (data.name == eventName) YieldReturn(true); }
+		}
+
+		/// <summary>
+		/// The weapon detail screen, a part of the home scene that the weapon rows open (WeaponDetail.Show, ShowSimplified):
+		/// the screen with its front panel, and its state machine with a state for each key (DetailSendKey) that its tab
+		/// and zoom buttons send, entered on that key from the others. The code has no tasks for these states.
+		/// </summary>
+		public static Component WeaponDetail(Game g)
+		{
+			var root = Scenes.SceneRoot("WeaponDetail");
+			Component detail = Add(root, "WeaponDetailEngine.WeaponDetail");
+			string[] keys = Enum.GetNames(T("WeaponDetailEngine.DetailSendKey"));
+			var fsm = g.Flow((FSMOwner)Get(detail, "detailState.owner"), "WeaponDetail", keys.Select(k => (k, new ActionTask[0])).ToArray());
+			foreach (FSMState state in fsm.states)
+			{
+				state.outConnections.Clear();
+				foreach (string key in keys.Where(k => k != state.name)) state.AddTransition(new CheckEvent { eventName = key }, fsm.GetStateWithName(key));
+			}
+			Scenes.Open(root);
+			return detail;
 		}
 	}
 }

@@ -15,6 +15,10 @@ namespace CollectionEngine
 		public bool IsWeapon { get { return owner.currentStateName == "Weapon"; } }
 		public bool IsJob { get { return owner.currentStateName == "Job"; } }
 		public bool IsStorage { get { return owner.currentStateName == "Storage"; } }
+		/// <summary>
+		/// Set by the depot's reset (StorageAction) for the depot list, which builds its rows again on its next update.
+		/// </summary>
+		public bool WeaponListUpdate { get; set; }
 
 		public void SendEvent(Task.SendKey key)
 		{

@@ -5,14 +5,13 @@ using WeaponDetailEngine;
 namespace CollectionEngine
 {
 	/// <summary>
-	/// Opens the weapon status screen for the owned weapon stored in uniqueId, as the book's
-	/// list parts do.
+	/// Opens the simplified detail for the owned weapon stored in uniqueId.
 	/// </summary>
 	public class CollectionWeaponParent : FormationEngine.OpenWeaponDetail
 	{
 		void OnClick()
 		{
-			WeaponStatus.StatusManager.Show(DeckManager.userWeapons[uniqueId].userWeapon, null);
+			WeaponDetail.ShowSimplified(DeckManager.userWeapons[uniqueId].userWeapon, null);
 		}
 	}
 }

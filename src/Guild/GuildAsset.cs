@@ -286,7 +286,7 @@ namespace Guild
 			// UnloadBrightEffect resets it so the effect can load again.
 			if (effectBright == null)
 			{
-				effectBright = new EffectAnimation((int)Menu.UIEffect.EffectType.Kira3);
+				effectBright = new EffectAnimation(EffectPackage.RefID.ScreenUI_ButtonCommon);
 				var bundle = effectBright.LoadBundle();
 				while (bundle.MoveNext()) yield return null;
 				var load = effectBright.LoadObjectAsync("effect_l");

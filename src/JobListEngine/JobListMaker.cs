@@ -28,6 +28,11 @@ namespace JobListEngine
 		/// </summary>
 		private Dictionary<int, ClientJob> jobList = new Dictionary<int, ClientJob>();
 
+		/// <summary>
+		/// The coroutine that builds the list (MakeStart); StopRootCoroutine ends it with the others.
+		/// </summary>
+		private IEnumerator bgb;
+
 		[SerializeField]
 		private GameObject headerObject;
 
@@ -166,8 +171,8 @@ namespace JobListEngine
 				// Every parent must exist before frames are made, because MakeFrame looks up each
 				// frame's parent by userJob.id.
 				this.MakeParents(jobList);
-				this.rootCoroutine = this.MakeStart(splitted[0], splitted[1]);
-				StartCoroutine(this.rootCoroutine);
+				this.bgb = this.MakeStart(splitted[0], splitted[1]);
+				StartCoroutine(this.bgb);
 			}
 			
 			SetupCamera();
@@ -218,7 +223,7 @@ namespace JobListEngine
 				obj.transform.parent = parentList[n.v.userJob.id].transform;
 				obj.transform.localScale = Vector3.one;
 				obj.transform.localPosition = new Vector3(0f, 0f, 1f);
-				obj.GetComponent<JobFrame>().Setup(n.v);
+				obj.GetComponent<JobFrame>().Setup(n.v, deckMarkPrefab, frameList, false);
 				frameList[n.v.userJob.id] = obj;
 				
 				// ジョブ一覧の表示のための遅延処理

@@ -47,7 +47,14 @@ namespace PurchaseEngine
             // count indexes the scene's Diamonds array; the scroll is set up with its length, so
             // count stays within range.
             var model = DiamondShopScene.Task.Diamonds[count];
+            SetDiamond(model);
+        }
 
+        /// <summary>
+        /// Shows one diamond pack (its frame, name, price, bonus, rest and time left) and sets its buy button.
+        /// </summary>
+        public void SetDiamond(DiamondPack model)
+        {
             saleIcon.SetActive(model.sale);
             // itemFlames needs at least two entries: 0 normal, 1 sale.
             flameImage.sprite = model.sale ? itemFlames[1] : itemFlames[0];

@@ -17,8 +17,7 @@ namespace PurchaseEngine
 
 		/// <summary>
 		/// Adds one child per pack under the grid. Nothing is removed first, so a second call adds
-		/// more items. An empty array only repositions the grid. The packs are those of
-		/// DiamondShopScene.Task.Diamonds, which each item reads by index.
+		/// more items. An empty array only repositions the grid.
 		/// </summary>
 		public void Make(DiamondPack[] diamonds)
 		{
@@ -37,7 +36,7 @@ namespace PurchaseEngine
 
 				//データをアイテムに設定する
 				ShopItem shopitem = item.GetComponent<ShopItem>();
-				shopitem.UpdateItem(System.Array.IndexOf(DiamondShopScene.Task.Diamonds, diamond));
+				shopitem.SetDiamond(diamond);
 
 				//ドラッグ操作をスクロールビューに送る
 				UIDragScrollView udsv = item.GetComponent<UIDragScrollView>();

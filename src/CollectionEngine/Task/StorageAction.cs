@@ -56,7 +56,7 @@ public class StorageAction : CollectionActionTask
             // リセット
             CollectionScene.Data.ClearStorage();
             // Reset starts no coroutine, so the OnUpdate call below ends the action at once.
-            CollectionScene.UI.WeaponList.Refresh();
+            WeaponListUpdate = true;
         }
 
         // 更新処理

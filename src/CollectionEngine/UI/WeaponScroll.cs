@@ -37,6 +37,14 @@ namespace CollectionEngine.UI
 			Setup();
 		}
 
+		void Update()
+		{
+			// A reset of the depot's pending moves (StorageAction) asks for the rows again.
+			if (!CollectionScene.State.WeaponListUpdate) return;
+			CollectionScene.State.WeaponListUpdate = false;
+			Refresh();
+		}
+
 		public void OnPostSetupItems()
 		{
 			Scroll.onUpdateItem.AddListener(OnUpdateItem);

@@ -16,7 +16,7 @@ namespace GachaEngine.UI
 
         static Dictionary<string, int> dictionary;
 
-        public void Setup(GachaGroupData data, UIScrollView scrollView)
+        public void Setup(GachaGroupData data)
         {
             string type = data.Type;
 
@@ -49,7 +49,7 @@ namespace GachaEngine.UI
             spellSlide.SetActive(false);
             slotSlide.SetActive(false);
             gachaSlide.SetActive(true);
-            gachaSlide.Setup(data, scrollView);
+            gachaSlide.Setup(data);
         }
     }
 }

@@ -49,6 +49,14 @@ namespace GachaEngine.UI
 			this.gameObject.SetActive(value);
 		}
 
+		/// <summary>
+		/// A slide that a list holds (GachaItem): the drag goes to the scroll view that the slide lies in.
+		/// </summary>
+		public void Setup(GachaGroupData data)
+		{
+			Setup(data, NGUITools.FindInParents<UIScrollView>(transform));
+		}
+
 		public void Setup(GachaGroupData data, UIScrollView scrollView)
 		{
 			// -1 keeps the countdown idle unless the group has a time limit.

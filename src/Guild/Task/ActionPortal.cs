@@ -142,7 +142,7 @@ namespace Guild.Task
             GuildManager.UI.Portal.SetActive(true);
             GuildManager.UI.Portal.Setup();
 
-            Sound.BGM bgm = Sound.BGM.GuildCharacter;
+            Sound.BGM bgm = Sound.BGM.GuildPortal;
             // BGM 変更！
             SoundController.PlayBGM(bgm);
 

@@ -130,7 +130,7 @@ namespace Guild.Task
             GuildManager.UI.Room.SetActive(true);
             GuildManager.UI.Room.Setup();
 
-            Sound.BGM bgm = Sound.BGM.Guild;
+            Sound.BGM bgm = Sound.BGM.GuildRoom;
             // BGM 変更！
             SoundController.PlayBGM(bgm);
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using Model;
 using Nordatro;
+using Sound = Nordatro.Sound;
 
 
 namespace Materia.Task {
@@ -57,7 +58,7 @@ namespace Materia.Task {
             if (type == Type.Load) {
                 MateriaManager.UI.EnableBackground(true);
                 MateriaManager.UI.Menu.SetActive(true);
-                SoundController.PlayBGM(Nordatro.Sound.BGM.Guild);
+                SoundController.PlayBGM(Sound.BGM.GuildRoom);
             }
 
             if (type == Type.Show) {

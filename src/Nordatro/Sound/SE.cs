@@ -23,9 +23,12 @@ namespace Nordatro.Sound
 		PvPRanking = 3004,
 		PvPReward = 3004,
 		Guild = 3007,
-		// GuildCharacter, ShopPortal: no source gives their ids; these are placeholders.
+		// GuildCharacter, ShopPortal, GuildPortal, GuildRoom, Present: no source gives their ids; these are placeholders.
 		GuildCharacter = 3008,
 		ShopPortal = 3009,
+		GuildPortal = 3010,
+		GuildRoom = 3011,
+		Present = 3012,
 	}
 
     public enum SE

@@ -42,7 +42,7 @@ namespace Poll.Task
 			// whether the action ended or was stopped.
 			SceneFront.TryShowLoading(false, true);
 			PollManager.UI.SetBackground(PollManager.Asset.GetBackground());
-			SoundController.PlayBGM(BGM.Guild);
+			SoundController.PlayBGM(BGM.GuildRoom);
 		}
 
 

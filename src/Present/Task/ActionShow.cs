@@ -18,7 +18,7 @@ namespace Present.Task
 
 			PresentManager.UI.Menu.SetActive(true);
 			PresentManager.UI.Stage.SetActive(true);
-			SoundController.PlayBGM(Sound.BGM.LoginBonus);
+			SoundController.PlayBGM(Sound.BGM.Present);
 
 			// With no received items, the screen sends the Home event right away and plays no
 			// animation.
