@@ -35,6 +35,12 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => login != null, 300));
 			Nordatro.GameData.IsTutee = false;
 			Nordatro.GameData.TuteeStep = Tutorial.Tutee.End;
+			// The title loads the master data after the login (ActionDataLoad); the home loads it only when the
+			// server's version is newer than the one held, which a test before may have set.
+			MasterDataSet master = null;
+			ApiCall.GetMasterData(m => master = m);
+			Assert.True(game.RunUntil(() => master != null, 300));
+			Nordatro.MasterData.Set(master);
 		}
 
 		public void Dispose()
@@ -56,8 +62,7 @@ namespace Maken.Tests
 			ServerWeapon(3)["user_deck_sequence"] = 0L;
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
 			Assert.True(game.RunUntil(() => game.HomeLoaded, 600));
-			ScenesCollection.Collection(game);
-			ScenesWeapons.MenuAction(game, "CollectionEngine.CollectionAction");
+			Nordatro.SceneManager.Instance.SendEvent("Collection");
 			Assert.True(game.RunUntil(() => Collection.Instance.IsEnable && Collection.State.IsWeapon, 600), "the weapon book did not open");
 			Collection.UI.Menu.StorageButton();
 			Func<Component> part = () => All("CollectionEngine.UI.WeaponParts").FirstOrDefault(p => Shown(p) && Get<int>(p, "baseSet.BaseId") == 103);

@@ -35,6 +35,12 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => login != null, 300));
 			Nordatro.GameData.IsTutee = false;
 			Nordatro.GameData.TuteeStep = Tutorial.Tutee.End;
+			// The title loads the master data after the login (ActionDataLoad); the home loads it only when the
+			// server's version is newer than the one held, which a test before may have set.
+			MasterDataSet master = null;
+			ApiCall.GetMasterData(m => master = m);
+			Assert.True(game.RunUntil(() => master != null, 300));
+			Nordatro.MasterData.Set(master);
 		}
 
 		public void Dispose()
@@ -57,7 +63,7 @@ namespace Maken.Tests
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
 			Assert.True(game.RunUntil(() => game.HomeLoaded, 600));
 			game.Builders[scene] = builder;
-			ScenesWeapons.MenuAction(game, menuTask);
+			Nordatro.SceneManager.Instance.SendEvent(menuTask);
 			Assert.True(game.RunUntil(ready, 600), scene + " did not open");
 		}
 
@@ -67,7 +73,7 @@ namespace Maken.Tests
 		public void SupplyRefillsThePickedWeaponsAndTakesTheServersMp()
 		{
 			ServerWeapon(1)["mp"] = 2L;
-			OpenScreen("Supply", ScenesWeapons.Supply, "Supply.SupplyAction", () => Supply.SupplyManager.HasInstance && StateOf(Supply.SupplyManager.State) == "Show");
+			OpenScreen("Supply", ScenesWeapons.Supply, "Supply", () => Supply.SupplyManager.HasInstance && StateOf(Supply.SupplyManager.State) == "Show");
 			var data = Supply.SupplyManager.Data;
 			Assert.Equal(2, data.UserWeapons[1].mp);
 			Call(Supply.SupplyManager.UI.Menu, "OnCheckButton");
@@ -89,7 +95,7 @@ namespace Maken.Tests
 		{
 			Nordatro.GameData.CarteConfirm = false;
 			ServerWeapon(2)["hp"] = 400L;
-			OpenScreen("Hospital", ScenesWeapons.Hospital, "Hospital.HospitalAction", () => Hospital.HospitalManager.HasInstance && StateOf(Hospital.HospitalManager.State) == "Beds");
+			OpenScreen("Hospital", ScenesWeapons.Hospital, "Repair", () => Hospital.HospitalManager.HasInstance && StateOf(Hospital.HospitalManager.State) == "Beds");
 			var bed = All("Hospital.UI.BedItem").First(b => Get<int>(b, "dock.sequence") == 1 && Shown(b));
 			Call(bed, "SelectWeapon");
 			Assert.True(game.RunUntil(() => StateOf(Hospital.HospitalManager.State) == "Weapons", 100));
@@ -113,7 +119,7 @@ namespace Maken.Tests
 		[Fact]
 		public void ReinforceRaisesTheTappedWeaponToTheChosenLevel()
 		{
-			OpenScreen("Blacksmith", ScenesWeapons.Blacksmith, "Blacksmith.BlacksmithAction", () => Blacksmith.BlacksmithManager.HasInstance && StateOf(Blacksmith.BlacksmithManager.State) == "Weapons");
+			OpenScreen("Blacksmith", ScenesWeapons.Blacksmith, "Blacksmith", () => Blacksmith.BlacksmithManager.HasInstance && StateOf(Blacksmith.BlacksmithManager.State) == "Weapons");
 			Func<Component> row = () => All("Blacksmith.WeaponItem").FirstOrDefault(w => Get<int>(w, "weaponId") == 102 && Shown(w));
 			// The list's rows are made on its first frame, after the screen filled it: the rows take their weapons on the next fill.
 			Assert.True(game.RunUntil(() => All("Blacksmith.WeaponItem").Count(Shown) > 1, 30));
@@ -143,7 +149,7 @@ namespace Maken.Tests
 			var item = ((List<object>)server.World.Tables["items"]).Cast<Dictionary<string, object>>().First(i => Convert.ToInt32(i["id"]) == 303);
 			item["type"] = "Item::LevelUp";
 			Me["master_data_version"] = Nordatro.MasterData.Version + 1L;
-			OpenScreen("Item", ScenesWeapons.Item, "Item.ItemAction", () => Item.ItemManager.HasInstance && StateOf(Item.ItemManager.State) == "Items");
+			OpenScreen("Item", ScenesWeapons.Item, "Item", () => Item.ItemManager.HasInstance && StateOf(Item.ItemManager.State) == "Items");
 			var use = All("Item.UI.ItemListParts").First(r => Get<int>(r, "itemId") == 303 && Shown(r));
 			Call(use, "OnButton");
 			Assert.True(game.RunUntil(() => StateOf(Item.ItemManager.State) == "Weapons", 300));
@@ -189,7 +195,7 @@ namespace Maken.Tests
 			var decks = ((List<object>)server.World.ByKey(key).State["user_decks"]).Cast<Dictionary<string, object>>();
 			Func<int, List<object>> deckWeapons = seq => (List<object>)decks.First(d => Convert.ToInt32(d["sequence"]) == seq && Convert.ToInt32(d["deck_type"]) == 1)["user_weapons"];
 			foreach (var d in decks) ((List<object>)d["user_weapons"]).Remove("$user_weapons#3");
-			OpenScreen("Formation", ScenesWeapons.Formation, "Formation.FormationAction", () => Formation.FormationManager.HasInstance && StateOf(Formation.FormationManager.State) == "Decks");
+			OpenScreen("Formation", ScenesWeapons.Formation, "Formation", () => Formation.FormationManager.HasInstance && StateOf(Formation.FormationManager.State) == "Decks");
 			var party = Formation.FormationManager.UI.Party;
 			// The list's rows are made on its first frame, after the screen filled it: the rows take their decks on the next fill.
 			Assert.True(game.RunUntil(() => All("Formation.UI.DeckParts").Count(Shown) > 1, 30));
@@ -211,7 +217,7 @@ namespace Maken.Tests
 		[Fact]
 		public void GrindingAPickedMateriaCrushesIt()
 		{
-			OpenScreen("Materia", ScenesWeapons.Materia, "Materia.MateriaAction", () => Materia.MateriaManager.HasInstance && StateOf(Materia.MateriaManager.State) == "Top");
+			OpenScreen("Materia", ScenesWeapons.Materia, "Materia", () => Materia.MateriaManager.HasInstance && StateOf(Materia.MateriaManager.State) == "Top");
 			// The player's materia first (the grind list's rows are filled from that list's order before they take their own type).
 			Materia.MateriaManager.UI.MateriaTop.OnMaterias();
 			Assert.True(game.RunUntil(() => StateOf(Materia.MateriaManager.State) == "Materias", 600));
