@@ -12,7 +12,7 @@ using static Host.Kit;
 
 namespace Host
 {
-	public static class ScenesBattle
+	public static partial class ScenesBattle
 	{
 		/// <summary>
 		/// The FSMOwner that a scene's state component drives, on the state's own object as in the scene (the
@@ -253,37 +253,6 @@ namespace Host
 			OnEvent(fsm, "RankMatchView", Condition(task + "ConditionEvent", ("sendKey", "Entry")));
 			Open(root);
 			Call(Get(manager, "scene"), "SetEnable", true);
-		}
-
-		// ---------------- Battle ----------------
-
-		/// <summary>
-		/// The battle: load (the server's battle session for the quest, room or rival that the game data
-		/// names, then the first wave's assets), then the finish (the outcome sent, the server's result).
-		/// The fight between them is the player's: a test runs it or goes on to the finish with what it set.
-		/// </summary>
-		public static void Battle(Game g, bool additive)
-		{
-			Scenes.Lasting(g);
-			IconAtlas();
-			var root = Scenes.SceneRoot("Battle");
-			Component manager = Add(root, "BattleEngine.BattleManager");
-			var owner = OwnerOf((Component)Get(manager, "sceneState"));
-			Rects(root);
-			var fsm = g.Flow(owner, "Battle",
-				("Load", new[] { Action("BattleEngine.Task.Scene.ActionLoad") }),
-				("Fight", new ActionTask[0]),
-				("Result", new[] { Action("BattleEngine.Task.Result.ActionApi", ("type", "Win")) }),
-				("ResultShown", new ActionTask[0]));
-			// The fight ends in victory (SceneState.SetEvent(Victory)).
-			OnEvent(fsm, "Fight", Condition("BattleEngine.Task.Scene.ConditionEvent", ("sendKey", "Victory")));
-			// A multiplayer battle's finish ends in failure: the room's result is fetched next.
-			FSMState result = fsm.GetStateWithName("Result");
-			FSMState multi = fsm.AddState("MultiResult", Action("BattleEngine.Task.Result.ActionMultiResult", ("type", "Win")));
-			multi.AddTransition(null, fsm.GetStateWithName("ResultShown"));
-			result.outConnections.Insert(0, new FSMConnection { sourceNode = result, targetNode = multi,
-				condition = Game.When(() => result.status.ToString() != "Running" && (bool)Get(T("BattleEngine.BattleManager"), "Data.Basic.IsMulti")) });
-			Open(root);
 		}
 
 		// ---------------- Mission (hunts) ----------------

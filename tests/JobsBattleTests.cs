@@ -41,7 +41,7 @@ namespace Maken.Tests
 			return UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 		}
 
-		/// <summary>Job 5: an area, its dungeon and quest, a deck picked on the screens; the entry goes to Battle with them.</summary>
+		/// <summary>Job 5: an area, its dungeon and quest, a deck picked on the screens; the entry goes to Battle with them, where the player's taps win it.</summary>
 		[Fact]
 		public void QuestAndBattle()
 		{
@@ -63,16 +63,22 @@ namespace Maken.Tests
 			Assert.Equal(11, Nordatro.GameData.SelectDungeon);
 			Assert.Equal(22, Nordatro.GameData.SelectQuest);
 			Assert.Equal(1, Nordatro.GameData.SelectDeck);
-			// Battle: the session for that quest and deck, the fight won, the result from the server.
+			// Battle: the session for that quest and deck, fought by the player's taps through both waves, the
+			// win sent, the result's pages tapped through, back to Root.
 			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
 			var data = BattleEngine.BattleManager.Data;
 			Assert.Equal(22, (int)data.Basic.QuestId);
 			Assert.Equal(101, (int)data.Players.List[0].Data.Weapon.Data.WeaponId);
-			BattleEngine.BattleManager.SceneState.SetEvent(BattleEngine.Task.Scene.BattleSendKey.Victory);
-			Assert.True(game.RunUntil(() => data.Result != null, 300));
+			var me = server.World.ByKey(Nordatro.PersonalData.UUID).Me;
+			long ruby = (long)me["ruby_amount"];
+			Assert.True(ScenesBattle.Fight(game));
+			Assert.Equal("Root", game.Scene);
+			Assert.Equal(2, (int)data.Wave.Data.WaveCount);
+			Assert.True(data.Wave.NormalTroops.All(t => t.IsAllDead));
 			Assert.True(data.Result.IsWin);
 			Assert.Equal("森の奥", data.Result.Name);
 			Assert.Equal(100, data.Result.Ruby.Addition);
+			Assert.Equal(ruby + 100, (long)me["ruby_amount"]);
 		}
 
 		/// <summary>Job 6: the event schedules and areas are listed; the venue opened for an event shows that event's data.</summary>
@@ -115,8 +121,7 @@ namespace Maken.Tests
 			var data = BattleEngine.BattleManager.Data;
 			Assert.Equal(room, (int)data.Basic.RoomId);
 			Assert.Equal("森の奥", Nordatro.GameData.QuestName);
-			BattleEngine.BattleManager.SceneState.SetEvent(BattleEngine.Task.Scene.BattleSendKey.Victory);
-			Assert.True(game.RunUntil(() => data.Result != null, 600));
+			Assert.True(ScenesBattle.Fight(game));
 			Assert.True(data.Result.IsWin);
 			Assert.Equal(100, data.Result.Ruby.Addition);
 		}
@@ -138,10 +143,10 @@ namespace Maken.Tests
 			global::AreaBattle.AreaBattleManager.UI.BattleMatch.OnEntry();
 			Assert.True(game.RunUntil("Battle", 600));
 			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
-			Assert.Equal(rival, (int)BattleEngine.BattleManager.Data.Basic.TargetId);
-			BattleEngine.BattleManager.SceneState.SetEvent(BattleEngine.Task.Scene.BattleSendKey.Victory);
-			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.Data.Result != null, 300));
-			var result = BattleEngine.BattleManager.Data.Result;
+			var battle = BattleEngine.BattleManager.Data;
+			Assert.Equal(rival, (int)battle.Basic.TargetId);
+			Assert.True(ScenesBattle.Fight(game));
+			var result = battle.Result;
 			Assert.Equal(10, result.Fame.Addition);
 			Assert.Equal(1, result.Brave.After);
 		}

@@ -22,6 +22,7 @@ namespace GameServer
 			["gifts_receive"] = GiftsReceive,
 			["use_item"] = UseItem,
 			["depot"] = Depot,
+			["room_damages"] = RoomDamages,
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)
@@ -179,6 +180,8 @@ namespace GameServer
 				if (deck == null) continue;
 				deck["user_jobs"] = Members(d, "user_job_id", "user_jobs");
 				deck["user_weapons"] = Members(d, "user_weapon_id", "user_weapons");
+				// A deck with no weapons cannot go on a quest.
+				deck["can_quest"] = ((List<object>)deck["user_weapons"]).Count > 0;
 			}
 			return null;
 		}
@@ -193,6 +196,22 @@ namespace GameServer
 				if (id != 0) result.Add("$" + list + "#" + id);
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// A room member's damages (update_damages): the member's entries in the room's record are replaced by the
+		/// damages sent, one entry an enemy (user_id, quest_wave_enemy_id, value); the reply lists every member's.
+		/// </summary>
+		static Dictionary<string, object> RoomDamages(World world, Ctx ctx, Session session)
+		{
+			if (!(Plain.Get(ctx.Player.State, "room") is Dictionary<string, object> room)) return null;
+			var all = Plain.Get(room, "damages") as List<object> ?? new List<object>();
+			var me = Plain.AsLong(Plain.Get(ctx.Player.Me, "id"));
+			all.RemoveAll(d => Plain.AsLong(Plain.Get(d, "user_id")) == me);
+			foreach (var d in Plain.Get(ctx.Req, "damages") as List<object> ?? new List<object>())
+				all.Add(Plain.Map("user_id", me, "quest_wave_enemy_id", Plain.Get(d, "quest_wave_enemy_id"), "value", Plain.Get(d, "damage")));
+			room["damages"] = all;
+			return null;
 		}
 
 		static Dictionary<string, object> GiftsReceive(World world, Ctx ctx, Session session)

@@ -3,6 +3,7 @@ namespace SmoothMoves
 {
 	public delegate void UserTriggerDelegate(UserTriggerEvent userTriggerEvent);
 
+	[System.Serializable]
 	public class UserTriggerEvent
 	{
 		public string animationName;

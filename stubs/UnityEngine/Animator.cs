@@ -146,7 +146,7 @@ namespace UnityEngine
             values[name] = value;
             string word = name.StartsWith("Is", StringComparison.OrdinalIgnoreCase) ? name.Substring(2) : name;
             bool closingWord = Array.Exists(Closing, c => word.StartsWith(c, StringComparison.OrdinalIgnoreCase)) || word.Equals("Fadeout", StringComparison.OrdinalIgnoreCase);
-            bool openingWord = word.Equals("Show", StringComparison.OrdinalIgnoreCase) || word.Equals("Open", StringComparison.OrdinalIgnoreCase);
+            bool openingWord = word.StartsWith("Show", StringComparison.OrdinalIgnoreCase) || word.StartsWith("Open", StringComparison.OrdinalIgnoreCase);
             Requested(closingWord ? value : openingWord && !value);
         }
         public void SetBool(int id, bool value) { SetBool(NameOf(id), value); }

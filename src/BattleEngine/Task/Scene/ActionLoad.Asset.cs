@@ -22,13 +22,13 @@ namespace BattleEngine.Task.Scene
             loadQueue.Enqueue(asset.LoadBattleParts());
             loadQueue.Enqueue(asset.LoadBlazeDrive());
 
-            // 共通エフェクト: the blaze drive glow and stroke, guard, just guard, summon, break,
-            // weapon break and down
+            // 共通エフェクト: the blaze drive glow and stroke, its charge and heal, guard, just guard,
+            // summon, break, weapon break and down
             var effects = new HashSet<int>
             {
                 (int)BattleManager.EffectType.FlickGlow,
                 (int)BattleManager.EffectType.BlazeStroke,
-                18, 19, 20, 21, 22, 25,
+                13, 14, 18, 19, 20, 21, 22, 25,
             };
 
             // プレイヤー
