@@ -58,6 +58,7 @@ namespace Maken.Tests
 		public void ADeckWithoutWeaponsIsLockedOut()
 		{
 			ScenesBattle.Quest(game, true);
+			Kit.Call(QuestEngine.QuestScene.Instance, "SetEnable", true);
 			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsAreaList, 600));
 			Kit.Call(Shown<QuestEngine.UI.AreaParts>().Single(p => (int)Kit.Get(p, "areaId") == 1), "OnClick");
 			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsDungeonList, 600));
