@@ -313,8 +313,7 @@ namespace Host
 				{ "Register", (g, s) => g.Print("unique key " + Get(T("Nordatro.PersonalData"), "UUID") + ", tutorial " + (Get<bool>(T("Nordatro.GameData"), "IsTutee") ? "to do" : "done")) },
 				{ "Login", (g, s) => g.Print("user id " + Get(T("TitleEngine.TitleScene"), "Data.Login.user_id") + ", user code " + Get(T("Nordatro.PersonalData"), "UserCode")) },
 				{ "DataLoad", (g, s) => { MasterCounts(g); PlayerData(g); } },
-				{ "LoadMyData", (g, s) => PlayerData(g) },
-				{ "LoadMaster", (g, s) => MasterCounts(g) },
+				{ "Home.Load", (g, s) => { PlayerData(g); MasterCounts(g); } },
 			};
 		}
 
