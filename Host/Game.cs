@@ -197,12 +197,12 @@ namespace Host
 			get { Type t = Kit.Find("Nordatro.SceneManager"); return t != null && Kit.Get(t, "HasInstance") is true ? Kit.Get<string>(t, "Instance.CurrentStateName") : null; }
 		}
 
-		/// <summary>The whole start: boot, then frames until Root shows its home (or, for a new player, the tutorial's quest select).</summary>
+		/// <summary>The whole start: boot, then frames until Root shows its home (for a new player, after the tutorial).</summary>
 		public bool Run()
 		{
 			Boot();
-			bool ok = RunUntil(() => HomeLoaded || RootState == "Tutorial", MaxFrames);
-			if (ok) Print("Root reached and " + (HomeLoaded ? "its home shown" : "the tutorial's quest select shown") + " after " + Frame + " frames");
+			bool ok = RunUntil(() => HomeLoaded, MaxFrames);
+			if (ok) Print("Root reached and its home shown after " + Frame + " frames");
 			else if (Stopped != null) Print("stopped: " + Stopped);
 			else Print("timed out after " + Frame + " frames in scene " + Scene);
 			Print("scenes: " + string.Join(" > ", SceneLoads));

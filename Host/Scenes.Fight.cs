@@ -101,6 +101,7 @@ namespace Host
 			object front = Get(T("Nordatro.SceneFront"), "Instance");
 			g.AddTap("touch on the loading tips", () => Shown(Get(front, "TipsLoading")) && Get<bool>(front, "TipsLoading.IsClose") && Get<bool>(front, "TipsLoading.IsCompleted"),
 				() => Call(Get(front, "TipsLoading"), "TipsRead"));
+			ScenesTutorial.Battle(g);
 		}
 
 		// ---------------- the scene's graph ----------------

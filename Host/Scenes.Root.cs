@@ -31,6 +31,7 @@ namespace Host
 			ScenesBattle.InRoot(g, root, keys);
 			ScenesCollection.InRoot(g, root, keys);
 			Switcher(g, root, keys);
+			ScenesTutorial.Quest(g);
 			Scenes.Open(root);
 		}
 

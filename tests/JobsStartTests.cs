@@ -1,6 +1,7 @@
 // Tests of jobs 1 and 2: the program's start, run by the host from Initialize against the game
 // server's stand-in.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Host;
@@ -25,18 +26,25 @@ namespace Maken.Tests
 		public void Dispose() { server.Stop(); }
 
 		[Fact]
-		public void NewPlayerGoesFromInitializeThroughTheTutorialToRoot()
+		public void NewPlayerPlaysTheTutorialToRootsHomeAndIsNoTuteeOnTheNextLaunch()
 		{
 			Assert.True(game.Run());
 			Assert.Equal(new[] { "Initialize", "Title", "Tutorial", "Downloader" }, game.SceneLoads.Take(4));
-			Assert.Equal("Root", game.SceneLoads.Last());
-			Assert.Contains("Utage", game.SceneLoads);
-			// A new player at the tutorial's quest select: Root opens the quest screen's area page.
-			Assert.Equal("Tutorial", game.RootState);
-			Assert.True(Nordatro.GameData.IsTutee);
-			Assert.False(string.IsNullOrEmpty(Nordatro.PersonalData.UUID));
+			// From Root's quest screen (the host's picks and entry): the battle, the battle slide's story, the battle
+			// tutorial, the home slide's story, the last download, then Root's home.
+			Assert.Equal(new[] { "Root", "Battle", "Tutorial", "Utage", "Tutorial", "Battle", "Utage", "Tutorial", "Downloader", "Tutorial", "Root" },
+				game.SceneLoads.Skip(game.SceneLoads.IndexOf("Root")));
+			Assert.Equal("Home", game.RootState);
+			Assert.False(Nordatro.GameData.IsTutee);
 			Assert.Equal("U00001000", Nordatro.PersonalData.UserCode);
 			Assert.Equal(new[] { 101, 102, 103 }, Nordatro.MasterData.Weapons.Keys.OrderBy(id => id));
+			var player = server.World.ByKey(Nordatro.PersonalData.UUID);
+			Assert.Equal(new object[] { "tutorial_001_a", "tutorial_001_b", "tutorial_002_nolog", "tutorial_003_nolog" }, (List<object>)player.State["read_scenarios"]);
+			// The next launch with the same data folder logs in with the stored key and shows the home.
+			var next = new Game(game.Api, game.DataFolder, game.Log);
+			Assert.True(next.Run());
+			Assert.Equal(new[] { "Initialize", "Title", "Root" }, next.SceneLoads);
+			Assert.False(Nordatro.GameData.IsTutee);
 		}
 
 		[Fact]
