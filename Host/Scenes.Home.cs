@@ -120,7 +120,8 @@ namespace Host
 
 		/// <summary>
 		/// Mini missions (additive): standby, load the missions, show the list; a row's submit (its id on the
-		/// blackboard) runs the reward claim, then the list shows again. The host closes the reward popup.
+		/// blackboard) runs the reward claim, then the list shows again; back to standby once Root switches away.
+		/// The host closes the reward popup.
 		/// </summary>
 		public static void MiniMission(Game g, bool additive)
 		{
@@ -147,6 +148,9 @@ namespace Host
 			fsm.GetStateWithName("Show").outConnections.Clear();
 			fsm.GetStateWithName("Show").AddTransition(Game.When(() => Get<int>(state, "UserMiniMissionId") != 0), fsm.GetStateWithName("Receive"));
 			fsm.GetStateWithName("Receive").AddTransition(null, fsm.GetStateWithName("Show"));
+			// Back to standby once Root switches away (ConditionStandby), for the next visit.
+			foreach (FSMState s in fsm.states.Skip(1))
+				s.outConnections.Insert(0, new FSMConnection { sourceNode = s, targetNode = fsm.states[0], condition = Condition("MiniMission.Task.ConditionStandby") });
 			Scenes.Open(root);
 			object popup = Get(manager, "frontCanvas.rewardPopup");
 			g.AddTap("close on the reward popup", () => Shown(popup) && !Get<Animator>(popup, "animator").GetBool("IsClose"), () => Call(popup, "Close"));
@@ -210,6 +214,8 @@ namespace Host
 			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
 			standby.AddTransition(on("HomeTop"), fsm.GetStateWithName("Load"));
 			standby.AddTransition(on("Redirect"), redirect);
+			// The top's quest button (Home.OnQuest) goes through Redirect to the page it set.
+			top.AddTransition(on("Redirect"), redirect);
 			foreach (FSMState from in new[] { top, redirect, menu, select, entry, recruit })
 			{
 				from.AddTransition(Condition(task + "HomeEndCondition"), standby);

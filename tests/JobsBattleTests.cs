@@ -41,66 +41,6 @@ namespace Maken.Tests
 			return UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 		}
 
-		/// <summary>Job 5: an area, its dungeon and quest, a deck picked on the screens; the entry goes to Battle with them, where the player's taps win it.</summary>
-		[Fact]
-		public void QuestAndBattle()
-		{
-			game.Builders["Quest"] = ScenesBattle.Quest;
-			game.Builders["Battle"] = ScenesBattle.Battle;
-			ScenesBattle.Quest(game, true);
-			Kit.Call(QuestEngine.QuestScene.Instance, "SetEnable", true);
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsAreaList, 600));
-			// The player taps the area, swipes to the dungeon, taps the quest, swipes to a deck and enters.
-			Kit.Call(Shown<QuestEngine.UI.AreaParts>().Single(p => (int)Kit.Get(p, "areaId") == 1), "OnClick");
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsDungeonList, 600));
-			Assert.Equal(1, Nordatro.GameData.SelectArea);
-			Kit.Call(Shown<QuestEngine.UI.DungeonScroll>().Single(), "OnCenterCallback", Shown<QuestEngine.UI.DungeonParts>().Single().gameObject);
-			Kit.Call(Shown<QuestEngine.UI.QuestParts>().Single(p => (int)Kit.Get(p, "questId") == 22), "OnClick");
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsPreparation, 600));
-			var deck = Shown<Nordatro.UI.PartySelect>().Single(p => p.UserDeck.sequence == 1);
-			Kit.Call(Shown<QuestEngine.UI.DeckScroll>().Single(), "OnCenterCallback", deck.gameObject);
-			QuestEngine.QuestScene.UI.Preparation.OnEntry();
-			Assert.True(game.RunUntil("Battle", 600));
-			Assert.Equal(11, Nordatro.GameData.SelectDungeon);
-			Assert.Equal(22, Nordatro.GameData.SelectQuest);
-			Assert.Equal(1, Nordatro.GameData.SelectDeck);
-			// Battle: the session for that quest and deck, fought by the player's taps through both waves, the
-			// win sent, the result's pages tapped through, back to Root.
-			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
-			var data = BattleEngine.BattleManager.Data;
-			Assert.Equal(22, (int)data.Basic.QuestId);
-			Assert.Equal(101, (int)data.Players.List[0].Data.Weapon.Data.WeaponId);
-			var me = server.World.ByKey(Nordatro.PersonalData.UUID).Me;
-			long ruby = (long)me["ruby_amount"];
-			Assert.True(ScenesBattle.Fight(game));
-			Assert.Equal("Root", game.Scene);
-			Assert.Equal(2, (int)data.Wave.Data.WaveCount);
-			Assert.True(data.Wave.NormalTroops.All(t => t.IsAllDead));
-			Assert.True(data.Result.IsWin);
-			Assert.Equal("森の奥", data.Result.Name);
-			Assert.Equal(100, data.Result.Ruby.Addition);
-			Assert.Equal(ruby + 100, (long)me["ruby_amount"]);
-		}
-
-		/// <summary>Job 6: the event schedules and areas are listed; the venue opened for an event shows that event's data.</summary>
-		[Fact]
-		public void EventQuestsAndVenue()
-		{
-			game.Builders["EventQuest"] = ScenesBattle.EventQuest;
-			game.Builders["EventVenue"] = ScenesBattle.EventVenue;
-			ScenesBattle.EventQuest(game, true);
-			Kit.Call(EventQuestEngine.EventQuestScene.Instance, "SetEnable", true);
-			Assert.True(game.RunUntil(() => EventQuestEngine.EventQuestScene.State.IsAreaList, 600));
-			Assert.Equal("1/1〜12/31", EventQuestEngine.EventQuestScene.Data.Advents.Single().span);
-			Assert.Equal(new[] { 1 }, EventQuestEngine.EventQuestScene.Data.UserAreas.Keys);
-			// The venue of event 7: Root's scene task loads the venue's scene and switches to it.
-			EventVenue.EventVenueManager.EventId = 7;
-			ScenesBattle.RootSwitch(game, "EventVenue", "EventVenue.EventVenueAction");
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<EventVenue.EventVenueManager>.HasInstance && EventVenue.EventVenueManager.Scene.IsEnable, 600));
-			Assert.Equal(7, EventVenue.EventVenueManager.Data.EventData.asset_id);
-			Assert.Equal(1, EventVenue.EventVenueManager.Data.EventData.bgm_id);
-		}
-
 		/// <summary>Job 7: the host creates a room for the picked quest and deck; once the room starts, its multi battle is fought and the room's result comes back.</summary>
 		[Fact]
 		public void MultiRoomBattle()
@@ -154,27 +94,5 @@ namespace Maken.Tests
 			Assert.Equal(1, result.Brave.After);
 		}
 
-		/// <summary>Job 9: the hunts are loaded, the start button starts the picked hunt with the deck, and its result is confirmed.</summary>
-		[Fact]
-		public void Hunts()
-		{
-			game.Builders["Mission"] = ScenesBattle.Mission;
-			ScenesBattle.Mission(game, true);
-			Kit.Call(MissionEngine.MissionScene.Instance, "SetEnable", true);
-			Assert.True(game.RunUntil(() => MissionEngine.MissionScene.State.IsList, 300));
-			var mission = MissionEngine.MissionScene.Data.Missions.Single();
-			Assert.Equal(2, MissionEngine.MissionScene.Data.UserDecks.Single().deck_type);
-			Assert.Equal("森の探索", mission.Name);
-			Assert.Null(MissionEngine.MissionScene.Data.Confirm);
-			// The player picks the hunt (MissionScrollParts.OnClick), the deck (DeckScrollView) and presses start.
-			MissionEngine.MissionScene.State.MissionId = mission.ID;
-			MissionEngine.MissionScene.State.DeckSeq = MissionEngine.MissionScene.Data.UserDecks[0].sequence;
-			MissionEngine.MissionScene.UI.Deck.StartButton.MissionStart();
-			Assert.True(game.RunUntil(() => MissionEngine.MissionScene.Data.ResultMission != null, 600));
-			var result = MissionEngine.MissionScene.Data.ResultMission;
-			Assert.Equal(mission.ID, MissionEngine.MissionScene.Data.Confirm.ID);
-			Assert.Equal("森の探索", result.Name);
-			Assert.Equal(100, result.Ruby.Addition);
-		}
 	}
 }

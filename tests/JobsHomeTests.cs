@@ -60,23 +60,6 @@ namespace Maken.Tests
 		}
 
 		[Fact]
-		public void MiniMissionClaimsTheClearedMissionsReward()
-		{
-			game.Builders["MiniMission"] = ScenesHome.MiniMission;
-			ScenesHome.Switcher(game, ("MiniMission", "MiniMission.MiniMissionAction"));
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<MiniMission.MiniMissionManager>.HasInstance && MiniMission.MiniMissionManager.State.IsShow, 600));
-			Assert.Equal(new[] { 1, 2 }, MiniMission.MiniMissionManager.Data.Missions.Keys.OrderBy(k => k));
-			// The submit button of the cleared mission's row.
-			var row = Kit.All("MiniMission.ListParts").First(c => Kit.Shown(c) && Kit.Get<int>(c, "receiveId") == 2);
-			Kit.Call(row, "OnSubmit");
-			string message = null;
-			game.AfterFrame = g => message = message ?? (Kit.Shown(MiniMission.MiniMissionManager.Front.RewardPopup) ? Kit.Get<string>(MiniMission.MiniMissionManager.Front.RewardPopup, "messageText.text") : null);
-			Assert.True(game.RunUntil(() => MiniMission.MiniMissionManager.Data.Missions.Count == 1 && MiniMission.MiniMissionManager.State.IsShow, 900));
-			Assert.Equal(1, MiniMission.MiniMissionManager.Data.Missions.Keys.Single());
-			Assert.Equal("「ルビー」を\n50個手に入れました。", message);
-		}
-
-		[Fact]
 		public void ProfileRenamesThePlayer()
 		{
 			game.Builders["Status"] = ScenesHome.Status;

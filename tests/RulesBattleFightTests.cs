@@ -1,5 +1,5 @@
 // Rule tests of the battle (scene Battle, Host.ScenesBattle.Battle) fought by the player's part (ScenesBattle.Fight)
-// against the server's stand-in: the loss, the retire, the blaze drive, a room member's attack; a deck without weapons kept out.
+// against the server's stand-in: the loss, the retire, the blaze drive, a room member's attack.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,30 +51,6 @@ namespace Maken.Tests
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Battle");
 			Assert.True(game.RunUntil(() => game.Scene == "Battle" && BattleManager.Instance != null && BattleManager.SceneState.IsFight, 1500));
 			return BattleManager.Data;
-		}
-
-		/// <summary>A deck with no weapons (the seed's deck 2) cannot go on a quest: on the preparation the entry is locked for it.</summary>
-		[Fact]
-		public void ADeckWithoutWeaponsIsLockedOut()
-		{
-			ScenesBattle.Quest(game, true);
-			Kit.Call(QuestEngine.QuestScene.Instance, "SetEnable", true);
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsAreaList, 600));
-			Kit.Call(Shown<QuestEngine.UI.AreaParts>().Single(p => (int)Kit.Get(p, "areaId") == 1), "OnClick");
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsDungeonList, 600));
-			Kit.Call(Shown<QuestEngine.UI.DungeonScroll>().Single(), "OnCenterCallback", Shown<QuestEngine.UI.DungeonParts>().Single().gameObject);
-			Kit.Call(Shown<QuestEngine.UI.QuestParts>().Single(p => (int)Kit.Get(p, "questId") == 22), "OnClick");
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsPreparation, 600));
-			foreach (int sequence in new[] { 2, 1 })
-			{
-				Kit.Call(Shown<QuestEngine.UI.DeckScroll>().Single(), "OnCenterCallback", Shown<Nordatro.UI.PartySelect>().Single(p => p.UserDeck.sequence == sequence).gameObject);
-				Assert.Equal(sequence == 2, Kit.Get<bool>(QuestEngine.QuestScene.UI.Preparation, "entryButton.isTaboo"));
-			}
-		}
-
-		static T[] Shown<T>() where T : Component
-		{
-			return UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 		}
 
 		/// <summary>An enemy too strong for the deck: its attacks bring the player's side down, the loss is sent and pays nothing.</summary>

@@ -23,6 +23,11 @@ namespace GameServer
 			["use_item"] = UseItem,
 			["depot"] = Depot,
 			["room_damages"] = RoomDamages,
+			["hunt_start"] = HuntStart,
+			["hunt_times"] = HuntTimes,
+			["hunt_result"] = HuntResult,
+			["open_event_area"] = OpenEventArea,
+			["mini_mission_receive"] = MiniMissionReceive,
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)
@@ -256,6 +261,84 @@ namespace GameServer
 				var set = new HashSet<string>(ids.Select(Plain.AsString));
 				foreach (var w in weapons.OfType<Dictionary<string, object>>().Where(w => set.Contains(Plain.AsString(Plain.Get(w, "id"))))) w["in_depot"] = inDepot;
 			}
+			return null;
+		}
+
+		static List<object> List(Ctx ctx, string key)
+		{
+			return ctx.Player.State.TryGetValue(key, out var v) ? v as List<object> : null;
+		}
+
+		static string PathId(Ctx ctx) { return ctx.Path.TryGetValue("id", out var id) ? id : null; }
+
+		/// <summary>
+		/// StartHunt: a session of the hunt quest for the hunt deck (type 2) of the sequence sent, its user_deck_id the
+		/// deck's id, started ("start") and due once the quest's duration has passed (finish_time, unix seconds).
+		/// </summary>
+		static Dictionary<string, object> HuntStart(World world, Ctx ctx, Session session)
+		{
+			var questId = Plain.AsLong(Plain.Get(ctx.Req, "hunt_quest_id"));
+			var seq = Plain.AsLong(Plain.Get(ctx.Req, "user_deck_sequence"));
+			var deck = List(ctx, "user_decks")?.FirstOrDefault(d => Plain.AsLong(Plain.Get(d, "deck_type")) == 2 && Plain.AsLong(Plain.Get(d, "sequence")) == seq);
+			var quest = List(ctx, "user_hunt_quests")?.FirstOrDefault(q => Plain.AsLong(Plain.Get(q, "hunt_quest_id")) == questId);
+			var duration = Plain.AsLong(Plain.Get(Plain.Get(quest, "hunt_quest"), "duration"));
+			var hunt = Plain.Map("id", ctx.Vars["serial"], "user_deck_id", Plain.AsLong(Plain.Get(deck, "id")), "hunt_quest_id", questId, "status", "start",
+				"finish_time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() + duration, "finished", false, "time_left", duration, "notification", null);
+			if (List(ctx, "hunt_sessions") == null) ctx.Player.State["hunt_sessions"] = new List<object>();
+			List(ctx, "hunt_sessions").Add(hunt);
+			return null;
+		}
+
+		/// <summary>GetHuntSessions: each session's time left and whether it has finished, from its finish_time.</summary>
+		static Dictionary<string, object> HuntTimes(World world, Ctx ctx, Session session)
+		{
+			var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach (var hunt in List(ctx, "hunt_sessions")?.OfType<Dictionary<string, object>>() ?? Enumerable.Empty<Dictionary<string, object>>())
+			{
+				var left = Math.Max(0, Plain.AsLong(Plain.Get(hunt, "finish_time")) - now);
+				hunt["time_left"] = left;
+				hunt["finished"] = left == 0;
+			}
+			return null;
+		}
+
+		/// <summary>ConfirmHuntResult: the session's hunt quest and deck sequence, for the reply (the route removes the session).</summary>
+		static Dictionary<string, object> HuntResult(World world, Ctx ctx, Session session)
+		{
+			var hunt = List(ctx, "hunt_sessions")?.FirstOrDefault(h => Plain.AsString(Plain.Get(h, "id")) == PathId(ctx));
+			if (hunt == null) return null;
+			ctx.Vars["hunt_quest_id"] = Plain.AsLong(Plain.Get(hunt, "hunt_quest_id"));
+			var deck = List(ctx, "user_decks")?.FirstOrDefault(d => Plain.AsLong(Plain.Get(d, "id")) == Plain.AsLong(Plain.Get(hunt, "user_deck_id")));
+			ctx.Vars["user_deck_sequence"] = Plain.AsLong(Plain.Get(deck, "sequence"));
+			return null;
+		}
+
+		/// <summary>OpenEventArea: the area's medal price taken, the area opened for its duration.</summary>
+		static Dictionary<string, object> OpenEventArea(World world, Ctx ctx, Session session)
+		{
+			var userArea = List(ctx, "user_event_areas")?.OfType<Dictionary<string, object>>().FirstOrDefault(a => Plain.AsString(Plain.Get(a, "area_id")) == PathId(ctx));
+			if (userArea == null) return null;
+			var area = Template.Resolve(userArea["area"], ctx);
+			var me = ctx.Player.Me;
+			me["medal_amount"] = Plain.AsLong(me["medal_amount"]) - Plain.AsLong(Plain.Get(area, "medal_price"));
+			var seconds = Plain.AsLong(Plain.Get(area, "duration_min")) * 60;
+			userArea["locked"] = false;
+			userArea["time_left"] = seconds;
+			userArea["expire_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + seconds;
+			return null;
+		}
+
+		/// <summary>ReceiveMiniMissionReward: the mission's reward added to the player's balance of its kind, the mission taken off the list.</summary>
+		static Dictionary<string, object> MiniMissionReceive(World world, Ctx ctx, Session session)
+		{
+			var missions = List(ctx, "user_mini_missions");
+			var mission = missions?.FirstOrDefault(m => Plain.AsString(Plain.Get(m, "id")) == PathId(ctx));
+			if (mission == null) return null;
+			var reward = Plain.Get(Plain.Get(mission, "mini_mission"), "reward");
+			var field = (Plain.AsString(Plain.Get(reward, "content_type")) ?? "").ToLowerInvariant() + "_amount";
+			var me = ctx.Player.Me;
+			if (me.ContainsKey(field)) me[field] = Plain.AsLong(me[field]) + Plain.AsLong(Plain.Get(reward, "quantity"));
+			missions.Remove(mission);
 			return null;
 		}
 	}
