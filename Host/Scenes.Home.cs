@@ -76,17 +76,27 @@ namespace Host
 			Set(holder, field, Add(go, old.GetType()));
 		}
 
-		/// <summary>Invite serial (additive): standby, then (once asked for) load the player's serials and show the list.</summary>
+		/// <summary>
+		/// Invite serial (additive): standby, then (once asked for) load the player's serials and show the list; a row's tap
+		/// (its id on the blackboard) opens its confirm, the menu's back (the id cleared) the list again. Standby again once
+		/// Root switches away.
+		/// </summary>
 		public static void InviteSerial(Game g, bool additive)
 		{
+			const string t = "InviteSerial.Task.";
 			var root = Scenes.SceneRoot("InviteSerial");
 			Component manager = Add(root, "InviteSerial.InviteSerialManager");
 			ScrollPanel(Get(manager, "uiCanvas.uiSerials"), "reuseScroll", "InviteSerial.UI.SerialParts");
 			var owner = (FSMOwner)Get(manager, "state.owner");
-			g.Flow(owner, "InviteSerial",
-				("Standby", new[] { Action("InviteSerial.Task.ActionStandby") }),
-				("Load", new[] { Action("InviteSerial.Task.ActionLoad") }),
-				("Show", new[] { Action("InviteSerial.Task.ActionShow") }));
+			object state = Get(manager, "state");
+			var fsm = g.Flow(owner, "InviteSerial",
+				("Standby", new[] { Action(t + "ActionStandby") }),
+				("Load", new[] { Action(t + "ActionLoad") }),
+				("Show", new[] { Action(t + "ActionShow") }));
+			FSMState standby = fsm.GetStateWithName("Standby"), show = fsm.GetStateWithName("Show"), confirm = fsm.AddState("Confirm", Action(t + "ActionConfirm"));
+			show.AddTransition(Game.When(() => Get<int>(state, "InviteSerialId") != 0), confirm);
+			confirm.AddTransition(Game.When(() => Get<int>(state, "InviteSerialId") == 0), show);
+			foreach (FSMState s in new[] { show, confirm }) s.AddTransition(Condition(t + "ConditionStandby"), standby);
 			Scenes.Open(root);
 		}
 

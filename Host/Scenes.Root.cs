@@ -48,9 +48,11 @@ namespace Host
 			FSMState start = fsm.states[0];
 			foreach (var key in keys.GroupBy(k => k.key))
 				fsm.AddState(key.Key, key.Select(k => k.task).ToArray());
+			// A scene's loader task that no key names is entered on its own name's event (SceneManager.SendEvent(string)).
 			foreach (FSMState from in fsm.states)
 				foreach (FSMState to in fsm.states.Where(s => s != from && s != start))
-					from.AddTransition(Condition("Nordatro.SceneSendCondition", ("sendKey", to.name)), to);
+					from.AddTransition(Enum.IsDefined(T("Nordatro.SceneSendKey"), to.name) ? Condition("Nordatro.SceneSendCondition", ("sendKey", to.name))
+						: Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", to.name)), to);
 			start.AddTransition(null, fsm.GetStateWithName("Home"));
 			return manager;
 		}

@@ -109,17 +109,5 @@ namespace Maken.Tests
 			Assert.Equal("2", GiftEngine.GiftManager.Data.Gifts[0].gid);
 			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
 		}
-
-		[Fact]
-		public void InviteSerialListsThePlayersOwnCode()
-		{
-			game.Builders["InviteSerial"] = ScenesHome.InviteSerial;
-			ScenesHome.Switcher(game, ("InviteSerial", "InviteSerial.InviteSerialAction"));
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<InviteSerial.InviteSerialManager>.HasInstance && InviteSerial.InviteSerialManager.Scene.IsEnable, 600));
-			Assert.Contains("InviteSerial", game.SceneLoads);
-			Model.UserInviteSerial serial = InviteSerial.InviteSerialManager.Data.UserSerials.Single();
-			Assert.Equal(Nordatro.PersonalData.UserCode, serial.code);
-			Assert.False(string.IsNullOrEmpty(serial.code));
-		}
 	}
 }

@@ -23,6 +23,13 @@ namespace GameServer
 			["use_item"] = UseItem,
 			["depot"] = Depot,
 			["room_damages"] = RoomDamages,
+			["gacha_draw"] = ShopHandlers.GachaDraw,
+			["slot_draw"] = ShopHandlers.SlotDraw,
+			["serial_use"] = ShopHandlers.SerialUse,
+			["shop_buy"] = ShopHandlers.ShopBuy,
+			["buy_picture"] = ShopHandlers.BuyPicture,
+			["medal_buy"] = ShopHandlers.MedalBuy,
+			["vote"] = ShopHandlers.Vote,
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)

@@ -3,7 +3,8 @@
 // change starts a transition to a state whose name is not known, which takes the first name that a caller
 // asks about unless that name is one it cannot be (the state left, or "Hide"/"Close"/"Out" when the change
 // opens, "Show"/"Open"/"In"/"Loop" when it closes). A state plays for FramesPerState frames
-// (normalizedTime 0 to 1), stays one more length, then moves on the same way, as exit-time transitions do.
+// (normalizedTime 0 to 1), stays one more length, then moves on the same way, as exit-time transitions do (from a
+// closing state such as "LeftOut" to its "Hide", not to an opening one).
 using System;
 using System.Collections.Generic;
 
@@ -57,10 +58,12 @@ namespace UnityEngine
                 notStates = not ?? new HashSet<string>();
             }
 
-            // After a state has played two lengths, its exit-time transition is taken.
+            // After a state has played two lengths, its exit-time transition is taken: a closing state (e.g. "LeftOut")
+            // goes on to one that is not an opening one (its "Hide"), any other to one that is not a closing one.
             internal void Advance()
             {
-                if (state != null && NormalizedTime >= 2f) Enter(null, 0f, new HashSet<string>(Closing) { state });
+                bool closing = state != null && Array.Exists(Closing, c => state.Contains(c));
+                if (state != null && NormalizedTime >= 2f) Enter(null, 0f, new HashSet<string>(closing ? Opening : Closing) { state });
             }
 
             internal void Requested(bool closes)

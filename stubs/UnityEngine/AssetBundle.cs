@@ -122,6 +122,8 @@ namespace UnityEngine
         static Object Make(string assetName, byte[] bytes, Type type)
         {
             if (type == typeof(Object) || type == typeof(TextAsset)) return new TextAsset(assetName, bytes);
+            // A texture: its size read from its image data (8x8 for blank data).
+            if (type == typeof(Texture2D) || type == typeof(Texture)) { var t = new Texture2D(1, 1); t.LoadImage(bytes); t.name = assetName; return t; }
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
             if (!typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             try

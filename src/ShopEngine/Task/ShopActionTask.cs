@@ -57,7 +57,7 @@ namespace ShopEngine.Task
 				shopItemSet.currency_item.name,
 				shopItemSet.price,
 				timeLeft,
-				userShopImteSet.limit_over,
+				!userShopImteSet.limit_over,
 				shopItemSet.sort_order
 			);
 		}
