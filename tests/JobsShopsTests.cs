@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GachaEngine;
 using GachaEngine.UI;
-using Host;
 using UnityEngine;
 using Xunit;
 using static Host.Kit;
@@ -333,6 +332,24 @@ namespace Maken.Tests
 			Assert.Equal(diamond, Balance("diamond"));
 			Assert.Equal(diamond, Menu.UserManager.diamond);
 			Assert.Equal(weapons, Weapons);
+		}
+
+		[Fact]
+		public void AMinorWithoutPermissionClosesTheDiamondShopWithNoPacksLoaded()
+		{
+			OpenGacha();
+			GachaScene.UIFront.Menu.OpenDiamondShop();
+			Assert.True(Switched("DiamondShop"));
+			var task = PurchaseEngine.DiamondShopScene.Task;
+			Assert.True(game.RunUntil(() => task.Statename == "AgeConfirm", 300));
+			PurchaseEngine.DiamondShopScene.UI.Confirm.Age.OnUnder16();
+			Assert.True(game.RunUntil(() => task.Statename == "MinorConfirm", 300));
+			PurchaseEngine.DiamondShopScene.UI.Confirm.Minor.WithoutPermissionEvent();
+			Assert.True(game.RunUntil(() => task.Statename == "WithoutPermission", 300));
+			PurchaseEngine.DiamondShopScene.UI.Confirm.Without.StoreClose();
+			Assert.True(Switched("Gacha"));
+			Assert.True(game.RunUntil(() => task.IsWait, 300));
+			Assert.Null(task.Diamonds);
 		}
 
 		/// <summary>The code typed into the spell input and sent; the spell's result shown.</summary>
