@@ -95,6 +95,7 @@ namespace Host
 			ScenesWeapons.Rows(Get(front, "ticketList.reuseScroll"), ui + "TicketItem");
 			ScenesWeapons.Rows(Get(front, "slotList.reuseScroll"), ui + "SlotItem");
 			ScenesWeapons.Rows(Get(scene, "spellUI.spellList.reuseScroll"), ui + "MySpell");
+			// The draw reveal's animator controller, in the part that the engine's stand-in cannot guess.
 			var reveal = Get<Component>(scene, "gachaDrop.animator");
 			reveal.gameObject.AddComponent<ScenesShops.RevealEnds>().animator = Get<Animator>(reveal, "animator");
 			// The slot result's first drop, which it clones for more.
