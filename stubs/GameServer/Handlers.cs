@@ -28,6 +28,13 @@ namespace GameServer
 			["hunt_result"] = HuntResult,
 			["open_event_area"] = OpenEventArea,
 			["mini_mission_receive"] = MiniMissionReceive,
+			["gacha_draw"] = ShopHandlers.GachaDraw,
+			["slot_draw"] = ShopHandlers.SlotDraw,
+			["serial_use"] = ShopHandlers.SerialUse,
+			["shop_buy"] = ShopHandlers.ShopBuy,
+			["buy_picture"] = ShopHandlers.BuyPicture,
+			["medal_buy"] = ShopHandlers.MedalBuy,
+			["vote"] = ShopHandlers.Vote,
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)
