@@ -285,6 +285,7 @@ namespace Host
 			{
 				if (t == typeof(Texture2D)) return new Texture2D(1, 1);
 				if (t == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+				if (t == typeof(Material)) return new Material(Shader.Find("UI/Default"));
 				if (typeof(ScriptableObject).IsAssignableFrom(t)) return ScriptableObject.CreateInstance(t);
 				return Activator.CreateInstance(t, true);
 			}

@@ -21,6 +21,7 @@ namespace Host
 			d["MiniMission"] = MiniMission;
 			d["Status"] = Status;
 			d["LoginBonus"] = LoginBonus;
+			d["Present"] = ScenesHomeHub.Present;
 		}
 
 		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
@@ -32,7 +33,14 @@ namespace Host
 			Option(g, Child(root, "Option"));
 			keys.Add(("Option", Action("OptionEngine.OptionAction")));
 			keys.Add(("MiniMission", Action("MiniMission.MiniMissionAction")));
-			keys.Add(("Present", Action("Present.PresentAction")));
+			// The home's present button (its badge follows the player's gifts) opens the gift box; the random login
+			// bonus, a state that no key enters, comes after Root's start and sends Home itself once shown.
+			keys.Add(("Present", Action("GiftEngine.GiftAction")));
+			keys.Add(("RandomLoginBonus", Action("Present.PresentAction")));
+			ScenesHomeHub.ViralCampaign(g, Child(root, "ViralCampaign"));
+			keys.Add(("ViralCampaign", Action("ViralCampaignEngine.ViralCampaignAction")));
+			ScenesHomeHub.Information(g, Child(root, "Information"));
+			keys.Add(("Information", Action("InformationEngine.InformationAction")));
 		}
 
 		/// <summary>
@@ -92,7 +100,8 @@ namespace Host
 
 		/// <summary>
 		/// Gift box (additive): standby, load the gifts, show the list; a row's receive (its gid on the
-		/// blackboard) runs the receive, then the list loads again. The host closes the received-gift dialog.
+		/// blackboard) runs the receive, then the list loads again; back to standby once Root switches away
+		/// (StandbyCondition). The host closes the received-gift dialog.
 		/// </summary>
 		public static void Gift(Game g, bool additive)
 		{
@@ -113,6 +122,7 @@ namespace Host
 			fsm.GetStateWithName("List").outConnections.Clear();
 			fsm.GetStateWithName("List").AddTransition(Game.When(() => Get(state, "ReceiveGift") != null), fsm.GetStateWithName("Receive"));
 			fsm.GetStateWithName("Receive").AddTransition(null, fsm.GetStateWithName("Load"));
+			foreach (FSMState s in fsm.states.Skip(1)) s.AddTransition(Condition("GiftEngine.Task.StandbyCondition"), fsm.states[0]);
 			Scenes.Open(root);
 			object confirm = Get(All("Nordatro.SceneFront").First(), "GiftConfirm");
 			g.AddTap("OK on the received gift", () => owner.currentStateName == "Receive" && Shown(confirm) && !Get<Animator>(confirm, "animator").GetBool("IsClose"), () => Call(confirm, "Close"));
@@ -178,9 +188,12 @@ namespace Host
 		/// <summary>
 		/// The home screen, part of Root: its state machine on the HomeState's object (its tasks find HomeState on
 		/// their agent). Standby until Root's Home task starts a load, then (HomeTop) load the player's data or take
-		/// the cached one, make the home, show its top; from the top the quest menu, the quest select and the multi
-		/// quest pages on the home's own events; a page asked for from elsewhere goes through Redirect. Each goes
-		/// back to Standby once Root switches to another screen (HomeEndCondition).
+		/// the cached one, make the home, the special (daily) bonus, the login bonus campaigns' sheets, the
+		/// information pop-up and the billboard of banners, each shown only when its data asks for it (the billboard
+		/// always), then its top, where the banners' images load alongside; from the top the quest menu, the quest
+		/// select and the multi quest pages on the home's own events, the redirect (a page asked for) and the
+		/// header's layoff; a page asked for from elsewhere goes through Redirect. Each goes back to Standby once
+		/// Root switches to another screen (HomeEndCondition).
 		/// </summary>
 		public static void Home(Game g, GameObject root)
 		{
@@ -188,6 +201,7 @@ namespace Host
 			var state = (Component)Get(home, "homeState");
 			var owner = state.gameObject.AddComponent<FSMOwner>();
 			Set(state, "owner", owner);
+			BonusPanels(home);
 			object billboard = Get(home, "bonus.billboard");
 			ScrollPanel(billboard, "reuseScroll", "HomeEngine.UI.ListBanner");
 			// The slide banners: a scroll view made for each slide show, cloning a banner for each of the server's.
@@ -199,7 +213,11 @@ namespace Host
 				("Standby", new[] { Action(task + "ActionStandby") }),
 				("Load", new[] { Action(task + "ActionLoad", ("isCache", true)) }),
 				("Make", new[] { Action(task + "ActionMake") }),
-				("Home", new[] { Action(task + "ActionHomeTop"), Game.Do(() => g.HomeLoaded = true) }));
+				("SpecialBonus", new[] { Action(task + "ActionSpecialBonus") }),
+				("DailyBonus", new[] { Action(task + "ActionDailyBonus") }),
+				("Information", new[] { Action(task + "ActionInformation") }),
+				("Banner", new[] { Action(task + "ActionBanner") }),
+				("Home", new[] { Action(task + "ActionHomeTop"), Action(task + "ActionConcurrent"), Game.Do(() => g.HomeLoaded = true) }));
 			FSMState standby = fsm.GetStateWithName("Standby"), top = fsm.GetStateWithName("Home");
 			standby.outConnections.Clear();
 			FSMState redirect = fsm.AddState("Redirect", Action(task + "ActionRedirect"));
@@ -207,28 +225,83 @@ namespace Host
 			FSMState select = fsm.AddState("Select", Action(task + "ActionQuestSelect"));
 			FSMState entry = fsm.AddState("MultiEntry", Action(task + "ActionMultiQuest"));
 			FSMState recruit = fsm.AddState("MultiRecruit", Action(task + "ActionMultiQuest"));
+			ActionTask layoffTask = Action(task + "ActionLayoff");
+			FSMState layoff = fsm.AddState("Layoff", layoffTask, Action(task + "ActionConcurrent"));
 			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
 			standby.AddTransition(on("HomeTop"), fsm.GetStateWithName("Load"));
 			standby.AddTransition(on("Redirect"), redirect);
-			foreach (FSMState from in new[] { top, redirect, menu, select, entry, recruit })
+			// The header's title button on the top: the girl's layoff (the banners' loader steps it), then the top again.
+			top.AddTransition(on("Layoff"), layoff);
+			layoff.AddTransition(Game.When(() => !layoffTask.isRunning), top);
+			foreach (FSMState from in new[] { top, redirect, menu, select, entry, recruit, layoff })
 			{
 				from.AddTransition(Condition(task + "HomeEndCondition"), standby);
+				if (from != redirect && from != layoff) from.AddTransition(on("Redirect"), redirect);
 				foreach (FSMState to in new[] { top, menu, select, entry, recruit })
-					if (to != from) from.AddTransition(on(to == top ? "HomeTop" : to == menu ? "QuestMenu" : to == select ? "QuestSelect" : to.name), to);
+					if (to != from && from != layoff) from.AddTransition(on(to == top ? "HomeTop" : to == menu ? "QuestMenu" : to == select ? "QuestSelect" : to.name), to);
 			}
 			g.AddTap("close on the billboard", () => Shown(billboard) && !Get<Animator>(billboard, "animator").GetBool("IsClose"), () => Call(billboard, "Close"));
+			object bonus = Get(home, "bonus"), daily = Get(home, "bonus.daily"), information = Get(home, "bonus.information");
+			g.AddTap("close on the special bonus", () => fsm.currentStateName == "SpecialBonus" && Shown(Get(bonus, "bonusFlame")) && !Get<bool>(bonus, "IsClose"), () => Call(bonus, "OnClose"));
+			g.AddTap("close on the login bonus campaign's sheet", () => fsm.currentStateName == "DailyBonus" && Shown(Get(daily, "bonusFlame")) && !Get<bool>(daily, "IsClose"), () => Call(daily, "OnClose"));
+			g.AddTap("close on the information", () => Shown(information) && !Get<Animator>(information, "animator").GetBool("IsClose"), () => Call(information, "Close"));
 		}
 
-		/// <summary>Login bonus (additive): standby, then (once asked for) receive today's bonus and show the bonus bar.</summary>
+		/// <summary>
+		/// The bonus canvas's panels as the scene holds them: the campaign sheet, the billboard and the information
+		/// pop-up beside the bonus canvas, hidden (their tasks show them while the bonus canvas is off, which only the
+		/// special bonus turns on), each group and day of the special bonus with its get mark (an image and its
+		/// effect), the sheet's first icon, and the information list's two row templates (with an image, text only).
+		/// </summary>
+		static void BonusPanels(Component home)
+		{
+			var bonus = (Component)Get(home, "bonus");
+			foreach (string panel in new[] { "daily", "billboard", "information" })
+			{
+				var c = (Component)Get(bonus, panel);
+				c.transform.SetParent(home.transform, false);
+				c.gameObject.SetActive(false);
+			}
+			foreach (object item in (Array)Get(bonus, "bonusItems"))
+				foreach (var anim in new[] { Get(item, "bonusGetAnim") }.Concat(((Array)Get(item, "dayItems")).Cast<object>().Select(day => Get(day, "getAnim"))))
+				{
+					GameObject mark = ((Component)anim).gameObject;
+					mark.AddComponent<UnityEngine.UI.Image>();
+					Add(mark, "HomeEngine.UI.BonusGet");
+				}
+			object daily = Get(bonus, "daily");
+			Call(Get(daily, "items"), "Add", Add(Child(((Component)Get(daily, "iconParent")).gameObject, "DailyItem"), "HomeEngine.UI.DailyItem"));
+			object information = Get(bonus, "information");
+			var rows = (GameObject[])Get(information, "items");
+			Add(rows[0], "HomeEngine.UI.InfoBanner");
+			Add(rows[1], "HomeEngine.UI.InfoMessage");
+			var scroll = (Component)Get(information, "scrollRect");
+			Set(scroll, "content", Child(scroll.gameObject, "Content").transform);
+		}
+
+		/// <summary>
+		/// Login bonus (additive; nothing of the game opens it): standby, then (once asked for) receive today's bonus
+		/// and show the bonus bar; its touch (the blackboard's effect_start) plays the effect, then the reward
+		/// pop-up, whose close receives again and shows the bar; back to standby once Root switches away
+		/// (ConditionStandby), so that a second visit shows it again.
+		/// </summary>
 		public static void LoginBonus(Game g, bool additive)
 		{
 			var root = Scenes.SceneRoot("LoginBonus");
 			Component manager = Add(root, "LoginBonus.LoginBonusManager");
 			var owner = (FSMOwner)Get(manager, "state.owner");
-			g.Flow(owner, "LoginBonus",
+			object state = Get(manager, "state");
+			var fsm = g.Flow(owner, "LoginBonus",
 				("Standby", new[] { Action("LoginBonus.Task.ActionStandby") }),
 				("Load", new[] { Action("LoginBonus.Task.ActionLoad") }),
-				("Show", new[] { Action("LoginBonus.Task.ActionShow") }));
+				("Show", new[] { Action("LoginBonus.Task.ActionShow") }),
+				("Effect", new[] { Action("LoginBonus.Task.ActionEffect") }),
+				("Reward", new[] { Action("LoginBonus.Task.ActionReward") }));
+			List<FSMState> states = fsm.states;
+			states[2].outConnections.Clear();
+			states[2].AddTransition(Game.When(() => Get<bool>(state, "EffectStart")), states[3]);
+			states[4].AddTransition(null, states[1]);
+			foreach (FSMState s in states.Skip(1)) s.outConnections.Insert(0, new FSMConnection { sourceNode = s, targetNode = states[0], condition = Condition("LoginBonus.Task.ConditionStandby") });
 			Scenes.Open(root);
 		}
 

@@ -36,7 +36,8 @@ namespace Host
 
 		/// <summary>
 		/// The scene switcher: the start state (SceneStartAction, then Home once it ends) and one state a key,
-		/// running that key's tasks, entered on the key's event from every other state.
+		/// running that key's tasks, entered on the key's event from every other state. A pair whose name is no
+		/// SceneSendKey is a state that no key enters: the one the start goes on to (instead of Home).
 		/// </summary>
 		static Component Switcher(Game g, GameObject root, List<(string key, ActionTask task)> keys)
 		{
@@ -48,10 +49,11 @@ namespace Host
 			FSMState start = fsm.states[0];
 			foreach (var key in keys.GroupBy(k => k.key))
 				fsm.AddState(key.Key, key.Select(k => k.task).ToArray());
+			string[] sendKeys = Enum.GetNames(T("Nordatro.SceneSendKey"));
 			foreach (FSMState from in fsm.states)
-				foreach (FSMState to in fsm.states.Where(s => s != from && s != start))
+				foreach (FSMState to in fsm.states.Where(s => s != from && s != start && sendKeys.Contains(s.name)))
 					from.AddTransition(Condition("Nordatro.SceneSendCondition", ("sendKey", to.name)), to);
-			start.AddTransition(null, fsm.GetStateWithName("Home"));
+			start.AddTransition(null, fsm.states.FirstOrDefault(s => s != start && !sendKeys.Contains(s.name)) ?? fsm.GetStateWithName("Home"));
 			return manager;
 		}
 

@@ -130,15 +130,21 @@ namespace Host
 
 		/// <summary>
 		/// The title: the version check (first, as it may point the asset server elsewhere), the splash, register (no stored key) or log in, terms of use, master and
-		/// player data, the title's art and logos, then the start button; a login error goes to the error step.
+		/// player data, the title's art and logos, then the start button; a login error goes to the error step. At the start
+		/// button the takeover button (EventKey.Start) runs the device takeover: the attention, the code and password input,
+		/// their confirmation, the request (a wrong one goes back to the input), the result (it restarts the title); each
+		/// panel's cancel goes back a step. The password button runs the password panel's own flow (its blackboard's enable
+		/// and register): the account's status, the confirmation, the issue (UpdateUserAccount) and its result, back to
+		/// standby once the panel is left.
 		/// </summary>
 		public static void Title(Game g, bool additive)
 		{
 			Lasting(g);
 			var root = SceneRoot("Title");
 			Component scene = Add(root, "TitleEngine.TitleScene");
-			// The title's panels that the steps open start hidden, as in the scene.
-			foreach (string panel in new[] { "frontCanvas.userPolicy", "frontCanvas.splash", "frontCanvas.takeover", "frontCanvas.password" })
+			// The title's panels that the steps open start hidden, as in the scene (the takeover's and the password's buttons show).
+			foreach (string panel in new[] { "frontCanvas.userPolicy", "frontCanvas.splash", "frontCanvas.takeover.attention", "frontCanvas.takeover.changed",
+				"frontCanvas.takeover.confirm", "frontCanvas.takeover.result", "frontCanvas.takeover.userInput", "frontCanvas.password.confirm", "frontCanvas.password.result" })
 			{
 				var c = Get(scene, panel) as Component;
 				if (c != null) c.gameObject.SetActive(false);
@@ -167,6 +173,8 @@ namespace Host
 			FSMState error = fsm.AddState("Error", Action("TitleEngine.ActionError"));
 			Func<bool> failed = () => loginState.status.ToString() != "Running" && !string.IsNullOrEmpty(Get<string>(login, "loginError.value"));
 			loginState.outConnections.Insert(0, new FSMConnection { sourceNode = loginState, targetNode = error, condition = Game.When(failed) });
+			Takeover(fsm);
+			Password(g, Get(scene, "frontCanvas.password.fsm"));
 			Open(root);
 
 			Type titleType = scene.GetType();
@@ -182,6 +190,45 @@ namespace Host
 				() => g.Stopped = "login failed: " + Get<string>(login, "loginError.value"));
 			g.AddTap("the start button", () => Shown(Get(titleType, "Title.GameStart")) && owner.currentStateName == "GameStart",
 				() => Call(Get(titleType, "Title.GameStart"), "OnClick"), every: 100000);
+		}
+
+		/// <summary>The title's device takeover, on the title's own flow from its start button, moved on by the panels' EventKeys.</summary>
+		static void Takeover(FSM fsm)
+		{
+			const string task = "TitleEngine.Task.";
+			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
+			FSMState start = fsm.GetStateWithName("GameStart");
+			FSMState attention = fsm.AddState("Attention", Action(task + "ActionAttention"));
+			FSMState input = fsm.AddState("Input", Action(task + "ActionInput"));
+			FSMState confirm = fsm.AddState("Confirm", Action(task + "ActionConfirm"));
+			FSMState api = fsm.AddState("Api", Action(task + "ActionApi"));
+			FSMState result = fsm.AddState("Result", Action(task + "ActionResult"));
+			start.AddTransition(on("Start"), attention);
+			attention.AddTransition(on("Input"), input);
+			attention.AddTransition(null, start);
+			input.AddTransition(on("Confirm"), confirm);
+			input.AddTransition(null, start);
+			confirm.AddTransition(on("Submit"), api);
+			confirm.AddTransition(null, input);
+			api.AddTransition(on("Success"), result);
+			api.AddTransition(on("Error"), input);
+		}
+
+		/// <summary>The title's password panel: its own flow on the panel's FSMOwner, moved on by its blackboard's enable and register.</summary>
+		static void Password(Game g, object state)
+		{
+			var owner = (FSMOwner)Get(state, "owner");
+			Func<string, ActionTask> step = type => Action("TitleEngine.Task.ActionPassword", ("type", type));
+			var fsm = g.Flow(owner, "Password", ("Standby", new[] { step("Standby") }));
+			FSMState standby = fsm.states[0];
+			FSMState confirm = fsm.AddState("Confirm", step("Confirm"));
+			FSMState register = fsm.AddState("Register", step("Register"));
+			FSMState result = fsm.AddState("Result", step("Result"));
+			standby.AddTransition(Game.When(() => Get<bool>(state, "Enable")), confirm);
+			confirm.AddTransition(Game.When(() => Get<bool>(state, "Register")), register);
+			register.AddTransition(null, result);
+			foreach (FSMState s in new[] { confirm, register, result })
+				s.AddTransition(Game.When(() => !Get<bool>(state, "Enable")), standby);
 		}
 
 		// ---------------- Downloader ----------------

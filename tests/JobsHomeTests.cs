@@ -46,20 +46,6 @@ namespace Maken.Tests
 		public void Dispose() { server.Stop(); }
 
 		[Fact]
-		public void LoginBonusReceivesTodaysBonus()
-		{
-			game.Builders["LoginBonus"] = ScenesHome.LoginBonus;
-			ScenesHome.Switcher(game, ("LoginBonus", "LoginBonus.LoginBonusAction"));
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<LoginBonus.LoginBonusManager>.HasInstance && LoginBonus.LoginBonusManager.State.IsShow, 600));
-			Assert.True(LoginBonus.LoginBonusManager.Scene.IsEnable);
-			Assert.True(LoginBonus.LoginBonusManager.Data.IsReceived);
-			Model.ReceiveLoginBonusResult result = LoginBonus.LoginBonusManager.Data.Result;
-			Assert.Equal(1, result.received_login_bonus.count);
-			Assert.Equal(1000, result.received_login_bonus.ruby);
-			Assert.Equal(2, result.next_login_bonus.count);
-		}
-
-		[Fact]
 		public void MiniMissionClaimsTheClearedMissionsReward()
 		{
 			game.Builders["MiniMission"] = ScenesHome.MiniMission;
@@ -92,22 +78,6 @@ namespace Maken.Tests
 			Kit.Call(input, "Close");
 			Assert.True(game.RunUntil(() => PlayerStatus.Manager.Data.UserDetail.user.name == "Renamed1" && PlayerStatus.Manager.State.IsStatus, 600));
 			Assert.Equal("Renamed1", Kit.Get<string>(PlayerStatus.Manager.Status.Detail, "userName.text"));
-		}
-
-		[Fact]
-		public void GiftBoxReceivesOneGiftOntoTheBalance()
-		{
-			game.Builders["Gift"] = ScenesHome.Gift;
-			ScenesHome.Switcher(game, ("Present", "GiftEngine.GiftAction"));
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable && GiftEngine.GiftManager.Data.Gifts != null, 600));
-			Assert.Equal(new[] { "1", "2" }, GiftEngine.GiftManager.Data.Gifts.Select(x => x.gid));
-			int ruby = Menu.UserManager.ruby;
-			// The row of the ruby gift, pressed as its button does.
-			var row = Kit.All("GiftEngine.UI.GiftItem").First(c => Kit.Shown(c) && Kit.Get<string>(c, "gid") == "1");
-			Kit.Call(row, "OnReceive");
-			Assert.True(game.RunUntil(() => GiftEngine.GiftManager.Data.Gifts != null && GiftEngine.GiftManager.Data.Gifts.Length == 1, 900));
-			Assert.Equal("2", GiftEngine.GiftManager.Data.Gifts[0].gid);
-			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
 		}
 
 		[Fact]

@@ -1,5 +1,5 @@
-// Tests of Root itself (job 3's home and job 25's options): the start's own Root, its screens opened by the
-// buttons that a player presses.
+// Tests of Root itself (job 25's options; job 3's home is in JobsHomeHubTests): the start's own Root, its screens
+// opened by the buttons that a player presses.
 using Host;
 using Xunit;
 
@@ -8,15 +8,6 @@ namespace Maken.Tests
 	public class JobsRootTests : RootFixture
 	{
 		public JobsRootTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
-
-		[Fact]
-		public void RootStartsOnTheHomeOfAPlayerWhoFinishedTheTutorial()
-		{
-			Assert.False(Nordatro.GameData.IsTutee);
-			Assert.Equal("Home", Nordatro.SceneManager.Instance.CurrentStateName);
-			Assert.True(HomeEngine.HomeScene.Instance.IsEnable);
-			Assert.Equal(Menu.UserManager.playerName, HomeEngine.HomeScene.State.Data.MyData.name);
-		}
 
 		[Fact]
 		public void OptionsAreSavedOnLeaving()

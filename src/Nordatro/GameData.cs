@@ -8,12 +8,13 @@ namespace Nordatro
 	/// ゲーム進行データ
 	/// </summary>
 	/// <remarks>
-	/// Each property reads and writes one tag of game.dat; the tags come from Datakey where it has
-	/// one, else from the property name. A tag never saved reads as the default shown.
+	/// Each property reads and writes one tag of application.dat (the file that the account reset
+	/// deletes); the tags come from Datakey where it has one, else from the property name. A tag
+	/// never saved reads as the default shown.
 	/// </remarks>
 	public class GameData : SaveData<GameData>
 	{
-		public const string FileName = "game.dat";
+		public const string FileName = "application.dat";
 		public static string filePath = Path.Combine( MakenUtil.persistentDataPath, FileName );
 		protected override string FilePath { get { return filePath; } }
 

@@ -48,6 +48,13 @@ namespace GameServer
 				}
 			}
 			if (ctx.Player == null) return null;
+			// "$when": a value of the player's record; the changes below are made only while it is set ("@var.when" tells the reply).
+			if (route.TryGetValue("$when", out var when))
+			{
+				bool on = Template.Truthy(Template.Resolve(when, ctx));
+				ctx.Vars["when"] = on;
+				if (!on) return null;
+			}
 			foreach (var kv in Ops(route, "$set")) Set(ctx, kv.Key, kv.Value);
 			foreach (var kv in Ops(route, "$add")) Add(ctx, kv.Key, kv.Value, 1);
 			foreach (var kv in Ops(route, "$sub")) Add(ctx, kv.Key, kv.Value, -1);
@@ -142,11 +149,9 @@ namespace GameServer
 
 		static Dictionary<string, object> UserAccount(World world, Ctx ctx, Session session)
 		{
+			// A new password each time: the one issued before stops working.
 			var me = ctx.Player.Me;
-			if (string.IsNullOrEmpty(Plain.AsString(Plain.Get(me, "password"))))
-			{
-				me["password"] = Guid.NewGuid().ToString("N").Substring(0, 8);
-			}
+			me["password"] = Guid.NewGuid().ToString("N").Substring(0, 8);
 			me["account_present"] = true;
 			return null;
 		}
@@ -229,6 +234,7 @@ namespace GameServer
 				if (me.ContainsKey(field)) me[field] = Plain.AsLong(me[field]) + Plain.AsLong(Plain.Get(g, "quantity"));
 				gifts.Remove(g);
 			}
+			me["has_gift"] = gifts.Count > 0;
 			ctx.Vars["received_count"] = (long)received.Count;
 			ctx.Vars["last_gift"] = received.Count > 0 ? received[received.Count - 1] : new Dictionary<string, object>();
 			return null;

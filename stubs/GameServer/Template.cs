@@ -6,7 +6,7 @@
 //                "@req.x" (the request body), "@var.x" (set by a handler), "@now" (unix seconds).
 //   "{@name}"    inside any other string (and inside references): the value as text.
 //   {"$merge": "$ref", ...}  the referenced map, then the other keys over it.
-//   {"$if": x, "then": a, "else": b}  a when x is set (not null, false, 0 or ""), else b.
+//   {"$if": x, "then": a, "else": b}  a when x is set (not null, false, 0, "" or []), else b.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,9 +38,7 @@ namespace GameServer
 			switch (tpl)
 			{
 				case Dictionary<string, object> map when map.ContainsKey("$if"):
-					var test = Resolve(map["$if"], ctx, depth + 1);
-					bool truthy = test != null && test != Missing && !(test is bool b && !b) && !(test is long n && n == 0) && !(test is string t && t.Length == 0);
-					return Resolve(truthy ? Plain.Get(map, "then") : Plain.Get(map, "else"), ctx, depth + 1);
+					return Resolve(Truthy(Resolve(map["$if"], ctx, depth + 1)) ? Plain.Get(map, "then") : Plain.Get(map, "else"), ctx, depth + 1);
 				case Dictionary<string, object> map:
 					var result = new Dictionary<string, object>();
 					if (map.TryGetValue("$merge", out var baseRef) && Resolve(baseRef, ctx, depth + 1) is Dictionary<string, object> baseMap)
@@ -72,6 +70,12 @@ namespace GameServer
 				default:
 					return tpl;
 			}
+		}
+
+		/// <summary>Set: not null, false, 0, "" or an empty list.</summary>
+		public static bool Truthy(object v)
+		{
+			return v != null && v != Missing && !(v is bool b && !b) && !(v is long n && n == 0) && !(v is string t && t.Length == 0) && !(v is List<object> l && l.Count == 0);
 		}
 
 		/// <summary>A request value by name; found is false when the request does not carry it.</summary>

@@ -1,0 +1,223 @@
+// Tests of the home hub's jobs from the start's own Root (3: the home, its bonuses, information and the account
+// reset; 4: the login bonuses and the campaign; 27: the gift box), and of job 1's password and device takeover at
+// the title: each screen opened by the buttons that a player presses.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+using static Host.Kit;
+
+namespace Maken.Tests
+{
+	public class JobsHomeHubTests : RootFixture
+	{
+		public JobsHomeHubTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
+
+		Dictionary<string, object> Record { get { return server.World.ByKey(Nordatro.PersonalData.UUID).Me; } }
+
+		static ViralCampaignEngine.ViralCampaignSceneManager Viral { get { return ViralCampaignEngine.ViralCampaignSceneManager.Instance; } }
+
+		static ViralCampaignEngine.ViralCampaignMaker Maker { get { return ViralCampaignEngine.ViralCampaignMaker.Instance; } }
+
+		[Fact]
+		public void HomeShowsTheDailyBonusAndInformationAndTheResetLogsOut()
+		{
+			// The start's home: the special bonus and the campaign's sheet received, the information shown, its top.
+			Assert.False(Nordatro.GameData.IsTutee);
+			Assert.Equal(1, Nordatro.GameData.ChatArea);
+			Assert.Equal("Home", Nordatro.SceneManager.Instance.CurrentStateName);
+			Assert.True(HomeEngine.HomeScene.State.IsHomeTop);
+			Assert.Equal(Menu.UserManager.playerName, HomeEngine.HomeScene.State.Data.MyData.name);
+			Assert.False((bool)Record["has_unreceived_daily_login_bonus"]);
+			Assert.Empty((List<object>)Record["unreceived_login_bonus_campaign_ids"]);
+			Assert.Equal(11000L, Record["ruby_amount"]);
+			Assert.Equal("スタンドインからのお知らせ", HomeEngine.HomeScene.State.Data.Informations.Single().text);
+			Assert.False((bool)Record["show_information"]);
+			// The account reset, its two questions and the server's yes: a new player at the title.
+			Record["account_resettable"] = true;
+			string key = Nordatro.PersonalData.UUID, code = Nordatro.PersonalData.UserCode;
+			Menus.GameMenu.ResetMarathonClick();
+			Assert.True(game.RunUntil(() => game.Scene == "Title" && Nordatro.PersonalData.UserCode != null && Nordatro.PersonalData.UserCode != code, 3000));
+			Assert.NotEqual(key, Nordatro.PersonalData.UUID);
+			Assert.NotSame(server.World.ByKey(key), server.World.ByKey(Nordatro.PersonalData.UUID));
+			// The game's own saved data went with the account (the home had kept its area).
+			Assert.Equal(0, Nordatro.GameData.ChatArea);
+		}
+
+		[Fact]
+		public void ResetIsRefusedWhereTheServerSaysNo()
+		{
+			string key = Nordatro.PersonalData.UUID;
+			Nordatro.GameData.ShowResetMarathon = true;
+			Menus.GameMenu.ResetMarathonClick();
+			Assert.True(game.RunUntil(() => !Nordatro.GameData.ShowResetMarathon, 600));
+			Assert.True(game.RunUntil(() => !Shown(Get(Nordatro.SceneFront.Instance, "confirmBox")), 300));
+			Assert.Equal("Root", game.Scene);
+			Assert.Equal(key, Nordatro.PersonalData.UUID);
+		}
+
+		[Fact]
+		public void LoginBonusShowsAgainAndTheRandomAndCampaignBonusesAreReceived()
+		{
+			// The random login bonus, after Root's start: the presenter's item onto the player's items.
+			Assert.Contains("Present", game.SceneLoads);
+			Assert.True((bool)Record["random_login_bonus_received"]);
+			Assert.Equal(11L, ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State["user_items"]).Cast<Dictionary<string, object>>().First(i => (long)i["item_id"] == 301)["quantity"]);
+			// The cafe: the campaign's login bonus received, its effect, success and reward.
+			long ruby = (long)Record["ruby_amount"];
+			Home.OnCafe();
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "LoginBonusTop" && ViralCampaignEngine.ViralCampaignScene.Instance.IsEnable, 600));
+			Assert.Equal(1000, Maker.ReceivedLoginBonus.ruby);
+			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
+			Maker.LoginBonusUI.OnTapAttention();
+			Assert.True(game.RunUntil(() => Viral.IsSuccess, 600));
+			Maker.LoginBonusUI.OnTapAttention();
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "LoginBonusReward" && Shown(Maker.LoginBonusUI.RewardPopup), 300));
+			Call(All("ViralCampaignEngine.LoginBonusPopupCloseButton").Single(), "OnClick");
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "LoginBonusWait", 600));
+			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
+			// Home, and the second visit shows the login bonus again, with the next one.
+			Menus.FooterButton.OnMyPageClick();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop && Viral.CurrentStateName == "Standby", 900));
+			Home.OnCafe();
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "LoginBonusWait" && ViralCampaignEngine.ViralCampaignScene.Instance.IsEnable, 600));
+			Assert.Null(Maker.ReceivedLoginBonus);
+			Assert.True(Shown(Get(Maker.LoginBonusUI, "nextBonus")));
+			Assert.Equal(ruby + 1000, Record["ruby_amount"]);
+		}
+
+		[Fact]
+		public void GameMenuOpensTheCampaignsAndTheStorysChapters()
+		{
+			Menus.GameMenu.OnCampaignClick();
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "CampaignTop" && ViralCampaignEngine.ViralCampaignScene.Instance.IsEnable, 600));
+			Assert.Single(All("ViralCampaignEngine.CampaignItem"), Shown);
+			Menus.GameMenu.OnStoryClick();
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "StoryPart" && Nordatro.SceneManager.Instance.CurrentStateName == "ViralCampaign", 600));
+			Call(All("ViralCampaignEngine.Part").Single(Shown), "OnClick");
+			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "StoryChapter", 60));
+			Assert.Equal("旅立ち", Get<string>(All("ViralCampaignEngine.Chapter").Single(Shown), "titleLabel.text"));
+		}
+
+		[Fact]
+		public void GiftBoxReceivesAGiftOntoTheBalance()
+		{
+			Home.OnPresent();
+			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Present" && Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable && GiftEngine.GiftManager.Data.Gifts != null, 600));
+			// The two gifts of a new player and the campaign's.
+			Assert.Equal(3, GiftEngine.GiftManager.Data.Gifts.Length);
+			long ruby = (long)Record["ruby_amount"];
+			var row = All("GiftEngine.UI.GiftItem").First(c => Shown(c) && Get<string>(c, "gid") == "1");
+			Call(row, "OnReceive");
+			Assert.True(game.RunUntil(() => GiftEngine.GiftManager.Data.Gifts != null && GiftEngine.GiftManager.Data.Gifts.Length == 2, 900));
+			Assert.DoesNotContain("1", GiftEngine.GiftManager.Data.Gifts.Select(x => x.gid));
+			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
+			Assert.Equal(ruby + 1000, Record["ruby_amount"]);
+		}
+
+		[Fact]
+		public void AnEmptyGiftBoxSaysSoAndGoesHome()
+		{
+			((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State["user_gifts"]).Clear();
+			Home.OnPresent();
+			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Present" && Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable, 600));
+			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Home" && HomeEngine.HomeScene.State.IsHomeTop && GiftEngine.GiftManager.State.IsStandby, 900));
+		}
+
+		[Fact]
+		public void HomeTopRedirectsToTheQuestMenuAndTheTitleButtonLaysOff()
+		{
+			// Once the top has shown (its receiver lets touches through), the header's title button.
+			Assert.True(game.RunUntil(() => !Shown(Get(HomeEngine.HomeScene.Canvas, "receiver")), 300));
+			Menus.HeaderButton.OnTitleClick();
+			Assert.True(game.RunUntil(() => Get<string>(HomeEngine.HomeScene.State, "owner.currentStateName") == "Layoff", 60));
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop, 600));
+			Home.OnQuest();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
+			Assert.Equal(HomeEngine.HomeScene.Type.HomeTop, HomeEngine.HomeScene.PageType);
+		}
+
+		[Fact]
+		public void NextLaunchReceivesNoRandomBonusAndGoesStraightHome()
+		{
+			game.HomeLoaded = false;
+			Assert.True(game.Run());
+			Assert.Equal(11L, ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State["user_items"]).Cast<Dictionary<string, object>>().First(i => (long)i["item_id"] == 301)["quantity"]);
+			Assert.Equal("RandomLoginBonus", Nordatro.SceneManager.Instance.LastStateName);
+			Assert.DoesNotContain(game.Taps, t => t.Name == "touch on the present's stage" && t.Times > 0);
+		}
+	}
+
+	/// <summary>Job 1 at the title: one device issues a password, a second device takes its account over with it.</summary>
+	public class JobsTakeoverTests : IDisposable
+	{
+		readonly GameServer.Server server = new GameServer.Server { Log = null };
+		readonly Xunit.Abstractions.ITestOutputHelper output;
+		readonly string url;
+
+		public JobsTakeoverTests(Xunit.Abstractions.ITestOutputHelper output)
+		{
+			this.output = output;
+			EngineHost.Reset();
+			ApiCall.Logout();
+			url = server.Start(0);
+		}
+
+		public void Dispose() { server.Stop(); }
+
+		/// <summary>A device's launch up to the title's start button, which its player leaves unpressed.</summary>
+		Game AtTheTitle()
+		{
+			var game = new Game(url, Path.Combine(Path.GetTempPath(), "maken-takeover-" + Guid.NewGuid().ToString("N")), output.WriteLine);
+			game.Boot();
+			Assert.True(game.RunUntil(() => game.Scene == "Title", 600));
+			game.Taps.RemoveAll(t => t.Name == "the start button");
+			Assert.True(game.RunUntil(() => TitleState == "GameStart", 3000));
+			return game;
+		}
+
+		static string TitleState { get { return Get<string>(TitleEngine.TitleScene.Instance, "owner.currentStateName"); } }
+
+		static TitleEngine.UI.Takeover Takeover { get { return TitleEngine.TitleScene.Front.Takeover; } }
+
+		[Fact]
+		public void PasswordIssuedAtTheTitleTakesTheAccountOverToASecondDevice()
+		{
+			var first = AtTheTitle();
+			string code = Nordatro.PersonalData.UserCode;
+			var password = TitleEngine.TitleScene.Front.Password;
+			password.OnEnter();
+			Assert.True(first.RunUntil(() => Shown(password.Confirm), 600));
+			password.Confirm.OnButton();
+			Assert.True(first.RunUntil(() => Shown(password.Result) && !string.IsNullOrEmpty(Get<string>(password.Result, "passText.text")), 600));
+			string pass = Get<string>(password.Result, "passText.text");
+			Assert.Equal(pass, server.World.ByCode(code).Me["password"]);
+
+			var second = AtTheTitle();
+			Assert.NotEqual(code, Nordatro.PersonalData.UserCode);
+			Takeover.StartTakeover();
+			Assert.True(second.RunUntil(() => Shown(Takeover.Attention), 60));
+			Takeover.Attention.OnButton(true);
+			foreach (string typed in new[] { "wrong", pass })
+			{
+				Assert.True(second.RunUntil(() => TitleState == "Input" && Shown(Takeover.Input), 300));
+				Set(Get(Takeover.Input, "keyInput"), "value", code);
+				Takeover.Input.KeyChange();
+				Set(Get(Takeover.Input, "passInput"), "value", typed);
+				Takeover.Input.PassChange();
+				Takeover.Input.OnButton(true);
+				Assert.True(second.RunUntil(() => TitleState == "Confirm" && Shown(Takeover.Confirm), 300));
+				Takeover.Confirm.OnButton(true);
+				// The wrong one is refused (the dialog's OK goes back to the input); the right one shows the result.
+				Assert.True(second.RunUntil(() => TitleState == "Input" || TitleState == "Result", 900));
+				Assert.Equal(typed == pass ? "Result" : "Input", TitleState);
+			}
+			Takeover.Result.OnButton();
+			Assert.True(second.RunUntil(() => second.SceneLoads.Count(s => s == "Title") == 2 && Nordatro.PersonalData.UserCode == code, 3000));
+			Assert.Same(server.World.ByCode(code), server.World.ByKey(Nordatro.PersonalData.UUID));
+		}
+	}
+}
