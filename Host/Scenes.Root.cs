@@ -36,8 +36,9 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The scene switcher: the start state (SceneStartAction, then Home once it ends) and one state a key,
-		/// running that key's tasks, entered on the key's event from every other state.
+		/// The scene switcher: the start state (SceneStartAction, then the random login bonus or Home once it ends)
+		/// and one state a key, running that key's tasks, entered on the key's event from every other state; a state
+		/// whose name is no SceneSendKey is entered on its own name's event.
 		/// </summary>
 		static Component Switcher(Game g, GameObject root, List<(string key, ActionTask task)> keys)
 		{
@@ -54,7 +55,8 @@ namespace Host
 				foreach (FSMState to in fsm.states.Where(s => s != from && s != start))
 					from.AddTransition(Enum.IsDefined(T("Nordatro.SceneSendKey"), to.name) ? Condition("Nordatro.SceneSendCondition", ("sendKey", to.name))
 						: Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", to.name)), to);
-			start.AddTransition(null, fsm.GetStateWithName("Home"));
+			// The start goes on to the login's random bonus when the home group has it (it goes Home itself), else Home.
+			start.AddTransition(null, fsm.GetStateWithName("RandomLoginBonus") ?? fsm.GetStateWithName("Home"));
 			return manager;
 		}
 

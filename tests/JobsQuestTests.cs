@@ -231,15 +231,16 @@ namespace Maken.Tests
 		{
 			var data = MiniMissions();
 			Assert.Equal(new[] { 1, 2 }, data.Missions.Keys.OrderBy(k => k));
-			int ruby = Menu.UserManager.ruby;
+			long ruby = (long)Player.Me["ruby_amount"];
 			// The submit button of the cleared mission's row.
 			Kit.Call(Kit.All("MiniMission.ListParts").First(c => Kit.Shown(c) && Kit.Get<int>(c, "receiveId") == 2), "OnSubmit");
 			string message = null;
 			game.AfterFrame = g => message = message ?? (Kit.Shown(MiniMission.MiniMissionManager.Front.RewardPopup) ? Kit.Get<string>(MiniMission.MiniMissionManager.Front.RewardPopup, "messageText.text") : null);
 			Assert.True(game.RunUntil(() => data.Missions.Count == 1 && MiniMission.MiniMissionManager.State.IsShow, 900));
 			Assert.Equal("「ルビー」を\n50個手に入れました。", message);
+			// The reply's balance (the server's record) is the one the player sees.
+			Assert.Equal(ruby + 50, (long)Player.Me["ruby_amount"]);
 			Assert.Equal(ruby + 50, Menu.UserManager.ruby);
-			Assert.Equal(ruby + 50L, (long)Player.Me["ruby_amount"]);
 		}
 
 		/// <summary>A received mini mission is gone on the next visit: the screen stands by once the player leaves and loads again.</summary>

@@ -64,8 +64,8 @@ namespace Maken.Tests
 		public void GachaDrawsEachKindOfPlanPlaysTheSlotMachineAndSendsASerialCode()
 		{
 			OpenGacha();
-			long ruby = Balance("ruby"), diamond = Balance("diamond");
-			int weapons = Weapons;
+			long ruby = Balance("ruby"), diamond = Balance("diamond"), materials = Items(301);
+			int weapons = Weapons, shownRuby = Menu.UserManager.ruby;
 
 			// The free group's single draw: the sword plan, yes; one weapon for its ruby price.
 			Lot(2).OnSingleAction();
@@ -74,7 +74,7 @@ namespace Maken.Tests
 			Yes();
 			Assert.Equal(1, ResultWeapons);
 			Assert.Equal(ruby - 100, Balance("ruby"));
-			Assert.Equal(ruby - 100, Menu.UserManager.ruby);
+			Assert.Equal(shownRuby - 100, Menu.UserManager.ruby);
 
 			// The result's lot button: the free group's 10-draw, ten weapons.
 			GachaScene.UISelect.Result.LotButton.OnMultiAction();
@@ -115,7 +115,7 @@ namespace Maken.Tests
 			GachaScene.UISelect.SlotMachine.OnDraw();
 			Assert.True(Gacha("SlotResult"));
 			Assert.Equal(1, Items(302));
-			Assert.Equal(11, Items(301));
+			Assert.Equal(materials + 1, Items(301));
 			Assert.Equal("x1", Get<UnityEngine.UI.Text>(All("GachaEngine.UI.SlotDrop").First(Shown), "itemCount").text);
 
 			// Closed, the machine again; back to the list, back to the sale; the spell slide: the code typed and sent.

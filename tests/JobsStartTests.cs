@@ -31,8 +31,8 @@ namespace Maken.Tests
 			Assert.True(game.Run());
 			Assert.Equal(new[] { "Initialize", "Title", "Tutorial", "Downloader" }, game.SceneLoads.Take(4));
 			// From Root's quest screen (the host's picks and entry): the battle, the battle slide's story, the battle
-			// tutorial, the home slide's story, the last download, then Root's home.
-			Assert.Equal(new[] { "Root", "Battle", "Tutorial", "Utage", "Tutorial", "Battle", "Utage", "Tutorial", "Downloader", "Tutorial", "Root" },
+			// tutorial, the home slide's story, the last download, then Root: the login's random bonus and the home.
+			Assert.Equal(new[] { "Root", "Battle", "Tutorial", "Utage", "Tutorial", "Battle", "Utage", "Tutorial", "Downloader", "Tutorial", "Root", "Present" },
 				game.SceneLoads.Skip(game.SceneLoads.IndexOf("Root")));
 			Assert.Equal("Home", game.RootState);
 			Assert.False(Nordatro.GameData.IsTutee);
@@ -43,7 +43,7 @@ namespace Maken.Tests
 			// The next launch with the same data folder logs in with the stored key and shows the home.
 			var next = new Game(game.Api, game.DataFolder, game.Log);
 			Assert.True(next.Run());
-			Assert.Equal(new[] { "Initialize", "Title", "Root" }, next.SceneLoads);
+			Assert.Equal(new[] { "Initialize", "Title", "Root", "Present" }, next.SceneLoads);
 			Assert.False(Nordatro.GameData.IsTutee);
 		}
 
