@@ -11,7 +11,7 @@ using static Host.Kit;
 
 namespace Host
 {
-	public static class ScenesWeapons
+	public static partial class ScenesWeapons
 	{
 		/// <summary>The group's scenes, under the names that the code loads.</summary>
 		public static void Register(Dictionary<string, Action<Game, bool>> d)
@@ -22,11 +22,15 @@ namespace Host
 			d["Item"] = Item;
 			d["Formation"] = Formation;
 			d["Materia"] = Materia;
+			d["FormationMenu"] = FormationMenu;
+			d["Note"] = Note;
 		}
 
 		/// <summary>The group's screens that are part of Root, and the keys of Root's scene switcher with their tasks.</summary>
 		public static void InRoot(Game g, GameObject root, List<(string key, ActionTask task)> keys)
 		{
+			// The weapon status overlay that the weapon screens open (StatusManager.Show).
+			WeaponStatus(g);
 			keys.Add(("Supply", Action("Supply.SupplyAction")));
 			keys.Add(("Supply", ScenesRoot.Footer("Supply")));
 			keys.Add(("Repair", Action("Hospital.HospitalAction")));
@@ -62,8 +66,76 @@ namespace Host
 			a.AddTransition(Condition(condition, ("sendKey", key)), b);
 		}
 
+		/// <summary>Replaces a state's transitions (but the way back to standby) by one taken when the check holds.</summary>
+		static void On(FSM fsm, string from, string to, Func<bool> check)
+		{
+			FSMState a = fsm.GetStateWithName(from);
+			if (!a.outConnections.Any(c => ((FSMConnection)c).condition != null)) a.outConnections.Clear();
+			a.AddTransition(Game.When(check), fsm.GetStateWithName(to));
+		}
+
+		/// <summary>The way back to Standby (the scene's "Active？" condition) from every other state, as the graph has it.</summary>
+		static void Standby(FSM fsm, string condition)
+		{
+			FSMState standby = fsm.GetStateWithName("Standby");
+			foreach (FSMState s in fsm.states.Where(s => s != standby))
+				s.outConnections.Insert(0, new FSMConnection { sourceNode = s, targetNode = standby, condition = Condition(condition) });
+		}
+
 		/// <summary>
-		/// A reusing scroll list (Nordatro.ReuseScroll) as the scene has it: a panel with a rect, and its row prefab
+		/// The flow's owner made last among the scene's objects: the scene's lists make their rows on their first
+		/// frame, before the flow's first state hides them.
+		/// </summary>
+		static FSMOwner OwnerLast(object holder, string field = "owner")
+		{
+			var made = (FSMOwner)Get(holder, field);
+			var owner = (FSMOwner)Child(made.transform.parent.gameObject, "FSM").AddComponent(made.GetType());
+			Set(holder, field, owner);
+			UnityEngine.Object.Destroy(made.gameObject);
+			return owner;
+		}
+
+		/// <summary>
+		/// A paging scroll view (FixedScrollRect) as the scene has it: its endless list (InfiniteScroll) is the
+		/// content that it moves, laid out across, and its page changes go to the screen and its page dots.
+		/// </summary>
+		static void Paging(object rect, object scroll, object screen, object dots)
+		{
+			var list = (Component)scroll;
+			list.transform.SetParent(((Component)rect).transform, false);
+			Set(rect, "content", list.transform);
+			Set(scroll, "direction", "Horizontal");
+			var changed = (UnityEngine.Events.UnityEvent<int>)Get(rect, "onFixedScroll");
+			foreach (object target in new[] { screen, dots }.Where(t => t != null))
+			{
+				var m = target.GetType().GetMethods().First(x => (x.Name == "OnFixedScroll" || x.Name == "OnScrollChange") && x.GetParameters().Length == 1);
+				changed.AddListener((UnityEngine.Events.UnityAction<int>)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<int>), target, m));
+			}
+		}
+
+		/// <summary>Page dots (FixedScrollPoint): the scene has the first dot, the others are cloned from it.</summary>
+		static object Dots(object point)
+		{
+			var dots = (Component)point;
+			((System.Collections.IList)Get(dots, "dotIcons")).Add(Add(Child(dots.gameObject, "dot"), typeof(UnityEngine.UI.Image)));
+			return dots;
+		}
+
+		/// <summary>A dialog's rows (a list field): the scene has the first one, under the rows' parent; the others are cloned from it.</summary>
+		static void FirstRow(object dialog, string list, string parent, string rowType)
+		{
+			((System.Collections.IList)Get(dialog, list)).Add(Add(Child(((Component)Get(dialog, parent)).gameObject, "row"), rowType));
+		}
+
+		/// <summary>A scroll view's content, the child that the view moves.</summary>
+		static void Content(object view)
+		{
+			var content = Child(((Component)view).gameObject, "Content");
+			Set(view, "content", content.transform);
+		}
+
+		/// <summary>
+		/// A reusing scroll list (Nordatro.ReuseScroll) as the scene has it: a panel with a rect and its scroll view, and its row prefab
 		/// that carries the row's class (the list clones the prefab for each row).
 		/// </summary>
 		public static void Rows(object scroll, string rowType)
@@ -71,6 +143,13 @@ namespace Host
 			var go = ((Component)scroll).gameObject;
 			if (go.GetComponent<RectTransform>() == null) go.AddComponent(typeof(RectTransform));
 			Add(go, "UIPanel");
+			// Its scroll view sits on the list's own object (the list requires one there).
+			var view = (Component)Get(scroll, "scrollView");
+			if (view != null && view.gameObject != go)
+			{
+				UnityEngine.Object.Destroy(view.gameObject);
+				Set(scroll, "scrollView", Add(go, "UIScrollView"));
+			}
 			var row = new GameObject("row", typeof(RectTransform));
 			Add(row, rowType);
 			Set(scroll, "itemBase", AsPrefab(row));
@@ -95,30 +174,39 @@ namespace Host
 
 		// ---------------- Supply ----------------
 
-		/// <summary>Supply: stand by, load the decks, show; the menu's supply button (blackboard supply_execute) runs the supply.</summary>
+		/// <summary>
+		/// Supply: stand by, load the decks, show (one page a deck and the weapons in no deck); the menu's supply button
+		/// (supply_execute) runs the supply, then the pages again.
+		/// </summary>
 		public static void Supply(Game g, bool additive)
 		{
 			var root = Scenes.SceneRoot("Supply");
 			Component manager = Add(root, "Supply.SupplyManager");
+			object decks = Get(manager, "uiCanvas.deckList");
+			Endless(Get(decks, "infiniteScroll"), "Supply.UI.DeckParts", decks, "OnUpdateDeckItem");
+			Paging(Get(decks, "fixedScrollRect"), Get(decks, "infiniteScroll"), decks, Dots(Get(manager, "uiCanvas.menu.pagedots")));
 			object state = Get(manager, "state");
-			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Supply",
+			var fsm = g.Flow(OwnerLast(state), "Supply",
 				("Standby", new[] { Action("Supply.Task.ActionStandby") }),
 				("Load", new[] { Action("Supply.Task.ActionLoad") }),
 				("Show", new[] { Action("Supply.Task.ActionShow") }),
 				("Supply", new[] { Action("Supply.Task.ActionSupply") }));
-			FSMState show = fsm.GetStateWithName("Show"), supply = fsm.GetStateWithName("Supply");
-			show.outConnections.Clear();
-			show.AddTransition(Game.When(() => Get<bool>(state, "SupplyExecute")), supply);
-			show.AddTransition(Condition("Supply.Task.ConditionStandby"), fsm.GetStateWithName("Standby"));
-			supply.AddTransition(null, show);
+			On(fsm, "Show", "Supply", () => Get<bool>(state, "SupplyExecute"));
+			fsm.GetStateWithName("Supply").AddTransition(null, fsm.GetStateWithName("Show"));
+			Standby(fsm, "Supply.Task.ConditionStandby");
+			var effects = Child(root, "Effects").AddComponent<HeldEffects>();
+			effects.manager = "Supply.SupplyManager";
+			effects.effects = new[] { ("supplyAsset", "supplyEffect", 13) };
 			Scenes.Open(root);
 		}
 
 		// ---------------- Hospital (repair) ----------------
 
 		/// <summary>
-		/// Repair: stand by, load the docks, welcome, show the beds; a bed's tap (Weapons) lists the weapons, a
-		/// weapon's tap confirms (the carte) or puts it in the bed (BedIn: the repair), then the beds again.
+		/// Repair: stand by, load the docks, welcome, show the beds. A bed's tap (Weapons) lists the weapons, back
+		/// (dock_sequence 0) shows the beds; a weapon's tap confirms (the carte: Confirm) or puts it in the bed (BedIn:
+		/// the repair), then the beds again. A bed's speed repair (Leave) repairs its weapon at once; a locked bed's tap
+		/// (Addition) opens it.
 		/// </summary>
 		public static void Hospital(Game g, bool additive)
 		{
@@ -126,63 +214,135 @@ namespace Host
 			Component manager = Add(root, "Hospital.HospitalManager");
 			Rows(Get(manager, "uiCanvas.bedList.reuseScroll"), "Hospital.UI.BedItem");
 			Rows(Get(manager, "uiCanvas.weaponList.reuseScroll"), "Hospital.UI.WeaponItem");
+			// A bed's curtain closes as it is shown (its controller's first state).
+			var curtain = (Component)Get(((GameObject)Get(manager, "uiCanvas.bedList.reuseScroll.itemBase")).GetComponent(T("Hospital.UI.BedItem")), "curtainAnimator");
+			curtain.gameObject.AddComponent<EntryState>().state = "Close";
 			const string bed = "Hospital.Task.ActionBed", repair = "Hospital.Task.ActionRepair", ev = "Hospital.Task.ConditionEvent";
-			var fsm = g.Flow((FSMOwner)Get(manager, "state.owner"), "Hospital",
+			object state = Get(manager, "state");
+			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Hospital",
 				("Standby", new[] { Action("Hospital.Task.ActionStandby") }),
 				("Load", new[] { Action(bed, ("state", "Load")) }),
 				("Welcome", new[] { Action(bed, ("state", "Welcome")) }),
-				("Beds", new[] { Action(bed, ("state", "Show")) }),
-				("Weapons", new[] { Action("Hospital.Task.ActionWeapon") }),
-				("Confirm", new[] { Action(repair, ("type", "Confirm")) }),
-				("Repair", new[] { Action(repair, ("type", "Execute")) }),
-				("Refresh", new[] { Action(bed, ("state", "Refresh")) }));
-			foreach (string s in new[] { "Beds", "Weapons", "Confirm", "Repair" }) fsm.GetStateWithName(s).outConnections.Clear();
+				("Beds", new[] { Action(bed, ("state", "Show")) }));
+			fsm.AddState("Weapons", Action("Hospital.Task.ActionWeapon"));
+			fsm.AddState("Confirm", Action(repair, ("type", "Confirm")));
+			fsm.AddState("Repair", Action(repair, ("type", "Execute")));
+			fsm.AddState("Refresh", Action(bed, ("state", "Refresh")));
+			fsm.AddState("Addition", Action(bed, ("state", "Addition")));
+			fsm.GetStateWithName("Beds").outConnections.Clear();
 			OnEvent(fsm, "Beds", "Weapons", ev, "Weapons");
+			OnEvent(fsm, "Beds", "Repair", ev, "Leave");
+			OnEvent(fsm, "Beds", "Addition", ev, "Addition");
 			OnEvent(fsm, "Weapons", "Confirm", ev, "Confirm");
 			OnEvent(fsm, "Weapons", "Repair", ev, "BedIn");
-			fsm.GetStateWithName("Confirm").AddTransition(null, fsm.GetStateWithName("Weapons"));
+			On(fsm, "Weapons", "Beds", () => Get<int>(state, "DockSequence") == 0);
+			OnEvent(fsm, "Confirm", "Repair", ev, "BedIn");
+			On(fsm, "Confirm", "Weapons", () => Get<int>(state, "UserWeaponId") == 0);
 			fsm.GetStateWithName("Repair").AddTransition(null, fsm.GetStateWithName("Refresh"));
 			fsm.GetStateWithName("Refresh").AddTransition(null, fsm.GetStateWithName("Beds"));
-			fsm.GetStateWithName("Beds").AddTransition(Condition("Hospital.Task.ConditionStandby"), fsm.GetStateWithName("Standby"));
+			fsm.GetStateWithName("Addition").AddTransition(null, fsm.GetStateWithName("Beds"));
+			Standby(fsm, "Hospital.Task.ConditionStandby");
 			Scenes.Open(root);
 		}
 	
 		// ---------------- Blacksmith (reinforce, remodel) ----------------
 
 		/// <summary>
-		/// Reinforce: stand by, load the weapons, the weapon list; a weapon's tap (weapon_id) sets up the reinforce
-		/// screen; its submit (up_level) reinforces, then the screen again.
+		/// Reinforce and remodel: stand by, load the weapons, the weapon list of the work the menu asked for; a weapon's
+		/// tap (weapon_id) sets up its reinforce or remodel screen; there submit (up_level, recipe_id) reinforces or
+		/// evolves, then the screen again; the work's switch (work_type) swaps the screens; change or back (weapon_id 0)
+		/// goes back to the weapon list.
 		/// </summary>
 		public static void Blacksmith(Game g, bool additive)
 		{
 			IconAtlas();
 			var root = Scenes.SceneRoot("Blacksmith");
 			Component manager = Add(root, "Blacksmith.BlacksmithManager");
+			// Its two canvases (the effects take their sorting from the canvas above them).
+			foreach (string canvas in new[] { "uiCanvas", "frontCanvas" }) ((Component)Get(manager, canvas)).gameObject.AddComponent<Canvas>();
 			object weapons = Get(manager, "uiCanvas.uiWeapon");
 			Endless(Get(weapons, "scroll"), "Blacksmith.WeaponItem", weapons, "OnUpdateItem");
 			object state = Get(manager, "state");
-			const string weapon = "Blacksmith.Task.ActionWeapon", reinforce = "Blacksmith.Task.ActionReinforce";
-			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Blacksmith",
+			const string weapon = "Blacksmith.Task.ActionWeapon", reinforce = "Blacksmith.Task.ActionReinforce", remodel = "Blacksmith.Task.ActinoRemodel";
+			var fsm = g.Flow(OwnerLast(state), "Blacksmith",
 				("Standby", new[] { Action("Blacksmith.Task.ActionStandby") }),
-				("Load", new[] { Action(weapon, ("type", "Load")) }),
-				("Weapons", new[] { Action(weapon, ("type", "Reinforce")) }),
-				("Setup", new[] { Action(reinforce, ("type", "Setup")) }),
-				("Reinforce", new[] { Action(reinforce, ("type", "Show")) }),
-				("Submit", new[] { Action(reinforce, ("type", "Submit")) }));
-			FSMState list = fsm.GetStateWithName("Weapons"), show = fsm.GetStateWithName("Reinforce"), submit = fsm.GetStateWithName("Submit");
-			list.outConnections.Clear();
-			show.outConnections.Clear();
-			list.AddTransition(Game.When(() => Get<int>(state, "WeaponId") != 0), fsm.GetStateWithName("Setup"));
-			show.AddTransition(Game.When(() => Get<int>(state, "UpLevel") > 0), submit);
-			submit.AddTransition(null, show);
+				("Load", new[] { Action(weapon, ("type", "Load")) }));
+			foreach (string work in new[] { "Reinforce", "Remodel" })
+			{
+				string task = work == "Reinforce" ? reinforce : remodel;
+				fsm.AddState(work + "Weapons", Action(weapon, ("type", work)));
+				fsm.AddState(work + "Setup", Action(task, ("type", "Setup")));
+				fsm.AddState(work, Action(task, ("type", "Show")));
+				fsm.AddState(work + "Submit", Action(task, ("type", "Submit")));
+				fsm.AddState(work + "Switch", Action(task, ("type", "Switch")));
+			}
+			FSMState load = fsm.GetStateWithName("Load");
+			load.outConnections.Clear();
+			Func<string, object> value = name => Get(state, name);
+			foreach (string work in new[] { "Reinforce", "Remodel" })
+			{
+				string other = work == "Reinforce" ? "Remodel" : "Reinforce", chosen = work == "Reinforce" ? "UpLevel" : "RecipeId";
+				On(fsm, "Load", work + "Weapons", () => load.status.ToString() != "Running" && value("WorkType").ToString() == work);
+				On(fsm, work + "Weapons", work + "Setup", () => (int)value("WeaponId") != 0);
+				fsm.GetStateWithName(work + "Setup").AddTransition(null, fsm.GetStateWithName(work));
+				On(fsm, work, work + "Submit", () => (int)value(chosen) > 0);
+				On(fsm, work, work + "Weapons", () => (int)value("WeaponId") == 0);
+				On(fsm, work, other + "Switch", () => value("WorkType").ToString() == other);
+				fsm.GetStateWithName(work + "Submit").AddTransition(null, fsm.GetStateWithName(work));
+				fsm.GetStateWithName(work + "Switch").AddTransition(null, fsm.GetStateWithName(work));
+			}
+			Standby(fsm, "Blacksmith.Task.ConditionStandby");
+			var effects = Child(root, "Effects").AddComponent<HeldEffects>();
+			effects.manager = "Blacksmith.BlacksmithManager";
+			effects.effects = new[] { ("effectBuff", "buffObject", 16), ("effectHeart", "heartObject", 29), ("effectBright1", "brightObject1", 27), ("effectBright2", "brightObject2", 28) };
 			Scenes.Open(root);
+		}
+
+		/// <summary>
+		/// An animator's first state, played each time its object is shown: the state that its controller (an asset
+		/// that the engine's stand-in lacks) enters first.
+		/// </summary>
+		class EntryState : MonoBehaviour
+		{
+			public string state;
+
+			void OnEnable() { GetComponent<Animator>().Play(state); }
+		}
+
+		/// <summary>
+		/// A screen's effects (an effect package's effect_m or effect_l: an animated sprite) that the stand-in's blank
+		/// bundles lack, held ready as the screen's asset holder keeps them once loaded; the screen then takes them
+		/// without a load, and releases them as it does loaded ones.
+		/// </summary>
+		class HeldEffects : MonoBehaviour
+		{
+			public string manager;
+			public (string holder, string effect, int id)[] effects;
+
+			void Update()
+			{
+				Type type = T(manager);
+				if (!(bool)Get(type, "HasInstance")) return;
+				object asset = Get(type, "Asset");
+				foreach (var e in effects)
+				{
+					if (Get(asset, e.holder) != null) continue;
+					Set(asset, e.holder, Activator.CreateInstance(T("AssetLoad.EffectAnimation"), e.id));
+					var effect = AsPrefab(new GameObject("effect-" + e.id));
+					effect.AddComponent<SpriteRenderer>();
+					effect.AddComponent<Animator>();
+					Set(asset, e.effect, effect);
+				}
+			}
 		}
 	
 		// ---------------- Item ----------------
 
 		/// <summary>
-		/// Items: stand by, load the items, the item list; an item's use button (use_item_id) loads the weapons it
-		/// fits; a weapon's tap (user_weapon_id) asks how many; the answer (use_quantity) uses them.
+		/// Items: stand by, load the items, the item list. An item's use button (use_item_id) loads the weapons it fits;
+		/// a weapon's tap (user_weapon_id) asks how many; the answer (use_quantity) uses them; back (use_item_id 0)
+		/// goes back to the items. An item's make button (gen_item_id) asks how many to make; the answer
+		/// (gen_quantity) makes them; the result closed (gen_item_id 0), the items again.
 		/// </summary>
 		public static void Item(Game g, bool additive)
 		{
@@ -192,23 +352,33 @@ namespace Host
 			Rows(Get(manager, "uiCanvas.itemList.listScroll"), "Item.UI.ItemListParts");
 			Rows(Get(manager, "uiCanvas.itemList.gridScroll"), "Item.UI.ItemGridParts");
 			Rows(Get(manager, "uiCanvas.weaponList.reuseScroll"), "Item.UI.WeaponItem");
+			FirstRow(Get(manager, "frontCanvas.itemGenerate"), "items", "itemFlame", "Item.UI.ItemQuantity");
 			object state = Get(manager, "fsm");
-			const string item = "Item.Task.ActionItem", weapon = "Item.Task.ActionWeapon";
+			const string item = "Item.Task.ActionItem", weapon = "Item.Task.ActionWeapon", generate = "Item.Task.ActionGenerate";
 			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Item",
 				("Standby", new[] { Action("Item.Task.ActionStandby") }),
 				("Load", new[] { Action(item, ("type", "Load")) }),
-				("Items", new[] { Action(item, ("type", "List")) }),
-				("WeaponLoad", new[] { Action(weapon, ("type", "Load")) }),
-				("Weapons", new[] { Action(weapon, ("type", "List")) }),
-				("Confirm", new[] { Action(weapon, ("type", "Confirm")) }),
-				("Use", new[] { Action(weapon, ("type", "Success")) }));
-			FSMState items = fsm.GetStateWithName("Items"), weapons = fsm.GetStateWithName("Weapons"), confirm = fsm.GetStateWithName("Confirm"), use = fsm.GetStateWithName("Use");
-			foreach (var st in new[] { items, weapons, confirm, use }) st.outConnections.Clear();
-			items.AddTransition(Game.When(() => Get<int>(state, "UseItemId") != 0), fsm.GetStateWithName("WeaponLoad"));
-			weapons.AddTransition(Game.When(() => Get<int>(state, "UserWeaponId") != 0), confirm);
-			confirm.AddTransition(Game.When(() => Get<int>(state, "UseQuantity") > 0), use);
-			confirm.AddTransition(Game.When(() => Get<int>(state, "UserWeaponId") == 0), weapons);
-			use.AddTransition(Game.When(() => Get<int>(state, "UserWeaponId") == 0), weapons);
+				("Items", new[] { Action(item, ("type", "List")) }));
+			fsm.AddState("WeaponLoad", Action(weapon, ("type", "Load")));
+			fsm.AddState("Weapons", Action(weapon, ("type", "List")));
+			fsm.AddState("Confirm", Action(weapon, ("type", "Confirm")));
+			fsm.AddState("Use", Action(weapon, ("type", "Success")));
+			fsm.AddState("Generate", Action(generate, ("type", "Confirm")));
+			fsm.AddState("Make", Action(generate, ("type", "Submit")));
+			Func<string, int> value = name => Get<int>(state, name);
+			FSMState make = fsm.GetStateWithName("Make");
+			On(fsm, "Items", "WeaponLoad", () => value("UseItemId") != 0);
+			On(fsm, "Items", "Generate", () => value("GenItemId") != 0);
+			fsm.GetStateWithName("WeaponLoad").AddTransition(null, fsm.GetStateWithName("Weapons"));
+			On(fsm, "Weapons", "Confirm", () => value("UserWeaponId") != 0);
+			On(fsm, "Weapons", "Items", () => value("UseItemId") == 0);
+			On(fsm, "Confirm", "Use", () => value("UseQuantity") > 0);
+			On(fsm, "Confirm", "Weapons", () => value("UserWeaponId") == 0);
+			On(fsm, "Use", "Weapons", () => value("UserWeaponId") == 0);
+			On(fsm, "Generate", "Make", () => value("GenQuantity") > 0);
+			On(fsm, "Generate", "Items", () => value("GenItemId") == 0);
+			On(fsm, "Make", "Items", () => make.status.ToString() != "Running" && value("GenItemId") == 0);
+			Standby(fsm, "Item.Task.ConditionStandby");
 			Scenes.Open(root);
 		}
 	
@@ -235,8 +405,9 @@ namespace Host
 		// ---------------- Formation ----------------
 
 		/// <summary>
-		/// Decks: stand by, load the decks, show them; a slot's tap (weapon_position) lists the weapons; a weapon's tap
-		/// (weapon_id) puts it in the slot and sends the decks (setup), then the decks again.
+		/// Decks: stand by, load the decks, show them; a slot's weapon or soul tap (weapon_position, job_position) lists
+		/// the weapons or souls, back (the position 0) shows the decks again; a weapon's or soul's tap (weapon_id,
+		/// job_id) puts it in the slot and sends the decks (setup), then the decks again.
 		/// </summary>
 		public static void Formation(Game g, bool additive)
 		{
@@ -245,41 +416,51 @@ namespace Host
 			Component manager = Add(root, "Formation.FormationManager");
 			object party = Get(manager, "uiCanvas.uiParty");
 			Endless(Get(party, "scroll"), "Formation.UI.DeckParts", party, "OnUpdateItem");
+			Paging(Get(party, "rect"), Get(party, "scroll"), party, Dots(Get(party, "point")));
 			// A deck row's three slots, numbered in the row prefab.
 			var deckRow = ((Component)Get(party, "scroll.itemBase")).GetComponent(T("Formation.UI.DeckParts"));
 			var slots = (Array)Get(deckRow, "partners");
 			var three = Array.CreateInstance(slots.GetType().GetElementType(), 3);
 			for (int i = 0; i < 3; i++) { three.SetValue(slots.GetValue(i), i); Set(slots.GetValue(i), "index", i + 1); }
 			Set(deckRow, "partners", three);
-			// The page dots under the decks: the scene has the first one, the others are cloned from it.
-			var point = (Component)Get(party, "point");
-			((System.Collections.IList)Get(point, "dotIcons")).Add(Add(Child(point.gameObject, "dot"), typeof(UnityEngine.UI.Image)));
 			object weapons = Get(manager, "frontCanvas.weaponList");
 			Endless(Get(weapons, "scroll"), "Formation.UI.WeaponItem", weapons, "OnUpdateItem");
+			object jobs = Get(manager, "frontCanvas.jobList");
+			Endless(Get(jobs, "scroll"), "Formation.UI.JobItem", jobs, "OnUpdateItem");
 			object state = Get(manager, "fsm");
-			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Formation",
+			var fsm = g.Flow(OwnerLast(state), "Formation",
 				("Standby", new[] { Action("Formation.Task.ActionStandby") }),
 				("Load", new[] { Action("Formation.Task.ActionDeck", ("type", "Load")) }),
 				("Decks", new[] { Action("Formation.Task.ActionDeck", ("type", "Show")) }),
 				("Weapons", new[] { Action("Formation.Task.ActionWeapon") }),
-				("Setup", new[] { Action("Formation.Task.ActionSetup") }),
-				("Back", new[] { Game.Do(() => { Set(state, "WeaponPosition", 0); Set(state, "WeaponId", 0); }) }));
-			FSMState decks = fsm.GetStateWithName("Decks"), list = fsm.GetStateWithName("Weapons");
-			decks.outConnections.Clear();
-			list.outConnections.Clear();
-			decks.AddTransition(Game.When(() => Get<int>(state, "WeaponPosition") > 0), list);
-			list.AddTransition(Game.When(() => Get<int>(state, "WeaponId") != 0), fsm.GetStateWithName("Setup"));
-			fsm.GetStateWithName("Back").AddTransition(null, decks);
+				("Jobs", new[] { Action("Formation.Task.ActionJob") }),
+				("Setup", new[] { Action("Formation.Task.ActionSetup") }));
+			Func<string, int> value = name => Get<int>(state, name);
+			On(fsm, "Decks", "Weapons", () => value("WeaponPosition") > 0);
+			On(fsm, "Decks", "Jobs", () => value("JobPosition") > 0);
+			On(fsm, "Weapons", "Setup", () => value("WeaponId") != 0);
+			On(fsm, "Weapons", "Decks", () => value("WeaponPosition") == 0);
+			On(fsm, "Jobs", "Setup", () => value("JobId") != 0);
+			On(fsm, "Jobs", "Decks", () => value("JobPosition") == 0);
+			fsm.GetStateWithName("Setup").AddTransition(null, fsm.GetStateWithName("Decks"));
+			Standby(fsm, "Formation.Task.ConditionStandby");
 			Scenes.Open(root);
 		}
 	
 		// ---------------- Materia ----------------
 
 		/// <summary>
-		/// Materia: stand by, load, the top; its materia button (MateriaList) shows the player's materia, back
-		/// (MateriaTop) returns to the top; its grind button (GrindList) loads the materia list; the list's grind
-		/// button (GrindConfirm) asks the server what crushing gives; yes (GrindExecute) crushes, the result's close
-		/// (GrindClose) goes back to the list.
+		/// Materia: stand by, load, the top (or, opened from the decks, the weapons); the top's buttons (their events)
+		/// open the weapons, the materia, the fusion, the recipes and the grind, or take every materia off.
+		/// Weapons: a weapon's tap (weapon_id) shows its slots; a filled slot's tap (slot_remove) takes its materia off,
+		/// an empty one's (slot_number) lists the materia, whose tap (user_material_id) puts it there. Materia: a
+		/// materia's tap lists the weapons, a weapon's tap shows its slots, an empty slot's tap puts the materia there.
+		/// A long press on a materia (lock_user_material_id) protects it or stops protecting it. Fusion: a base
+		/// materia's tap (user_material_id) shows what it can take in, the fusion button confirms (FusionConfirm), yes
+		/// fuses (FusionExecute), the result closed (FusionClose) shows the base again. Recipes: a recipe's tap
+		/// (recipe_id) confirms, yes (RecipeCreation) makes it. Grind: the list's grind button asks what crushing gives
+		/// (GrindConfirm), yes crushes (GrindExecute), the result's close (GrindClose) goes back to the list. Back
+		/// (MateriaTop, or the id 0) goes back a step.
 		/// </summary>
 		public static void Materia(Game g, bool additive)
 		{
@@ -288,25 +469,115 @@ namespace Host
 			Component manager = Add(root, "Materia.MateriaManager");
 			Rows(Get(manager, "uiCanvas.materiaList.listScroll"), "Materia.UI.MateriaListItem");
 			Rows(Get(manager, "uiCanvas.materiaList.gridScroll"), "Materia.UI.MateriaGridItem");
-			const string top = "Materia.Task.ActionTop", grind = "Materia.Task.ActionGrind", ev = "Materia.Task.ConditionEvent";
-			var fsm = g.Flow((FSMOwner)Get(manager, "fsm.owner"), "Materia",
+			Rows(Get(manager, "uiCanvas.weaponList.reuseScroll"), "Materia.UI.WeaponItem");
+			Rows(Get(manager, "uiCanvas.recipeList.reuseScroll"), "Materia.UI.RecipeItem");
+			Rows(Get(manager, "uiCanvas.materiaFusion.reuseScroll"), "Materia.UI.MateriaGridItem");
+			// The fusion's rows list the materia to fuse in (their list type set in the row prefab).
+			Set(((GameObject)Get(manager, "uiCanvas.materiaFusion.reuseScroll.itemBase")).GetComponent(T("Materia.UI.MateriaGridItem")), "listType", "Slave");
+			FirstRow(Get(manager, "uiFront.recipeConfirm"), "items", "itemFlame", "Materia.UI.ItemQuantity");
+			FirstRow(Get(manager, "uiFront.fusionConfirm"), "materiaIcons", "materiaBase", "Materia.UI.GrindMateriaIcon");
+			FirstRow(Get(manager, "uiFront.grindConfirm"), "materiaIcons", "materiaBase", "Materia.UI.GrindMateriaIcon");
+			FirstRow(Get(manager, "uiFront.grindConfirm"), "itemIcons", "itemBase", "Materia.UI.GrindItemIcon");
+			FirstRow(Get(manager, "uiFront.grindResult"), "itemIcons", "itemBase", "Materia.UI.GrindItemIcon");
+			// The slot window's slots: a slot's tap goes to the window (its onClick, set in the editor, passes the slot).
+			object equip = Get(manager, "uiFront.materiaSlot.materiaEquip");
+			foreach (Component item in (Array)Get(equip, "items"))
+			{
+				// Deeper than the first fill reaches: the slot's three faces and their parts.
+				Wire(item);
+				foreach (string face in new[] { "listParts", "selectParts", "equipParts" }) Wire(Get(item, face));
+				((UnityEngine.Events.UnityEvent)Get(item, "onClick")).AddListener(() => Call(equip, "ClickEvent", item));
+			}
+			object state = Get(manager, "fsm");
+			const string top = "Materia.Task.ActionTop", weapon = "Materia.Task.ActionWeapon", slot = "Materia.Task.ActionSlot", materia = "Materia.Task.ActionMateria",
+				fusion = "Materia.Task.ActionFusion", recipe = "Materia.Task.ActionRecipe", grind = "Materia.Task.ActionGrind", ev = "Materia.Task.ConditionEvent";
+			var fsm = g.Flow((FSMOwner)Get(state, "owner"), "Materia",
 				("Standby", new[] { Action("Materia.Task.ActionStandby") }),
 				("TopLoad", new[] { Action(top, ("type", "Load")) }),
-				("Top", new[] { Action(top, ("type", "Show")) }),
-				("MateriaLoad", new[] { Action("Materia.Task.ActionMateria", ("type", "Load")) }),
-				("Materias", new[] { Action("Materia.Task.ActionMateria", ("type", "Show")) }),
-				("GrindLoad", new[] { Action(grind, ("type", "Load")) }),
-				("Grind", new[] { Action(grind, ("type", "Select")) }),
-				("GrindConfirm", new[] { Action(grind, ("type", "Confirm")) }),
-				("GrindExecute", new[] { Action(grind, ("type", "Execute")) }));
-			foreach (string s in new[] { "Top", "Materias", "Grind", "GrindConfirm", "GrindExecute" }) fsm.GetStateWithName(s).outConnections.Clear();
-			OnEvent(fsm, "Top", "MateriaLoad", ev, "MateriaList");
-			OnEvent(fsm, "Materias", "Top", ev, "MateriaTop");
-			OnEvent(fsm, "Top", "GrindLoad", ev, "GrindList");
-			OnEvent(fsm, "Grind", "GrindConfirm", ev, "GrindConfirm");
-			OnEvent(fsm, "GrindConfirm", "GrindExecute", ev, "GrindExecute");
-			OnEvent(fsm, "GrindConfirm", "Grind", ev, "GrindClose");
-			OnEvent(fsm, "GrindExecute", "Grind", ev, "GrindClose");
+				("Top", new[] { Action(top, ("type", "Show")) }));
+			foreach (var st in new (string name, string task, string type)[] {
+				("SlotClear", slot, "Clear"),
+				("WeaponLoad", weapon, "Load"), ("Weapons", weapon, "Show"), ("Slots", slot, "Show"), ("SlotRemove", slot, "Remove"),
+				("SlotMateriaLoad", materia, "Load"), ("SlotMaterias", materia, "Show"), ("SlotEquip", slot, "Equip"),
+				("MateriaLoad", materia, "Load"), ("Materias", materia, "Show"), ("MateriaWeaponLoad", weapon, "Load"), ("MateriaWeapons", weapon, "Show"), ("Replace", "Materia.Task.ActionReplace", "Show"),
+				("ReplaceRemove", slot, "Remove"), ("WeaponEquip", weapon, "Equip"), ("Lock", materia, "Lock"),
+				("FusionLoad", fusion, "Load"), ("FusionMaster", fusion, "Master"), ("FusionGrowth", fusion, "Growth"), ("FusionSlave", fusion, "Slave"),
+				("FusionConfirm", fusion, "Confirm"), ("FusionExecute", fusion, "Execute"),
+				("RecipeLoad", recipe, "Load"), ("Recipes", recipe, "List"), ("RecipeConfirm", recipe, "Confirm"), ("RecipeCreation", recipe, "Creation"),
+				("GrindLoad", grind, "Load"), ("Grind", grind, "Select"), ("GrindConfirm", grind, "Confirm"), ("GrindExecute", grind, "Execute") })
+				fsm.AddState(st.name, Action(st.task, ("type", st.type)));
+			Func<string, int> value = name => Get<int>(state, name);
+			Action<string, string> then = (from, to) => fsm.GetStateWithName(from).AddTransition(null, fsm.GetStateWithName(to));
+			Action<string, string, string> on = (from, to, key) => OnEvent(fsm, from, to, ev, key);
+			// The top and its buttons; opened from the decks, the load goes straight to the weapons.
+			fsm.GetStateWithName("Top").outConnections.Clear();
+			on("TopLoad", "WeaponLoad", "WeaponList");
+			foreach (var b in new[] { ("WeaponList", "WeaponLoad"), ("MateriaList", "MateriaLoad"), ("FusionList", "FusionLoad"), ("RecipeList", "RecipeLoad"), ("GrindList", "GrindLoad"), ("SlotClear", "SlotClear") })
+				on("Top", b.Item2, b.Item1);
+			then("SlotClear", "Top");
+			// Weapons first: a weapon's slots, a filled slot emptied, an empty one filled from the materia list; the
+			// weapons again (their slots shown again while a weapon is picked).
+			then("WeaponLoad", "Weapons");
+			On(fsm, "Weapons", "Slots", () => value("WeaponId") > 0);
+			on("Weapons", "Top", "MateriaTop");
+			On(fsm, "Slots", "SlotRemove", () => value("SlotRemove") > 0);
+			On(fsm, "Slots", "SlotMateriaLoad", () => value("SlotNumber") > 0);
+			On(fsm, "Slots", "Weapons", () => value("WeaponId") == 0);
+			then("SlotRemove", "Slots");
+			then("SlotMateriaLoad", "SlotMaterias");
+			On(fsm, "SlotMaterias", "SlotEquip", () => value("UserMaterialId") > 0);
+			On(fsm, "SlotMaterias", "Weapons", () => value("SlotNumber") == 0);
+			On(fsm, "SlotEquip", "Weapons", () => value("SlotNumber") == 0);
+			On(fsm, "SlotEquip", "SlotMaterias", () => value("UserMaterialId") == 0);
+			// Materia first: a materia's weapon, its slots, an empty one filled, a filled one emptied.
+			then("MateriaLoad", "Materias");
+			On(fsm, "Materias", "MateriaWeaponLoad", () => value("UserMaterialId") > 0);
+			then("MateriaWeaponLoad", "MateriaWeapons");
+			on("Materias", "Top", "MateriaTop");
+			On(fsm, "MateriaWeapons", "Replace", () => value("WeaponId") > 0);
+			On(fsm, "MateriaWeapons", "Materias", () => value("UserMaterialId") == 0);
+			On(fsm, "Replace", "WeaponEquip", () => value("SlotNumber") > 0);
+			On(fsm, "Replace", "ReplaceRemove", () => value("SlotRemove") > 0);
+			On(fsm, "Replace", "MateriaWeapons", () => value("WeaponId") == 0);
+			then("ReplaceRemove", "Replace");
+			On(fsm, "WeaponEquip", "Materias", () => value("UserMaterialId") == 0);
+			On(fsm, "WeaponEquip", "Replace", () => value("SlotNumber") == 0);
+			// A long press on a materia in a list protects it; the message closed, the list again.
+			foreach (string list in new[] { "Materias", "SlotMaterias", "FusionMaster", "FusionSlave", "Grind" })
+				On(fsm, list, "Lock", () => value("LockUserMateriaId") > 0);
+			FSMState lockState = fsm.GetStateWithName("Lock");
+			foreach (string list in new[] { "Materias", "SlotMaterias", "FusionMaster", "FusionSlave", "Grind" })
+			{
+				FSMState back = fsm.GetStateWithName(list);
+				lockState.AddTransition(Game.When(() => value("LockUserMateriaId") == 0 && fsm.previousState == back), back);
+			}
+			// Fusion.
+			then("FusionLoad", "FusionMaster");
+			On(fsm, "FusionMaster", "FusionGrowth", () => value("UserMaterialId") > 0);
+			on("FusionMaster", "Top", "MateriaTop");
+			then("FusionGrowth", "FusionSlave");
+			on("FusionSlave", "FusionConfirm", "FusionConfirm");
+			On(fsm, "FusionSlave", "FusionMaster", () => value("UserMaterialId") == 0);
+			on("FusionConfirm", "FusionExecute", "FusionExecute");
+			on("FusionConfirm", "FusionSlave", "FusionClose");
+			on("FusionExecute", "FusionGrowth", "FusionClose");
+			// Recipes.
+			then("RecipeLoad", "Recipes");
+			On(fsm, "Recipes", "RecipeConfirm", () => value("RecipeId") > 0);
+			on("Recipes", "Top", "MateriaTop");
+			on("RecipeConfirm", "RecipeCreation", "RecipeCreation");
+			On(fsm, "RecipeConfirm", "Recipes", () => value("RecipeId") == 0);
+			On(fsm, "RecipeCreation", "Recipes", () => value("RecipeId") == 0);
+			// Grind.
+			then("GrindLoad", "Grind");
+			on("Grind", "GrindConfirm", "GrindConfirm");
+			on("Grind", "Top", "MateriaTop");
+			on("GrindConfirm", "GrindExecute", "GrindExecute");
+			on("GrindConfirm", "Grind", "GrindClose");
+			on("GrindExecute", "Grind", "GrindClose");
+			Standby(fsm, "Materia.Task.ConditionStandby");
+			// The materia icons' loads, run beside the screen's states.
+			g.Flow((FSMOwner)Child(root, "AssetLoad").AddComponent(typeof(FSMOwner)), "MateriaAsset", ("AssetLoad", new[] { Action("Materia.Task.ActionAsset") }));
 			Scenes.Open(root);
 		}
 	}

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace GameServer
 {
-	public static class Handlers
+	public static partial class Handlers
 	{
 		/// <summary>A handler may answer an error map instead of the route's reply; null goes on.</summary>
 		public delegate Dictionary<string, object> Handler(World world, Ctx ctx, Session session);
@@ -23,6 +23,24 @@ namespace GameServer
 			["use_item"] = UseItem,
 			["depot"] = Depot,
 			["room_damages"] = RoomDamages,
+			["compose_item"] = ComposeItem,
+			["reinforce"] = Reinforce,
+			["evolve"] = Evolve,
+			["docks"] = Docks,
+			["repair_confirm"] = RepairConfirm,
+			["repair"] = Repair,
+			["dock_open_confirm"] = DockOpenConfirm,
+			["dock_open"] = DockOpen,
+			["supply"] = Supply,
+			["equip_material"] = EquipMaterial,
+			["remove_material"] = RemoveMaterial,
+			["remove_all_materials"] = RemoveAllMaterials,
+			["material_recipes"] = MaterialRecipes,
+			["compose_material"] = ComposeMaterial,
+			["fuse_materials"] = FuseMaterials,
+			["pattern_update"] = PatternUpdate,
+			["pattern_unlock_confirm"] = PatternUnlockConfirm,
+			["pattern_unlock"] = PatternUnlock,
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)
@@ -243,6 +261,10 @@ namespace GameServer
 				var entry = items.FirstOrDefault(i => Plain.AsString(Plain.Get(i, "item_id")) == itemId) as Dictionary<string, object>;
 				if (entry != null) entry["quantity"] = Math.Max(0, Plain.AsLong(entry["quantity"]) - Math.Max(1, quantity));
 			}
+			// A weapon's growth item raises the weapon's level, limit (mature) or art's level, one a piece.
+			var weapon = Record(ctx, "user_weapons", Plain.Get(ctx.Req, "user_weapon_id"));
+			var grows = Plain.AsString(Plain.Get(Master(ctx, "items", itemId), "type")) switch { "Item::LevelUp" => "level", "Item::LimitBreak" => "mature", "Item::ArtsLevelUp" => "weapon_arts_level", _ => null };
+			if (weapon != null && grows != null) weapon[grows] = Field(ctx, weapon, grows) + Math.Max(1, quantity);
 			return null;
 		}
 
