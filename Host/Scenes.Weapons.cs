@@ -479,6 +479,8 @@ namespace Host
 			FirstRow(Get(manager, "uiFront.grindConfirm"), "materiaIcons", "materiaBase", "Materia.UI.GrindMateriaIcon");
 			FirstRow(Get(manager, "uiFront.grindConfirm"), "itemIcons", "itemBase", "Materia.UI.GrindItemIcon");
 			FirstRow(Get(manager, "uiFront.grindResult"), "itemIcons", "itemBase", "Materia.UI.GrindItemIcon");
+			// The message popup starts hidden (the standby hides the other dialogs).
+			((Component)Get(manager, "uiFront.popupMessage")).gameObject.SetActive(false);
 			// The slot window's slots: a slot's tap goes to the window (its onClick, set in the editor, passes the slot).
 			object equip = Get(manager, "uiFront.materiaSlot.materiaEquip");
 			foreach (Component item in (Array)Get(equip, "items"))

@@ -1,243 +1,341 @@
-// The weapon jobs (items, decks, reinforce, repair, supply, materia, weapon status), each through its screen's real
-// tasks against the game server's stand-in.
+// The weapon jobs (items, decks, reinforce, repair, supply, materia, weapon status) from the start's own Root: each
+// screen opened by the button that a player presses, its steps taken on its own UI, the server's records checked.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Host;
-using Model;
 using UnityEngine;
 using Xunit;
 using static Host.Kit;
 
 namespace Maken.Tests
 {
-	public class JobsWeaponsTests : IDisposable
+	public class JobsWeaponsTests : RootFixture
 	{
-		readonly GameServer.Server server;
-		readonly Game game;
-		readonly string key = "weapons-" + Guid.NewGuid().ToString("N");
+		public JobsWeaponsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		/// <summary>A new player, signed in as the title's tasks do.</summary>
-		public JobsWeaponsTests()
+		Dictionary<string, object> Me { get { return server.World.ByKey(Nordatro.PersonalData.UUID).Me; } }
+
+		List<Dictionary<string, object>> Records(string name)
 		{
-			EngineHost.Reset();
-			server = new GameServer.Server { Log = null };
-			string url = server.Start(0);
-			game = new Game(url, Path.Combine(Path.GetTempPath(), "maken-jobsc-" + Guid.NewGuid().ToString("N")), null);
-			game.Builders["Initialize"] = (g, a) => { };
-			game.Boot();
-			User user = null;
-			ApiCall.Register(key, u => user = u);
-			Assert.True(game.RunUntil(() => user != null, 300));
-			LoginResult login = null;
-			ApiCall.Login(key, "device", "os", AppVersion.VersionName, r => login = r);
-			Assert.True(game.RunUntil(() => login != null, 300));
-			Nordatro.GameData.IsTutee = false;
-			Nordatro.GameData.TuteeStep = Tutorial.Tutee.End;
-			// The title loads the master data after the login (ActionDataLoad); the home loads it only when the
-			// server's version is newer than the one held, which a test before may have set.
-			MasterDataSet master = null;
-			ApiCall.GetMasterData(m => master = m);
-			Assert.True(game.RunUntil(() => master != null, 300));
-			Nordatro.MasterData.Set(master);
+			return ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State[name]).Cast<Dictionary<string, object>>().ToList();
 		}
 
-		public void Dispose()
-		{
-			server.Stop();
-			ApiCall.Logout();
-		}
+		Dictionary<string, object> Record(string name, int id, string field = "id") { return Records(name).First(r => Convert.ToInt32(r[field]) == id); }
 
-		Dictionary<string, object> Me { get { return server.World.ByKey(key).Me; } }
+		long Number(Dictionary<string, object> record, string field) { return Convert.ToInt64(record[field]); }
+
 		static string StateOf(object fsm) { return Get<string>(Get(fsm, "owner"), "currentStateName"); }
 
-		Dictionary<string, object> ServerWeapon(int id) { return ((List<object>)server.World.ByKey(key).State["user_weapons"]).Cast<Dictionary<string, object>>().First(w => Convert.ToInt32(w["id"]) == id); }
-
-		/// <summary>
-		/// The home scene's first data load (the player's and the master data), then a screen opened from the home
-		/// menu (its task loads the scene by name); waits until the screen's flow is ready.
-		/// </summary>
-		void OpenScreen(string scene, Action<Game, bool> builder, string menuTask, Func<bool> ready)
+		/// <summary>Steps until the screen's flow (its FSM holder, null while its scene is not loaded) is in the state.</summary>
+		bool Reached(Func<object> fsm, string state, int frames = 600)
 		{
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
-			Assert.True(game.RunUntil(() => game.HomeLoaded, 600));
-			game.Builders[scene] = builder;
-			Nordatro.SceneManager.Instance.SendEvent(menuTask);
-			Assert.True(game.RunUntil(ready, 600), scene + " did not open");
+			return game.RunUntil(() => fsm() != null && StateOf(fsm()) == state, frames);
 		}
 
-		// 18. Supply: the weapons picked on the supply screen go to SupplyUserWeapon; the server's answer (the player's
-		// MP and the weapons' MP) comes back into the screen's data and the player's MP.
-		[Fact]
-		public void SupplyRefillsThePickedWeaponsAndTakesTheServersMp()
+		/// <summary>A shown row of a list (a component of the named class) that the check picks.</summary>
+		static Component Row(string type, Func<Component, bool> pick)
 		{
-			ServerWeapon(1)["mp"] = 2L;
-			OpenScreen("Supply", ScenesWeapons.Supply, "Supply", () => Supply.SupplyManager.HasInstance && StateOf(Supply.SupplyManager.State) == "Show");
-			var data = Supply.SupplyManager.Data;
-			Assert.Equal(2, data.UserWeapons[1].mp);
-			Call(Supply.SupplyManager.UI.Menu, "OnCheckButton");
-			Assert.Contains(1, data.GetSupplyIds());
-			// The server refills: its record of the weapon and the player's MP after the supply.
-			int full = data.UserWeapons[1].max_mp;
-			ServerWeapon(1)["mp"] = (long)full;
-			Me["mp"] = 7L;
-			Supply.SupplyManager.UI.Menu.OnSupplyButton();
-			Assert.True(game.RunUntil(() => Menu.UserManager.mp == 7, 300));
-			Assert.Equal(full, data.UserWeapons[1].mp);
-			Assert.Empty(data.GetSupplyIds());
+			return All(type).First(r => Shown(r) && pick(r));
 		}
 
-		// 17. Repair: a bed's tap, then a weapon's tap puts the weapon in that dock (RepairUserWeapon); the server's
-		// answer (the dock, the weapon, the player's emeralds) comes back into the screen's data.
-		[Fact]
-		public void RepairPutsTheTappedWeaponInTheTappedDock()
+		/// <summary>The party menu, opened by the footer's party button.</summary>
+		void PartyMenu()
 		{
-			Nordatro.GameData.CarteConfirm = false;
-			ServerWeapon(2)["hp"] = 400L;
-			OpenScreen("Hospital", ScenesWeapons.Hospital, "Repair", () => Hospital.HospitalManager.HasInstance && StateOf(Hospital.HospitalManager.State) == "Beds");
-			var bed = All("Hospital.UI.BedItem").First(b => Get<int>(b, "dock.sequence") == 1 && Shown(b));
-			Call(bed, "SelectWeapon");
-			Assert.True(game.RunUntil(() => StateOf(Hospital.HospitalManager.State) == "Weapons", 100));
-			// The server's record after the repair: the weapon mended, the emeralds it cost.
-			ServerWeapon(2)["hp"] = 1000L;
-			Me["emerald_amount"] = 41L;
-			((Dictionary<string, object>)((List<object>)server.World.ByKey(key).State["docks"])[0])["user_weapon_id"] = 2L;
-			var item = All("Hospital.UI.WeaponItem").First(w => Get<int>(w, "uWeapon.id") == 2 && Shown(w));
-			Call(item, "OnClickAction");
-			Assert.True(game.RunUntil(() => Menu.UserManager.emerald == 41, 300));
-			Assert.True(game.RunUntil(() => StateOf(Hospital.HospitalManager.State) == "Beds", 300));
-			var weapon = Hospital.HospitalManager.Data.GetUserWeapon(2);
-			Assert.Equal(1000, weapon.hp);
-			Assert.True(weapon.in_dock);
-			Assert.Equal(2, Hospital.HospitalManager.Data.FindDock(1).user_weapon_id);
-			Assert.Equal(1, Hospital.HospitalManager.State.DryDock);
+			Menus.FooterButton.OnPartyClick();
+			Assert.True(game.RunUntil(() => FormationMenu.FormationMenuManager.HasInstance && FormationMenu.FormationMenuManager.Scene.IsEnable, 600));
 		}
 
-		// 16. Reinforce: a weapon's tap on the blacksmith's list, the maximum level the player's rubies allow, submit:
-		// ReinforceUserWeapon with the levels gained; the server's weapon (its new level) and rubies come back.
+		// 15. Decks: the party menu's decks, the first deck's first weapon swapped for its third (UpdateUserDecks); the
+		// decks' patterns: the deck written into the first pattern, the pattern renamed, one more pattern unlocked.
 		[Fact]
-		public void ReinforceRaisesTheTappedWeaponToTheChosenLevel()
+		public void ThePartyMenuEditsADeckAndItsPatterns()
 		{
-			OpenScreen("Blacksmith", ScenesWeapons.Blacksmith, "Blacksmith", () => Blacksmith.BlacksmithManager.HasInstance && StateOf(Blacksmith.BlacksmithManager.State) == "Weapons");
-			Func<Component> row = () => All("Blacksmith.WeaponItem").FirstOrDefault(w => Get<int>(w, "weaponId") == 102 && Shown(w));
-			// The list's rows are made on its first frame, after the screen filled it: the rows take their weapons on the next fill.
-			Assert.True(game.RunUntil(() => All("Blacksmith.WeaponItem").Count(Shown) > 1, 30));
-			Blacksmith.BlacksmithManager.UI.Weapon.Setup(Blacksmith.WorkType.Reinforce);
-			Assert.NotNull(row());
-			Call(row(), "OnClickAction");
-			Assert.True(game.RunUntil(() => StateOf(Blacksmith.BlacksmithManager.State) == "Reinforce", 600));
-			var screen = Blacksmith.BlacksmithManager.UI.Reinforce;
-			screen.OnMaximum();
-			int target = Get<int>(screen, "nextLevel");
-			Assert.True(target > 1);
-			Me["ruby_amount"] = 1234L;
-			screen.OnSubmit();
-			Assert.Equal(target - 1, Blacksmith.BlacksmithManager.State.UpLevel);
-			Assert.True(game.RunUntil(() => Menu.UserManager.ruby == 1234, 600));
-			Assert.Equal(target, Blacksmith.BlacksmithManager.Data.GetUserWeapon(102).level);
-			Assert.Equal(target, Convert.ToInt32(ServerWeapon(2)["level"]));
+			PartyMenu();
+			FormationMenu.FormationMenuManager.UI.OnFormation();
+			Func<object> decks = () => Formation.FormationManager.HasInstance ? Formation.FormationManager.State : null;
+			Assert.True(Reached(decks, "Decks"));
+			Call(((Array)Get(Row("Formation.UI.DeckParts", d => d.name == "0"), "partners")).GetValue(0), "OnWeaponChange");
+			Assert.True(Reached(decks, "Weapons"));
+			Call(Row("Formation.UI.WeaponItem", w => Get<int>(w, "weaponId") == 103), "OnClickAction");
+			Assert.True(Reached(decks, "Decks"));
+			Assert.Equal(new object[] { "$user_weapons#3", "$user_weapons#2", "$user_weapons#1" }, Record("user_decks", 1)["user_weapons"]);
+
+			Formation.FormationManager.UI.Menu.NoteButton();
+			Func<object> note = () => Note.NoteManager.HasInstance ? Note.NoteManager.State : null;
+			Assert.True(Reached(note, "Page"));
+			var memo = Row("Note.UI.MemoParts", m => Get<int>(m, "id") == 1);
+			Call(memo, "WriteButton");
+			Note.NoteManager.Front.Confirm.YesBtn();
+			Assert.True(Reached(note, "Write"));
+			Assert.True(Reached(note, "Page"));
+			Assert.Equal(new object[] { "$user_weapons#3", "$user_weapons#2", "$user_weapons#1" }, Record("user_deck_patterns", 1)["user_weapons"]);
+			Call(memo, "DetailButton");
+			Assert.True(Reached(note, "Detail"));
+			var detail = Note.NoteManager.Front.Detail;
+			Set(Get(detail, "titleInput"), "value", "Boss");
+			detail.InputText();
+			detail.CloseButton();
+			Assert.True(Reached(note, "Update"));
+			Assert.True(Reached(note, "Page"));
+			Assert.Equal("Boss", Record("user_deck_patterns", 1)["name"]);
+			Call(Row("Note.UI.MemoParts", m => Get<int>(m, "id") == 0), "AdditionButton");
+			Note.NoteManager.Front.Confirm.YesBtn();
+			Assert.True(Reached(note, "Addition"));
+			Assert.True(Reached(note, "Page"));
+			Assert.Equal(new long[] { 1, 2 }, Records("user_deck_patterns").Select(p => Number(p, "sequence")));
+			Assert.Equal(0, Menu.UserManager.Diamond);
+			Assert.Equal(0L, Number(Me, "diamond_amount"));
 		}
 
-		// 14. Items: an item's use button, a weapon's tap, the count confirmed: UseItem; the item's count goes down by
-		// the count used and the server's weapon comes back into the screen's data.
+		// 16. Reinforce and evolution: the party menu's reinforce, a weapon raised to the highest level the rubies allow
+		// (ReinforceUserWeapon), then its remodel: the evolution (EvolveUserWeapon) shows the new weapon's status.
 		[Fact]
-		public void UsingAnItemOnAWeaponTakesTheCountAndTakesTheServersWeapon()
+		public void AWeaponIsReinforcedThenEvolved()
 		{
-			Nordatro.GameData.ItemGridView = false;
-			// The item raises a weapon's level, one level a piece.
-			var item = ((List<object>)server.World.Tables["items"]).Cast<Dictionary<string, object>>().First(i => Convert.ToInt32(i["id"]) == 303);
-			item["type"] = "Item::LevelUp";
-			Me["master_data_version"] = Nordatro.MasterData.Version + 1L;
-			OpenScreen("Item", ScenesWeapons.Item, "Item", () => Item.ItemManager.HasInstance && StateOf(Item.ItemManager.State) == "Items");
-			var use = All("Item.UI.ItemListParts").First(r => Get<int>(r, "itemId") == 303 && Shown(r));
-			Call(use, "OnButton");
-			Assert.True(game.RunUntil(() => StateOf(Item.ItemManager.State) == "Weapons", 300));
-			var weapon = All("Item.UI.WeaponItem").First(r => Get<int>(r, "uWeapon.id") == 3 && Shown(r));
-			Call(weapon, "OnClickAction");
+			PartyMenu();
+			FormationMenu.FormationMenuManager.UI.OnReinforce();
+			Func<object> smith = () => Blacksmith.BlacksmithManager.HasInstance ? Blacksmith.BlacksmithManager.State : null;
+			Assert.True(Reached(smith, "ReinforceWeapons"));
+			Call(Row("Blacksmith.WeaponItem", w => Get<int>(w, "weaponId") == 101), "OnClickAction");
+			Assert.True(Reached(smith, "Reinforce"));
+			var reinforce = Blacksmith.BlacksmithManager.UI.Reinforce;
+			reinforce.OnMaximum();
+			int target = Get<int>(reinforce, "nextLevel");
+			reinforce.OnSubmit();
+			Assert.True(Reached(smith, "ReinforceSubmit"));
+			Assert.True(Reached(smith, "Reinforce"));
+			Assert.Equal(40, target);
+			Assert.Equal(40L, Number(Record("user_weapons", 1), "level"));
+			// The rubies of level 1 (the master's only row, at the weapon's rarity 3).
+			Assert.Equal(10000 - 300, Menu.UserManager.ruby);
+
+			reinforce.OnRemodel();
+			Assert.True(Reached(smith, "Remodel"));
+			Blacksmith.BlacksmithManager.UI.Remodel.OnSubmit();
+			Assert.True(Reached(smith, "RemodelSubmit"));
+			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.FSM.currentStateName == "Show", 600));
+			Assert.Equal(103, WeaponStatus.StatusManager.Data.UserWeapon.weapon_id);
+			WeaponStatus.StatusManager.UI.Header.OnBack();
+			Assert.True(Reached(smith, "Remodel"));
+			Assert.Equal(103L, Number(Record("user_weapons", 1), "weapon_id"));
+			Assert.Equal(10 - 5L, Number(Record("user_items", 301, "item_id"), "quantity"));
+		}
+
+		// 14. Items: the game menu's items; a level-up item used twice on a weapon (UseItem), then another item made
+		// from its materials (ComposeItem).
+		[Fact]
+		public void AnItemIsUsedOnAWeaponAndAnotherMade()
+		{
+			Menus.GameMenu.OnItemClick();
+			Func<object> items = () => Item.ItemManager.HasInstance ? Item.ItemManager.State : null;
+			Assert.True(Reached(items, "Items"));
+			Call(Row("Item.UI.ItemListParts", r => Get<int>(r, "itemId") == 305), "OnButton");
+			Assert.True(Reached(items, "Weapons"));
+			Call(Row("Item.UI.WeaponItem", r => Get<int>(r, "uWeapon.id") == 3), "OnClickAction");
 			var consume = Item.ItemManager.Front.ItemConsume;
-			Assert.True(game.RunUntil(() => Shown(consume) && Get(consume, "onSubmit") != null, 300));
+			Assert.True(game.RunUntil(() => Get(consume, "onSubmit") != null, 300));
 			consume.OnPlus();
 			consume.OnPlus();
-			// The server's weapon after the use.
-			ServerWeapon(3)["level"] = 3L;
 			consume.OnClose(true);
-			Assert.True(game.RunUntil(() => Item.ItemManager.Data.GetUserWeapon(3).level == 3, 300));
-			Assert.Equal(3, Item.ItemManager.Data.FindUserItem(303).quantity);
+			Assert.True(Reached(items, "Use"));
+			Assert.True(game.RunUntil(() => Get(consume, "onConfirm") != null, 300));
+			Assert.Equal(3, Item.ItemManager.Data.GetUserWeapon(3).level);
+			Assert.Equal(3L, Number(Record("user_weapons", 3), "level"));
+			Assert.Equal(5 - 2L, Number(Record("user_items", 305, "item_id"), "quantity"));
+			consume.OnClose(true);
+			Assert.True(Reached(items, "Weapons"));
+
+			Item.ItemManager.UI.Menu.OnBack();
+			Assert.True(Reached(items, "Items"));
+			Call(Row("Item.UI.ItemListParts", r => Get<int>(r, "itemId") == 306), "OnButton");
+			Assert.True(Reached(items, "Generate"));
+			Item.ItemManager.Front.ItemGenerate.OnClose(true);
+			Assert.True(Reached(items, "Make"));
+			Assert.True(game.RunUntil(() => Shown(Item.ItemManager.Front.ItemConfirm), 300));
+			Assert.Equal(1L, Number(Record("user_items", 306, "item_id"), "quantity"));
+			Assert.Equal(10 - 3L, Number(Record("user_items", 301, "item_id"), "quantity"));
+			Assert.Equal(1, Item.ItemManager.Data.FindUserItem(306).quantity);
+			Item.ItemManager.Front.ItemConfirm.OnClose();
+			Assert.True(Reached(items, "Items"));
 		}
 
-		// 24. Weapon status: a weapon's status opened from a weapon list, its favourite button: FavoriteUserWeapon with
-		// the new value; the server's record and the shown weapon turn favourite.
+		// 17. Repair: the footer's repair; the locked second dock opened for its diamonds (ConfirmDockOpen,
+		// ExecuteDockOpen), then a damaged weapon put in it after its carte (RepairConfirmUserWeapon, RepairUserWeapon).
+		[Fact]
+		public void ADockIsOpenedAndAWeaponRepairedInIt()
+		{
+			Nordatro.GameData.CarteConfirm = true;
+			Record("user_weapons", 2)["hp"] = 400L;
+			Menus.FooterButton.OnRepairClick();
+			Func<object> hospital = () => Hospital.HospitalManager.HasInstance ? Hospital.HospitalManager.State : null;
+			Assert.True(Reached(hospital, "Beds"));
+			Call(Row("Hospital.UI.BedItem", b => Get<int>(b, "dock.sequence") == 2), "AdditionDock");
+			Assert.True(game.RunUntil(() => Shown(Hospital.HospitalManager.Front.AdditionConfirm), 300));
+			Hospital.HospitalManager.Front.AdditionConfirm.YesBtn();
+			Assert.True(Reached(hospital, "Addition"));
+			Assert.True(Reached(hospital, "Beds"));
+			Assert.Equal(false, Record("docks", 2, "sequence")["locked"]);
+			Assert.Equal(100 - 50, Menu.UserManager.Diamond);
+
+			Call(Row("Hospital.UI.BedItem", b => Get<int>(b, "dock.sequence") == 2), "SelectWeapon");
+			Assert.True(Reached(hospital, "Weapons"));
+			Call(Row("Hospital.UI.WeaponItem", w => Get<int>(w, "uWeapon.id") == 2), "OnClickAction");
+			Assert.True(Reached(hospital, "Confirm"));
+			Assert.True(game.RunUntil(() => Shown(Hospital.HospitalManager.Front.CarteConfirm), 300));
+			Hospital.HospitalManager.Front.CarteConfirm.SubmitBtn();
+			Assert.True(Reached(hospital, "Repair"));
+			Assert.True(Reached(hospital, "Beds"));
+			Assert.Equal(2L, Number(Record("docks", 2, "sequence"), "user_weapon_id"));
+			Assert.Equal(1000L, Number(Record("user_weapons", 2), "hp"));
+			Assert.True(Hospital.HospitalManager.Data.GetUserWeapon(2).in_dock);
+			Assert.Equal(2, Hospital.HospitalManager.State.DryDock);
+		}
+
+		// 18. Supply: the footer's supply; the first deck's page checked (its two weapons short of MP) and supplied
+		// (SupplyUserWeapon): their MP full, the player's MP less by what they took.
+		[Fact]
+		public void TwoWeaponsAreSupplied()
+		{
+			Record("user_weapons", 1)["mp"] = 1L;
+			Record("user_weapons", 2)["mp"] = 1L;
+			Menus.FooterButton.OnSupplyClick();
+			Func<object> supply = () => Supply.SupplyManager.HasInstance ? Supply.SupplyManager.State : null;
+			Assert.True(Reached(supply, "Show"));
+			Supply.SupplyManager.UI.Menu.OnCheckButton();
+			Assert.Equal(new[] { 1, 2 }, Supply.SupplyManager.Data.GetSupplyIds().OrderBy(i => i));
+			Supply.SupplyManager.UI.Menu.OnSupplyButton();
+			Assert.True(Reached(supply, "Supply"));
+			Assert.True(Reached(supply, "Show"));
+			Assert.Equal(10 - 4, Menu.UserManager.mp);
+			Assert.Equal(new long[] { 3, 3 }, new[] { 1, 2 }.Select(id => Number(Record("user_weapons", id), "mp")));
+			Assert.Equal(3, Supply.SupplyManager.Data.UserWeapons[1].mp);
+			Assert.Empty(Supply.SupplyManager.Data.GetSupplyIds());
+		}
+
+		// 19. Materia: the party menu's materia; a materia equipped on a weapon's empty slot, taken off again,
+		// protected by a long press, every weapon's materia taken off, one made from a recipe, the other fused into
+		// the first and the made one ground.
+		[Fact]
+		public void MateriaIsEquippedProtectedRemovedMadeFusedAndGround()
+		{
+			PartyMenu();
+			FormationMenu.FormationMenuManager.UI.OnMateria();
+			Func<object> materia = () => Materia.MateriaManager.HasInstance ? Materia.MateriaManager.State : null;
+			Assert.True(Reached(materia, "Top"));
+			var ui = Materia.MateriaManager.UI;
+			var front = Materia.MateriaManager.Front;
+			ui.MateriaTop.OnEquip();
+			Assert.True(Reached(materia, "Weapons"));
+			Call(Row("Materia.UI.WeaponItem", w => Get<int>(w, "weaponId") == 101), "OnClickAction");
+			Assert.True(Reached(materia, "Slots"));
+			var slot = ((Array)Get(front.MateriaSlot, "materiaEquip.items")).GetValue(0);
+			Call(Get(slot, "selectParts"), "OnClickAction");
+			Assert.True(Reached(materia, "SlotMaterias"));
+			TapMateria(1);
+			Assert.True(Reached(materia, "SlotEquip"));
+			Answer(front.EquipMessage, () => front.EquipMessage.Close(true));
+			Assert.True(Reached(materia, "Slots"));
+			Assert.Equal(new object[] { "$user_materials#1" }, Record("user_weapons", 1)["user_materials"]);
+			Call(Get(slot, "listParts"), "OnClickAction");
+			Assert.True(Reached(materia, "SlotRemove"));
+			Answer(front.EquipMessage, () => front.EquipMessage.Close(true));
+			Assert.True(Reached(materia, "Slots"));
+			Assert.Empty((List<object>)Record("user_weapons", 1)["user_materials"]);
+			Call(Get(front.MateriaSlot, "materiaEquip"), "OnClose");
+			Assert.True(Reached(materia, "Weapons"));
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "Top"));
+
+			ui.MateriaTop.OnMaterias();
+			Assert.True(Reached(materia, "Materias"));
+			TapMateria(1, true);
+			Assert.True(Reached(materia, "Lock"));
+			Answer(front.PopupMessage, () => front.PopupMessage.Close(true));
+			Assert.True(Reached(materia, "Materias"));
+			Assert.Equal(true, Record("user_materials", 1)["protect"]);
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "Top"));
+			ui.MateriaTop.OnClear();
+			Assert.True(Reached(materia, "SlotClear"));
+			Answer(front.PopupMessage, () => front.PopupMessage.Close(true));
+			Assert.True(Reached(materia, "Top"));
+
+			ui.MateriaTop.OnCreation();
+			Assert.True(Reached(materia, "Recipes"));
+			Call(Get(Row("Materia.UI.RecipeItem", r => true), "parts"), "OnClickAction");
+			Assert.True(Reached(materia, "RecipeConfirm"));
+			Answer(front.RecipeConfirm, () => front.RecipeConfirm.Close(true));
+			Assert.True(Reached(materia, "RecipeCreation"));
+			Assert.True(game.RunUntil(() => Shown(front.RecipeCreation), 300));
+			Assert.Equal(3, Records("user_materials").Count);
+			int made = (int)Number(Records("user_materials").Last(), "id");
+			Assert.Equal(10 - 3L, Number(Record("user_items", 301, "item_id"), "quantity"));
+			front.RecipeCreation.Close();
+			Assert.True(Reached(materia, "Recipes"));
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "Top"));
+
+			ui.MateriaTop.OnFusion();
+			Assert.True(Reached(materia, "FusionMaster"));
+			TapMateria(1);
+			Assert.True(Reached(materia, "FusionSlave"));
+			TapMateria(2);
+			ui.MateriaFusion.OnFusion();
+			Assert.True(Reached(materia, "FusionConfirm"));
+			Answer(front.FusionConfirm, () => front.FusionConfirm.Close(true));
+			Assert.True(Reached(materia, "FusionExecute"));
+			Assert.True(game.RunUntil(() => Shown(front.FusionResult), 300));
+			Assert.Equal(100.0, Convert.ToDouble(Record("user_materials", 1)["purity"]));
+			Assert.DoesNotContain(Records("user_materials"), m => Number(m, "id") == 2);
+			front.FusionResult.Close();
+			Assert.True(Reached(materia, "FusionSlave"));
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "FusionMaster"));
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "Top"));
+
+			ui.MateriaTop.OnGrind();
+			Assert.True(Reached(materia, "Grind"));
+			TapMateria(made);
+			ui.MateriaList.OnGrind();
+			Assert.True(Reached(materia, "GrindConfirm"));
+			Answer(front.GrindConfirm, () => front.GrindConfirm.Close(true));
+			Assert.True(Reached(materia, "GrindExecute"));
+			Assert.True(game.RunUntil(() => Materia.MateriaManager.Data.GetUserMaterial(made) == null, 300));
+			Assert.Equal(new long[] { 1 }, Records("user_materials").Select(m => Number(m, "id")));
+		}
+
+		/// <summary>A dialog answered once it is shown; then steps until it has closed.</summary>
+		void Answer(Component dialog, Action press)
+		{
+			Assert.True(game.RunUntil(() => Shown(dialog), 300));
+			press();
+			Assert.True(game.RunUntil(() => !Shown(dialog), 300));
+		}
+
+		/// <summary>A tap (or long press) on a materia's row in the list or grid shown.</summary>
+		static void TapMateria(int id, bool longPress = false)
+		{
+			var row = All("Materia.UI.MateriaListParts").Concat(All("Materia.UI.MateriaGridParts")).First(r => Shown(r) && Get<int>(r, "UserMaterialId") == id);
+			Call(row, longPress ? "OnLongPressAction" : "OnClickAction");
+		}
+
+		// 24. Weapon status: a weapon's status opened from a weapon list (a long press on the blacksmith's row), its
+		// favourite button: FavoriteUserWeapon with the new value; the server's record and the shown weapon turn favourite.
 		[Fact]
 		public void TheFavouriteButtonMarksTheShownWeaponFavourite()
 		{
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
-			Assert.True(game.RunUntil(() => game.HomeLoaded, 600));
-			ScenesWeapons.WeaponStatus(game);
-			UserWeaponList list = null;
-			ApiCall.GetUserWeapons(l => list = l);
-			Assert.True(game.RunUntil(() => list != null, 300));
-			WeaponStatus.StatusManager.Show(list.user_weapons.First(w => w.id == 2));
+			PartyMenu();
+			FormationMenu.FormationMenuManager.UI.OnReinforce();
+			Assert.True(Reached(() => Blacksmith.BlacksmithManager.HasInstance ? Blacksmith.BlacksmithManager.State : null, "ReinforceWeapons"));
+			Call(Row("Blacksmith.WeaponItem", w => Get<int>(w, "weaponId") == 102), "OnWeaponStatus");
 			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.FSM.currentStateName == "Show", 600));
 			Assert.False(WeaponStatus.StatusManager.Data.UserWeapon.favorite);
 			WeaponStatus.StatusManager.UI.Menu.OnFavorite();
 			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.Data.UserWeapon.favorite, 300));
-			Assert.Equal(true, ServerWeapon(2)["favorite"]);
-			Assert.Equal(false, ServerWeapon(1)["favorite"]);
-		}
-
-		// 15. Decks: the second deck's first slot, then a weapon's tap: UpdateUserDecks; the server's second deck holds
-		// that weapon, the first keeps its own.
-		[Fact]
-		public void AWeaponTappedForAnEmptySlotGoesToThatDeck()
-		{
-			// The player's first decks hold two weapons; the third is in no deck.
-			var decks = ((List<object>)server.World.ByKey(key).State["user_decks"]).Cast<Dictionary<string, object>>();
-			Func<int, List<object>> deckWeapons = seq => (List<object>)decks.First(d => Convert.ToInt32(d["sequence"]) == seq && Convert.ToInt32(d["deck_type"]) == 1)["user_weapons"];
-			foreach (var d in decks) ((List<object>)d["user_weapons"]).Remove("$user_weapons#3");
-			OpenScreen("Formation", ScenesWeapons.Formation, "Formation", () => Formation.FormationManager.HasInstance && StateOf(Formation.FormationManager.State) == "Decks");
-			var party = Formation.FormationManager.UI.Party;
-			// The list's rows are made on its first frame, after the screen filled it: the rows take their decks on the next fill.
-			Assert.True(game.RunUntil(() => All("Formation.UI.DeckParts").Count(Shown) > 1, 30));
-			party.Setup();
-			party.OnFixedScroll(1);
-			var slot = ((Array)Get(All("Formation.UI.DeckParts").First(d => d.gameObject.name == "1" && Shown(d)), "partners")).GetValue(0);
-			Call(slot, "OnEmptyChange");
-			Assert.True(game.RunUntil(() => StateOf(Formation.FormationManager.State) == "Weapons", 300));
-			Assert.True(game.RunUntil(() => All("Formation.UI.WeaponItem").Count(Shown) > 1, 30));
-			Formation.FormationManager.Front.WeaponList.Setup(false);
-			Call(All("Formation.UI.WeaponItem").First(w => Get<int>(w, "weaponId") == 103 && Shown(w)), "OnClickAction");
-			Assert.True(game.RunUntil(() => StateOf(Formation.FormationManager.State) == "Decks", 300));
-			Assert.Equal(new object[] { "$user_weapons#3" }, deckWeapons(2));
-			Assert.Equal(new object[] { "$user_weapons#1", "$user_weapons#2" }, deckWeapons(1));
-		}
-
-		// 19. Materia: the top's grind button, a materia picked on the list, grind, yes: CrushMaterials; the server drops
-		// that materia and its answer (the player's rubies) comes back; the screen's data no longer holds it.
-		[Fact]
-		public void GrindingAPickedMateriaCrushesIt()
-		{
-			OpenScreen("Materia", ScenesWeapons.Materia, "Materia", () => Materia.MateriaManager.HasInstance && StateOf(Materia.MateriaManager.State) == "Top");
-			// The player's materia first (the grind list's rows are filled from that list's order before they take their own type).
-			Materia.MateriaManager.UI.MateriaTop.OnMaterias();
-			Assert.True(game.RunUntil(() => StateOf(Materia.MateriaManager.State) == "Materias", 600));
-			Materia.MateriaManager.UI.Menu.OnBack();
-			Assert.True(game.RunUntil(() => StateOf(Materia.MateriaManager.State) == "Top", 600));
-			Materia.MateriaManager.UI.MateriaTop.OnGrind();
-			Assert.True(game.RunUntil(() => StateOf(Materia.MateriaManager.State) == "Grind", 600));
-			var row = All("Materia.UI.MateriaListItem").Concat(All("Materia.UI.MateriaGridItem")).First(r => Shown(r) && Get(r, "listType").ToString() == "Grind");
-			Call(row, "ClickAction", 2);
-			Assert.Equal(new[] { 2 }, Materia.MateriaManager.Data.SelectUserMateriaIds);
-			Materia.MateriaManager.UI.MateriaList.OnGrind();
-			var confirm = Materia.MateriaManager.Front.GrindConfirm;
-			Assert.True(game.RunUntil(() => Shown(confirm) && StateOf(Materia.MateriaManager.State) == "GrindConfirm", 300));
-			Me["ruby_amount"] = 4321L;
-			confirm.Close(true);
-			Assert.True(game.RunUntil(() => Menu.UserManager.ruby == 4321, 300));
-			Assert.Null(Materia.MateriaManager.Data.GetUserMaterial(2));
-			Assert.NotNull(Materia.MateriaManager.Data.GetUserMaterial(1));
-			var left = ((List<object>)server.World.ByKey(key).State["user_materials"]).Cast<Dictionary<string, object>>();
-			Assert.Equal(new[] { 1 }, left.Select(m => Convert.ToInt32(m["id"])));
+			Assert.Equal(true, Record("user_weapons", 2)["favorite"]);
+			Assert.Equal(false, Record("user_weapons", 1)["favorite"]);
 		}
 	}
 }
