@@ -1,5 +1,6 @@
-// The start: the builders of the party menu's scenes (the menu itself and the deck patterns), each the screen's real
-// manager and its flow of the screen's real tasks.
+// The start: the builders of the party menu's scenes (the menu itself and the deck patterns) and of the older weapon
+// screens that are part of Root (reinforce, party, item list), each the screen's real manager and its flow of the
+// screen's real tasks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,6 +93,93 @@ namespace Host
 			on("Update", "Page", null);
 			Standby(fsm, "Note.Task.ConditionStandby");
 			Scenes.Open(root);
+		}
+
+		// ---------------- the older screens that are part of Root ----------------
+
+		/// <summary>
+		/// A flow as these screens' graphs have it: a state for each key of the screen's SceneSendKey, running that
+		/// key's tasks (and, but in Standby, the screen's check that goes back to Standby once Root leaves it), entered
+		/// on the key's event (the screen's scene condition) from every other state.
+		/// </summary>
+		static FSM Keyed(Game g, FSMOwner owner, string label, string condition, string check, params (string key, string task)[] states)
+		{
+			var fsm = g.Flow(owner, label, (states[0].key, new[] { Action(states[0].task) }));
+			foreach (var st in states.Skip(1)) fsm.AddState(st.key, Action(st.task), Action(check));
+			foreach (FSMState from in fsm.states)
+				foreach (FSMState to in fsm.states.Where(s => s != from))
+					from.AddTransition(Condition(condition, ("sendKey", to.name)), to);
+			return fsm;
+		}
+
+		/// <summary>
+		/// A maker's (Menu.Maker's) card list as the scene has it: the NGUI draggable camera that scrolls it and the
+		/// tween that slides its window.
+		/// </summary>
+		static void ScrollCamera(Component maker)
+		{
+			var camera = (GameObject)Get(maker, "scrollCameraObject");
+			camera.AddComponent<Camera>();
+			Add(camera, "UIDraggableCamera");
+			Add((GameObject)Get(maker, "tweenWindowObject"), "TweenPosition");
+		}
+
+		/// <summary>
+		/// Reinforce and remodel (ReinforceEngine, part of Root; Home.OnReinforce sends its key): stand by until its task
+		/// starts a load, load the weapons, make their cards, then the reinforce or remodel top, each step on the
+		/// screen's own events.
+		/// </summary>
+		public static void Reinforce(Game g, GameObject root)
+		{
+			var go = Child(root, "Reinforce");
+			Add(go, "ReinforceEngine.ReinforceScene");
+			Add(go, "ReinforceEngine.ObjectController");
+			Component maker = Add(go, "ReinforceEngine.ReinforceMaker");
+			ScrollCamera(maker);
+			// Its switch buttons: NGUI textures, the remodel one a button too.
+			Add((GameObject)Get(maker, "remodelButton"), "UITexture");
+			Add((GameObject)Get(maker, "remodelButton"), "UIButton");
+			Add((GameObject)Get(maker, "remodelMaker.reinforceButton"), "UITexture");
+			Component manager = Add(go, "ReinforceEngine.ReinforceSceneManager");
+			const string e = "ReinforceEngine.";
+			Keyed(g, OwnerLast(manager), "Reinforce", e + "ReinforceSceneCondition", e + "ReinforceStandbyCheckAction",
+				("Standby", e + "ReinforceStandbyAction"), ("DataLoad", e + "ReinforceDataLoadAction"), ("Make", e + "ReinforceMakeAction"),
+				("MiddleTop", e + "ReinforceMiddleTopAction"), ("Top", e + "ReinforceTopAction"), ("Sort", e + "ReinforceSortAction"),
+				("Ready", e + "ReinforceReadyAction"), ("Execute", e + "ReinforceExecuteAction"), ("Effect", e + "ReinforceEffectAction"),
+				("ItemLoad", e + "RemodelUserItemsAction"), ("RemodelTop", e + "RemodelTopAction"), ("RemodelSort", e + "RemodelSortAction"),
+				("RemodelReady", e + "RemodelReadyAction"), ("RemodelExecute", e + "RemodelExecuteAction"), ("RemodelEffectWait", e + "RemodelEffectWaitAction"),
+				("RemodelEffect", e + "RemodelEffectAction"), ("RemodelEffectFinish", e + "RemodelEffectFinishAction"));
+		}
+
+		/// <summary>
+		/// The older decks screen (PartyEngine, part of Root; only the older party menu sent its key, so nothing opens
+		/// it now): stand by, load the decks, the top, the weapon and soul lists and the weapon sort on its events.
+		/// </summary>
+		public static void Party(Game g, GameObject root)
+		{
+			var go = Child(root, "Party");
+			Component scene = Add(go, "PartyEngine.PartyScene");
+			const string e = "PartyEngine.";
+			Keyed(g, OwnerLast(scene), "Party", e + "PartySceneCondition", e + "PartyStandbyCheckAction",
+				("Standby", e + "PartyStandbyAction"), ("Load", e + "PartyLoadAction"), ("Top", e + "PartyTopAction"),
+				("WeaponList", e + "PartyWeaponListAction"), ("SoulList", e + "PartySoulListAction"), ("WeaponSort", e + "PartyWeaponSortAction"));
+		}
+
+		/// <summary>
+		/// The older item list (ItemListEngine, part of Root; no code sends its key): stand by, load the items, make the
+		/// list, the top, the weapons an item fits, the use's confirm and finish, the sort, each on its events.
+		/// </summary>
+		public static void ItemList(Game g, GameObject root)
+		{
+			var go = Child(root, "ItemList");
+			Add(go, "ItemListEngine.ItemListScene");
+			ScrollCamera(Add(go, "ItemListEngine.ItemListMaker"));
+			Component manager = Add(go, "ItemListEngine.ItemListSceneManager");
+			const string e = "ItemListEngine.";
+			Keyed(g, OwnerLast(manager), "ItemList", e + "ItemListSceneCondition", e + "ItemListStandbyCheckAction",
+				("Standby", e + "ItemListStandbyAction"), ("Load", e + "ItemListLoadAction"), ("Make", e + "ItemListMakeAction"),
+				("Top", e + "ItemListTopAction"), ("WeaponMake", e + "ItemListWeaponMakeAction"), ("WeaponList", e + "ItemListWeaponListAction"),
+				("Confirm", e + "ItemListUseConfirmAction"), ("Finish", e + "ItemListFinishAction"), ("Sort", e + "ItemListSortAction"));
 		}
 	}
 }

@@ -42,6 +42,12 @@ namespace Host
 			keys.Add(("FormationMenu", Action("FormationMenu.FormationMenuAction")));
 			keys.Add(("FormationMenu", ScenesRoot.Footer("Party")));
 			keys.Add(("Note", Action("Note.NoteAction")));
+			Reinforce(g, root);
+			keys.Add(("Reinforce", Action("ReinforceEngine.ReinforceAction")));
+			Party(g, root);
+			keys.Add(("Party", Action("PartyEngine.PartyAction")));
+			ItemList(g, root);
+			keys.Add(("ItemList", Action("ItemListEngine.ItemListAction")));
 		}
 
 		/// <summary>
