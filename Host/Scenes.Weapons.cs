@@ -1,6 +1,6 @@
 // The start: the builders of the weapon screens' additive scenes (supply, repair, reinforce, items, materia, decks)
-// and of the weapon status overlay, each the screen's real manager and its flow of the screen's real tasks, and the
-// home menu's step that loads such a scene by name.
+// and of the weapon status overlay, each the screen's real manager and its flow of the screen's real tasks; the keys
+// of Root's scene switcher that open them; and the home menu's step that loads such a scene by name.
 using System;
 using System.Collections.Generic;
 using System.Linq;
