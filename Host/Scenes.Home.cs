@@ -153,25 +153,71 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Player profile (additive, scene "Status"): standby until shown, set up (the user's detail), the
-		/// profile; the name's edit button opens the name form, whose submit renames the player.
+		/// Player profile (additive, scene "Status": PlayerStatus.Manager.Show(id), from a guild member's or a chat row's
+		/// button): stand by until shown, set up (the detail of the user on top of its stack), the profile. Its edit
+		/// buttons send UserName, UserComment and Title: the input form, whose close submits (Submit) the name or the
+		/// comment; the title list, whose rows set title_id (the title changes), closed by back (Status). Record shows
+		/// the battle record; Register asks whether to issue a password (Entry issues it, then its result, Password).
+		/// Show(id) while shown reloads (Reload); back goes to the previous user (Previous) or closes (Close, Standby).
 		/// </summary>
 		public static void Status(Game g, bool additive)
 		{
 			var root = Scenes.SceneRoot("Status");
 			Component manager = Add(root, "PlayerStatus.Manager");
-			var owner = (FSMOwner)Get(manager, "state.owner");
+			ScenesWeapons.Rows(Get(manager, "statusCanvas.titleSelect.reuseScroll"), "PlayerStatus.UI.TitleParts");
+			object state = Get(manager, "state");
+			var owner = (FSMOwner)Get(state, "owner");
+			const string task = "PlayerStatus.Task.";
+			Func<string, string, ActionTask> act = (name, type) => type == null ? Action(task + name) : Action(task + name, ("type", type));
 			var fsm = g.Flow(owner, "Status",
-				("Standby", new[] { Action("PlayerStatus.Task.ActionStandby") }),
-				("Setup", new[] { Action("PlayerStatus.Task.ActionSetup") }),
-				("Status", new[] { Action("PlayerStatus.Task.ActionStatus") }));
-			FSMState status = fsm.GetStateWithName("Status");
-			FSMState confirm = fsm.AddState("UserName", Action("PlayerStatus.Task.ActionUserName", ("type", "Confirm")));
-			FSMState submit = fsm.AddState("UserNameSubmit", Action("PlayerStatus.Task.ActionUserName", ("type", "Submit")));
-			status.AddTransition(Condition("PlayerStatus.Task.ConditionEvent", ("sendKey", "UserName")), confirm);
-			confirm.AddTransition(Condition("PlayerStatus.Task.ConditionEvent", ("sendKey", "Submit")), submit);
-			submit.AddTransition(Condition("PlayerStatus.Task.ConditionEvent", ("sendKey", "Error")), status);
-			submit.AddTransition(null, status);
+				("Standby", new[] { act("ActionStandby", null) }),
+				("Setup", new[] { act("ActionSetup", null) }),
+				("Status", new[] { act("ActionStatus", null) }),
+				("UserName", new[] { act("ActionUserName", "Confirm") }),
+				("UserNameSubmit", new[] { act("ActionUserName", "Submit") }),
+				("Comment", new[] { act("ActionComment", "Confirm") }),
+				("CommentSubmit", new[] { act("ActionComment", "Submit") }),
+				("TitleSetup", new[] { act("ActionTitle", "Setup") }),
+				("TitleSelect", new[] { act("ActionTitle", "Select") }),
+				("TitleChange", new[] { act("ActionTitle", "Change") }),
+				("TitleClose", new[] { act("ActionTitle", "Close") }),
+				("Record", new[] { act("ActionRecord", "Show") }),
+				("RecordView", new[] { act("ActionRecord", "View") }),
+				("RecordHide", new[] { act("ActionRecord", "Hide") }),
+				("Register", new[] { act("ActionRegister", "Register") }),
+				("Entry", new[] { act("ActionRegister", "Entry") }),
+				("Password", new[] { act("ActionRegister", "Result") }),
+				("Previous", new[] { act("ActionStack", "Pop") }),
+				("Reload", new[] { act("ActionStack", "Reload") }),
+				("Close", new[] { act("ActionClose", null) }));
+			foreach (FSMState st in fsm.states.Skip(2)) st.outConnections.Clear();
+			Action<string, string, ConditionTask> go = (from, to, condition) => fsm.GetStateWithName(from).AddTransition(condition, fsm.GetStateWithName(to));
+			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
+			foreach (var (key, to) in new[] { ("UserName", "UserName"), ("UserComment", "Comment"), ("Title", "TitleSetup"), ("Record", "Record"), ("Register", "Register"), ("Previous", "Previous"), ("Reload", "Reload") })
+				go("Status", to, on(key));
+			go("Status", "Close", Condition(task + "ConditionActive"));
+			foreach (var (form, submit) in new[] { ("UserName", "UserNameSubmit"), ("Comment", "CommentSubmit") })
+			{
+				go(form, submit, on("Submit"));
+				go(form, "Status", on("Status"));
+				go(submit, "Status", on("Error"));
+				go(submit, "Status", null);
+			}
+			go("TitleSetup", "TitleSelect", null);
+			go("TitleSelect", "TitleChange", Game.When(() => Get<int>(state, "TitleId") != 0));
+			go("TitleChange", "TitleSelect", null);
+			go("TitleSelect", "TitleClose", on("Status"));
+			go("TitleClose", "Status", null);
+			go("Record", "RecordView", null);
+			go("RecordView", "RecordHide", on("Status"));
+			go("RecordHide", "Status", null);
+			go("Register", "Entry", on("Entry"));
+			go("Register", "Status", on("Status"));
+			go("Entry", "Password", null);
+			go("Password", "Status", on("Status"));
+			go("Previous", "Reload", null);
+			go("Reload", "Status", null);
+			go("Close", "Standby", null);
 			Scenes.Open(root);
 		}
 
@@ -210,6 +256,8 @@ namespace Host
 			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
 			standby.AddTransition(on("HomeTop"), fsm.GetStateWithName("Load"));
 			standby.AddTransition(on("Redirect"), redirect);
+			// The top's quest button (Home.OnQuest) asks for its page through Redirect too.
+			top.AddTransition(on("Redirect"), redirect);
 			foreach (FSMState from in new[] { top, redirect, menu, select, entry, recruit })
 			{
 				from.AddTransition(Condition(task + "HomeEndCondition"), standby);

@@ -174,7 +174,14 @@ namespace Host
 
 		// ---------------- Story ----------------
 
-		/// <summary>A page story: stand by, load its pages, show the cover (the setup's Cover event), close once the player closes it (read).</summary>
+		/// <summary>
+		/// A page story (additive scene "Story", StoryManager.Show: the title's ActionStory, the memories' page scenarios):
+		/// stand by until shown, load its pages (SetupApi); a story with a cover shows it (the setup's Cover event:
+		/// SetupCover, then Cover), else its first page (SetupStory, Show); the cover's tap and the Next and Prev buttons
+		/// (the footer's, a page's) turn the pages (PageNext, PagePrev: Prev on the first page opens the cover again); a
+		/// page's close button closes it (read: ReadScenario), then it stands by again. The host reads it as a player
+		/// would: the cover's tap, each page's Next, then its close.
+		/// </summary>
 		public static void Story(Game g, bool additive)
 		{
 			var root = Scenes.SceneRoot("Story");
@@ -189,15 +196,42 @@ namespace Host
 				item.SetActive(false);
 				((System.Collections.IList)Get(layout, list)).Add(Add(item, "Story.UI." + type));
 			}
+			const string task = "Story.Task.";
 			var fsm = g.Flow(owner, "Story",
-				("Standby", new[] { Action("Story.Task.ActionStandby") }),
-				("SetupApi", new[] { Action("Story.Task.ActionSetup", ("type", "Api")) }),
-				("SetupCover", new[] { Action("Story.Task.ActionSetup", ("type", "Cover")) }),
-				("Show", new ActionTask[0]),
-				("Close", new[] { Action("Story.Task.ActionClose") }));
-			On(fsm, "SetupApi", "SetupCover", Condition("Story.Task.ConditionEvent", ("sendKey", "Cover")));
-			On(fsm, "Show", "Close", Condition("Story.Task.ConditionActive"));
+				("Standby", new[] { Action(task + "ActionStandby") }),
+				("SetupApi", new[] { Action(task + "ActionSetup", ("type", "Api")) }),
+				("SetupStory", new[] { Action(task + "ActionSetup", ("type", "Story")) }),
+				("Show", new[] { Action(task + "ActionShow") }),
+				("SetupCover", new[] { Action(task + "ActionSetup", ("type", "Cover")) }),
+				("Cover", new[] { Action(task + "ActionCover") }),
+				("PageNext", new[] { Action(task + "ActionPaginate", ("type", "Next")) }),
+				("PagePrev", new[] { Action(task + "ActionPaginate", ("type", "Prev")) }),
+				("Close", new[] { Action(task + "ActionClose") }));
+			foreach (FSMState st in fsm.states.Skip(1)) st.outConnections.Clear();
+			Func<string, ConditionTask> on = key => Condition(task + "ConditionEvent", ("sendKey", key));
+			Action<string, string, ConditionTask> go = (from, to, condition) => fsm.GetStateWithName(from).AddTransition(condition, fsm.GetStateWithName(to));
+			Func<bool> cover = () => Get<bool>(manager, "storyUI.Cover.IsActive");
+			go("SetupApi", "SetupCover", on("Cover"));
+			go("SetupApi", "SetupStory", null);
+			go("SetupStory", "Show", null);
+			go("SetupCover", "Cover", null);
+			foreach (string from in new[] { "Show", "Cover" })
+			{
+				go(from, "PageNext", on("Next"));
+				go(from, "Close", Condition(task + "ConditionActive"));
+			}
+			go("Show", "PagePrev", on("Prev"));
+			foreach (string from in new[] { "PageNext", "PagePrev" })
+			{
+				go(from, "Cover", Game.When(() => fsm.GetStateWithName(from).status.ToString() != "Running" && cover()));
+				go(from, "Show", null);
+			}
+			go("Close", "Standby", null);
 			Scenes.Open(root);
+			g.AddTap("the story's cover (tap)", () => owner.currentStateName == "Cover", () => Call(Get(manager, "storyUI.Cover"), "TapNext"));
+			Func<string, Component> button = tag => All("Story.UI.ItemButton").FirstOrDefault(b => Shown(b) && Get(b, "itemTag").ToString() == tag);
+			g.AddTap("Next on the story's page", () => owner.currentStateName == "Show" && button("Next") != null, () => Call(button("Next"), "OnButton"));
+			g.AddTap("close on the story's last page", () => owner.currentStateName == "Show" && button("Close") != null, () => Call(button("Close"), "OnButton"));
 		}
 
 		// ---------------- Mini game (part of Downloader) ----------------
@@ -215,6 +249,8 @@ namespace Host
 				("Playing", new[] { Action("Mochicoptor.MochiCoptorPlayingAction") }),
 				("Finish", new[] { Action("Mochicoptor.MochiCoptorFinishAction") }));
 			On(fsm, "Playing", "Finish", Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", "Finish")));
+			// The result popup's cancel plays on (Popup.OnCancel sends Playing).
+			fsm.GetStateWithName("Finish").AddTransition(Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", "Playing")), fsm.GetStateWithName("Playing"));
 			Scenes.Open(root);
 		}
 

@@ -215,21 +215,96 @@ namespace Host
 		// ---------------- WeaponStatus ----------------
 
 		/// <summary>
-		/// The weapon status overlay that the home scene holds (no scene of its own: the weapon screens' rows open it
-		/// with StatusManager.Show): stand by until shown, set up the weapon's status, show; closed, stand by again.
+		/// The weapon status overlay (under Root, no scene of its own: the books' and the weapon screens' rows open it
+		/// with StatusManager.Show): stand by until shown, set up the weapon's status, show. From the show the menu's
+		/// Ridy and zoom buttons (Ridy, Picture) open Ridy's profile and the zoomed picture, the header's back (Status)
+		/// returns; the menu's voice button plays the weapon's line (voice 3), and once it has started the voice list opens
+		/// (no event of the code opens it; its voices fetched), its rows play them and its close (Status) sends the plays; the data tab's gem button (Materia) opens
+		/// the slots: an empty slot's tap (slot_number) lists the gems, a gem's tap (user_material_id) equips it, its lock
+		/// (lock_user_material_id) protects it, an equipped slot's tap (slot_remove) takes its gem off, the slots' close
+		/// (Status) returns. Closed (the header's back), it closes and stands by again. The screen's own events go to its
+		/// state machine (StatusFSM) with the key as the value; the code sends none that opens the attack motion (ActionMotion).
 		/// </summary>
-		public static Component WeaponStatus(Game g)
+		public static Component WeaponStatus(Game g, GameObject root)
 		{
 			IconAtlas();
-			var root = Scenes.SceneRoot("WeaponStatus");
 			Component manager = Add(root, "WeaponStatus.StatusManager");
-			var fsm = g.Flow((FSMOwner)Get(manager, "owner"), "WeaponStatus",
-				("Standby", new[] { Action("WeaponStatus.Task.ActionStandby") }),
-				("Setup", new[] { Action("WeaponStatus.Task.ActionSetup") }),
-				("Show", new[] { Action("WeaponStatus.Task.ActionShow") }));
-			fsm.GetStateWithName("Show").AddTransition(Condition("WeaponStatus.Task.ConditionActive"), fsm.GetStateWithName("Standby"));
-			Scenes.Open(root);
+			var owner = (FSMOwner)Get(manager, "owner");
+			object state = Get(manager, "state");
+			// One state machine: the screen's FSM (its blackboard values and events) is the manager's own.
+			Set(state, "owner", owner);
+			Rows(Get(manager, "uiCanvas.voice.scroll"), "WeaponStatus.UI.VoiceSelect");
+			// The pictures' scroll (cloned at each setup) and its pages.
+			Component pictures = PrefabOf(Get(manager, "uiCanvas.picture"), "scrollPrefab", "WeaponStatus.UI.PictureScroll");
+			PrefabOf(pictures, "partsPrefab", "WeaponStatus.UI.PictureParts");
+			const string task = "WeaponStatus.Task.";
+			float shown = 0f;
+			Func<string, string, ActionTask> act = (name, type) => type == null ? Action(task + name) : Action(task + name, ("type", type));
+			var fsm = g.Flow(owner, "WeaponStatus",
+				("Standby", new[] { act("ActionStandby", null) }),
+				("Setup", new[] { act("ActionSetup", null) }),
+				("Show", new[] { act("ActionShow", null), Game.Do(() => shown = Time.realtimeSinceStartup) }),
+				("RidySetup", new[] { act("ActionRidy", "Setup") }),
+				("RidyShow", new[] { act("ActionRidy", "Show") }),
+				("RidyClose", new[] { act("ActionRidy", "Close") }),
+				("ZoomSetup", new[] { act("ActionZoom", "Setup") }),
+				("ZoomShow", new[] { act("ActionZoom", "Show") }),
+				("ZoomReturn", new[] { act("ActionZoom", "Return") }),
+				("VoiceSetup", new[] { act("ActionVoice", "Setup") }),
+				("VoiceShow", new[] { act("ActionVoice", "Show") }),
+				("VoiceClose", new[] { act("ActionVoice", "Close") }),
+				("MateriaSlot", new[] { act("ActionMateria", "Slot") }),
+				("MateriaLoad", new[] { act("ActionMateria", "Load") }),
+				("MateriaList", new[] { act("ActionMateria", "Show"), act("ActionAsset", null) }),
+				("MateriaEquip", new[] { act("ActionMateria", "Equip") }),
+				("MateriaLock", new[] { act("ActionMateria", "Lock") }),
+				("MateriaRemove", new[] { act("ActionMateria", "Remove") }),
+				("MateriaClose", new[] { act("ActionMateria", "Close") }),
+				("Close", new[] { act("ActionClose", null) }));
+			foreach (FSMState st in fsm.states.Skip(2)) st.outConnections.Clear();
+			Func<string, ConditionTask> on = key => Condition(task + "EventCondition", ("sendKey", key));
+			Func<string, ConditionTask> value = key => new ScenesStatus.CheckEventValue { value = Enum.Parse(T(task + "EventKey"), key) };
+			Func<string, int> blackboard = name => Get<int>(state, name);
+			Action<string, string, ConditionTask> go = (from, to, condition) => fsm.GetStateWithName(from).AddTransition(condition, fsm.GetStateWithName(to));
+			go("Show", "RidySetup", on("Ridy"));
+			go("RidySetup", "RidyShow", null);
+			go("RidyShow", "RidyClose", on("Status"));
+			go("RidyClose", "Show", null);
+			go("Show", "ZoomSetup", on("Picture"));
+			go("ZoomSetup", "ZoomShow", null);
+			go("ZoomShow", "ZoomReturn", on("Status"));
+			go("ZoomReturn", "Show", null);
+			go("Show", "VoiceSetup", Game.When(() => MenuVoice(manager) > shown));
+			go("VoiceSetup", "VoiceShow", null);
+			go("VoiceShow", "VoiceClose", value("Status"));
+			go("VoiceClose", "Show", null);
+			go("Show", "MateriaSlot", value("Materia"));
+			go("MateriaSlot", "MateriaLoad", Game.When(() => blackboard("SlotNumber") != 0));
+			go("MateriaSlot", "MateriaRemove", Game.When(() => blackboard("SlotRemove") != 0));
+			go("MateriaSlot", "MateriaClose", value("Status"));
+			go("MateriaLoad", "MateriaList", null);
+			go("MateriaList", "MateriaEquip", Game.When(() => blackboard("UserMaterialId") != 0));
+			go("MateriaList", "MateriaLock", Game.When(() => blackboard("LockUserMaterialId") != 0));
+			go("MateriaList", "MateriaSlot", Game.When(() => blackboard("SlotNumber") == 0));
+			go("MateriaEquip", "MateriaSlot", Game.When(() => blackboard("SlotNumber") == 0));
+			go("MateriaEquip", "MateriaList", null);
+			go("MateriaLock", "MateriaList", null);
+			go("MateriaRemove", "MateriaSlot", null);
+			go("MateriaClose", "Show", null);
+			foreach (FSMState st in fsm.states.Skip(2).Where(st => st.name != "Close")) st.AddTransition(Condition(task + "ConditionActive"), fsm.GetStateWithName("Close"));
+			go("Close", "Standby", null);
 			return manager;
+		}
+
+		/// <summary>When the shown weapon's line that the menu's voice button plays (voice 3) last started: its clip's time in the sound manager's cache, or -1.</summary>
+		static float MenuVoice(Component manager)
+		{
+			var weapon = Get(manager, "statusData.CurrentWeapon");
+			if (weapon == null) return -1f;
+			object asset = Call(T("Nordatro.WeaponVoice"), "GetWeaponAssetId", Get<int>(weapon, "id"));
+			var cache = (System.Collections.IDictionary)Get(All("Nordatro.SoundManager").First(), "audioCache");
+			object clip = cache["Voice-" + asset + "-3"];
+			return clip == null ? -1f : Get<float>(clip, "StartTime");
 		}
 	
 		// ---------------- Formation ----------------

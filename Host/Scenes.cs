@@ -33,6 +33,7 @@ namespace Host
 			ScenesSocial.Register(d);
 			ScenesWeapons.Register(d);
 			ScenesBattle.Register(d);
+			ScenesCollection.Register(d);
 			return d;
 		}
 
@@ -167,6 +168,7 @@ namespace Host
 			FSMState error = fsm.AddState("Error", Action("TitleEngine.ActionError"));
 			Func<bool> failed = () => loginState.status.ToString() != "Running" && !string.IsNullOrEmpty(Get<string>(login, "loginError.value"));
 			loginState.outConnections.Insert(0, new FSMConnection { sourceNode = loginState, targetNode = error, condition = Game.When(failed) });
+			TitleStory(fsm);
 			Open(root);
 
 			Type titleType = scene.GetType();
@@ -182,6 +184,31 @@ namespace Host
 				() => g.Stopped = "login failed: " + Get<string>(login, "loginError.value"));
 			g.AddTap("the start button", () => Shown(Get(titleType, "Title.GameStart")) && owner.currentStateName == "GameStart",
 				() => Call(Get(titleType, "Title.GameStart"), "OnClick"), every: 100000);
+		}
+
+		/// <summary>The ids of the title's page story and comic (ActionStory.StoryId, ActionComic.ComicId): placeholders, the title's graph holds them.</summary>
+		public static int TitleStoryId = 1, TitleComicId = 1;
+
+		/// <summary>
+		/// The title's page story and comic (ActionStory, ActionComic: StoryManager.Show, ComicManager.Show, each ending
+		/// once closed): after the logos, a player past the tutorial reads each that is not read yet, then the start button.
+		/// </summary>
+		static void TitleStory(FSM fsm)
+		{
+			FSMState logo = fsm.GetStateWithName("GameLogo"), start = fsm.GetStateWithName("GameStart");
+			FSMState story = fsm.AddState("Story", Action("TitleEngine.ActionStory", ("StoryId", TitleStoryId)));
+			FSMState comic = fsm.AddState("Comic", Action("TitleEngine.ActionComic", ("ComicId", TitleComicId)));
+			Type data = T("Nordatro.StoryData");
+			Func<FSMState, bool> ended = st => st.status.ToString() != "Running";
+			Func<bool> unreadStory = () => !Get<bool>(T("Nordatro.GameData"), "IsTutee") && Call(data, "GetStoryState", TitleStoryId).ToString() != "Finished";
+			Func<bool> unreadComic = () => !Get<bool>(T("Nordatro.GameData"), "IsTutee") && Call(data, "GetComicState", TitleComicId).ToString() != "Finished";
+			logo.outConnections.Clear();
+			logo.AddTransition(Game.When(() => ended(logo) && unreadStory()), story);
+			logo.AddTransition(Game.When(() => ended(logo) && unreadComic()), comic);
+			logo.AddTransition(null, start);
+			story.AddTransition(Game.When(() => ended(story) && unreadComic()), comic);
+			story.AddTransition(null, start);
+			comic.AddTransition(null, start);
 		}
 
 		// ---------------- Downloader ----------------
@@ -203,19 +230,31 @@ namespace Host
 			if (files != null) g.Print("files to download: " + string.Join(", ", (IEnumerable<string>)Get(files, "Files") ?? new string[0]));
 		}
 
+		/// <summary>How long the player plays the mini game (seconds, from its start) before the finish button, once shown, is pressed.</summary>
+		public static float MiniGameRound = 4f;
+
 		/// <summary>
 		/// The mini game played during the tutorial's last download: stand by until the download starts it, load its
-		/// parts, play; the finish button (shown once the download is done) ends the play, and the result popup's OK
-		/// sends the score and goes on.
+		/// parts, play (hearts rise from its spawner); the finish button (shown once the download is done) ends a round,
+		/// the result popup's cancel plays on and its OK sends the hearts caught and goes on.
 		/// </summary>
 		public static void MiniGame(Game g, Component manager)
 		{
 			if (manager == null) return;
 			var owner = (FSMOwner)Get(manager, "owner");
+			float played = 0f;
+			// The player counts into the UI's own score popup (one popup in the scene).
+			Set(Get(manager, "ui.player"), "popup", Get(manager, "ui.popup"));
+			// The hearts' spawner under the game's root, cloning its heart prefab (the image that rises, and its collider).
+			Component hearts = Add(Child(Get<GameObject>(manager, "rootObject"), "HeartGenerator"), "Mochicoptor.HeartGenerator");
+			GameObject heart = Get<GameObject>(hearts, "heartPrefab");
+			Add(heart, "Mochicoptor.Heart");
+			heart.AddComponent<UnityEngine.UI.RawImage>();
+			heart.AddComponent<CircleCollider2D>();
 			var fsm = g.Flow(owner, "MiniGame",
 				("Standby", new[] { Action("Mochicoptor.MochiCoptorStandbyAction") }),
 				("Load", new[] { Action("Mochicoptor.MochiCoptorLoadAction") }),
-				("Playing", new[] { Action("Mochicoptor.MochiCoptorPlayingAction") }),
+				("Playing", new[] { Action("Mochicoptor.MochiCoptorPlayingAction"), Game.Do(() => played = Time.time) }),
 				("Finish", new[] { Action("Mochicoptor.MochiCoptorFinishAction") }));
 			List<FSMState> states = fsm.states;
 			states[2].outConnections.Clear();
@@ -224,7 +263,7 @@ namespace Host
 			// The result popup's heart count starts at 0, as its label has it in the scene.
 			var count = Get(manager, "ui.popup.heartCount") as UnityEngine.UI.Text;
 			if (count != null && string.IsNullOrEmpty(count.text)) count.text = "0";
-			g.AddTap("finish on the mini game", () => owner.currentStateName == "Playing" && Shown(Get(manager, "ui.downloadFinishButton")),
+			g.AddTap("finish on the mini game", () => owner.currentStateName == "Playing" && Shown(Get(manager, "ui.downloadFinishButton")) && Time.time - played >= MiniGameRound,
 				() => Call(Get(manager, "ui"), "OnDownloadFinishButton"));
 			g.AddTap("OK on the mini game's result", () => owner.currentStateName == "Finish" && Shown(Get(manager, "ui.popup")),
 				() => Call(Get(manager, "ui.popup"), "OnEnter"), every: 60);

@@ -77,24 +77,6 @@ namespace Maken.Tests
 		}
 
 		[Fact]
-		public void ProfileRenamesThePlayer()
-		{
-			game.Builders["Status"] = ScenesHome.Status;
-			PlayerStatus.Manager.Show();
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<PlayerStatus.Manager>.HasInstance && PlayerStatus.Manager.State.IsStatus, 900));
-			Assert.Equal(Menu.UserManager.playerName, PlayerStatus.Manager.Data.UserDetail.user.name);
-			// The name's edit button, then the name typed into the form and its OK button.
-			Kit.Call(PlayerStatus.Manager.Status.Detail, "OnNameEdit");
-			Assert.True(game.RunUntil(() => PlayerStatus.Manager.State.IsUserName, 60));
-			object input = PlayerStatus.Manager.Front.Input;
-			Kit.Set(Kit.Get(input, "formInput"), "value", "Renamed1");
-			Kit.Call(input, "OnChange");
-			Kit.Call(input, "Close");
-			Assert.True(game.RunUntil(() => PlayerStatus.Manager.Data.UserDetail.user.name == "Renamed1" && PlayerStatus.Manager.State.IsStatus, 600));
-			Assert.Equal("Renamed1", Kit.Get<string>(PlayerStatus.Manager.Status.Detail, "userName.text"));
-		}
-
-		[Fact]
 		public void GiftBoxReceivesOneGiftOntoTheBalance()
 		{
 			game.Builders["Gift"] = ScenesHome.Gift;

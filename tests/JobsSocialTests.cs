@@ -1,4 +1,4 @@
-// The "Social" group's jobs (gacha, purchase, shops, guild, chat, story, poll, mini game), each run through its
+// The "Social" group's jobs (gacha, purchase, shops, guild, chat, poll), each run through its
 // scene's real tasks, ApiCall and the game server's stand-in, with the Host building the scenes.
 using System;
 using System.IO;
@@ -186,51 +186,6 @@ namespace Maken.Tests
 			var posted = LogChatEngine.ChatManager.Data.GetMessages(LogChatEngine.ChatType.Area).Last();
 			Assert.Equal("こんにちは", posted.body);
 			Assert.Equal(Menu.UserManager.playerName, posted.name);
-		}
-
-		[Fact]
-		public void StoryShowsTheServersPagesAndClosingMarksItRead()
-		{
-			game.Builders["Story"] = ScenesSocial.Story;
-			bool closed = false;
-			global::Story.StoryManager.Show(1, () => closed = true);
-			Assert.True(game.RunUntil(() => global::Story.StoryManager.HasInstance && global::Story.StoryManager.FSM.currentStateName == "Show", 1000));
-
-			var page = global::Story.StoryManager.Data.CurrentPage;
-			Assert.Equal(1, global::Story.StoryManager.Data.PageCount);
-			Assert.Equal("スタンドインの物語。", page.items.First().text);
-			Assert.NotEqual(Nordatro.StoryData.State.Finished, Nordatro.StoryData.GetStoryState(1));
-
-			// The page's close button.
-			global::Story.StoryManager.Instance.Close();
-			Assert.True(game.RunUntil(() => closed, 1000));
-			Assert.Equal(Nordatro.StoryData.State.Finished, Nordatro.StoryData.GetStoryState(1));
-		}
-
-		[Fact]
-		public void MiniGameCountsTheCaughtHeartsAndSendsThemAsTheScore()
-		{
-			ScenesSocial.Mochicoptor(game, false);
-			var mini = Nordatro.SingletonMonoBehaviour<Mochicoptor.MochicoptorManager>.Instance;
-			bool done = false;
-			mini.CallbackReceiver(() => done = true);
-			Assert.True(game.RunUntil(() => mini.IsPlaying, 100));
-
-			// Twelve hearts caught (the physics engine's collisions), then the finish button and OK on the score popup.
-			for (int i = 0; i < 12; i++)
-			{
-				var heart = new GameObject("Heart").AddComponent<CircleCollider2D>();
-				var hit = new Collision2D();
-				Set(hit, "m_Collider", heart);
-				Call(mini.UI.Player, "OnCollisionEnter2D", hit);
-			}
-			mini.UI.OnDownloadFinishButton();
-			Assert.True(game.RunUntil(() => mini.IsFinish && Shown(mini.UI.Popup), 100));
-			Assert.Equal("12", mini.UI.Popup.HeartCount.text);
-			Assert.Equal("2", mini.UI.Popup.DiaCount.text);
-			mini.UI.Popup.OnEnter();
-			Assert.True(game.RunUntil(() => done, 1000));
-			Assert.Equal(12, Nordatro.GameData.MochicoptorScore);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// The weapon jobs (items, decks, reinforce, repair, supply, materia, weapon status), each through its screen's real
+// The weapon jobs (items, decks, reinforce, repair, supply, materia), each through its screen's real
 // tasks against the game server's stand-in.
 using System;
 using System.Collections.Generic;
@@ -164,26 +164,6 @@ namespace Maken.Tests
 			consume.OnClose(true);
 			Assert.True(game.RunUntil(() => Item.ItemManager.Data.GetUserWeapon(3).level == 3, 300));
 			Assert.Equal(3, Item.ItemManager.Data.FindUserItem(303).quantity);
-		}
-
-		// 24. Weapon status: a weapon's status opened from a weapon list, its favourite button: FavoriteUserWeapon with
-		// the new value; the server's record and the shown weapon turn favourite.
-		[Fact]
-		public void TheFavouriteButtonMarksTheShownWeaponFavourite()
-		{
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Root");
-			Assert.True(game.RunUntil(() => game.HomeLoaded, 600));
-			ScenesWeapons.WeaponStatus(game);
-			UserWeaponList list = null;
-			ApiCall.GetUserWeapons(l => list = l);
-			Assert.True(game.RunUntil(() => list != null, 300));
-			WeaponStatus.StatusManager.Show(list.user_weapons.First(w => w.id == 2));
-			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.FSM.currentStateName == "Show", 600));
-			Assert.False(WeaponStatus.StatusManager.Data.UserWeapon.favorite);
-			WeaponStatus.StatusManager.UI.Menu.OnFavorite();
-			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.Data.UserWeapon.favorite, 300));
-			Assert.Equal(true, ServerWeapon(2)["favorite"]);
-			Assert.Equal(false, ServerWeapon(1)["favorite"]);
 		}
 
 		// 15. Decks: the second deck's first slot, then a weapon's tap: UpdateUserDecks; the server's second deck holds

@@ -22,6 +22,7 @@ namespace GameServer
 			["gifts_receive"] = GiftsReceive,
 			["use_item"] = UseItem,
 			["depot"] = Depot,
+			["user"] = User,
 			["room_damages"] = RoomDamages,
 		};
 
@@ -243,6 +244,19 @@ namespace GameServer
 				var entry = items.FirstOrDefault(i => Plain.AsString(Plain.Get(i, "item_id")) == itemId) as Dictionary<string, object>;
 				if (entry != null) entry["quantity"] = Math.Max(0, Plain.AsLong(entry["quantity"]) - Math.Max(1, quantity));
 			}
+			return null;
+		}
+
+		/// <summary>
+		/// GetUser: the user of the path's id. Another registered player is rendered as "$player" (the request changes
+		/// nothing); the seed's rival (its id) sets "is_rival"; the player's own id, or an id no one has, leaves the player.
+		/// </summary>
+		static Dictionary<string, object> User(World world, Ctx ctx, Session session)
+		{
+			var id = Plain.AsLong(Template.Param("id", ctx, out _));
+			var other = world.ById(id);
+			if (other != null) ctx.Player = other;
+			else if (Plain.AsLong(Plain.Get(Plain.Get(world.Tables, "rival"), "id")) == id) ctx.Vars["is_rival"] = true;
 			return null;
 		}
 

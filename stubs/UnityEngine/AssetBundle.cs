@@ -12,6 +12,8 @@ namespace UnityEngine
         readonly byte[] data;
         readonly Dictionary<string, byte[]> entries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
         readonly List<string> names = new List<string>();
+        // Asset paths are lower case, as Unity lists them; the assets themselves keep their names.
+        readonly Dictionary<string, string> assetNames = new Dictionary<string, string>();
 
         internal AssetBundle(string name, byte[] bytes)
         {
@@ -32,6 +34,7 @@ namespace UnityEngine
                                 string n = e.FullName.ToLowerInvariant();
                                 entries[n] = m.ToArray();
                                 names.Add(n);
+                                assetNames[n] = Path.GetFileNameWithoutExtension(e.FullName);
                             }
                         }
                 }
@@ -123,6 +126,8 @@ namespace UnityEngine
         {
             if (type == typeof(Object) || type == typeof(TextAsset)) return new TextAsset(assetName, bytes);
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            // An image of the bundle: a blank one (no image data is decoded).
+            if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = assetName };
             if (!typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             try
             {
@@ -164,7 +169,7 @@ namespace UnityEngine
             List<Object> l = new List<Object>();
             foreach (string n in names)
             {
-                Object o = Make(Path.GetFileNameWithoutExtension(n), entries[n], type);
+                Object o = Make(assetNames[n], entries[n], type);
                 if (o != null) l.Add(o);
             }
             Array a = Array.CreateInstance(type, l.Count);
