@@ -43,7 +43,8 @@ namespace Maken.Tests
 			// The next launch with the same data folder logs in with the stored key and shows the home.
 			var next = new Game(game.Api, game.DataFolder, game.Log);
 			Assert.True(next.Run());
-			Assert.Equal(new[] { "Initialize", "Title", "Root", "Present" }, next.SceneLoads);
+			// (the title shows its page story and comic to a player past the tutorial who has not read them)
+			Assert.Equal(new[] { "Initialize", "Title", "Story", "ComicReader", "Root", "Present" }, next.SceneLoads);
 			Assert.False(Nordatro.GameData.IsTutee);
 		}
 

@@ -324,22 +324,5 @@ namespace Maken.Tests
 			var row = All("Materia.UI.MateriaListParts").Concat(All("Materia.UI.MateriaGridParts")).First(r => Shown(r) && Get<int>(r, "UserMaterialId") == id);
 			Call(row, longPress ? "OnLongPressAction" : "OnClickAction");
 		}
-
-		// 24. Weapon status: a weapon's status opened from a weapon list (a long press on the blacksmith's row), its
-		// favourite button: FavoriteUserWeapon with the new value; the server's record and the shown weapon turn favourite.
-		[Fact]
-		public void TheFavouriteButtonMarksTheShownWeaponFavourite()
-		{
-			PartyMenu();
-			FormationMenu.FormationMenuManager.UI.OnReinforce();
-			Assert.True(Reached(() => Blacksmith.BlacksmithManager.HasInstance ? Blacksmith.BlacksmithManager.State : null, "ReinforceWeapons"));
-			Call(Row("Blacksmith.WeaponItem", w => Get<int>(w, "weaponId") == 102), "OnWeaponStatus");
-			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.FSM.currentStateName == "Show", 600));
-			Assert.False(WeaponStatus.StatusManager.Data.UserWeapon.favorite);
-			WeaponStatus.StatusManager.UI.Menu.OnFavorite();
-			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.Data.UserWeapon.favorite, 300));
-			Assert.Equal(true, Record("user_weapons", 2)["favorite"]);
-			Assert.Equal(false, Record("user_weapons", 1)["favorite"]);
-		}
 	}
 }

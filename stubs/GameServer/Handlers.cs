@@ -22,6 +22,7 @@ namespace GameServer
 			["gifts_receive"] = GiftsReceive,
 			["use_item"] = UseItem,
 			["depot"] = Depot,
+			["user"] = User,
 			["room_damages"] = RoomDamages,
 			["hunt_start"] = HuntStart,
 			["hunt_times"] = HuntTimes,
@@ -283,6 +284,19 @@ namespace GameServer
 			var weapon = Record(ctx, "user_weapons", Plain.Get(ctx.Req, "user_weapon_id"));
 			var grows = Plain.AsString(Plain.Get(Master(ctx, "items", itemId), "type")) switch { "Item::LevelUp" => "level", "Item::LimitBreak" => "mature", "Item::ArtsLevelUp" => "weapon_arts_level", _ => null };
 			if (weapon != null && grows != null) weapon[grows] = Field(ctx, weapon, grows) + Math.Max(1, quantity);
+			return null;
+		}
+
+		/// <summary>
+		/// GetUser: the user of the path's id. Another registered player is rendered as "$player" (the request changes
+		/// nothing); the seed's rival (its id) sets "is_rival"; the player's own id, or an id no one has, leaves the player.
+		/// </summary>
+		static Dictionary<string, object> User(World world, Ctx ctx, Session session)
+		{
+			var id = Plain.AsLong(Template.Param("id", ctx, out _));
+			var other = world.ById(id);
+			if (other != null) ctx.Player = other;
+			else if (Plain.AsLong(Plain.Get(Plain.Get(world.Tables, "rival"), "id")) == id) ctx.Vars["is_rival"] = true;
 			return null;
 		}
 

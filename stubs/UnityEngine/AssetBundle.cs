@@ -12,6 +12,8 @@ namespace UnityEngine
         readonly byte[] data;
         readonly Dictionary<string, byte[]> entries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
         readonly List<string> names = new List<string>();
+        // Asset paths are lower case, as Unity lists them; the assets themselves keep their names.
+        readonly Dictionary<string, string> assetNames = new Dictionary<string, string>();
 
         internal AssetBundle(string name, byte[] bytes)
         {
@@ -32,6 +34,7 @@ namespace UnityEngine
                                 string n = e.FullName.ToLowerInvariant();
                                 entries[n] = m.ToArray();
                                 names.Add(n);
+                                assetNames[n] = Path.GetFileNameWithoutExtension(e.FullName);
                             }
                         }
                 }
@@ -125,6 +128,8 @@ namespace UnityEngine
             // A texture: its size read from its image data (8x8 for blank data).
             if (type == typeof(Texture2D) || type == typeof(Texture)) { var t = new Texture2D(1, 1); t.LoadImage(bytes); t.name = assetName; return t; }
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            // An image of the bundle: a blank one (no image data is decoded).
+            if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = assetName };
             if (!typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             try
             {
@@ -166,7 +171,7 @@ namespace UnityEngine
             List<Object> l = new List<Object>();
             foreach (string n in names)
             {
-                Object o = Make(Path.GetFileNameWithoutExtension(n), entries[n], type);
+                Object o = Make(assetNames[n], entries[n], type);
                 if (o != null) l.Add(o);
             }
             Array a = Array.CreateInstance(type, l.Count);
