@@ -59,8 +59,6 @@ namespace Maken.Tests
 
 		public JobsCollectionStatusTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { this.output = output; }
 
-		GameServer.Player Player { get { return server.World.ByKey(Nordatro.PersonalData.UUID); } }
-
 		Dictionary<string, object> ServerWeapon(int id) { return ((List<object>)Player.State["user_weapons"]).Cast<Dictionary<string, object>>().First(w => Convert.ToInt32(w["id"]) == id); }
 
 		/// <summary>The weapon book's tiles shown, by the master weapon's id (the player's own only when owned).</summary>

@@ -65,7 +65,7 @@ namespace Maken.Tests
 			// The random login bonus, after Root's start: the presenter's item onto the player's items.
 			Assert.Contains("Present", game.SceneLoads);
 			Assert.True((bool)Record["random_login_bonus_received"]);
-			Assert.Equal(11L, ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State["user_items"]).Cast<Dictionary<string, object>>().First(i => (long)i["item_id"] == 301)["quantity"]);
+			Assert.Equal(11L, Record("user_items", 301, "item_id")["quantity"]);
 			// The cafe: the campaign's login bonus received, its effect, success and reward.
 			long ruby = (long)Record["ruby_amount"];
 			Home.OnCafe();
@@ -145,7 +145,7 @@ namespace Maken.Tests
 		{
 			game.HomeLoaded = false;
 			Assert.True(game.Run());
-			Assert.Equal(11L, ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State["user_items"]).Cast<Dictionary<string, object>>().First(i => (long)i["item_id"] == 301)["quantity"]);
+			Assert.Equal(11L, Record("user_items", 301, "item_id")["quantity"]);
 			Assert.Equal("RandomLoginBonus", Nordatro.SceneManager.Instance.LastStateName);
 			Assert.DoesNotContain(game.Taps, t => t.Name == "touch on the present's stage" && t.Times > 0);
 		}

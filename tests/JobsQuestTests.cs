@@ -12,8 +12,6 @@ namespace Maken.Tests
 	{
 		public JobsQuestTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		GameServer.Player Player { get { return server.World.ByKey(Nordatro.PersonalData.UUID); } }
-
 		/// <summary>The live components of a type that the screen shows.</summary>
 		static T[] Shown<T>() where T : Component
 		{

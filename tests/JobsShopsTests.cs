@@ -15,8 +15,6 @@ namespace Maken.Tests
 		public JobsShopsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
 		/// <summary>The player's record on the server.</summary>
-		GameServer.Player Player { get { return server.World.ByKey(Nordatro.PersonalData.UUID); } }
-
 		long Balance(string name) { return GameServer.Plain.AsLong(Player.Me[name + "_amount"]); }
 
 		long Items(int itemId)

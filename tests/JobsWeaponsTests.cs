@@ -14,31 +14,6 @@ namespace Maken.Tests
 	{
 		public JobsWeaponsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		Dictionary<string, object> Me { get { return server.World.ByKey(Nordatro.PersonalData.UUID).Me; } }
-
-		List<Dictionary<string, object>> Records(string name)
-		{
-			return ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State[name]).Cast<Dictionary<string, object>>().ToList();
-		}
-
-		Dictionary<string, object> Record(string name, int id, string field = "id") { return Records(name).First(r => Convert.ToInt32(r[field]) == id); }
-
-		long Number(Dictionary<string, object> record, string field) { return Convert.ToInt64(record[field]); }
-
-		static string StateOf(object fsm) { return Get<string>(Get(fsm, "owner"), "currentStateName"); }
-
-		/// <summary>Steps until the screen's flow (its FSM holder, null while its scene is not loaded) is in the state.</summary>
-		bool Reached(Func<object> fsm, string state, int frames = 600)
-		{
-			return game.RunUntil(() => fsm() != null && StateOf(fsm()) == state, frames);
-		}
-
-		/// <summary>A shown row of a list (a component of the named class) that the check picks.</summary>
-		static Component Row(string type, Func<Component, bool> pick)
-		{
-			return All(type).First(r => Shown(r) && pick(r));
-		}
-
 		/// <summary>The party menu, opened by the footer's party button.</summary>
 		void PartyMenu()
 		{

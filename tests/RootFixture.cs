@@ -2,7 +2,9 @@
 // stand-in, a new player who skips the tutorial, until Root shows its home; a job test then presses the real
 // button that opens its screen (Global.UI.Manager's footer, header and game menu, the home's own buttons).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -30,6 +32,35 @@ namespace Maken.Tests
 
 		/// <summary>The home screen's buttons.</summary>
 		protected static HomeEngine.UI.Home Home { get { return HomeEngine.HomeScene.Canvas.Top; } }
+
+		/// <summary>The player's records on the server's stand-in: Me (the player's own fields) and State (the lists).</summary>
+		protected GameServer.Player Player { get { return server.World.ByKey(Nordatro.PersonalData.UUID); } }
+
+		protected Dictionary<string, object> Me { get { return Player.Me; } }
+
+		protected List<Dictionary<string, object>> Records(string name)
+		{
+			return ((List<object>)Player.State[name]).Cast<Dictionary<string, object>>().ToList();
+		}
+
+		/// <summary>The record of a list whose field (the id by default) has the value.</summary>
+		protected Dictionary<string, object> Record(string name, int id, string field = "id") { return Records(name).First(r => Convert.ToInt32(r[field]) == id); }
+
+		protected static long Number(Dictionary<string, object> record, string field) { return Convert.ToInt64(record[field]); }
+
+		protected static string StateOf(object fsm) { return Kit.Get<string>(Kit.Get(fsm, "owner"), "currentStateName"); }
+
+		/// <summary>Steps until the screen's flow (its FSM holder, null while its scene is not loaded) is in the state.</summary>
+		protected bool Reached(Func<object> fsm, string state, int frames = 600)
+		{
+			return game.RunUntil(() => fsm() != null && StateOf(fsm()) == state, frames);
+		}
+
+		/// <summary>A shown row of a list (a component of the named class) that the check picks.</summary>
+		protected static Component Row(string type, Func<Component, bool> pick)
+		{
+			return Kit.All(type).First(r => Kit.Shown(r) && pick(r));
+		}
 
 		/// <summary>Steps until Root's scene switcher is in the key's state.</summary>
 		protected bool Switched(string key, int frames = 600)

@@ -14,25 +14,6 @@ namespace Maken.Tests
 	{
 		public RulesWeaponsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		Dictionary<string, object> Me { get { return server.World.ByKey(Nordatro.PersonalData.UUID).Me; } }
-
-		Dictionary<string, object> Record(string name, int id, string field = "id")
-		{
-			return ((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State[name]).Cast<Dictionary<string, object>>().First(r => Convert.ToInt32(r[field]) == id);
-		}
-
-		static string StateOf(object fsm) { return Get<string>(Get(fsm, "owner"), "currentStateName"); }
-
-		bool Reached(Func<object> fsm, string state, int frames = 600)
-		{
-			return game.RunUntil(() => fsm() != null && StateOf(fsm()) == state, frames);
-		}
-
-		static Component Row(string type, Func<Component, bool> pick)
-		{
-			return All(type).First(r => Shown(r) && pick(r));
-		}
-
 		void PartyMenu()
 		{
 			Menus.FooterButton.OnPartyClick();
