@@ -18,7 +18,7 @@ namespace Host
 		public static void Register(Dictionary<string, Action<Game, bool>> d)
 		{
 			d["Battle"] = Battle;
-			d["WarRoom"] = WarRoom;
+			d["WarRoom"] = ScenesRooms.WarRoom;
 			d["EventVenue"] = EventVenue;
 		}
 
@@ -33,9 +33,11 @@ namespace Host
 			keys.Add(("EventQuest", Action("EventQuestEngine.EventQuestAction")));
 			Mission(g, Child(root, "Mission"));
 			keys.Add(("Mission", Action("MissionEngine.MissionAction")));
-			AreaBattle(g, false);
+			ScenesRooms.AreaBattle(g, root);
 			keys.Add(("AreaBattle", Action("AreaBattle.AreaBattleAction")));
-			keys.Add(("MultiQuest", Action("WarRoom.WarRoomAction")));
+			// The home's multi quest buttons set the fields of the multi quest screen of Root (MultiQuestSceneManager).
+			ScenesRooms.MultiQuest(g, root);
+			keys.Add(("MultiQuest", Action("MultiQuestEngine.MultiQuestAction")));
 		}
 
 		/// <summary>Makes the state wait for the named event (sent by the UI) instead of going on at once.</summary>
@@ -265,61 +267,6 @@ namespace Host
 				("Load", new[] { Action(task + "ActionLoad") }),
 				("Show", new[] { Action(task + "ActionShow") }));
 			Back(fsm, "Standby", () => Condition(task + "ConditionStandby"));
-			Open(root);
-		}
-
-		// ---------------- WarRoom ----------------
-
-		/// <summary>
-		/// The multiplayer room screen of Root, as the room's host: load the decks, wait for the entry
-		/// button (UIDeck sends Entry once the quest and deck are picked), create the room, wait in it for
-		/// the members (its status polled until the server starts it: Battle), then start: the code loads
-		/// Battle for the room.
-		/// </summary>
-		public static void WarRoom(Game g, bool additive)
-		{
-			Scenes.Lasting(g);
-			IconAtlas();
-			var root = Scenes.SceneRoot("WarRoom");
-			Component manager = Add(root, "WarRoom.WarRoomManager");
-			var owner = (FSMOwner)Get(manager, "state.owner");
-			Rects(root);
-			string task = "WarRoom.Task.";
-			var fsm = g.Flow(owner, "WarRoom",
-				("DeckLoad", new[] { Action(task + "ActionDeck", ("type", "Load")) }),
-				("Deck", new ActionTask[0]),
-				("Room", new[] { Action(task + "ActionRoom", ("type", "Create")) }),
-				("Match", new[] { Action(task + "ActionMatch") }),
-				("Battle", new[] { Action(task + "ActionBattle") }));
-			OnEvent(fsm, "Deck", Condition(task + "ConditionEvent", ("sendKey", "Entry")));
-			OnEvent(fsm, "Match", Condition(task + "ConditionEvent", ("sendKey", "Battle")));
-			Open(root);
-			Call(Get(manager, "scene"), "SetEnable", true);
-		}
-
-		// ---------------- AreaBattle ----------------
-
-		/// <summary>
-		/// The area battle screen of Root: the top (the player's rank, the area), the battle button (AreaTop
-		/// sends MatchView), the rival picked and shown, the entry button (BattleMatch sends Entry), then the
-		/// entry: the code loads Battle against that rival.
-		/// </summary>
-		public static void AreaBattle(Game g, bool additive)
-		{
-			Scenes.Lasting(g);
-			IconAtlas();
-			var root = Scenes.SceneRoot("AreaBattle");
-			Component manager = Add(root, "AreaBattle.AreaBattleManager");
-			var owner = (FSMOwner)Get(manager, "fsm.owner");
-			Rects(root);
-			string task = "AreaBattle.Task.";
-			var fsm = g.Flow(owner, "AreaBattle",
-				("TopView", new[] { Action(task + "ActionTop", ("type", "Load")) }),
-				("MatchView", new[] { Action(task + "ActionMatch", ("type", "Load")) }),
-				("RankMatchView", new ActionTask[0]),
-				("Entry", new[] { Action(task + "ActionEntry") }));
-			OnEvent(fsm, "TopView", Condition(task + "ConditionEvent", ("sendKey", "MatchView")));
-			OnEvent(fsm, "RankMatchView", Condition(task + "ConditionEvent", ("sendKey", "Entry")));
 			Open(root);
 		}
 

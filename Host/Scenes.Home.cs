@@ -44,26 +44,6 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The home's scene switcher (Nordatro.SceneManager with its state machine): one state for each scene
-		/// action given as (scene key, action class), the first running at once and each entered on the event
-		/// of its key (SceneSendKey), as the Root scene's switcher does when the menu asks for a screen.
-		/// </summary>
-		public static Component Switcher(Game g, params (string key, string action)[] scenes)
-		{
-			var root = Scenes.SceneRoot("SceneManager");
-			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
-			Component manager = Add(root, "Nordatro.SceneManager");
-			Set(manager, "owner", owner);
-			var fsm = g.Flow(owner, "Switcher", (scenes[0].key, new[] { Action(scenes[0].action) }));
-			foreach (var scene in scenes.Skip(1)) fsm.AddState(scene.key, Action(scene.action));
-			foreach (FSMState from in fsm.states)
-				foreach (FSMState to in fsm.states.Where(t => t != from))
-					from.AddTransition(Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", to.name)), to);
-			Scenes.Open(root);
-			return manager;
-		}
-
-		/// <summary>
 		/// Puts in place of holder's scroll list (field) one as the editor makes it: a UI object (RectTransform)
 		/// with its NGUI panel and widget, and its row prefab (a UI object with the row's class).
 		/// </summary>

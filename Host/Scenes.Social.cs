@@ -16,7 +16,8 @@ namespace Host
 		/// <summary>The group's scenes, under the names that the code loads.</summary>
 		public static void Register(Dictionary<string, Action<Game, bool>> d)
 		{
-			d["GuildPortal"] = GuildPortal;
+			d["GuildPortal"] = ScenesRooms.GuildPortal;
+			d["GuildBattle"] = ScenesRooms.GuildBattle;
 			d["Story"] = Story;
 			d["Poll"] = Poll;
 		}
@@ -38,25 +39,11 @@ namespace Host
 			// The poll's and the invite serial's loaders, which no key, button or link of the code names.
 			keys.Add(("Poll", Action("Poll.PollAction")));
 			keys.Add(("InviteSerial", Action("InviteSerial.InviteSerialAction")));
-			LogChat(g, false);
+			ScenesRooms.LogChat(g, root);
+			ScenesRooms.Chat(g, root);
+			keys.Add(("Chat", Action("ChatEngine.ChatAction")));
 			keys.Add(("Guild", Action("Guild.GuildAction")));
 			keys.Add(("Guild", ScenesRoot.Footer("Guild")));
-		}
-
-		/// <summary>
-		/// The home scene's scene manager (Nordatro.SceneManager on its legacy FSMOwner), running one of the home's
-		/// scene tasks that load a sub-scene additively and switch to it.
-		/// </summary>
-		public static Component Home(Game g, string label, ActionTask loader)
-		{
-			Scenes.Lasting(g);
-			var root = Scenes.SceneRoot("Home");
-			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
-			Component manager = Add(root, "Nordatro.SceneManager");
-			Set(manager, "owner", owner);
-			g.Flow(owner, label, (label, new[] { loader }));
-			Scenes.Open(root);
-			return manager;
 		}
 
 		// ---------------- Gacha (part of Root) ----------------
@@ -271,51 +258,6 @@ namespace Host
 			fsm.GetStateWithName("Secret").To(shop("Photo", "PhotoData"), on("PhotoShop"));
 			fsm.GetStateWithName("Photo").To(fsm.GetStateWithName("SecretLoad"), on("SecretShop"));
 			foreach (FSMState s in fsm.states.Where(s => s != wait)) s.To(wait, Condition(t + "ConditionWait"));
-		}
-
-		// ---------------- Guild portal ----------------
-
-		/// <summary>The guild portal: stand by, load my guild, finish loading, the create menu, then create once it is submitted.</summary>
-		public static void GuildPortal(Game g, bool additive)
-		{
-			var root = Scenes.SceneRoot("GuildPortal");
-			Component manager = Add(root, "Guild.GuildManager");
-			object state = Get(manager, "state");
-			var owner = (FSMOwner)Get(state, "owner");
-			var fsm = g.Flow(owner, "Guild",
-				("Standby", new[] { Action("Guild.Task.ActionStandby") }),
-				("Load", new[] { Action("Guild.Task.ActionLoad") }),
-				("LoadFinish", new[] { Action("Guild.Task.ActionLoadFinish") }),
-				("CreateMenu", new[] { Action("Guild.Task.ActionGuildCreate", ("type", "Menu")) }),
-				("CreateSubmit", new[] { Action("Guild.Task.ActionGuildCreate", ("type", "Submit")) }));
-			On(fsm, "CreateMenu", "CreateSubmit", Game.When(() => Get(state, "PortalState").ToString() == "Submit"));
-			Scenes.Open(root);
-		}
-
-		// ---------------- Chat log (part of Root) ----------------
-
-		/// <summary>The chat log: init, set up the area chat (its messages), post the message typed, set it up again (reload).</summary>
-		public static void LogChat(Game g, bool additive)
-		{
-			var root = Scenes.SceneRoot("LogChat");
-			Component manager = Add(root, "LogChatEngine.ChatManager");
-			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
-			Set(manager, "owner", owner);
-			// The area log's message prefabs (UI objects) carry their message classes.
-			foreach (var (field, type) in new[] { ("mineMessage", "ChatMessage"), ("otherMessage", "ChatMessage"), ("infoMessage", "InfoMessage") })
-			{
-				GameObject prefab = Get<GameObject>(manager, "areaCanvas." + field + ".prefab");
-				prefab.AddComponent<RectTransform>();
-				Add(prefab, "LogChatEngine.UI." + type);
-			}
-			IconAtlas();
-			var fsm = g.Flow(owner, "LogChat",
-				("Init", new[] { Action("LogChatEngine.Task.ActionInit") }),
-				("Area", new[] { Action("LogChatEngine.Task.ActionSetup", ("type", "Area")) }),
-				("PostMessage", new[] { Action("LogChatEngine.Task.ActionMessage") }),
-				("Reload", new[] { Action("LogChatEngine.Task.ActionSetup", ("type", "Area")) }));
-			On(fsm, "Area", "PostMessage", Game.When(() => Get<int>(manager, "PostMessages.Count") > 0));
-			Scenes.Open(root);
 		}
 
 		// ---------------- Story ----------------

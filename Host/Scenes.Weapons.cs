@@ -48,21 +48,6 @@ namespace Host
 			keys.Add(("ItemList", Action("ItemListEngine.ItemListAction")));
 		}
 
-		/// <summary>
-		/// The home menu's state that opens a screen: the root scene manager (Nordatro.SceneManager) with its flow
-		/// running the menu's task (e.g. Supply.SupplyAction), which loads the screen's scene and switches to it.
-		/// </summary>
-		public static Component MenuAction(Game g, string task)
-		{
-			var root = Scenes.SceneRoot("Menu " + task);
-			var owner = root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
-			Component manager = Add(root, "Nordatro.SceneManager");
-			Set(manager, "owner", owner);
-			g.Flow(owner, "Menu", (task, new[] { Action(task) }));
-			Scenes.Open(root);
-			return manager;
-		}
-
 		/// <summary>Adds a transition taken on an event of the scene's EventKey (its ConditionEvent task, as in the graph).</summary>
 		static void OnEvent(FSM fsm, string from, string to, string condition, string key)
 		{

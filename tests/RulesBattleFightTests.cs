@@ -104,8 +104,8 @@ namespace Maken.Tests
 		public void ARoomMembersAttack()
 		{
 			Enemy["hp"] = Enemy["max_hp"] = 100000L;
-			player.State["room"] = new Dictionary<string, object> { ["id"] = 90L, ["quest_id"] = 22L, ["quest"] = "$quests#22", ["members"] = new List<object> { "$player", "$rival" },
-				["damages"] = new List<object> { new Dictionary<string, object> { ["user_id"] = 2L, ["quest_wave_enemy_id"] = 501L, ["value"] = 120L } } };
+			((List<object>)player.State["rooms"]).Add(new Dictionary<string, object> { ["id"] = 90L, ["quest_id"] = 22L, ["quest"] = "$quests#22", ["members"] = new List<object> { "$player", "$rival" },
+				["damages"] = new List<object> { new Dictionary<string, object> { ["user_id"] = 2L, ["quest_wave_enemy_id"] = 501L, ["value"] = 120L } } });
 			var data = Enter(room: 90);
 			var enemy = data.Wave.StrikeTroop.Enemies.Single();
 			Assert.True(ScenesBattle.Fight(game, done: () => 0 < (long)enemy.Data.FriendDamageSum));

@@ -54,6 +54,26 @@ namespace GameServer
 			["pattern_update"] = PatternUpdate,
 			["pattern_unlock_confirm"] = PatternUnlockConfirm,
 			["pattern_unlock"] = PatternUnlock,
+			["room_create"] = RoomCreate,
+			["room_search"] = RoomSearch,
+			["room_enter"] = RoomEnter,
+			["room_quit"] = RoomQuit,
+			["room_stamp"] = RoomStamp,
+			["guild_create"] = GuildCreate,
+			["guild_join"] = GuildJoin,
+			["guild_leave"] = GuildLeave,
+			["guild_view"] = GuildView,
+			["guild_role"] = GuildRole,
+			["guild_accept"] = GuildAccept,
+			["guild_invite"] = GuildInvite,
+			["guild_invite_accept"] = GuildInviteAccept,
+			["messages_world"] = Messages(ctx => "world:1"),
+			["messages_area"] = Messages(ctx => "area:" + ctx.Path["id"]),
+			["messages_sally"] = Messages(ctx => "sally:" + ctx.Path["id"]),
+			["messages_guild"] = Messages(ctx => "guild:" + ctx.Path["id"]),
+			["messages_private"] = Messages(ctx => "private"),
+			["messages_serial"] = Messages(ctx => "serial"),
+			["messages_question"] = Messages(ctx => "question"),
 		};
 
 		public static Dictionary<string, object> Error(string type, string message)
@@ -240,7 +260,7 @@ namespace GameServer
 		/// </summary>
 		static Dictionary<string, object> RoomDamages(World world, Ctx ctx, Session session)
 		{
-			if (!(Plain.Get(ctx.Player.State, "room") is Dictionary<string, object> room)) return null;
+			if (!(RoomOf(ctx, ctx.Path.TryGetValue("id", out var id) ? id : null) is Dictionary<string, object> room)) return null;
 			var all = Plain.Get(room, "damages") as List<object> ?? new List<object>();
 			var me = Plain.AsLong(Plain.Get(ctx.Player.Me, "id"));
 			all.RemoveAll(d => Plain.AsLong(Plain.Get(d, "user_id")) == me);
@@ -248,6 +268,260 @@ namespace GameServer
 				all.Add(Plain.Map("user_id", me, "quest_wave_enemy_id", Plain.Get(d, "quest_wave_enemy_id"), "value", Plain.Get(d, "damage")));
 			room["damages"] = all;
 			return null;
+		}
+
+		// ---- rooms: the open rooms that the player sees ("rooms"), each with its members; "room": the one the player is in ----
+
+		const int RoomLimit = 4;
+		const string MeInRoom = "$player";
+
+		static List<object> Rooms(Ctx ctx)
+		{
+			if (!(Plain.Get(ctx.Player.State, "rooms") is List<object> rooms)) ctx.Player.State["rooms"] = rooms = new List<object>();
+			return rooms;
+		}
+
+		static Dictionary<string, object> RoomOf(Ctx ctx, string id)
+		{
+			return Rooms(ctx).OfType<Dictionary<string, object>>().FirstOrDefault(r => Plain.AsString(Plain.Get(r, "id")) == id);
+		}
+
+		static List<object> Members(Dictionary<string, object> room)
+		{
+			if (!(Plain.Get(room, "members") is List<object> members)) room["members"] = members = new List<object>();
+			return members;
+		}
+
+		static bool IsMe(object member) { return Plain.AsString(Plain.Get(member, "$merge")) == MeInRoom; }
+
+		/// <summary>Joins the room (a member entry: the player, with the stamp shown), and it becomes the player's room.</summary>
+		static void Join(Ctx ctx, Dictionary<string, object> room)
+		{
+			var members = Members(room);
+			if (!members.Any(IsMe)) members.Add(Plain.Map("$merge", MeInRoom, "stamp_texture_id", 0L, "is_guild_member", false));
+			room["member_count"] = (long)members.Count;
+			ctx.Player.State["room"] = "$rooms#" + Plain.AsString(room["id"]);
+		}
+
+		/// <summary>CreateRoom: a new room of the quest asked for, the player its owner and first member, open for others.</summary>
+		static Dictionary<string, object> RoomCreate(World world, Ctx ctx, Session session)
+		{
+			var id = ctx.Vars["serial"];
+			var room = Plain.Map("id", id, "quest_id", Plain.Get(ctx.Req, "quest_id"), "difficulty", Plain.Get(ctx.Req, "difficulty"), "limited", Plain.Get(ctx.Req, "limited"),
+				"category", Plain.Get(ctx.Req, "category"), "number", Plain.AsLong(id).ToString("D5"), "status", "Matching", "room_reload_interval", 3L,
+				"area", "$areas#1", "quest", "$quests#" + Plain.AsString(Plain.Get(ctx.Req, "quest_id")), "owner_user", "$player", "members", new List<object>());
+			Rooms(ctx).Add(room);
+			Join(ctx, room);
+			return null;
+		}
+
+		/// <summary>SearchRoom: the open room of that number (result Entered, its id for the reply), NotFound, or Full.</summary>
+		static Dictionary<string, object> RoomSearch(World world, Ctx ctx, Session session)
+		{
+			var number = Plain.AsString(Plain.Get(ctx.Req, "number"));
+			var room = Rooms(ctx).OfType<Dictionary<string, object>>().FirstOrDefault(r => Plain.AsString(Plain.Get(r, "number")) == number);
+			if (room == null) ctx.Vars["result"] = "NotFound";
+			else if (Members(room).Count >= RoomLimit && !Members(room).Any(IsMe)) ctx.Vars["result"] = "Full";
+			else
+			{
+				ctx.Vars["result"] = "Entered";
+				ctx.Vars["room_id"] = room["id"];
+			}
+			return null;
+		}
+
+		/// <summary>EnterRoom: the player joins the room (the reply is the room; a full one answers status Full, an unknown one NotFound).</summary>
+		static Dictionary<string, object> RoomEnter(World world, Ctx ctx, Session session)
+		{
+			var room = RoomOf(ctx, ctx.Path.TryGetValue("id", out var id) ? id : null);
+			if (room == null) return Plain.Map("status", "NotFound", "room", Plain.Map("status", "NotFound"));
+			if (Members(room).Count >= RoomLimit && !Members(room).Any(IsMe)) return Plain.Map("status", "Full", "room", Plain.Map("status", "Full"));
+			Join(ctx, room);
+			return null;
+		}
+
+		/// <summary>QuitRoom: the player leaves the room (an owner's leaving closes it).</summary>
+		static Dictionary<string, object> RoomQuit(World world, Ctx ctx, Session session)
+		{
+			var room = RoomOf(ctx, ctx.Path.TryGetValue("id", out var id) ? id : null);
+			if (room == null) return null;
+			Members(room).RemoveAll(IsMe);
+			room["member_count"] = (long)Members(room).Count;
+			if (Plain.AsString(Plain.Get(room, "owner_user")) == MeInRoom) Rooms(ctx).Remove(room);
+			ctx.Player.State["room"] = null;
+			return null;
+		}
+
+		/// <summary>UpdateRoomStamp: the player's member entry shows the stamp's texture.</summary>
+		static Dictionary<string, object> RoomStamp(World world, Ctx ctx, Session session)
+		{
+			var room = RoomOf(ctx, ctx.Path.TryGetValue("id", out var id) ? id : null);
+			var stampId = Plain.AsString(Plain.Get(ctx.Req, "stamp_id"));
+			var stamp = (Template.Lookup("room_stamps", ctx) as List<object> ?? new List<object>()).FirstOrDefault(s => Plain.AsString(Plain.Get(s, "id")) == stampId);
+			var me = room == null ? null : Members(room).FirstOrDefault(IsMe) as Dictionary<string, object>;
+			if (me != null && stamp != null) me["stamp_texture_id"] = Plain.Get(stamp, "texture_id");
+			return null;
+		}
+
+		// ---- guilds: the guilds that the player sees ("guilds"), their members ("guild_users", one entry a member with
+		// its guild_id, member_id and role), the join requests and the invites sent; "player/guild": a reference to the
+		// player's guild. (member_id: a state list's user_id is the registered player's own.) ----
+
+		const string RoleMaster = "$guild_roles#1", RoleMember = "$guild_roles#3";
+
+		static List<object> StateList(Ctx ctx, string key)
+		{
+			if (!(Plain.Get(ctx.Player.State, key) is List<object> list)) ctx.Player.State[key] = list = new List<object>();
+			return list;
+		}
+
+		static IEnumerable<Dictionary<string, object>> Of(Ctx ctx, string key, object guildId)
+		{
+			return StateList(ctx, key).OfType<Dictionary<string, object>>().Where(e => Plain.AsString(Plain.Get(e, "guild_id")) == Plain.AsString(guildId)).ToList();
+		}
+
+		static long Me(Ctx ctx) { return Plain.AsLong(Plain.Get(ctx.Player.Me, "id")); }
+
+		/// <summary>The guild that the path names, else the player's own (its id), or null.</summary>
+		static string GuildId(Ctx ctx)
+		{
+			if (ctx.Path.TryGetValue("id", out var id)) return id;
+			var mine = Plain.AsString(Plain.Get(ctx.Player.Me, "guild"));
+			return mine != null && mine.StartsWith("$guilds#") ? mine.Substring("$guilds#".Length) : null;
+		}
+
+		static Dictionary<string, object> GuildOf(Ctx ctx, string id)
+		{
+			return StateList(ctx, "guilds").OfType<Dictionary<string, object>>().FirstOrDefault(g => Plain.AsString(Plain.Get(g, "id")) == id);
+		}
+
+		/// <summary>The user joins the guild as a member of the role given, and it becomes the player's guild when the user is the player.</summary>
+		static void Enter(Ctx ctx, Dictionary<string, object> guild, object userId, string user, string role)
+		{
+			var id = guild["id"];
+			if (!Of(ctx, "guild_users", id).Any(u => Plain.AsString(u["member_id"]) == Plain.AsString(userId)))
+				StateList(ctx, "guild_users").Add(Plain.Map("guild_id", id, "member_id", userId, "contribution", 0L, "contribution_rank", 1L, "belonging_day_count", 1L, "user", user, "guild_role", role));
+			guild["member_count"] = (long)Of(ctx, "guild_users", id).Count();
+			StateList(ctx, "guild_join_requests").RemoveAll(r => Plain.AsString(Plain.Get(r, "member_id")) == Plain.AsString(userId));
+			if (user == "$player") ctx.Player.Me["guild"] = "$guilds#" + Plain.AsString(id);
+		}
+
+		/// <summary>CreateGuild: a new guild of the name, plans and join type asked for, the player its master.</summary>
+		static Dictionary<string, object> GuildCreate(World world, Ctx ctx, Session session)
+		{
+			var guild = Plain.Map("$merge", "$guild_base", "id", ctx.Vars["serial"], "name", Plain.Get(ctx.Req, "name"), "description", Plain.Get(ctx.Req, "description"),
+				"plan_type", Plain.Get(ctx.Req, "plan_type"), "join_type", Plain.Get(ctx.Req, "join_type"), "master_user_id", Me(ctx), "master_user_name", Plain.Get(ctx.Player.Me, "name"));
+			StateList(ctx, "guilds").Add(guild);
+			Enter(ctx, guild, Me(ctx), "$player", RoleMaster);
+			return null;
+		}
+
+		/// <summary>JoinGuild: a guild that takes anyone (join_type 1) makes the player a member; another one records the player's join request.</summary>
+		static Dictionary<string, object> GuildJoin(World world, Ctx ctx, Session session)
+		{
+			var guild = GuildOf(ctx, GuildId(ctx));
+			if (guild == null) return Plain.Map("error_message", "ギルドが見つかりません");
+			if (Plain.AsLong(Plain.Get(guild, "join_type")) == 1)
+			{
+				Enter(ctx, guild, Me(ctx), "$player", RoleMember);
+				ctx.Vars["message"] = "加入しました";
+			}
+			else
+			{
+				StateList(ctx, "guild_join_requests").Add(Plain.Map("guild_id", guild["id"], "member_id", Me(ctx), "user", "$player", "guild", "$guilds#" + Plain.AsString(guild["id"])));
+				ctx.Vars["message"] = "加入申請しました";
+			}
+			return null;
+		}
+
+		/// <summary>LeaveGuild: the player is no member of the guild any more (the last member's leaving disbands it).</summary>
+		static Dictionary<string, object> GuildLeave(World world, Ctx ctx, Session session)
+		{
+			var id = GuildId(ctx);
+			var guild = GuildOf(ctx, id);
+			StateList(ctx, "guild_users").RemoveAll(u => Plain.AsString(Plain.Get(u, "guild_id")) == id && Plain.AsLong(Plain.Get(u, "member_id")) == Me(ctx));
+			if (guild != null)
+			{
+				guild["member_count"] = (long)Of(ctx, "guild_users", id).Count();
+				if (Plain.AsLong(guild["member_count"]) == 0) StateList(ctx, "guilds").Remove(guild);
+			}
+			if (Plain.AsString(Plain.Get(ctx.Player.Me, "guild")) == "$guilds#" + id) ctx.Player.Me["guild"] = null;
+			return null;
+		}
+
+		/// <summary>The guild's members (and its master, the player's own entry) and its join requests, for the reply.</summary>
+		static Dictionary<string, object> GuildView(World world, Ctx ctx, Session session)
+		{
+			var id = GuildId(ctx);
+			var users = Of(ctx, "guild_users", id).ToList();
+			ctx.Vars["guild_users"] = Members(users, ctx);
+			var master = users.FirstOrDefault(u => Plain.AsString(u["guild_role"]) == RoleMaster);
+			ctx.Vars["master_user"] = master == null ? null : Template.Resolve(master["user"], ctx);
+			var mine = users.FirstOrDefault(u => Plain.AsLong(u["member_id"]) == Me(ctx));
+			ctx.Vars["guild_user"] = mine == null ? null : Members(new[] { mine }, ctx)[0];
+			ctx.Vars["join_requests"] = Members(Of(ctx, "guild_join_requests", id), ctx);
+			ctx.Vars["join_requesting"] = StateList(ctx, "guild_join_requests").Any(r => Plain.AsLong(Plain.Get(r, "member_id")) == Me(ctx));
+			return null;
+		}
+
+		/// <summary>The entries as the reply has them: resolved, each with its member's user_id.</summary>
+		static List<object> Members(IEnumerable<Dictionary<string, object>> entries, Ctx ctx)
+		{
+			var list = new List<object>();
+			foreach (var e in entries)
+			{
+				var m = (Dictionary<string, object>)Template.Resolve(e, ctx);
+				m["user_id"] = e["member_id"];
+				list.Add(m);
+			}
+			return list;
+		}
+
+		/// <summary>UpdateGuildUserRole: the member's role becomes the one asked for; the reply is the player's own entry.</summary>
+		static Dictionary<string, object> GuildRole(World world, Ctx ctx, Session session)
+		{
+			var member = Of(ctx, "guild_users", GuildId(ctx)).FirstOrDefault(u => Plain.AsString(u["member_id"]) == Plain.AsString(Plain.Get(ctx.Req, "user_id")));
+			if (member != null) member["guild_role"] = "$guild_roles#" + Plain.AsString(Plain.Get(ctx.Req, "role"));
+			return GuildView(world, ctx, session);
+		}
+
+		/// <summary>AcceptGuildJoinRequest: the user who asked becomes a member.</summary>
+		static Dictionary<string, object> GuildAccept(World world, Ctx ctx, Session session)
+		{
+			var id = GuildId(ctx);
+			var request = Of(ctx, "guild_join_requests", id).FirstOrDefault(r => Plain.AsString(r["member_id"]) == Plain.AsString(Plain.Get(ctx.Req, "user_id")));
+			if (request == null) return Plain.Map("error_message", "加入申請が見つかりません");
+			Enter(ctx, GuildOf(ctx, id), request["member_id"], Plain.AsString(request["user"]), RoleMember);
+			return null;
+		}
+
+		/// <summary>SendGuildInvite: the invite sent to the waiting user is recorded.</summary>
+		static Dictionary<string, object> GuildInvite(World world, Ctx ctx, Session session)
+		{
+			StateList(ctx, "guild_invites_sent").Add(Plain.Map("guild_id", Plain.AsLong(GuildId(ctx)), "member_id", Plain.Get(ctx.Req, "user_id")));
+			return null;
+		}
+
+		/// <summary>AcceptGuildInvite: the player joins the guild that invited the player.</summary>
+		static Dictionary<string, object> GuildInviteAccept(World world, Ctx ctx, Session session)
+		{
+			var id = Plain.AsString(Plain.Get(ctx.Req, "guild_id"));
+			var guild = GuildOf(ctx, id);
+			if (guild == null) return Plain.Map("error_message", "ギルドが見つかりません");
+			Enter(ctx, guild, Me(ctx), "$player", RoleMember);
+			StateList(ctx, "guild_invites").RemoveAll(v => Plain.AsString(Plain.Get(v, "guild")) == "$guilds#" + id);
+			return null;
+		}
+
+		/// <summary>The messages of one channel (each posted message keeps its channel: "area:1", "guild:51", "world:1" ...), for the reply.</summary>
+		static Handler Messages(Func<Ctx, string> channel)
+		{
+			return (world, ctx, session) =>
+			{
+				var name = channel(ctx);
+				ctx.Vars["messages"] = StateList(ctx, "messages").Select(m => Template.Resolve(m, ctx)).Where(m => Plain.AsString(Plain.Get(m, "channel")) == name).ToList();
+				return null;
+			};
 		}
 
 		static Dictionary<string, object> GiftsReceive(World world, Ctx ctx, Session session)
