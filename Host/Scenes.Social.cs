@@ -322,34 +322,6 @@ namespace Host
 			g.AddTap("close on the story's last page", () => owner.currentStateName == "Show" && button("Close") != null, () => Call(button("Close"), "OnButton"));
 		}
 
-		// ---------------- Mini game (part of Downloader) ----------------
-
-		/// <summary>The mini game played while assets download: playing, then (the finish button's Finish event) the score popup.</summary>
-		public static void Mochicoptor(Game g, bool additive)
-		{
-			var root = Scenes.SceneRoot("Mochicoptor");
-			Component manager = Add(root, "Mochicoptor.MochicoptorManager");
-			var owner = (FSMOwner)root.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
-			Set(manager, "owner", owner);
-			// The player counts into the UI's own score popup.
-			Set(Get(manager, "ui.player"), "popup", Get(manager, "ui.popup"));
-			var fsm = g.Flow(owner, "Mochicoptor",
-				("Playing", new[] { Action("Mochicoptor.MochiCoptorPlayingAction") }),
-				("Finish", new[] { Action("Mochicoptor.MochiCoptorFinishAction") }));
-			On(fsm, "Playing", "Finish", Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", "Finish")));
-			// The result popup's cancel plays on (Popup.OnCancel sends Playing).
-			fsm.GetStateWithName("Finish").AddTransition(Condition("LegacyNodeCanvas.Conditions.CheckEvent", ("eventName", "Playing")), fsm.GetStateWithName("Playing"));
-			Scenes.Open(root);
-		}
-
-		/// <summary>The state goes on to the next one when the condition holds (instead of when its tasks end).</summary>
-		static void On(FSM fsm, string from, string to, ConditionTask condition)
-		{
-			FSMState s = fsm.GetStateWithName(from);
-			s.outConnections.Clear();
-			s.AddTransition(condition, fsm.GetStateWithName(to));
-		}
-
 		static GameObject AddTo(GameObject go, string type)
 		{
 			Add(go, type);
