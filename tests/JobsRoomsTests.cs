@@ -306,7 +306,8 @@ namespace Maken.Tests
 
 		List<string> Channel(string channel)
 		{
-			return ((List<object>)State["messages"]).OfType<Dictionary<string, object>>().Where(m => (string)m["channel"] == channel).Select(m => (string)m["body"]).ToList();
+			// The server's thread adds to the list while the game posts: it is read under the server's lock.
+			lock (server.World) return ((List<object>)State["messages"]).OfType<Dictionary<string, object>>().Where(m => (string)m["channel"] == channel).Select(m => (string)m["body"]).ToList();
 		}
 
 		/// <summary>Job 21: the world, area and guild chats each get a post (each kept in its own channel); another player's message is copied and reported; the chat screen sends a mention.</summary>

@@ -40,7 +40,7 @@ namespace Maken.Tests
 
 		protected List<Dictionary<string, object>> Records(string name)
 		{
-			return ((List<object>)Player.State[name]).Cast<Dictionary<string, object>>().ToList();
+			lock (server.World) return ((List<object>)Player.State[name]).Cast<Dictionary<string, object>>().ToList();
 		}
 
 		/// <summary>The record of a list whose field (the id by default) has the value.</summary>
