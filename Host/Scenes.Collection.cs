@@ -29,6 +29,8 @@ namespace Host
 			WeaponDetail(g, Child(root, "WeaponDetail"));
 			JobList(g, Child(root, "JobList"));
 			JobDetail(g, Child(root, "JobDetail"));
+			// The memories' loader (scene "Memory"): no SceneSendKey names it, so its state is entered on its own name's event.
+			keys.Add(("Memory", Action("Memory.MemoryAction")));
 			ScenesStatus.InRoot(g, root, keys);
 		}
 

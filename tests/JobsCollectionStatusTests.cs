@@ -208,9 +208,8 @@ namespace Maken.Tests
 			Func<string, List<object>> read = list => Player.State.GetValueOrDefault(list) as List<object> ?? new List<object>();
 			Assert.Equal(new object[] { (long)Scenes.TitleStoryId }, read("read_scenario_ids"));
 
-			// No key of Root's switcher runs the memories' task (Memory.MemoryAction): it runs here on the switcher's own object.
-			var owner = Nordatro.SceneManager.Instance.gameObject.AddComponent<LegacyNodeCanvas.StateMachines.FSMOwner>();
-			next.Flow(owner, "Memory", ("Memory", new[] { Action("Memory.MemoryAction") }));
+			// No SceneSendKey names the memories: Root's state of that name is entered on its own event, which nothing sends.
+			Nordatro.SceneManager.Instance.SendEvent("Memory");
 			Assert.True(next.RunUntil(() => Nordatro.SingletonMonoBehaviour<Memory.MemoryManager>.HasInstance && Memory.MemoryManager.State.IsPart && Memory.MemoryManager.Scene.IsEnable, 600), "the memories did not show");
 			Func<string, Component> row = type => All("Memory.UI." + type).FirstOrDefault(Shown);
 			Call(row("PartParts"), "PartSelect");
