@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 using Nordatro;
+using ELG;
 
 /// <summary>
 /// Sends the Home event on the back key, but not during the tutorial.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Entity;
 using Model;
 using System.Linq;
 using Menu;

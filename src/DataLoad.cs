@@ -1,3 +1,4 @@
+using Common;
 using Maken = Nordatro;
 using ReinforceEngine;
 using Menu;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CoroutineEx;
 using UnityEngine;
 using UnityEngine.UI;
 

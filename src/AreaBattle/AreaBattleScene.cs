@@ -1,3 +1,4 @@
+using AreaBattle.Def;
 using UnityEngine;
 using UnityEngine.UI;
 using Nordatro;

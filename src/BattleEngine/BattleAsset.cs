@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Nordatro;
+using P31.Phantom;
 using SmoothMoves;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LegacyNodeCanvas.StateMachines;
+using BattleEngine.DataAccess.Response;
 
 namespace BattleEngine
 {

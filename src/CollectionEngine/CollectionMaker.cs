@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Nordatro;
+using SharedData;
 using Menu;
 using Global.UI;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using NodeCanvas;
+using SharedData;
 using FormationEngine;
 
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Nordatro;
+using SharedData;
 using FormationEngine;
 
 namespace CollectionEngine

@@ -2,6 +2,7 @@ using UnityEngine;
 using NodeCanvas;
 using Nordatro;
 
+using SharedData;
 using FormationEngine;
 using Menu;
 

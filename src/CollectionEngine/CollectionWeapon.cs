@@ -1,4 +1,5 @@
 using UnityEngine;
+using SharedData;
 using Nordatro;
 using FormationEngine;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using BattleEngine;
 using Nordatro;
+using SharedData;
 using GuildEngine;
 
 namespace CollectionEngine

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using NodeCanvas.StateMachines;
+using Nordatro.Debuger;
 
 namespace GiftEngine
 {

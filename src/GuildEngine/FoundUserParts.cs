@@ -6,6 +6,7 @@ using Global;
 using Global.UI;
 using Nordatro;
 using Menu;
+using RestKit;
 using StatusEngine;
 using UnityEngine;
 

@@ -5,6 +5,7 @@ using System.Collections;
 using Nordatro;
 using Model;
 using SmoothMoves;
+using ConnectSender;
 using AssetLoad;
 
 namespace GuildEngine

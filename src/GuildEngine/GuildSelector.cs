@@ -3,6 +3,7 @@ using AssetLoad;
 using Nordatro;
 using Menu;
 using UnityEngine;
+using Global.AssetDownload;
 
 namespace GuildEngine {
 	public class GuildSelector : MonoBehaviour {

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Menu;
 using UnityEngine.Networking;
+using P31RestKit;
 using System;
 using AssetLoad;
 

@@ -1,3 +1,4 @@
+using GameEvent;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

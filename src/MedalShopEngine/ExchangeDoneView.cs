@@ -1,5 +1,6 @@
 using UnityEngine;
 using AssetLoad;
+using Common;
 using MedalShopEngine;
 
 namespace MedalShopEngine

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Common;
 using AssetLoad;
 using FormationEngine;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using MedalShopEngine;
+using Common;
 using AssetLoad;
 
 namespace MedalShopEngine

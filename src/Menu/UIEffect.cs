@@ -3,6 +3,7 @@ using System.Collections;
 using AssetLoad;
 using System.Collections.Generic;
 using System;
+using Entity;
 
 namespace Menu
 {

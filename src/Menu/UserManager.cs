@@ -3,6 +3,7 @@ using UnityEngine;
 using Model;
 using HomeEngine;
 using Nordatro;
+using Global.Asset;
 using LogChatEngine;
 
 

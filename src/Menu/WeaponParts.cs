@@ -8,6 +8,7 @@ using Global;
 using Global.UI;
 using DG.Tweening;
 using PartyEngine;
+using EventEngine;
 using Nordatro.UI;
 using Nordatro.Cache;
 

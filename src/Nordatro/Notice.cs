@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI; // Text/RawImage/LayoutElement
+using Global.Consts; // SE
 
 using Model;
 

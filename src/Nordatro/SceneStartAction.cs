@@ -1,3 +1,4 @@
+using ELG;
 using Global.UI;
 using Nordatro;
 using Nordatro.NC;

@@ -4,6 +4,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
 using AssetLoad;
+using TORVOLIN;
 using AudioType = AssetLoad.AudioType;
 
 namespace Nordatro

@@ -1,3 +1,4 @@
+using ELG;
 using UnityEngine;
 using UnityEngine.UI;
 

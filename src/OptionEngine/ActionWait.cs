@@ -2,6 +2,7 @@ using DownloaderEngine;
 using Global.UI;
 using Nordatro;
 using Nordatro.UI;
+using Nordatro.UI.Talk;
 using Model;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;

@@ -2,6 +2,7 @@ using Global.UI;
 using LegacyNodeCanvas;
 using Nordatro;
 using Model;
+using Network;
 using OptionEngine.UI;
 
 namespace OptionEngine

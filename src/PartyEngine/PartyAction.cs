@@ -1,6 +1,8 @@
 using Nordatro;
 using Model;
+using Network;
 using ParadoxNotion.Design;
+using PartyEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

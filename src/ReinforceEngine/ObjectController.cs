@@ -1,6 +1,8 @@
 namespace ReinforceEngine
 {
     using System.Collections;
+    using ReinforceEngine.Execute;
+    using UI.Deck;
     using UnityEngine;
     using Nordatro;
 

@@ -1,5 +1,6 @@
 namespace ReinforceEngine
 {
+    using Execute;
     using UnityEngine;
 
     /// <summary>

@@ -1,6 +1,7 @@
 namespace ReinforceEngine
 {
     using System.Collections;
+    using ClientData;
     using Menu;
     using Model;
     using UnityEngine;

@@ -3,9 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Nordatro;
+using MenuModel;
 using Model;
 using Menu;
 using UnityEngine;
+using Cutin;
+using Furikuri;
 using AssetLoad;
 
 namespace RepairEngine

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Nordatro;
 using Menu;
+using MenuModel;
 
 namespace RepairEngine
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Menu;
 using Nordatro;
+using MenuModel;
 
 namespace RepairEngine
 {

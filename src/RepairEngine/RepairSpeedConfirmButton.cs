@@ -1,3 +1,4 @@
+using Furikuri;
 using Nordatro;
 using Menu;
 using UnityEngine;

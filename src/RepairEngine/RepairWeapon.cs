@@ -2,7 +2,9 @@ using System;
 using Nordatro;
 using Menu;
 using UnityEngine;
+using Furikuri;
 using Model;
+using DataController;
 
 namespace RepairEngine
 {

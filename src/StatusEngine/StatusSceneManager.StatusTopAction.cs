@@ -1,6 +1,7 @@
 using UnityEngine;
 using Nordatro;
 using Global;
+using Global.Data;
 
 namespace StatusEngine
 {

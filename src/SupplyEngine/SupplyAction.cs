@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using LegacyNodeCanvas;
+using LegacyScriptActions;
 
 using AssetLoad;
 

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using StatusEngine;
 using Data = Nordatro.Data;
+using Global.ConstantData;
+using Global.Enum;
 using Nordatro;
 using Sound = Nordatro.Sound;
 

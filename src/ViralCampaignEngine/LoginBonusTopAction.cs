@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using LegacyNodeCanvas;
 using LegacyNodeCanvas.Tasks.Actions;
+using SensorToy;
 using ViralCampaignEngine;
 using Global.UI;
 

@@ -2,6 +2,7 @@ using Nordatro;
 using UnityEngine;
 using LegacyNodeCanvas;
 using LegacyNodeCanvas.Tasks.Actions;
+using SensorToy;
 using ViralCampaignEngine;
 using Global.UI;
 

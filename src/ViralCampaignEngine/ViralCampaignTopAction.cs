@@ -3,8 +3,10 @@ using System;
 using UnityEngine;
 using LegacyNodeCanvas;
 using LegacyNodeCanvas.Tasks.Actions;
+using SensorToy;
 using ViralCampaignEngine;
 using Global.UI;
+using Global.ConstantData;
 
 namespace ViralCampaignEngine
 {

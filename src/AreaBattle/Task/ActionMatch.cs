@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
+using P31RestKit;
 
 using Model;
 using AreaBattle.UI;

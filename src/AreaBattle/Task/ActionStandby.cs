@@ -1,4 +1,5 @@
 using UnityEngine;
+using P31RestKit;
 
 using Model;
 using AreaBattle.UI;

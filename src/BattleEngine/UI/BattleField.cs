@@ -1,6 +1,7 @@
 namespace BattleEngine.UI
 {
 	using UnityEngine;
+	using BattleEngine.State;
 	
 	/// <summary>
 	/// Scene registry that exposes the serialized battle components to other systems through

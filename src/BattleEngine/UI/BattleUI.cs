@@ -1,6 +1,7 @@
 namespace BattleEngine.UI
 {
 	using UnityEngine;
+	using BattleEngine.State;
 	
 	/// <summary>
 	/// Holds the canvas root, the result switch and the UI camera for the battle screen.

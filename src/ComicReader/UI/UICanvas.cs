@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using ModelExtension;
+using View;
 
 namespace ComicReader.UI
 {

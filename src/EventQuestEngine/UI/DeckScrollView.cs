@@ -1,3 +1,4 @@
+using Common;
 using Nordatro;
 using Nordatro.UI;
 using Model;

@@ -2,6 +2,7 @@ namespace GachaEngine.UI
 {
     using AssetLoad;
     using Nordatro.UI;
+    using Materia.UI.Parameter;
     using Model;
     using System.Collections;
     using UnityEngine;

@@ -3,6 +3,7 @@ using Data = Nordatro.Data;
 
 namespace Guild.Task
 {
+    using Actor2D;
     using Global.UI;
     using Nordatro;
     using Model;

@@ -5,6 +5,7 @@ namespace Guild.Task
     using System.Collections;
     using Model;
     using Nordatro;
+    using Actor2D;
 
     /// <summary>
     /// ギルド処理：紋章強化です。

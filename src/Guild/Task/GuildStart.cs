@@ -1,5 +1,6 @@
 namespace Guild.Task
 {
+    using Actor2D;
     using Global.UI;
     using Nordatro;
     using Model;

@@ -1,4 +1,5 @@
 using HomeEngine.UI;
+using JalsarixUtil;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

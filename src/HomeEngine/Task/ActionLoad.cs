@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using JalsarixUtil;
 using UnityEngine;
 using Model;
 using Nordatro;

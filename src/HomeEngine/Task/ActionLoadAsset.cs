@@ -1,5 +1,6 @@
 using Global.UI;
 using HomeEngine.UI;
+using HomeEngine.Utility;
 using Nordatro;
 using Menu;
 using Model;

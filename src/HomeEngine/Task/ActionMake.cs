@@ -8,6 +8,7 @@ using UnityEngine;
 using Model;
 using Nordatro;
 using DG.Tweening;
+using JalsarixUtil;
 
 namespace HomeEngine.Task
 {

@@ -7,6 +7,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using Mail;
 using Hospital.Task;
 
 namespace Hospital.UI

@@ -1,5 +1,6 @@
 using Nordatro;
 using Nordatro.Sound;
+using Mail;
 using Menu;
 using Note.UI;
 using UnityEngine;

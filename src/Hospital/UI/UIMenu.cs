@@ -1,4 +1,5 @@
 using Nordatro;
+using Mail;
 using UnityEngine;
 using UnityEngine.UI;
 

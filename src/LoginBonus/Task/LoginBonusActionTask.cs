@@ -6,6 +6,7 @@ using ParadoxNotion;
 using ParadoxNotion.Design;
 using NodeCanvas.Framework;
 using Nordatro;
+using Battle;
 using Sound = Nordatro.Sound;
 
 namespace LoginBonus.Task

@@ -1,3 +1,4 @@
+using ELG;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Nordatro.Battle;
 
 namespace Nordatro.UI
 {

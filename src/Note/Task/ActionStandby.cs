@@ -1,6 +1,7 @@
 namespace Note.Task
 {
 	using UnityEngine;
+	using Extensions;
 	using NodeCanvas.Framework;
 	using ParadoxNotion.Design;
 	using DG.Tweening;

@@ -3,6 +3,7 @@ namespace Note.Task
 	using UnityEngine;
 	using NodeCanvas.Framework;
 	using ParadoxNotion.Design;
+	using Scene;
 
 	/// <summary>
 	/// 待機してるか

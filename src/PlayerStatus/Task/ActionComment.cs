@@ -4,6 +4,7 @@ using Global.UI;
 using Nordatro;
 using NodeCanvas.Framework;
 using UnityEngine;
+using WebApi;
 using Manager = PlayerStatus.Manager;
 
 namespace PlayerStatus.Task {

@@ -2,6 +2,7 @@ using System.Collections;
 using DG.Tweening;
 using Global;
 using Global.UI;
+using Nordatro.Asset;
 using NodeCanvas.Framework;
 using UnityEngine;
 using Nordatro;

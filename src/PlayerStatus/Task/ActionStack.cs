@@ -4,6 +4,7 @@ using NodeCanvas.Framework;
 using UnityEngine;
 using Manager = PlayerStatus.Manager;
 using Nordatro;
+using Nordatro.Asset;
 
 namespace PlayerStatus.Task {
 	public class ActionStack : StatusActionTask {

@@ -5,6 +5,7 @@ using UnityEngine;
 using Manager = PlayerStatus.Manager;
 using Nordatro;
 using Global.UI;
+using WebApi;
 
 namespace PlayerStatus.Task {
 	public class ActionUserName : StatusActionTask {

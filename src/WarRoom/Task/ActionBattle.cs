@@ -3,6 +3,7 @@ using UnityEngine;
 using Nordatro;
 using Menu;
 using Model;
+using StringEngine;
 using WarRoom;
 using WarRoom.UI;
 

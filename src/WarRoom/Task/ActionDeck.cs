@@ -1,6 +1,7 @@
 using System.Collections;
 using Nordatro;
 using Model;
+using StringEngine;
 using WarRoom;
 using WarRoom.UI;
 

@@ -2,6 +2,7 @@ using System.Collections;
 using Nordatro;
 using Menu;
 using Model;
+using StringEngine;
 using WarRoom;
 using WarRoom.UI;
 

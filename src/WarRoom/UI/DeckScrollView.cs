@@ -2,6 +2,7 @@ namespace WarRoom.UI
 {
 	using System;
 	using System.Linq;
+	using Extensions;
 	using UnityEngine;
 
 	/// <summary>

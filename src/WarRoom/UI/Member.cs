@@ -2,7 +2,9 @@ namespace WarRoom.UI
 {
 	using UnityEngine;
 	using UnityEngine.UI;
+	using Extensions;
 	using DG.Tweening;
+	using Nordatro.UI.Extensions;
 
 	/// <summary>
 	/// One room member card; the same card is reused as members change, so per-user work is skipped

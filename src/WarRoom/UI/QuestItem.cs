@@ -1,5 +1,6 @@
 namespace WarRoom.UI
 {
+	using Extensions;
 	using UnityEngine;
 
 	/// <summary>

@@ -3,6 +3,7 @@ namespace WarRoom.UI
 	using System;
 	using UnityEngine;
 	using UnityEngine.UI;
+	using Extensions;
 	using DG.Tweening;
 
 	/// <summary>

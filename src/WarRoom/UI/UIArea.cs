@@ -1,6 +1,7 @@
 namespace WarRoom.UI
 {
 	using UnityEngine;
+	using Extensions;
 	using System.Collections.Generic;
 
 	/// <summary>
