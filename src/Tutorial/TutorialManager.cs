@@ -1,6 +1,7 @@
 using Nordatro;
 using Menu;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 namespace Tutorial

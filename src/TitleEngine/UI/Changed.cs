@@ -1,6 +1,7 @@
 using System.Linq;
 using Nordatro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using UnityEngine.UI;
 
