@@ -267,7 +267,7 @@ namespace Host
 				("Load", new[] { Action(task + "ActionLoad") }),
 				("Show", new[] { Action(task + "ActionShow") }));
 			Back(fsm, "Standby", () => Condition(task + "ConditionStandby"));
-			Open(root);
+			Scenes.Open(root);
 		}
 
 		// ---------------- Mission (hunts) ----------------
@@ -388,7 +388,5 @@ namespace Host
 				foreach (int id in effects.Keys.ToArray()) if (effects[id] == null) effects[id] = Effect(id);
 			}
 		}
-
-		static void Open(GameObject root) { Scenes.Open(root); }
 	}
 }

@@ -96,7 +96,7 @@ namespace Host
 
 			Friends(g, friendOwner);
 			Cheers(g, cheerOwner);
-			Open(root);
+			Scenes.Open(root);
 			// The loading tips wait for a touch once the battle is ready (unless it starts by itself).
 			object front = Get(T("Nordatro.SceneFront"), "Instance");
 			g.AddTap("touch on the loading tips", () => Shown(Get(front, "TipsLoading")) && Get<bool>(front, "TipsLoading.IsClose") && Get<bool>(front, "TipsLoading.IsCompleted"),

@@ -35,19 +35,24 @@ namespace GameServer
 			return record.TryGetValue("$merge", out var b) ? Plain.AsLong(Plain.Get(Template.Resolve(b, ctx), name)) : 0;
 		}
 
-		static void Take(Dictionary<string, object> me, string field, long amount)
+		/// <summary>Takes an amount from (a negative one adds to) one of the player's balances.</summary>
+		internal static void Take(Dictionary<string, object> me, string field, long amount)
 		{
 			me[field] = Plain.AsLong(Plain.Get(me, field)) - amount;
 		}
 
-		/// <summary>The player's count of an item moved by delta (an entry made for an item the player had none of).</summary>
-		static void AddItem(Ctx ctx, object itemId, long delta)
+		/// <summary>
+		/// The player's count of an item moved by delta (an entry made for an item the player had none of, its id the
+		/// next after the list's highest, so that several made by one request differ).
+		/// </summary>
+		internal static void AddItem(Ctx ctx, object itemId, long delta)
 		{
 			var entry = Record(ctx, "user_items", itemId, "item_id");
 			if (entry == null)
 			{
-				entry = Plain.Map("id", ctx.Vars["serial"], "user_id", Plain.Get(ctx.Player.Me, "id"), "item_id", Plain.AsLong(itemId), "quantity", 0L, "item", "$items#" + Plain.AsString(itemId));
-				Records(ctx, "user_items").Add(entry);
+				var items = Records(ctx, "user_items");
+				long id = items.Count == 0 ? 1 : items.Max(i => Plain.AsLong(Plain.Get(i, "id"))) + 1;
+				items.Add(entry = Plain.Map("id", id, "user_id", Plain.Get(ctx.Player.Me, "id"), "item_id", Plain.AsLong(itemId), "quantity", 0L, "item", "$items#" + Plain.AsString(itemId)));
 			}
 			entry["quantity"] = Math.Max(0, Plain.AsLong(entry["quantity"]) + delta);
 		}

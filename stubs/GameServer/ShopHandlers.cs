@@ -22,14 +22,14 @@ namespace GameServer
 					var gacha = ((Plain.Get(group, "single_gachas") as List<object>) ?? new List<object>()).Concat(new[] { Plain.Get(group, "sequencial_gacha") })
 						.FirstOrDefault(x => x != null && Plain.AsString(Plain.Get(x, "id")) == id);
 					if (gacha == null) continue;
-					Take(ctx.Player, Balance(group), Plain.AsLong(Plain.Get(gacha, "price")));
+					Handlers.Take(ctx.Player.Me, Balance(group), Plain.AsLong(Plain.Get(gacha, "price")));
 					count = Plain.AsLong(Plain.Get(gacha, "draw_count"), 1);
 					return Draw(world, ctx, count);
 				}
 				return Handlers.Error("InvalidParameter", "ガチャがありません");
 			}
 			count = Plain.AsLong(Plain.Get(ctx.Req, "draw_count"), 1);
-			AddItem(ctx.Player, Plain.Get(ctx.Req, "item_id"), -count);
+			Handlers.AddItem(ctx, Plain.Get(ctx.Req, "item_id"), -count);
 			return Draw(world, ctx, count);
 		}
 
@@ -59,12 +59,12 @@ namespace GameServer
 			var slot = Template.Select(ctx.Tables["slot_machines"], ctx.Path["id"]);
 			long count = Plain.AsLong(Plain.Get(ctx.Req, "draw_count"), 1);
 			var cost = Plain.Get(slot, "cost");
-			AddItem(ctx.Player, Plain.Get(cost, "item_id"), -count * Plain.AsLong(Plain.Get(cost, "quantity")));
+			Handlers.AddItem(ctx, Plain.Get(cost, "item_id"), -count * Plain.AsLong(Plain.Get(cost, "quantity")));
 			var prize = Plain.Get(slot, "prize");
 			var prizes = new List<object>();
 			for (long i = 0; i < count; i++)
 			{
-				AddItem(ctx.Player, Plain.Get(prize, "item_id"), Plain.AsLong(Plain.Get(prize, "quantity")));
+				Handlers.AddItem(ctx, Plain.Get(prize, "item_id"), Plain.AsLong(Plain.Get(prize, "quantity")));
 				prizes.Add(Plain.Copy(prize));
 			}
 			ctx.Vars["prizes"] = prizes;
@@ -87,7 +87,7 @@ namespace GameServer
 			used.Add(code);
 			foreach (var reward in (List<object>)Plain.Get(serial, "rewards"))
 			{
-				Take(ctx.Player, Plain.AsString(Plain.Get(reward, "type")).ToLowerInvariant() + "_amount", -Plain.AsLong(Plain.Get(reward, "quantity")));
+				Handlers.Take(ctx.Player.Me, Plain.AsString(Plain.Get(reward, "type")).ToLowerInvariant() + "_amount", -Plain.AsLong(Plain.Get(reward, "quantity")));
 				rewards.Add(Plain.Copy(reward));
 			}
 			return null;
@@ -100,9 +100,9 @@ namespace GameServer
 				.Select(s => Plain.Get(s, "shop_item_set")).FirstOrDefault(s => Plain.AsString(Plain.Get(s, "id")) == ctx.Path["id"]);
 			if (set == null) return Handlers.Error("InvalidParameter", "商品がありません");
 			long quantity = Plain.AsLong(Plain.Get(ctx.Req, "quantity"), 1);
-			Take(ctx.Player, Plain.AsString(Plain.Get(Plain.Get(set, "currency_item"), "type")) + "_amount", quantity * Plain.AsLong(Plain.Get(set, "price")));
+			Handlers.Take(ctx.Player.Me, Plain.AsString(Plain.Get(Plain.Get(set, "currency_item"), "type")) + "_amount", quantity * Plain.AsLong(Plain.Get(set, "price")));
 			foreach (var item in (List<object>)Plain.Get(set, "contents"))
-				AddItem(ctx.Player, Plain.Get(item, "item_id"), quantity * Plain.AsLong(Plain.Get(item, "quantity")));
+				Handlers.AddItem(ctx, Plain.Get(item, "item_id"), quantity * Plain.AsLong(Plain.Get(item, "quantity")));
 			return null;
 		}
 
@@ -111,7 +111,7 @@ namespace GameServer
 		{
 			var weapon = (Dictionary<string, object>)Template.Select(ctx.Player.State["user_weapons"], ctx.Path["id"]);
 			var master = Template.Resolve(weapon["weapon"], ctx);
-			Take(ctx.Player, "ruby_amount", Plain.AsLong(Plain.Get(master, "picture_price")));
+			Handlers.Take(ctx.Player.Me, "ruby_amount", Plain.AsLong(Plain.Get(master, "picture_price")));
 			var statuses = ((List<object>)Template.Resolve(Plain.Get(weapon, "statuses") ?? Plain.Get(ctx.Tables["user_weapon_base"], "statuses"), ctx)).ToList();
 			int index = 1 + 2 * (int)Plain.AsLong(Plain.Get(ctx.Req, "evolve_count"));
 			while (statuses.Count <= index) statuses.Add(false);
@@ -126,7 +126,7 @@ namespace GameServer
 			var item = ((Dictionary<string, object>)ctx.Tables["medal_shop_items"]).Values.Cast<List<object>>().SelectMany(l => l)
 				.FirstOrDefault(i => Plain.AsString(Plain.Get(i, "id")) == ctx.Path["id"]);
 			if (item == null) return Handlers.Error("InvalidParameter", "商品がありません");
-			Take(ctx.Player, "medal_amount", Plain.AsLong(Plain.Get(item, "price")));
+			Handlers.Take(ctx.Player.Me, "medal_amount", Plain.AsLong(Plain.Get(item, "price")));
 			var id = Plain.Get(item, "content_id");
 			if (Plain.AsString(Plain.Get(item, "content_type")) == "Weapon")
 			{
@@ -136,7 +136,7 @@ namespace GameServer
 				weapon["weapon"] = "$weapons#" + Plain.AsString(id);
 				((List<object>)ctx.Player.State["user_weapons"]).Add(weapon);
 			}
-			else AddItem(ctx.Player, id, Plain.AsLong(Plain.Get(item, "quantity"), 1));
+			else Handlers.AddItem(ctx, id, Plain.AsLong(Plain.Get(item, "quantity"), 1));
 			return null;
 		}
 
@@ -154,25 +154,6 @@ namespace GameServer
 			count["count"] = Plain.AsLong(count["count"]) + t1 + 10 * t2;
 			ctx.Vars["vote_count"] = count;
 			return null;
-		}
-
-		/// <summary>Takes an amount from (a negative one adds to) one of the player's balances.</summary>
-		static void Take(Player player, string field, long amount)
-		{
-			player.Me[field] = Plain.AsLong(Plain.Get(player.Me, field)) - amount;
-		}
-
-		/// <summary>Adds a quantity (negative: takes) to the player's entry of an item, made when the player has none.</summary>
-		static void AddItem(Player player, object itemId, long quantity)
-		{
-			var items = (List<object>)player.State["user_items"];
-			var entry = items.Cast<Dictionary<string, object>>().FirstOrDefault(i => Plain.AsString(i["item_id"]) == Plain.AsString(itemId));
-			if (entry == null)
-			{
-				long id = items.Count == 0 ? 1 : items.Max(i => Plain.AsLong(Plain.Get(i, "id"))) + 1;
-				items.Add(entry = Plain.Map("id", id, "user_id", 0L, "item_id", Plain.AsLong(itemId), "quantity", 0L, "item", "$items#" + Plain.AsString(itemId)));
-			}
-			entry["quantity"] = Math.Max(0, Plain.AsLong(entry["quantity"]) + quantity);
 		}
 	}
 }
