@@ -16,8 +16,6 @@ namespace Maken.Tests
 	{
 		public JobsHomeHubTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		Dictionary<string, object> Record { get { return server.World.ByKey(Nordatro.PersonalData.UUID).Me; } }
-
 		static ViralCampaignEngine.ViralCampaignSceneManager Viral { get { return ViralCampaignEngine.ViralCampaignSceneManager.Instance; } }
 
 		static ViralCampaignEngine.ViralCampaignMaker Maker { get { return ViralCampaignEngine.ViralCampaignMaker.Instance; } }
@@ -31,13 +29,13 @@ namespace Maken.Tests
 			Assert.Equal("Home", Nordatro.SceneManager.Instance.CurrentStateName);
 			Assert.True(HomeEngine.HomeScene.State.IsHomeTop);
 			Assert.Equal(Menu.UserManager.playerName, HomeEngine.HomeScene.State.Data.MyData.name);
-			Assert.False((bool)Record["has_unreceived_daily_login_bonus"]);
-			Assert.Empty((List<object>)Record["unreceived_login_bonus_campaign_ids"]);
-			Assert.Equal(11000L, Record["ruby_amount"]);
+			Assert.False((bool)Me["has_unreceived_daily_login_bonus"]);
+			Assert.Empty((List<object>)Me["unreceived_login_bonus_campaign_ids"]);
+			Assert.Equal(11000L, Me["ruby_amount"]);
 			Assert.Equal("スタンドインからのお知らせ", HomeEngine.HomeScene.State.Data.Informations.Single().text);
-			Assert.False((bool)Record["show_information"]);
+			Assert.False((bool)Me["show_information"]);
 			// The account reset, its two questions and the server's yes: a new player at the title.
-			Record["account_resettable"] = true;
+			Me["account_resettable"] = true;
 			string key = Nordatro.PersonalData.UUID, code = Nordatro.PersonalData.UserCode;
 			Menus.GameMenu.ResetMarathonClick();
 			Assert.True(game.RunUntil(() => game.Scene == "Title" && Nordatro.PersonalData.UserCode != null && Nordatro.PersonalData.UserCode != code, 3000));
@@ -64,10 +62,10 @@ namespace Maken.Tests
 		{
 			// The random login bonus, after Root's start: the presenter's item onto the player's items.
 			Assert.Contains("Present", game.SceneLoads);
-			Assert.True((bool)Record["random_login_bonus_received"]);
+			Assert.True((bool)Me["random_login_bonus_received"]);
 			Assert.Equal(11L, Record("user_items", 301, "item_id")["quantity"]);
 			// The cafe: the campaign's login bonus received, its effect, success and reward.
-			long ruby = (long)Record["ruby_amount"];
+			long ruby = (long)Me["ruby_amount"];
 			Home.OnCafe();
 			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "LoginBonusTop" && ViralCampaignEngine.ViralCampaignScene.Instance.IsEnable, 600));
 			Assert.Equal(1000, Maker.ReceivedLoginBonus.ruby);
@@ -86,7 +84,7 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => Viral.CurrentStateName == "LoginBonusWait" && ViralCampaignEngine.ViralCampaignScene.Instance.IsEnable, 600));
 			Assert.Null(Maker.ReceivedLoginBonus);
 			Assert.True(Shown(Get(Maker.LoginBonusUI, "nextBonus")));
-			Assert.Equal(ruby + 1000, Record["ruby_amount"]);
+			Assert.Equal(ruby + 1000, Me["ruby_amount"]);
 		}
 
 		[Fact]
@@ -109,19 +107,19 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Present" && Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable && GiftEngine.GiftManager.Data.Gifts != null, 600));
 			// The two gifts of a new player and the campaign's.
 			Assert.Equal(3, GiftEngine.GiftManager.Data.Gifts.Length);
-			long ruby = (long)Record["ruby_amount"];
+			long ruby = (long)Me["ruby_amount"];
 			var row = All("GiftEngine.UI.GiftItem").First(c => Shown(c) && Get<string>(c, "gid") == "1");
 			Call(row, "OnReceive");
 			Assert.True(game.RunUntil(() => GiftEngine.GiftManager.Data.Gifts != null && GiftEngine.GiftManager.Data.Gifts.Length == 2, 900));
 			Assert.DoesNotContain("1", GiftEngine.GiftManager.Data.Gifts.Select(x => x.gid));
 			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
-			Assert.Equal(ruby + 1000, Record["ruby_amount"]);
+			Assert.Equal(ruby + 1000, Me["ruby_amount"]);
 		}
 
 		[Fact]
 		public void AnEmptyGiftBoxSaysSoAndGoesHome()
 		{
-			((List<object>)server.World.ByKey(Nordatro.PersonalData.UUID).State["user_gifts"]).Clear();
+			((List<object>)Player.State["user_gifts"]).Clear();
 			Home.OnPresent();
 			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Present" && Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable, 600));
 			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Home" && HomeEngine.HomeScene.State.IsHomeTop && GiftEngine.GiftManager.State.IsStandby, 900));

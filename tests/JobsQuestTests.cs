@@ -12,12 +12,6 @@ namespace Maken.Tests
 	{
 		public JobsQuestTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		/// <summary>The live components of a type that the screen shows.</summary>
-		static T[] Shown<T>() where T : Component
-		{
-			return Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
-		}
-
 		/// <summary>The home's quest button, then the quest menu's quest select: the page of story and event quests.</summary>
 		void QuestSelect()
 		{

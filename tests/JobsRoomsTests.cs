@@ -14,20 +14,12 @@ namespace Maken.Tests
 		public JobsRoomsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
 		/// <summary>The player's records on the server.</summary>
-		Dictionary<string, object> State { get { return server.World.ByKey(Nordatro.PersonalData.UUID).State; } }
+		Dictionary<string, object> State { get { return Player.State; } }
 
 		Dictionary<string, object> ServerRoom(int id)
 		{
 			return ((List<object>)State["rooms"]).Cast<Dictionary<string, object>>().Single(r => (long)r["id"] == id);
 		}
-
-		/// <summary>The live components of a type that the screen shows.</summary>
-		static T[] Shown<T>() where T : Component
-		{
-			return Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
-		}
-
-		static bool Shown(Component c) { return Kit.Shown(c); }
 
 		/// <summary>The rows that a list (ReuseScroll) shows.</summary>
 		static T[] Rows<T>() where T : Component
@@ -135,7 +127,7 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => Rows<AreaBattle.UI.DefenseParts>().Length == 2, 600));
 			Rows<AreaBattle.UI.DefenseParts>().Single(p => p.DefenseId == 2).Change();
 			Assert.True(game.RunUntil(() => AreaBattleState == "DefenseView" && Kit.Get<string>(AreaBattle.AreaBattleManager.Instance, "fsm.owner.previousStateName") == "DefenseSetup" && Rows<AreaBattle.UI.DefenseParts>().Length == 2, 600));
-			Assert.Equal(2L, server.World.ByKey(Nordatro.PersonalData.UUID).Me["defense_plan_id"]);
+			Assert.Equal(2L, Me["defense_plan_id"]);
 			Assert.Equal(2, data.CurrentDefensePlan.id);
 			// Back to the top, then the area's ranking, the total ranking and the champions.
 			ui.OnBack();
@@ -172,8 +164,6 @@ namespace Maken.Tests
 			Menus.FooterButton.OnGuildClick();
 			Assert.True(game.RunUntil(() => Switched("Guild") && Nordatro.SingletonMonoBehaviour<Guild.GuildManager>.HasInstance && GuildState == shown, 900));
 		}
-
-		Dictionary<string, object> Me { get { return server.World.ByKey(Nordatro.PersonalData.UUID).Me; } }
 
 		/// <summary>Job 20: guilds searched; a request-only guild asked to join, an open one joined (the room of that guild), then left.</summary>
 		[Fact]

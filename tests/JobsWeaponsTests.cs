@@ -14,13 +14,6 @@ namespace Maken.Tests
 	{
 		public JobsWeaponsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		/// <summary>The party menu, opened by the footer's party button.</summary>
-		void PartyMenu()
-		{
-			Menus.FooterButton.OnPartyClick();
-			Assert.True(game.RunUntil(() => FormationMenu.FormationMenuManager.HasInstance && FormationMenu.FormationMenuManager.Scene.IsEnable, 600));
-		}
-
 		// 15. Decks: the party menu's decks, the first deck's first weapon swapped for its third (UpdateUserDecks); the
 		// decks' patterns: the deck written into the first pattern, the pattern renamed, one more pattern unlocked.
 		[Fact]

@@ -62,6 +62,22 @@ namespace Maken.Tests
 			return Kit.All(type).First(r => Kit.Shown(r) && pick(r));
 		}
 
+		/// <summary>The live components of a type that the screen shows.</summary>
+		protected static T[] Shown<T>() where T : Component
+		{
+			return UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+		}
+
+		/// <summary>Whether the object is shown (Kit.Shown, which Shown<T> would hide from the tests' static import).</summary>
+		protected static bool Shown(object o) { return Kit.Shown(o); }
+
+		/// <summary>The party menu, opened by the footer's party button.</summary>
+		protected void PartyMenu()
+		{
+			Menus.FooterButton.OnPartyClick();
+			Assert.True(game.RunUntil(() => FormationMenu.FormationMenuManager.HasInstance && FormationMenu.FormationMenuManager.Scene.IsEnable, 600));
+		}
+
 		/// <summary>Steps until Root's scene switcher is in the key's state.</summary>
 		protected bool Switched(string key, int frames = 600)
 		{

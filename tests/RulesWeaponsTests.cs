@@ -14,12 +14,6 @@ namespace Maken.Tests
 	{
 		public RulesWeaponsTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
-		void PartyMenu()
-		{
-			Menus.FooterButton.OnPartyClick();
-			Assert.True(game.RunUntil(() => FormationMenu.FormationMenuManager.HasInstance && FormationMenu.FormationMenuManager.Scene.IsEnable, 600));
-		}
-
 		// A supply that needs more MP than the player has asks to spend a diamond on MP first (ConfirmMpRecovery,
 		// ExecuteMpRecovery); the MP recovered, the supply goes through.
 		[Fact]
@@ -52,8 +46,6 @@ namespace Maken.Tests
 			Assert.Equal(20 - 12, Menu.UserManager.mp);
 			Assert.Equal(6L, Number(Record("user_weapons", 1), "mp"));
 		}
-
-		static long Number(Dictionary<string, object> record, string field) { return Convert.ToInt64(record[field]); }
 
 		// A weapon put in a dock without its carte, then repaired at once for the dock's emeralds (the bed's speed
 		// repair: Leave): the dock empties and the weapon leaves it; back from the weapon list shows the beds.
