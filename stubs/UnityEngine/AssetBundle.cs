@@ -128,8 +128,6 @@ namespace UnityEngine
             // A texture: its size read from its image data (8x8 for blank data).
             if (type == typeof(Texture2D) || type == typeof(Texture)) { var t = new Texture2D(1, 1); t.LoadImage(bytes); t.name = assetName; return t; }
             if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
-            // An image of the bundle: a blank one (no image data is decoded).
-            if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = assetName };
             if (!typeof(Object).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             try
             {
