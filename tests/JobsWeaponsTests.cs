@@ -28,6 +28,19 @@ namespace Maken.Tests
 			Call(Row("Formation.UI.WeaponItem", w => Get<int>(w, "weaponId") == 103), "OnClickAction");
 			Assert.True(Reached(decks, "Decks"));
 			Assert.Equal(new object[] { "$user_weapons#3", "$user_weapons#2", "$user_weapons#1" }, Record("user_decks", 1)["user_weapons"]);
+			// The first deck's third weapon moved to the empty second deck (every weapon in a deck, so its slot stays empty).
+			var pages = (FixedScrollRect)Get(Formation.FormationManager.UI.Party, "rect");
+			pages.MoveNext();
+			Assert.True(game.RunUntil(() => Formation.FormationManager.State.DeckIndex == 1, 300));
+			Call(((Array)Get(Row("Formation.UI.DeckParts", d => d.name == "1"), "partners")).GetValue(0), "OnEmptyChange");
+			Assert.True(Reached(decks, "Weapons"));
+			Call(Row("Formation.UI.WeaponItem", w => Get<int>(w, "weaponId") == 101), "OnClickAction");
+			Assert.True(Reached(decks, "Decks"));
+			Assert.Equal(new object[] { "$user_weapons#3", "$user_weapons#2" }, Record("user_decks", 1)["user_weapons"]);
+			Assert.Equal(new object[] { "$user_weapons#1" }, Record("user_decks", 2)["user_weapons"]);
+			Assert.Equal(new[] { 1 }, Formation.FormationManager.Data.GetSortUserDeck(1).user_weapons.Select(w => w.id));
+			pages.MovePrev();
+			Assert.True(game.RunUntil(() => Formation.FormationManager.State.DeckIndex == 0, 300));
 
 			Formation.FormationManager.UI.Menu.NoteButton();
 			Func<object> note = () => Note.NoteManager.HasInstance ? Note.NoteManager.State : null;
@@ -37,7 +50,7 @@ namespace Maken.Tests
 			Note.NoteManager.Front.Confirm.YesBtn();
 			Assert.True(Reached(note, "Write"));
 			Assert.True(Reached(note, "Page"));
-			Assert.Equal(new object[] { "$user_weapons#3", "$user_weapons#2", "$user_weapons#1" }, Record("user_deck_patterns", 1)["user_weapons"]);
+			Assert.Equal(new object[] { "$user_weapons#3", "$user_weapons#2" }, Record("user_deck_patterns", 1)["user_weapons"]);
 			Call(memo, "DetailButton");
 			Assert.True(Reached(note, "Detail"));
 			var detail = Note.NoteManager.Front.Detail;

@@ -176,12 +176,12 @@ namespace Nordatro
 			// 外されるはずの武器
 			if (otherDeck != null) {
 				// The target slot was empty, so the deck the weapon left would get a hole. It is
-				// filled with the highest-id owned weapon that sits in no deck. First() throws
-				// when every owned weapon is already deployed.
+				// filled with the highest-id owned weapon that sits in no deck; when every owned
+				// weapon is deployed, the hole stays empty.
 				if (selfDeck.user_weapons[p] == null) {
 					IEnumerable<UserWeapon> ie = userWeapons.Values.Where(uw => !deckWeaponIds.Contains(uw.id));
-					var otherWeapon = ie.OrderByDescending(uw => uw.id).First();
-					Debug.LogFormat("{0} <-> {1}", weapon.TryGetWeapon().name, otherWeapon.TryGetWeapon().name);
+					var otherWeapon = ie.OrderByDescending(uw => uw.id).FirstOrDefault();
+					Debug.LogFormat("{0} <-> {1}", weapon.TryGetWeapon().name, otherWeapon?.TryGetWeapon().name);
 					SetWeapon(selfDeck, weapon, position);
 					SetWeapon(otherDeck, otherWeapon, deckPosition + 1);
 				} else {

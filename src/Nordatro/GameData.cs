@@ -341,7 +341,7 @@ namespace Nordatro
 
 		public static string RepairOrder
 		{
-			get{ return Instance.Load<string>( Datakey.RepairOrder ); }
+			get{ return Instance.Load<string>( Datakey.RepairOrder, string.Empty ); }
 			set{ Instance.Save( Datakey.RepairOrder, value ); }
 		}
 
