@@ -132,7 +132,8 @@ namespace Host
 		public static void Reinforce(Game g, GameObject root)
 		{
 			var go = Child(root, "Reinforce");
-			Add(go, "ReinforceEngine.ReinforceScene");
+			// Opened from the home's reinforce button, which sets no mode: the scene holds the reinforce's.
+			Set(Add(go, "ReinforceEngine.ReinforceScene"), "isReinforce", true);
 			Add(go, "ReinforceEngine.ObjectController");
 			Component maker = Add(go, "ReinforceEngine.ReinforceMaker");
 			ScrollCamera(maker);
@@ -140,7 +141,34 @@ namespace Host
 			Add((GameObject)Get(maker, "remodelButton"), "UITexture");
 			Add((GameObject)Get(maker, "remodelButton"), "UIButton");
 			Add((GameObject)Get(maker, "remodelMaker.reinforceButton"), "UITexture");
+			// The weapons' cards: the grid that lays out their slots, a slot (dragging it moves the list's camera, a tap picks
+			// its weapon) and the card put in it (its panel the card's own object, with its face).
+			Add((GameObject)Get(maker, "objectsParent"), "UIGrid");
+			Add((GameObject)Get(maker, "parentPrefab"), "UIDragCamera");
+			Add((GameObject)Get(maker, "parentPrefab"), "ReinforceEngine.ReinforceWeaponParent");
+			Component card = Add((GameObject)Get(maker, "framePrefab"), "ListWeapon");
+			Set(card, "displayPanel", card.gameObject);
+			Add(Child(card.gameObject, "Face"), "UITexture");
+			// The chosen weapon's status, now and after the reinforce (found by their objects' names), and the rubies it costs.
+			foreach (string column in new[] { "CurrentValue", "NextValue" })
+			{
+				var values = Child((GameObject)Get(maker, "statusObject"), column);
+				foreach (string label in new[] { "Lv", "Lp", "Hp", "Attack", "Defense" }) Add(Child(values, label), "UILabel");
+				foreach (string rank in new[] { "AttackRank", "DefenseRank" }) Add(Child(values, rank), "UISprite");
+			}
+			Add((GameObject)Get(maker, "currentRubyObject"), "UILabel");
+			// The level's plus button (its effect the chosen weapon's) and the reinforce button (with the level's buttons).
+			Component plus = ((Component)Get(maker, "plusButton")).gameObject.AddComponent(T("ReinforceEngine.ReinforcePlusButton"));
+			Set(plus, "effect", Get(maker, "effect"));
+			Component levelUp = ((Component)Get(maker, "executeButton")).gameObject.AddComponent(T("ReinforceEngine.ReinforceLevelupButton"));
+			foreach (string button in new[] { "plusButton", "minusButton" }) Set(levelUp, button, Get(maker, button));
+			Set(levelUp, "button", Get(maker, "executeButton"));
+			Wire(levelUp);
 			Component manager = Add(go, "ReinforceEngine.ReinforceSceneManager");
+			// The sort's "All" filter (a filter button is known by its object's name), its sprite a child.
+			var all = (Component)Get(manager, "sort.allButton");
+			all.name = "All";
+			Add(Child(all.gameObject, "bg"), "UI2DSprite");
 			const string e = "ReinforceEngine.";
 			Keyed(g, OwnerLast(manager), "Reinforce", e + "ReinforceSceneCondition", e + "ReinforceStandbyCheckAction",
 				("Standby", e + "ReinforceStandbyAction"), ("DataLoad", e + "ReinforceDataLoadAction"), ("Make", e + "ReinforceMakeAction"),

@@ -69,11 +69,26 @@ namespace Maken.Tests
 			Assert.Equal(0L, Number(Me, "diamond_amount"));
 		}
 
-		// 16. Reinforce and evolution: the party menu's reinforce, a weapon raised to the highest level the rubies allow
-		// (ReinforceUserWeapon), then its remodel: the evolution (EvolveUserWeapon) shows the new weapon's status.
+		// 16. Reinforce and evolution: the home's reinforce (ReinforceEngine) lists the player's weapons and raises the second a
+		// level; the party menu's reinforce, a weapon raised to the highest level the rubies allow (ReinforceUserWeapon), then
+		// its remodel: the evolution (EvolveUserWeapon) shows the new weapon's status.
 		[Fact]
 		public void AWeaponIsReinforcedThenEvolved()
 		{
+			Home.OnReinforce();
+			Func<object> home = () => ReinforceEngine.ReinforceSceneManager.Instance;
+			Assert.True(Reached(home, "Top"));
+			var slots = Shown<ReinforceEngine.ReinforceWeaponParent>();
+			Assert.Equal(new[] { 1, 2, 3 }, slots.Select(w => w.uniqueId).OrderBy(i => i));
+			Call(slots.Single(w => w.uniqueId == 2), "OnClick");
+			Assert.True(Reached(home, "Execute"));
+			var maker = ReinforceEngine.ReinforceMaker.Instance;
+			((UIButton)Get(maker, "plusButton")).GetComponent<ReinforceEngine.ReinforcePlusButton>().OnPressButton();
+			Call(((UIButton)Get(maker, "executeButton")).GetComponent<ReinforceEngine.ReinforceLevelupButton>(), "OnClick");
+			Assert.True(Reached(home, "Effect"));
+			Assert.True(Reached(home, "Execute"));
+			Assert.Equal(2L, Number(Record("user_weapons", 2), "level"));
+
 			PartyMenu();
 			FormationMenu.FormationMenuManager.UI.OnReinforce();
 			Func<object> smith = () => Blacksmith.BlacksmithManager.HasInstance ? Blacksmith.BlacksmithManager.State : null;

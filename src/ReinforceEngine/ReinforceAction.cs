@@ -6,7 +6,7 @@ namespace ReinforceEngine
     using System.Collections;
 
     /// <summary>
-    /// Lowers the FPS while weapon data loads and moves to Make once loading is flagged done.
+    /// Lowers the FPS, starts loading the weapon data and moves to Make once loading is flagged done.
     /// </summary>
     [Category("Reinforce")]
     public class ReinforceDataLoadAction : ActionTask
@@ -15,6 +15,7 @@ namespace ReinforceEngine
         protected override void OnExecute()
         {
             Setting.SetFPS(30);
+            DataLoad.LoadUserWeapons();
             StartCoroutine(SingletonMonoBehaviour<ReinforceMaker>.Instance.RemodelPartsLoad());
 
         }
