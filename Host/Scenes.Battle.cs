@@ -359,15 +359,15 @@ namespace Host
 		static ActionTask Hunt(string task, params (string, object)[] fields) { return Action("MissionEngine.Task.Result." + task, fields); }
 
 		/// <summary>
-		/// The host's part behind the event list's particle: its effect (effect-27's effect_l, whose bundle is blank in
-		/// the stand-in), made as the asset holds it and put in place as SelectParticle.Setup leaves it, whenever the
-		/// particle has none (at first, and after each Clear).
+		/// The host's part behind the event list's particle (and the multi area list's): its effect (effect-27's effect_l,
+		/// whose bundle is blank in the stand-in), made as the asset holds it and put in place as SelectParticle.Setup
+		/// leaves it, whenever the particle has none (at first, and after each Clear).
 		/// </summary>
-		class ParticleArt : MonoBehaviour
+		internal class ParticleArt : MonoBehaviour
 		{
 			void Update()
 			{
-				Component particle = GetComponent(T("EventQuestEngine.UI.SelectParticle"));
+				Component particle = GetComponent(T("WarRoom.UI.ISelectEffect"));
 				if (Get(particle, "asset") != null) return;
 				Set(particle, "asset", Activator.CreateInstance(T("AssetLoad.EffectAnimation"), 27));
 				var effect = (GameObject)Instantiate(Effect(27), transform);

@@ -92,6 +92,14 @@ namespace Host
 			Component areas = PrefabOf(Get(manager, "areaListUI"), "scrollViewPrefab", "MultiQuestEngine.MultiQuestScrollView");
 			PrefabOf(areas, "multiQuestPartsPrefab", "MultiQuestEngine.MultiQuestParts");
 			Unset(Get(manager, "areaListUI"), "scroll");
+			// The selection tween: the area list fades as a group, the picked area is lifted onto the list's holder,
+			// the list's particle plays and the receiver's white mask fades in.
+			object select = Get(manager, "selectTween"), areaList = Get(manager, "areaListUI");
+			Set(select, "listFade", ((Component)Get(areaList, "listFade")).transform);
+			Set(select, "selectItem", Get(areaList, "selectEvent"));
+			Set(select, "particle", ((Component)Get(areaList, "selectParticle")).transform);
+			Set(select, "whiteMask", Get(manager, "receiver.whiteMask.image"));
+			((Component)Get(areaList, "selectParticle")).gameObject.AddComponent<ScenesBattle.ParticleArt>();
 			Component quests = PrefabOf(Get(manager, "questListUI"), "scrollViewPrefab", "MultiQuestEngine.QuestScrollView");
 			PrefabOf(quests, "questPartsPrefab", "MultiQuestEngine.QuestParts");
 			Unset(Get(manager, "questListUI"), "scroll");

@@ -68,6 +68,55 @@ namespace Maken.Tests
 			Assert.Equal("ResultFix", ServerRoom(81)["status"]);
 		}
 
+		/// <summary>
+		/// Job 7, the make path: the quest select's multi recruit, its random button: an area, its quest, the ready
+		/// screen with its centred deck picked before any swipe, the senior tier, entry: the room made; once a second
+		/// member joins, the start button loads the battle, fought to its result.
+		/// </summary>
+		[Fact]
+		public void ARoomIsMadeJoinedByASecondMemberAndFought()
+		{
+			Home.OnQuest();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
+			HomeEngine.HomeScene.Canvas.QuestMenu.OnQuestSelect();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestSelect, 300));
+			HomeEngine.HomeScene.Canvas.QuestSelect.OnMultiRecruit();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsMultiRecruit, 300));
+			HomeEngine.HomeScene.Canvas.MultiQuest.OnMultiRandom();
+			var manager = MultiQuestSceneManager.Instance;
+			Assert.True(game.RunUntil(() => Switched("MultiQuest") && manager.CurrentStateName == "AreaList" && Shown<MultiQuestParts>().Any(), 900));
+			Assert.Equal(MultiQuestSceneManager.SelectSceneType.Create, manager.sceneType);
+			// The area, then its quest.
+			Shown<MultiQuestParts>().Single(p => p.AreaId == 1).OnClick();
+			Assert.True(game.RunUntil(() => manager.CurrentStateName == "QuestList" && Shown<MultiQuestEngine.QuestParts>().Any(), 900));
+			Shown<MultiQuestEngine.QuestParts>().Single(q => Kit.Get<int>(q, "questId") == 21).OnClick();
+			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsReady && MultiQuestScene.Instance.IsEnable && manager.ReadyUI.SelectDeckSeq != 0, 900));
+			// Before any swipe the centred deck is the one picked.
+			var centred = Shown<Nordatro.UI.PartySelect>().First().GetComponentInParent<UICenterOnChild>().centeredObject.GetComponent<Nordatro.UI.PartySelect>();
+			Assert.Equal(centred.UserDeck.sequence, manager.ReadyUI.SelectDeckSeq);
+			Assert.Equal(1, manager.ReadyUI.SelectDeckSeq);
+			// The senior tier, entry: the room is made, the player its only member.
+			manager.ReadyUI.OnSenior();
+			manager.ReadyUI.OnEntry();
+			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsMatching && Nordatro.GameData.QuestRoom != 0, 600));
+			int id = Nordatro.GameData.QuestRoom;
+			var room = ServerRoom(id);
+			Assert.Equal(21L, room["quest_id"]);
+			Assert.Equal(2L, room["category"]);
+			// A second member joins: the start button loads the battle of the room.
+			lock (server.World) ((List<object>)room["members"]).Add("$rival");
+			var start = Kit.Get<Global.UI.ButtonEvent>(manager.MatchingUI, "button");
+			Assert.True(game.RunUntil(() => !start.IsTaboo, 600));
+			manager.MatchingUI.OnEnter();
+			Assert.True(game.RunUntil("Battle", 900));
+			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
+			var data = BattleEngine.BattleManager.Data;
+			Assert.Equal(id, (int)data.Basic.RoomId);
+			Assert.True(ScenesBattle.Fight(game));
+			Assert.True(data.Result.IsWin);
+			Assert.Equal("ResultFix", ServerRoom(id)["status"]);
+		}
+
 		static string AreaBattleState { get { return Kit.Get<string>(AreaBattle.AreaBattleManager.Instance, "fsm.owner.currentStateName"); } }
 
 		/// <summary>A number that no room has: the pad says so and is cleared, and stays on the pad.</summary>

@@ -13,6 +13,9 @@ public class UICenterOnChild : MonoBehaviour
 
 	public GameObject centeredObject { get { return mCenteredObject; } }
 
+	// NGUI recentres on its first frame too, so a callback set after the component was enabled still hears of the centred child.
+	void Start() { if (transform.childCount > 0) Recenter(); }
+
 	void OnEnable() { if (transform.childCount > 0) Recenter(); }
 
 	Vector3 PanelCenter(UIPanel panel)

@@ -54,7 +54,9 @@ namespace NodeCanvas.StateMachines
 				if (!isCurrent) return;
 				if (a == null || finished.Contains(a)) continue;
 				if (!entering && !a.isRunning) { finished.Add(a); continue; }
-				a.ExecuteAction(graph, graph.agent, graph.blackboard);
+				// As a frame loop goes on with its next component, a throw is logged and the state's other actions still run.
+				try { a.ExecuteAction(graph, graph.agent, graph.blackboard); }
+				catch (System.Exception e) { UnityEngine.Debug.LogException(e); }
 				if (!a.isRunning) finished.Add(a);
 			}
 			if (isCurrent && finished.Count >= actions.Count) status = Status.Success;
