@@ -290,6 +290,16 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => GuildState == "Member", 600));
 			var rival = ((List<object>)State["guild_users"]).Cast<Dictionary<string, object>>().Single(u => (long)u["guild_id"] == id && (long)u["member_id"] == 2);
 			Assert.Equal("$guild_roles#2", rival["guild_role"]);
+			// The master leaves, the client's members not loaded again since the accept (it asks to disband, yes): the
+			// server refuses while the member remains; its message is shown, and the guild keeps both.
+			Guild.GuildManager.Front.Menu.OnBack();
+			Assert.True(game.RunUntil(() => GuildState == "Room", 300));
+			RoomMenu(m => m.OnSetting(), "Setting");
+			Guild.GuildManager.UI.GuildSetting.ToggleLeave();
+			Guild.GuildManager.UI.GuildSetting.OnLeave();
+			Assert.True(game.RunUntil(() => Kit.Get<string>(Nordatro.SceneFront.Instance, "messageBox.message.text") == "ギルドマスターは脱退できません。\n脱退する場合、役職を別のメンバーに移してください。", 600));
+			Assert.Equal("$guilds#" + id, Me["guild"]);
+			Assert.Equal(2, Records("guild_users").Count(u => (long)u["guild_id"] == id));
 		}
 
 		/// <summary>A master's guild: renamed in its settings, a waiting player invited, platinum invested in an emblem.</summary>
@@ -385,6 +395,21 @@ namespace Maken.Tests
 			Shown<ChatEngine.PostAction>().Single().OnClick();
 			Assert.True(game.RunUntil(() => Channel("private").Count == 1, 600));
 			Assert.Equal("ありがとう！", Channel("private").Single());
+			// The sally tab: the rival's sortie, its cheer button (the cost that the list carries asked), yes: the ruby
+			// that fell is added to the balance, which the client takes from the answer; the MP is taken.
+			var sortie = new Dictionary<string, object> { { "id", 92L }, { "channel", "sally:" + Nordatro.GameData.SelectArea }, { "user_id", 2L }, { "weapon_id", 102L },
+				{ "name", "ライバル" }, { "body", "出撃！" }, { "colored_body", "出撃！" }, { "message_gid", "m92" }, { "message_type", "WithWeapon" }, { "battle_session_id", 77L } };
+			lock (server.World) ((List<object>)State["messages"]).Add(sortie);
+			long ruby = Number(Me, "ruby_amount"), mp = Number(Me, "mp");
+			Kit.Call(Kit.Get(ChatEngine.ChatScene.Instance, "actionView.tab"), "OnClick");
+			ChatEngine.Message theirSortie = null;
+			Assert.True(game.RunUntil(() => (theirSortie = Shown<ChatEngine.Message>().FirstOrDefault(m => m.MessageData != null && m.MessageData.battle_session_id == 77)) != null, 600));
+			theirSortie.GetComponentInChildren<ChatEngine.CheerConfirmAction>().OnClick();
+			var confirm = Kit.Get(ChatEngine.ChatScene.Instance, "actionView.cheerConfirmPopup");
+			Assert.Contains("魔力3[-]", Kit.Get<UILabel>(confirm, "textLabel").text);
+			Kit.Get<GameObject>(confirm, "popupObject").GetComponentInChildren<ChatEngine.PostAction>().OnClick();
+			Assert.True(game.RunUntil(() => Number(Me, "ruby_amount") == ruby + 10 && Menu.UserManager.ruby == ruby + 10, 600));
+			Assert.Equal(mp - 3, Number(Me, "mp"));
 		}
 	}
 }
