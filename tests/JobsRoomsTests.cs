@@ -68,6 +68,55 @@ namespace Maken.Tests
 			Assert.Equal("ResultFix", ServerRoom(81)["status"]);
 		}
 
+		/// <summary>
+		/// Job 7, the make path: the quest select's multi recruit, its random button: an area, its quest, the ready
+		/// screen with its centred deck picked before any swipe, the senior tier, entry: the room made; once a second
+		/// member joins, the start button loads the battle, fought to its result.
+		/// </summary>
+		[Fact]
+		public void ARoomIsMadeJoinedByASecondMemberAndFought()
+		{
+			Home.OnQuest();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
+			HomeEngine.HomeScene.Canvas.QuestMenu.OnQuestSelect();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestSelect, 300));
+			HomeEngine.HomeScene.Canvas.QuestSelect.OnMultiRecruit();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsMultiRecruit, 300));
+			HomeEngine.HomeScene.Canvas.MultiQuest.OnMultiRandom();
+			var manager = MultiQuestSceneManager.Instance;
+			Assert.True(game.RunUntil(() => Switched("MultiQuest") && manager.CurrentStateName == "AreaList" && Shown<MultiQuestParts>().Any(), 900));
+			Assert.Equal(MultiQuestSceneManager.SelectSceneType.Create, manager.sceneType);
+			// The area, then its quest.
+			Shown<MultiQuestParts>().Single(p => p.AreaId == 1).OnClick();
+			Assert.True(game.RunUntil(() => manager.CurrentStateName == "QuestList" && Shown<MultiQuestEngine.QuestParts>().Any(), 900));
+			Shown<MultiQuestEngine.QuestParts>().Single(q => Kit.Get<int>(q, "questId") == 21).OnClick();
+			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsReady && MultiQuestScene.Instance.IsEnable && manager.ReadyUI.SelectDeckSeq != 0, 900));
+			// Before any swipe the centred deck is the one picked.
+			var centred = Shown<Nordatro.UI.PartySelect>().First().GetComponentInParent<UICenterOnChild>().centeredObject.GetComponent<Nordatro.UI.PartySelect>();
+			Assert.Equal(centred.UserDeck.sequence, manager.ReadyUI.SelectDeckSeq);
+			Assert.Equal(1, manager.ReadyUI.SelectDeckSeq);
+			// The senior tier, entry: the room is made, the player its only member.
+			manager.ReadyUI.OnSenior();
+			manager.ReadyUI.OnEntry();
+			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsMatching && Nordatro.GameData.QuestRoom != 0, 600));
+			int id = Nordatro.GameData.QuestRoom;
+			var room = ServerRoom(id);
+			Assert.Equal(21L, room["quest_id"]);
+			Assert.Equal(2L, room["category"]);
+			// A second member joins: the start button loads the battle of the room.
+			lock (server.World) ((List<object>)room["members"]).Add("$rival");
+			var start = Kit.Get<Global.UI.ButtonEvent>(manager.MatchingUI, "button");
+			Assert.True(game.RunUntil(() => !start.IsTaboo, 600));
+			manager.MatchingUI.OnEnter();
+			Assert.True(game.RunUntil("Battle", 900));
+			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
+			var data = BattleEngine.BattleManager.Data;
+			Assert.Equal(id, (int)data.Basic.RoomId);
+			Assert.True(ScenesBattle.Fight(game));
+			Assert.True(data.Result.IsWin);
+			Assert.Equal("ResultFix", ServerRoom(id)["status"]);
+		}
+
 		static string AreaBattleState { get { return Kit.Get<string>(AreaBattle.AreaBattleManager.Instance, "fsm.owner.currentStateName"); } }
 
 		/// <summary>A number that no room has: the pad says so and is cleared, and stays on the pad.</summary>
@@ -241,6 +290,16 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => GuildState == "Member", 600));
 			var rival = ((List<object>)State["guild_users"]).Cast<Dictionary<string, object>>().Single(u => (long)u["guild_id"] == id && (long)u["member_id"] == 2);
 			Assert.Equal("$guild_roles#2", rival["guild_role"]);
+			// The master leaves, the client's members not loaded again since the accept (it asks to disband, yes): the
+			// server refuses while the member remains; its message is shown, and the guild keeps both.
+			Guild.GuildManager.Front.Menu.OnBack();
+			Assert.True(game.RunUntil(() => GuildState == "Room", 300));
+			RoomMenu(m => m.OnSetting(), "Setting");
+			Guild.GuildManager.UI.GuildSetting.ToggleLeave();
+			Guild.GuildManager.UI.GuildSetting.OnLeave();
+			Assert.True(game.RunUntil(() => Kit.Get<string>(Nordatro.SceneFront.Instance, "messageBox.message.text") == "ギルドマスターは脱退できません。\n脱退する場合、役職を別のメンバーに移してください。", 600));
+			Assert.Equal("$guilds#" + id, Me["guild"]);
+			Assert.Equal(2, Records("guild_users").Count(u => (long)u["guild_id"] == id));
 		}
 
 		/// <summary>A master's guild: renamed in its settings, a waiting player invited, platinum invested in an emblem.</summary>
@@ -336,6 +395,21 @@ namespace Maken.Tests
 			Shown<ChatEngine.PostAction>().Single().OnClick();
 			Assert.True(game.RunUntil(() => Channel("private").Count == 1, 600));
 			Assert.Equal("ありがとう！", Channel("private").Single());
+			// The sally tab: the rival's sortie, its cheer button (the cost that the list carries asked), yes: the ruby
+			// that fell is added to the balance, which the client takes from the answer; the MP is taken.
+			var sortie = new Dictionary<string, object> { { "id", 92L }, { "channel", "sally:" + Nordatro.GameData.SelectArea }, { "user_id", 2L }, { "weapon_id", 102L },
+				{ "name", "ライバル" }, { "body", "出撃！" }, { "colored_body", "出撃！" }, { "message_gid", "m92" }, { "message_type", "WithWeapon" }, { "battle_session_id", 77L } };
+			lock (server.World) ((List<object>)State["messages"]).Add(sortie);
+			long ruby = Number(Me, "ruby_amount"), mp = Number(Me, "mp");
+			Kit.Call(Kit.Get(ChatEngine.ChatScene.Instance, "actionView.tab"), "OnClick");
+			ChatEngine.Message theirSortie = null;
+			Assert.True(game.RunUntil(() => (theirSortie = Shown<ChatEngine.Message>().FirstOrDefault(m => m.MessageData != null && m.MessageData.battle_session_id == 77)) != null, 600));
+			theirSortie.GetComponentInChildren<ChatEngine.CheerConfirmAction>().OnClick();
+			var confirm = Kit.Get(ChatEngine.ChatScene.Instance, "actionView.cheerConfirmPopup");
+			Assert.Contains("魔力3[-]", Kit.Get<UILabel>(confirm, "textLabel").text);
+			Kit.Get<GameObject>(confirm, "popupObject").GetComponentInChildren<ChatEngine.PostAction>().OnClick();
+			Assert.True(game.RunUntil(() => Number(Me, "ruby_amount") == ruby + 10 && Menu.UserManager.ruby == ruby + 10, 600));
+			Assert.Equal(mp - 3, Number(Me, "mp"));
 		}
 	}
 }
