@@ -101,19 +101,31 @@ namespace Maken.Tests
 		}
 
 		[Fact]
-		public void GiftBoxReceivesAGiftOntoTheBalance()
+		public void GiftBoxReceivesAGiftThenAllButTheImportantOneThenItByItsGid()
 		{
 			Home.OnPresent();
 			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Present" && Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable && GiftEngine.GiftManager.Data.Gifts != null, 600));
-			// The two gifts of a new player and the campaign's.
-			Assert.Equal(3, GiftEngine.GiftManager.Data.Gifts.Length);
+			// The three gifts of a new player (ruby, stones, an important one) and the campaign's.
+			Assert.Equal(4, GiftEngine.GiftManager.Data.Gifts.Length);
 			long ruby = (long)Me["ruby_amount"];
 			var row = All("GiftEngine.UI.GiftItem").First(c => Shown(c) && Get<string>(c, "gid") == "1");
 			Call(row, "OnReceive");
-			Assert.True(game.RunUntil(() => GiftEngine.GiftManager.Data.Gifts != null && GiftEngine.GiftManager.Data.Gifts.Length == 2, 900));
+			Assert.True(game.RunUntil(() => GiftEngine.GiftManager.Data.Gifts != null && GiftEngine.GiftManager.Data.Gifts.Length == 3, 900));
 			Assert.DoesNotContain("1", GiftEngine.GiftManager.Data.Gifts.Select(x => x.gid));
 			Assert.Equal(ruby + 1000, Menu.UserManager.ruby);
 			Assert.Equal(ruby + 1000, Me["ruby_amount"]);
+
+			// Receive all: the stones into the items, the campaign's ruby; the important gift is left to its own row.
+			long stones = Number(Record("user_items", 301, "item_id"), "quantity"), diamond = (long)Me["diamond_amount"];
+			GiftEngine.GiftManager.List.OnBulk();
+			Assert.True(game.RunUntil(() => GiftEngine.GiftManager.Data.Gifts != null && GiftEngine.GiftManager.Data.Gifts.Length == 1, 900));
+			Assert.Equal(stones + 5, Number(Record("user_items", 301, "item_id"), "quantity"));
+			Assert.Equal(ruby + 1500, Me["ruby_amount"]);
+
+			// The important gift's row: received by its gid (not its id), its diamonds added; the empty box goes home.
+			Call(All("GiftEngine.UI.GiftItem").First(c => Shown(c) && Get<string>(c, "gid") == "gift-3"), "OnReceive");
+			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Home" && Menu.UserManager.diamond == diamond + 10, 900));
+			Assert.Equal(diamond + 10, Me["diamond_amount"]);
 		}
 
 		[Fact]

@@ -65,21 +65,27 @@ namespace Maken.Tests
 			long ruby = Balance("ruby"), diamond = Balance("diamond"), materials = Items(301);
 			int weapons = Weapons, shownRuby = Menu.UserManager.ruby;
 
-			// The free group's single draw: the sword plan, yes; one weapon for its ruby price.
+			// The free group's single draw: the sword plan, yes; one weapon for its ruby price: the player's own 102 drawn
+			// again, raised (its mature up one) and shown so, with no second copy.
 			Lot(2).OnSingleAction();
 			Assert.True(game.RunUntil(() => GachaScene.State.IsPlan, 300));
 			GachaScene.UISelect.Plan.SelectSword();
 			Yes();
 			Assert.Equal(1, ResultWeapons);
+			Assert.True(Get<GameObject>(GachaScene.UISelect.Result.Single, "karmaUp").activeSelf);
+			Assert.Equal(1, Number(Record("user_weapons", 2), "mature"));
 			Assert.Equal(ruby - 100, Balance("ruby"));
 			Assert.Equal(shownRuby - 100, Menu.UserManager.ruby);
 
-			// The result's lot button: the free group's 10-draw, ten weapons.
+			// The result's lot button: the free group's 10-draw, ten weapons: the same one raised to its max mature (5),
+			// then shown at its max.
 			GachaScene.UISelect.Result.LotButton.OnMultiAction();
 			Yes();
 			Assert.Equal(10, ResultWeapons);
+			Assert.Equal(6, All("GachaEngine.UI.WeaponItem").Count(w => Shown(w) && Get<GameObject>(w, "karmaMaxFlag").activeSelf));
 			Assert.Equal(ruby - 1100, Balance("ruby"));
-			Assert.Equal(weapons + 11, Weapons);
+			Assert.Equal(5, Number(Record("user_weapons", 2), "mature"));
+			Assert.Equal(weapons, Weapons);
 
 			// Back to the sale; the paid group's single draw (a confirmed transaction) for its diamonds.
 			GachaScene.UIFront.Menu.OnBack();
@@ -89,6 +95,16 @@ namespace Maken.Tests
 			GachaScene.UISelect.Plan.SelectMagic();
 			Yes();
 			Assert.Equal(diamond - 5, Balance("diamond"));
+
+			// The lucky bag's slide: its event button (the bag's sequential draw), yes; three weapons for its diamonds,
+			// and the result's retry is the bag's own button.
+			GachaScene.UIFront.Menu.OnBack();
+			Assert.True(Gacha("Sale"));
+			All("GachaEngine.UI.EventButton").Cast<EventButton>().Single(b => Shown(b) && b.GetComponentInParent<GachaSlide>().GachaGroup.IsLuckyBag).OnEventAction();
+			Yes();
+			Assert.Equal(3, ResultWeapons);
+			Assert.Equal(diamond - 35, Balance("diamond"));
+			Assert.True(Shown(Get<Component>(GachaScene.UISelect.Result, "eventButton")));
 
 			// The ticket group's slide: its list, a ticket, its single draw.
 			GachaScene.UIFront.Menu.OnBack();
@@ -100,7 +116,7 @@ namespace Maken.Tests
 			Get<TicketButton>(GachaScene.UISelect.TicketShow, "ticketButton").OnSingleGacha();
 			Yes();
 			Assert.Equal(2, Items(302));
-			Assert.Equal(weapons + 13, Weapons);
+			Assert.Equal(weapons, Weapons);
 
 			// The slot slide: the machines, the first one's row, one draw: its ticket taken, its prize added and shown.
 			GachaScene.UIFront.Menu.OnBack();
@@ -132,6 +148,21 @@ namespace Maken.Tests
 			Assert.True(Gacha("SpellResult"));
 			Assert.True(game.RunUntil(() => GachaScene.UIFront.SpellResult.SuccessRoot.activeSelf, 300));
 			Assert.Equal(ruby + 1000, Balance("ruby"));
+
+			// Another player's code (its invite serial), sent the same way: its reward; the list of used codes shows it.
+			string friend;
+			lock (server.World) friend = (string)server.World.Register("friend").Me["user_code"];
+			GachaScene.UIFront.SpellResult.OnConfirmEnter();
+			Assert.True(Gacha("SpellTop"));
+			Spell(friend);
+			Assert.True(game.RunUntil(() => GachaScene.UIFront.SpellResult.SuccessRoot.activeSelf, 300));
+			Assert.Equal(ruby + 1300, Balance("ruby"));
+			GachaScene.UIFront.SpellResult.OnConfirmEnter();
+			Assert.True(Gacha("SpellTop"));
+			input.OnSpellList();
+			Assert.True(Gacha("SpellList"));
+			Assert.Equal(friend, GachaScene.UISpell.SpellList.Serials.Single().user_invite_serial.code);
+			Assert.Single(All("GachaEngine.UI.MySpell").Where(r => Shown(r) && Get<GameObject>(r, "usedObject").activeSelf));
 		}
 
 		// ---------------- the diamond purchase ----------------
@@ -196,44 +227,11 @@ namespace Maken.Tests
 		}
 
 		[Fact]
-		public void ShopsTradeTwoItemSetsInARowBuyAWeaponPictureAndExchangeMedals()
+		public void ShopsExchangeMedalsTradeItemSetsRefuseATradeBeyondTheBalanceAndBuyAWeaponPicture()
 		{
-			// The gacha menu's item shop: the recovery set traded twice in a row.
+			// The gacha menu's medal shop: the weapon list, the exchange of a weapon that the player owns (103), yes: its
+			// medals taken, the owned one raised (its mature up one), no second copy.
 			OpenGacha();
-			GachaScene.UIFront.Menu.OpenItemShop();
-			Assert.True(Switched("Shop"));
-			Assert.True(Shop("Item"));
-			long emerald = Balance("emerald"), recovery = Items(303);
-			Trade(1);
-			Trade(1);
-			Assert.Equal(emerald - 20, Balance("emerald"));
-			Assert.Equal(emerald - 20, Menu.UserManager.emerald);
-			Assert.Equal(recovery + 10, Items(303));
-
-			// Home, then its under shop (the secret shop): the photo row opens the pictures, the first weapon's is bought.
-			ShopEngine.ShopManager.UI.OnBack();
-			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop && Shop("Wait", 1), 900));
-			Home.OnUnderShop();
-			Assert.True(Switched("Shop"));
-			Assert.True(Shop("Secret"));
-			long ruby = Balance("ruby");
-			Row(0).OnTrade();
-			Assert.True(Shop("Photo"));
-			var cell = All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 101);
-			Call(cell, "OnClick");
-			Assert.True(game.RunUntil(() => Shown(ShopEngine.ShopManager.UI.PopupConfirm), 300));
-			ShopEngine.ShopManager.UI.PopupConfirm.OnButton(true);
-			Assert.True(game.RunUntil(() => Shown(ShopEngine.ShopManager.UI.PopupSuccess), 600));
-			ShopEngine.ShopManager.UI.PopupSuccess.OnButton();
-			Assert.True(game.RunUntil(() => cell.UserWeapon.statuses[1], 600));
-			Assert.True(Shop("Photo"));
-			Assert.Equal(ruby - 100, Balance("ruby"));
-			Assert.Equal(ruby - 100, Menu.UserManager.ruby);
-
-			// The gacha menu's medal shop: the weapon list, a weapon's exchange, yes: its medals taken, the weapon added.
-			Menus.FooterButton.OnLotClick();
-			Assert.True(Switched("Gacha"));
-			Assert.True(Gacha("Sale"));
 			long medal = Balance("medal");
 			int weapons = Weapons;
 			GachaScene.UIFront.Menu.OpenMedalShop();
@@ -247,7 +245,55 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => medalShop.CurrentView is MedalShopEngine.ExchangeDoneView, 300));
 			Assert.Equal(medal - 100, Balance("medal"));
 			Assert.Equal(medal - 100, Menu.UserManager.medal);
-			Assert.Equal(weapons + 1, Weapons);
+			Assert.Equal(weapons, Weapons);
+			Assert.Equal(1, Number(Record("user_weapons", 3), "mature"));
+
+			// Closed; the gacha menu's item shop: the recovery set traded twice in a row, then the ticket box priced in
+			// diamonds (confirmed with the server first).
+			Call(All("MedalShopEngine.CloseButtonAction").Single(Shown), "OnClick");
+			GachaScene.UIFront.Menu.OpenItemShop();
+			Assert.True(Switched("Shop"));
+			Assert.True(Shop("Item"));
+			long emerald = Balance("emerald"), recovery = Items(303), diamond = Balance("diamond"), tickets = Items(302);
+			Trade(1);
+			Trade(1);
+			Assert.Equal(emerald - 20, Balance("emerald"));
+			Assert.Equal(emerald - 20, Menu.UserManager.emerald);
+			Assert.Equal(recovery + 10, Items(303));
+			Trade(5);
+			Assert.Equal(diamond - 10, Balance("diamond"));
+			Assert.Equal(diamond - 10, Menu.UserManager.diamond);
+			Assert.Equal(tickets + 3, Items(302));
+
+			// The emeralds spent elsewhere meanwhile (5 left): the recovery set's trade is refused with the shop's error,
+			// nothing taken or added.
+			lock (server.World) Me["emerald_amount"] = 5L;
+			Trade(1);
+			Assert.Equal("エメラルドが不足しています", Get<UnityEngine.UI.Text>(ShopEngine.ShopManager.UI.PopupSuccess, "messageText").text);
+			Assert.Equal(5, Balance("emerald"));
+			Assert.Equal(recovery + 10, Items(303));
+
+			// Home, then its under shop (the secret shop): the photo row opens the pictures (the owned weapons, 103 raised),
+			// the first weapon's is bought.
+			ShopEngine.ShopManager.UI.OnBack();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop && Shop("Wait", 1), 900));
+			Home.OnUnderShop();
+			Assert.True(Switched("Shop"));
+			Assert.True(Shop("Secret"));
+			long ruby = Balance("ruby");
+			Row(0).OnTrade();
+			Assert.True(Shop("Photo"));
+			Assert.Equal(1, All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 103).UserWeapon.mature);
+			var cell = All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 101);
+			Call(cell, "OnClick");
+			Assert.True(game.RunUntil(() => Shown(ShopEngine.ShopManager.UI.PopupConfirm), 300));
+			ShopEngine.ShopManager.UI.PopupConfirm.OnButton(true);
+			Assert.True(game.RunUntil(() => Shown(ShopEngine.ShopManager.UI.PopupSuccess), 600));
+			ShopEngine.ShopManager.UI.PopupSuccess.OnButton();
+			Assert.True(game.RunUntil(() => cell.UserWeapon.statuses[1], 600));
+			Assert.True(Shop("Photo"));
+			Assert.Equal(ruby - 100, Balance("ruby"));
+			Assert.Equal(ruby - 100, Menu.UserManager.ruby);
 		}
 
 		// ---------------- the poll and the invite serial ----------------

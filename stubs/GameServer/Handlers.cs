@@ -530,13 +530,15 @@ namespace GameServer
 			if (gifts == null) { ctx.Vars["received_count"] = 0L; return null; }
 			var ids = Plain.Get(ctx.Req, "id") as List<object>;
 			var wanted = ids == null ? null : new HashSet<string>(ids.Select(Plain.AsString));
-			var received = gifts.Where(g => wanted == null || wanted.Contains(Plain.AsString(Plain.Get(g, "id")))).ToList();
+			// The gifts asked for by their gid, or all but the important ones (each received on its own row).
+			var received = gifts.Where(g => wanted == null ? !Template.Truthy(Plain.Get(g, "important")) : wanted.Contains(Plain.AsString(Plain.Get(g, "gid")))).ToList();
 			var me = ctx.Player.Me;
 			foreach (var g in received)
 			{
-				// Currency gifts go onto the player's balance (content_type "Ruby" -> ruby_amount).
+				// Currency gifts go onto the player's balance (content_type "Ruby" -> ruby_amount), item gifts into the items.
 				var field = (Plain.AsString(Plain.Get(g, "content_type")) ?? "").ToLowerInvariant() + "_amount";
 				if (me.ContainsKey(field)) me[field] = Plain.AsLong(me[field]) + Plain.AsLong(Plain.Get(g, "quantity"));
+				else if (Plain.AsString(Plain.Get(g, "content_type")) == "Item") AddItem(ctx, Plain.Get(g, "item_id"), Plain.AsLong(Plain.Get(g, "quantity")));
 				gifts.Remove(g);
 			}
 			me["has_gift"] = gifts.Count > 0;

@@ -37,14 +37,36 @@ namespace GameServer
 		{
 			var drawn = new List<object>();
 			for (long i = 0; i < count; i++)
-			{
-				var weapon = (Dictionary<string, object>)Plain.Copy(ctx.Tables["gacha_weapon"]);
-				weapon["id"] = world.NextSerial();
-				drawn.Add(weapon);
-			}
-			((List<object>)ctx.Player.State["user_weapons"]).AddRange(drawn);
+				drawn.Add(Obtain(world, ctx, (Dictionary<string, object>)Plain.Copy(ctx.Tables["gacha_weapon"])));
 			ctx.Vars["drawn"] = drawn;
 			return null;
+		}
+
+		/// <summary>
+		/// A weapon drawn or exchanged: the player's weapon of its base, if the player owns one, raised one mature (up to
+		/// its max_mature) and answered as raised (auto_limit_break, mature_diff) or, already there, as limit_break_max;
+		/// else the weapon added as new. Returns the reply's copy.
+		/// </summary>
+		static object Obtain(World world, Ctx ctx, Dictionary<string, object> weapon)
+		{
+			var weapons = (List<object>)ctx.Player.State["user_weapons"];
+			var owned = weapons.OfType<Dictionary<string, object>>().FirstOrDefault(w => Plain.AsString(Plain.Get(w, "weapon_base_id")) == Plain.AsString(weapon["weapon_base_id"]));
+			if (owned == null)
+			{
+				weapon["id"] = world.NextSerial();
+				weapons.Add(weapon);
+				return Plain.Copy(weapon);
+			}
+			var now = Template.Resolve(owned, ctx);
+			long mature = Plain.AsLong(Plain.Get(now, "mature"));
+			bool raised = mature < Plain.AsLong(Plain.Get(now, "max_mature"));
+			if (raised) owned["mature"] = mature + 1;
+			var shown = (Dictionary<string, object>)Plain.Copy(owned);
+			shown["new_arrival"] = false;
+			shown["auto_limit_break"] = raised;
+			shown["limit_break_max"] = !raised;
+			shown["mature_diff"] = raised ? 1L : 0L;
+			return shown;
 		}
 
 		/// <summary>The balance field that a group's points name ("$player/diamond_amount" gives diamond_amount).</summary>
@@ -73,18 +95,31 @@ namespace GameServer
 
 		/// <summary>
 		/// A serial code: a code the seed lists and the player has not used adds its rewards to the balances they name
-		/// (error_reason ""); an unknown one answers InvalidSerial, a used one AlreadyUsed.
+		/// (error_reason ""); an unknown one answers InvalidSerial, a used one AlreadyUsed. Another player's user code is
+		/// that player's invite serial: its use is kept in the player's used_user_invite_serials (the invite serial of the
+		/// seed's "invite_serial" and the inviter) and adds the invite serial's user reward.
 		/// </summary>
 		public static Dictionary<string, object> SerialUse(World world, Ctx ctx, Session session)
 		{
 			string code = Plain.AsString(Plain.Get(ctx.Req, "code"));
 			var serial = ((List<object>)ctx.Tables["serial_codes"]).FirstOrDefault(s => Plain.AsString(Plain.Get(s, "code")) == code);
+			var inviter = serial == null ? world.ByCode(code) : null;
+			if (inviter == ctx.Player) inviter = null;
 			if (!(ctx.Player.State.TryGetValue("used_serials", out var u) && u is List<object> used)) ctx.Player.State["used_serials"] = used = new List<object>();
 			var rewards = new List<object>();
 			ctx.Vars["serial_rewards"] = rewards;
-			ctx.Vars["serial_error"] = serial == null ? "InvalidSerial" : used.Contains(code) ? "AlreadyUsed" : "";
-			if (serial == null || used.Contains(code)) return null;
+			ctx.Vars["serial_error"] = serial == null && inviter == null ? "InvalidSerial" : used.Contains(code) ? "AlreadyUsed" : "";
+			if (serial == null && inviter == null || used.Contains(code)) return null;
 			used.Add(code);
+			if (inviter != null)
+			{
+				var invite = ctx.Tables["invite_serial"];
+				if (!(ctx.Player.State.TryGetValue("used_user_invite_serials", out var i) && i is List<object> invites)) ctx.Player.State["used_user_invite_serials"] = invites = new List<object>();
+				invites.Add(Plain.Map("created_time", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "invite_serial", Plain.Copy(invite),
+					"user_invite_serial", Plain.Map("id", inviter.Id, "used_count", 1L, "code", code, "user", Plain.Map("id", inviter.Id, "name", Plain.Get(inviter.Me, "name"), "user_code", code))));
+				var gift = Plain.Get(invite, "user_invite_serial_reward");
+				serial = Plain.Map("rewards", new List<object> { Plain.Map("name", Plain.Get(gift, "content_name"), "type", Plain.Get(gift, "type"), "texture_id", Plain.Get(gift, "texture_id"), "quantity", Plain.Get(gift, "quantity")) });
+			}
 			foreach (var reward in (List<object>)Plain.Get(serial, "rewards"))
 			{
 				Handlers.Take(ctx.Player.Me, Plain.AsString(Plain.Get(reward, "type")).ToLowerInvariant() + "_amount", -Plain.AsLong(Plain.Get(reward, "quantity")));
@@ -93,17 +128,28 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>An item set bought: its price (times the quantity asked) from the balance its currency names, its contents added.</summary>
+		/// <summary>An item set bought: its price (times the quantity asked) from the balance its currency names, its contents added; refused when the balance is short.</summary>
 		public static Dictionary<string, object> ShopBuy(World world, Ctx ctx, Session session)
 		{
 			var set = ((Dictionary<string, object>)ctx.Tables["shop_item_sets"]).Values.Cast<List<object>>().SelectMany(l => l)
 				.Select(s => Plain.Get(s, "shop_item_set")).FirstOrDefault(s => Plain.AsString(Plain.Get(s, "id")) == ctx.Path["id"]);
 			if (set == null) return Handlers.Error("InvalidParameter", "商品がありません");
 			long quantity = Plain.AsLong(Plain.Get(ctx.Req, "quantity"), 1);
-			Handlers.Take(ctx.Player.Me, Plain.AsString(Plain.Get(Plain.Get(set, "currency_item"), "type")) + "_amount", quantity * Plain.AsLong(Plain.Get(set, "price")));
+			var currency = Plain.Get(set, "currency_item");
+			// Refused as the shop shows it (error_reason, error_message on its result popup), the balance left as it is.
+			if (!Pays(ctx, Plain.AsString(Plain.Get(currency, "type")) + "_amount", quantity * Plain.AsLong(Plain.Get(set, "price"))))
+				return Plain.Map("error_reason", "NotEnough", "error_message", Plain.AsString(Plain.Get(currency, "name")) + "が不足しています");
 			foreach (var item in (List<object>)Plain.Get(set, "contents"))
 				Handlers.AddItem(ctx, Plain.Get(item, "item_id"), quantity * Plain.AsLong(Plain.Get(item, "quantity")));
 			return null;
+		}
+
+		/// <summary>Takes the amount from the player's balance, unless the balance is short of it (false, nothing taken).</summary>
+		static bool Pays(Ctx ctx, string field, long amount)
+		{
+			if (Plain.AsLong(Plain.Get(ctx.Player.Me, field)) < amount) return false;
+			Handlers.Take(ctx.Player.Me, field, amount);
+			return true;
 		}
 
 		/// <summary>A weapon's picture: its picture price in ruby taken, the picture of the stage asked marked bought (statuses[1 + 2 * evolve_count]).</summary>
@@ -120,21 +166,20 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>A medal shop exchange: its price in medals taken, its weapon (a new user weapon) or its item added.</summary>
+		/// <summary>A medal shop exchange: its price in medals taken (refused when the medals are short), its weapon (Obtain) or its item added.</summary>
 		public static Dictionary<string, object> MedalBuy(World world, Ctx ctx, Session session)
 		{
 			var item = ((Dictionary<string, object>)ctx.Tables["medal_shop_items"]).Values.Cast<List<object>>().SelectMany(l => l)
 				.FirstOrDefault(i => Plain.AsString(Plain.Get(i, "id")) == ctx.Path["id"]);
 			if (item == null) return Handlers.Error("InvalidParameter", "商品がありません");
-			Handlers.Take(ctx.Player.Me, "medal_amount", Plain.AsLong(Plain.Get(item, "price")));
+			if (!Pays(ctx, "medal_amount", Plain.AsLong(Plain.Get(item, "price")))) return Handlers.Error("InvalidParameter", "メダルが不足しています");
 			var id = Plain.Get(item, "content_id");
 			if (Plain.AsString(Plain.Get(item, "content_type")) == "Weapon")
 			{
 				var weapon = (Dictionary<string, object>)Plain.Copy(ctx.Tables["gacha_weapon"]);
-				weapon["id"] = world.NextSerial();
 				weapon["weapon_base_id"] = weapon["weapon_id"] = id;
 				weapon["weapon"] = "$weapons#" + Plain.AsString(id);
-				((List<object>)ctx.Player.State["user_weapons"]).Add(weapon);
+				Obtain(world, ctx, weapon);
 			}
 			else Handlers.AddItem(ctx, id, Plain.AsLong(Plain.Get(item, "quantity"), 1));
 			return null;
