@@ -59,7 +59,7 @@ namespace Maken.Tests
 		int ResultWeapons { get { return All("GachaEngine.UI.WeaponItem").Count(Shown) + (Shown(GachaScene.UISelect.Result.Single) ? 1 : 0); } }
 
 		[Fact]
-		public void GachaDrawsEachKindOfPlanPlaysTheSlotMachineAndSendsASerialCode()
+		public void GachaDrawsEachKindOfPlanAndTheLuckyBagPlaysTheSlotMachineAndSendsASerialAndAnInviteCode()
 		{
 			OpenGacha();
 			long ruby = Balance("ruby"), diamond = Balance("diamond"), materials = Items(301);
@@ -163,6 +163,16 @@ namespace Maken.Tests
 			Assert.True(Gacha("SpellList"));
 			Assert.Equal(friend, GachaScene.UISpell.SpellList.Serials.Single().user_invite_serial.code);
 			Assert.Single(All("GachaEngine.UI.MySpell").Where(r => Shown(r) && Get<GameObject>(r, "usedObject").activeSelf));
+
+			// The footer's home, its under shop (the secret shop): the photo row lists the owned weapons, 102 once, raised.
+			Menus.FooterButton.OnMyPageClick();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop, 900));
+			Home.OnUnderShop();
+			Assert.True(Switched("Shop"));
+			Assert.True(Shop("Secret"));
+			Row(0).OnTrade();
+			Assert.True(Shop("Photo"));
+			Assert.Equal(5, All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 102).UserWeapon.mature);
 		}
 
 		// ---------------- the diamond purchase ----------------
