@@ -227,13 +227,13 @@ namespace Host
 
 		/// <summary>
 		/// The home screen, part of Root: its state machine on the HomeState's object (its tasks find HomeState on
-		/// their agent). Standby until Root's Home task starts a load, then (HomeTop) load the player's data or take
-		/// the cached one, make the home, the special (daily) bonus, the login bonus campaigns' sheets, the
+		/// their agent). Standby until Root's Home task starts a load, then (HomeTop) load the player's data (each visit,
+		/// ActionLoad without its cache, so that the header shows what the server holds), make the home, the special (daily) bonus, the login bonus campaigns' sheets, the
 		/// information pop-up and the billboard of banners, each shown only when its data asks for it (the billboard
 		/// always), then its top, where the banners' images load alongside; from the top the quest menu, the quest
 		/// select and the multi quest pages on the home's own events, the redirect (a page asked for) and the
-		/// header's layoff; a page asked for from elsewhere goes through Redirect. Each goes back to Standby once
-		/// Root switches to another screen (HomeEndCondition).
+		/// header's layoff; a page asked for from elsewhere goes through Redirect. Every state goes back to Standby once
+		/// Root switches to another screen (HomeEndCondition), e.g. on a billboard banner's link.
 		/// </summary>
 		public static void Home(Game g, GameObject root)
 		{
@@ -251,7 +251,7 @@ namespace Host
 			const string task = "HomeEngine.Task.";
 			var fsm = g.Flow(owner, "Home",
 				("Standby", new[] { Action(task + "ActionStandby") }),
-				("Load", new[] { Action(task + "ActionLoad", ("isCache", true)) }),
+				("Load", new[] { Action(task + "ActionLoad") }),
 				("Make", new[] { Action(task + "ActionMake") }),
 				("SpecialBonus", new[] { Action(task + "ActionSpecialBonus") }),
 				("DailyBonus", new[] { Action(task + "ActionDailyBonus") }),
@@ -273,9 +273,10 @@ namespace Host
 			// The header's title button on the top: the girl's layoff (the banners' loader steps it), then the top again.
 			top.AddTransition(on("Layoff"), layoff);
 			layoff.AddTransition(Game.When(() => !layoffTask.isRunning), top);
+			foreach (FSMState from in fsm.states.Where(s => s != standby))
+				from.AddTransition(Condition(task + "HomeEndCondition"), standby);
 			foreach (FSMState from in new[] { top, redirect, menu, select, entry, recruit, layoff })
 			{
-				from.AddTransition(Condition(task + "HomeEndCondition"), standby);
 				if (from != redirect && from != layoff) from.AddTransition(on("Redirect"), redirect);
 				foreach (FSMState to in new[] { top, menu, select, entry, recruit })
 					if (to != from && from != layoff) from.AddTransition(on(to == top ? "HomeTop" : to == menu ? "QuestMenu" : to == select ? "QuestSelect" : to.name), to);

@@ -34,6 +34,23 @@ namespace Maken.Tests
 			Assert.Equal(11000L, Me["ruby_amount"]);
 			Assert.Equal("スタンドインからのお知らせ", HomeEngine.HomeScene.State.Data.Informations.Single().text);
 			Assert.False((bool)Me["show_information"]);
+			// The next visit (from the options) loads the player's data again: the header's balance is the server's after the bonus.
+			var closeBillboard = game.Taps.Single(t => t.Name == "close on the billboard");
+			game.Taps.Remove(closeBillboard);
+			Menus.GameMenu.OnOptionClick();
+			Assert.True(game.RunUntil(() => OptionEngine.OptionScene.Instance.IsEnable, 300));
+			OptionEngine.OptionScene.Instance.OnBack();
+			// Its billboard's lucky bag banner, the lucky bag's back, then the home's buttons open their screens again.
+			Func<Component> luckyBag = () => All("HomeEngine.UI.SlideBanner").FirstOrDefault(b => Shown(b) && Get<string>(b, "linkTo") == "Scene,LuckyBag");
+			Assert.True(game.RunUntil(() => luckyBag() != null, 900));
+			Assert.Equal(11000, Menu.UserManager.ruby);
+			Call(luckyBag(), "OnClick");
+			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "LuckyBag" && LuckyBag.LuckyBagManager.Scene.IsEnable, 600));
+			game.Taps.Add(closeBillboard);
+			LuckyBag.LuckyBagManager.UI.OnBack();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop && HomeEngine.HomeScene.Instance.IsEnable, 900));
+			Home.OnPresent();
+			Assert.True(game.RunUntil(() => Nordatro.SceneManager.Instance.CurrentStateName == "Present" && Nordatro.SingletonMonoBehaviour<GiftEngine.GiftManager>.HasInstance && GiftEngine.GiftManager.Scene.IsEnable, 600));
 			// The account reset, its two questions and the server's yes: a new player at the title.
 			Me["account_resettable"] = true;
 			string key = Nordatro.PersonalData.UUID, code = Nordatro.PersonalData.UserCode;
