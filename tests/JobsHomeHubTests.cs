@@ -166,7 +166,10 @@ namespace Maken.Tests
 		}
 	}
 
-	/// <summary>Job 1 at the title: one device issues a password, a second device takes its account over with it.</summary>
+	/// <summary>
+	/// Job 1 at the title: one device issues a password, a second device takes its account over with it and, after the
+	/// restart, goes to Root's home as that player.
+	/// </summary>
 	public class JobsTakeoverTests : IDisposable
 	{
 		readonly GameServer.Server server = new GameServer.Server { Log = null };
@@ -183,10 +186,12 @@ namespace Maken.Tests
 
 		public void Dispose() { server.Stop(); }
 
-		/// <summary>A device's launch up to the title's start button, which its player leaves unpressed.</summary>
-		Game AtTheTitle()
+		static string NewFolder() { return Path.Combine(Path.GetTempPath(), "maken-takeover-" + Guid.NewGuid().ToString("N")); }
+
+		/// <summary>A device's launch (with its data folder) up to the title's start button, which its player leaves unpressed.</summary>
+		Game AtTheTitle(string folder)
 		{
-			var game = new Game(url, Path.Combine(Path.GetTempPath(), "maken-takeover-" + Guid.NewGuid().ToString("N")), output.WriteLine);
+			var game = new Game(url, folder, output.WriteLine);
 			game.Boot();
 			Assert.True(game.RunUntil(() => game.Scene == "Title", 600));
 			game.Taps.RemoveAll(t => t.Name == "the start button");
@@ -201,7 +206,10 @@ namespace Maken.Tests
 		[Fact]
 		public void PasswordIssuedAtTheTitleTakesTheAccountOverToASecondDevice()
 		{
-			var first = AtTheTitle();
+			// The first device's player is past the tutorial (its short path) when it issues the password.
+			string folder = NewFolder();
+			Assert.True(new Game(url, folder, output.WriteLine) { SkipTutorial = true }.Run());
+			var first = AtTheTitle(folder);
 			string code = Nordatro.PersonalData.UserCode;
 			var password = TitleEngine.TitleScene.Front.Password;
 			password.OnEnter();
@@ -210,8 +218,14 @@ namespace Maken.Tests
 			Assert.True(first.RunUntil(() => Shown(password.Result) && !string.IsNullOrEmpty(Get<string>(password.Result, "passText.text")), 600));
 			string pass = Get<string>(password.Result, "passText.text");
 			Assert.Equal(pass, server.World.ByCode(code).Me["password"]);
+			// The code as the result shows it (comma-grouped), and what the tutorial has paid the player.
+			string shown = Get<string>(password.Result, "codeText.text");
+			Assert.Equal("U00,001,000", shown);
+			var player = server.World.ByCode(code);
+			Func<string> paid = () => { lock (server.World) return string.Join("|", player.Me["ruby_amount"], player.Me["exp"], player.Me.GetValueOrDefault("first_weapon_number"), ((List<object>)player.State["read_scenarios"]).Count); };
+			string before = paid();
 
-			var second = AtTheTitle();
+			var second = AtTheTitle(NewFolder());
 			Assert.NotEqual(code, Nordatro.PersonalData.UserCode);
 			Takeover.StartTakeover();
 			Assert.True(second.RunUntil(() => Shown(Takeover.Attention), 60));
@@ -219,7 +233,7 @@ namespace Maken.Tests
 			foreach (string typed in new[] { "wrong", pass })
 			{
 				Assert.True(second.RunUntil(() => TitleState == "Input" && Shown(Takeover.Input), 300));
-				Set(Get(Takeover.Input, "keyInput"), "value", code);
+				Set(Get(Takeover.Input, "keyInput"), "value", shown);
 				Takeover.Input.KeyChange();
 				Set(Get(Takeover.Input, "passInput"), "value", typed);
 				Takeover.Input.PassChange();
@@ -232,7 +246,12 @@ namespace Maken.Tests
 			}
 			Takeover.Result.OnButton();
 			Assert.True(second.RunUntil(() => second.SceneLoads.Count(s => s == "Title") == 2 && Nordatro.PersonalData.UserCode == code, 3000));
-			Assert.Same(server.World.ByCode(code), server.World.ByKey(Nordatro.PersonalData.UUID));
+			Assert.Same(player, server.World.ByKey(Nordatro.PersonalData.UUID));
+			// The restart: the device is no tutee, so its start button leads to Root's home, the tutorial not played again.
+			Assert.True(second.RunUntil(() => second.HomeLoaded, 6000));
+			Assert.DoesNotContain("Tutorial", second.SceneLoads.Skip(second.SceneLoads.LastIndexOf("Title")));
+			Assert.False(Nordatro.GameData.IsTutee);
+			Assert.Equal(before, paid());
 		}
 	}
 }

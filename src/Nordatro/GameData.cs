@@ -639,10 +639,14 @@ namespace Nordatro
 			set{ Instance.Save( "SupplyDeckIndex", value ); }
 		}
 
+		/// <summary>
+		/// Set once the device has taken an account over (TitleEngine's ActionResult): the account's player is no
+		/// tutee on this device.
+		/// </summary>
 		public static bool Takeover
 		{
 			get{ return Instance.Load<bool>( "Takeover" ); }
-			set{ Instance.Save( "Takeover", value ); }
+			set{ Instance.Save( "Takeover", value ); if( value ) IsTutee = false; }
 		}
 
 		/// <summary>

@@ -209,7 +209,8 @@ namespace GameServer
 
 		static Dictionary<string, object> Takeover(World world, Ctx ctx, Session session)
 		{
-			var code = Plain.AsString(Plain.Get(ctx.Req, "user_code"));
+			// The code as the game shows it (grouped by commas) or without its commas.
+			var code = Plain.AsString(Plain.Get(ctx.Req, "user_code"))?.Replace(",", "");
 			var password = Plain.AsString(Plain.Get(ctx.Req, "password"));
 			var target = world.ByCode(code);
 			bool ok = target != null && !string.IsNullOrEmpty(password) && Plain.AsString(Plain.Get(target.Me, "password")) == password;
