@@ -80,6 +80,18 @@ namespace Host
 			Component deck = PrefabOf(scroll, field, "Nordatro.UI.PartySelect");
 			foreach (string taps in new[] { "weaponLongTaps", "partnerLongTaps" })
 				foreach (Component tap in (Array)Get(deck, taps)) Add(tap.gameObject, "UIDragScrollView");
+			DamageEffects(deck);
+		}
+
+		/// <summary>A deck's weapon statuses: the effect that a damaged weapon's status clones (its damageEffect prefab) is an animated sprite.</summary>
+		internal static void DamageEffects(Component deck)
+		{
+			foreach (Component status in (Array)Get(deck, "statuses"))
+			{
+				var effect = (GameObject)Get(status, "damageEffect.prefab");
+				effect.AddComponent<SpriteRenderer>();
+				effect.AddComponent<Animator>();
+			}
 		}
 
 		/// <summary>A scroll view prefab's parts that sit on one object as the prefab holds them (its scroll view and panel on its root; its grid, wrap and centring together).</summary>

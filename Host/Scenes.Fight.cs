@@ -614,13 +614,14 @@ namespace Host
 
 		/// <summary>
 		/// A battle motion as its asset holds it: a bone animation with the clips that the code plays, a fighter's
-		/// attacks hitting (SM_AtkHit) and its blaze too (SM_BlazeHit); its body and shadow parts, an enemy's drop point.
+		/// attacks hitting (SM_AtkHit) and its blaze too (SM_BlazeHit); its body and shadow parts, an enemy's drop point; its
+		/// mesh's material (a fighter fades in and out by its colour as the fighters switch).
 		/// </summary>
 		static GameObject Motion(bool fighter)
 		{
 			var go = AsPrefab(new GameObject(fighter ? "npc_motion" : "enemy_motion"));
 			var bone = go.AddComponent<SmoothMoves.BoneAnimation>();
-			go.AddComponent<SkinnedMeshRenderer>();
+			go.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null);
 			foreach (string part in new[] { "front", "front_body", "Root" }) new GameObject(part).transform.SetParent(go.transform, false);
 			new GameObject("drop").transform.SetParent(go.transform.Find("Root"), false);
 			Func<string, WrapMode, float, string, SmoothMoves.AnimationClipSM_Lite> clip = (name, wrap, length, hit) =>

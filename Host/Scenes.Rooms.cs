@@ -79,6 +79,7 @@ namespace Host
 			Component deck = PrefabObject(drag, "deckPrefab", "Nordatro.UI.PartySelect");
 			foreach (string taps in new[] { "weaponLongTaps", "partnerLongTaps" })
 				foreach (Component tap in (Array)Get(deck, taps)) Add(tap.gameObject, "UIDragScrollView");
+			ScenesBattle.DamageEffects(deck);
 			var levels = (Array)Get(drag, "levelSelects");
 			for (int i = 0; i < levels.Length; i++) Set(levels.GetValue(i), "type", Math.Min(i + 1, 3));
 			foreach (Component dots in drag.GetComponentsInChildren(T("Nordatro.UI.ScrollPosition"), true)) PrefabOf(dots, "prefab", "Nordatro.UI.ScrollDot");
@@ -594,6 +595,7 @@ namespace Host
 			// A drag on a deck's long-tap areas scrolls the list.
 			foreach (string taps in new[] { "weaponLongTaps", "partnerLongTaps" })
 				foreach (Component tap in (Array)Get(deck, taps)) Add(tap.gameObject, "UIDragScrollView");
+			ScenesBattle.DamageEffects(deck);
 			foreach (Component dots in root.GetComponentsInChildren(T("Nordatro.UI.ScrollPosition"), true)) PrefabOf(dots, "prefab", "Nordatro.UI.ScrollDot");
 			Endless(Get(manager, "frontCanvas.stampList"), "WarRoom.UI.StampItem");
 			// The number pad's five digits.

@@ -21,33 +21,59 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestSelect, 300));
 		}
 
-		/// <summary>Job 5: the story quest from the home's buttons; an area, its dungeon and quest, a deck; the battle won.</summary>
-		[Fact]
-		public void QuestFromTheHomeWonInBattle()
+		/// <summary>
+		/// The quest select's story quests, then the second quest of the area's dungeon (an area list tapped first when
+		/// the screen opens there), its deck list shown and deck 1 entered: Battle loaded, up to the fight.
+		/// </summary>
+		BattleEngine.BattleData EnterQuest()
 		{
 			QuestSelect();
 			HomeEngine.HomeScene.Canvas.QuestSelect.OnStoryQuest();
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsAreaList && QuestEngine.QuestScene.Instance.IsEnable, 600));
+			var state = QuestEngine.QuestScene.State;
+			Assert.True(game.RunUntil(() => (state.IsAreaList || state.IsDungeonList) && QuestEngine.QuestScene.Instance.IsEnable, 600));
 			Assert.Equal("Quest", Nordatro.SceneManager.Instance.CurrentStateName);
 			// The player taps the area, swipes to the dungeon, taps the quest, swipes to a deck and enters.
-			Kit.Call(Shown<QuestEngine.UI.AreaParts>().Single(p => (int)Kit.Get(p, "areaId") == 1), "OnClick");
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsDungeonList, 600));
+			if (state.IsAreaList) Kit.Call(Shown<QuestEngine.UI.AreaParts>().Single(p => (int)Kit.Get(p, "areaId") == 1), "OnClick");
+			Assert.True(game.RunUntil(() => state.IsDungeonList && Shown<QuestEngine.UI.DungeonParts>().Length == 1, 600));
 			Kit.Call(Shown<QuestEngine.UI.DungeonScroll>().Single(), "OnCenterCallback", Shown<QuestEngine.UI.DungeonParts>().Single().gameObject);
 			Kit.Call(Shown<QuestEngine.UI.QuestParts>().Single(p => (int)Kit.Get(p, "questId") == 22), "OnClick");
-			Assert.True(game.RunUntil(() => QuestEngine.QuestScene.State.IsPreparation, 600));
+			Assert.True(game.RunUntil(() => state.IsPreparation && Shown<Nordatro.UI.PartySelect>().Length == 2, 600));
 			Kit.Call(Shown<QuestEngine.UI.DeckScroll>().Single(), "OnCenterCallback", Shown<Nordatro.UI.PartySelect>().Single(p => p.UserDeck.sequence == 1).gameObject);
 			QuestEngine.QuestScene.UI.Preparation.OnEntry();
 			Assert.True(game.RunUntil("Battle", 600));
 			Assert.Equal(22, Nordatro.GameData.SelectQuest);
 			Assert.Equal(1, Nordatro.GameData.SelectDeck);
 			Assert.True(game.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
-			var data = BattleEngine.BattleManager.Data;
+			// The deck's three weapons fight, each with its partner.
+			Assert.Equal(3, BattleEngine.BattleManager.Data.Players.List.Count);
+			return BattleEngine.BattleManager.Data;
+		}
+
+		/// <summary>
+		/// Job 5: the story quest from the home's buttons; an area, its dungeon and quest, a deck; the battle won. Then the
+		/// same quest again on the same deck, whose weapon the first battle left damaged: its deck list shows and it is won.
+		/// </summary>
+		[Fact]
+		public void QuestFromTheHomeWonInBattle()
+		{
+			// The first wave's enemy holds out longer, and the battle is fought without the guard: its hits leave a weapon damaged.
+			lock (server.World)
+			{
+				var enemy = (Dictionary<string, object>)((List<object>)server.World.Tables["enemies"])[0];
+				enemy["hp"] = enemy["max_hp"] = 1500L;
+			}
+			var data = EnterQuest();
 			long ruby = (long)Player.Me["ruby_amount"];
-			Assert.True(ScenesBattle.Fight(game));
+			Assert.True(ScenesBattle.Fight(game, guard: false));
 			Assert.Equal("Root", game.Scene);
 			Assert.True(data.Result.IsWin);
 			Assert.Equal("森の奥", data.Result.Name);
 			Assert.Equal(ruby + 100, (long)Player.Me["ruby_amount"]);
+			Assert.Contains(Records("user_weapons"), w => w.ContainsKey("hp") && Number(w, "hp") < 1000);
+			data = EnterQuest();
+			Assert.True(ScenesBattle.Fight(game));
+			Assert.True(data.Result.IsWin);
+			Assert.Equal(ruby + 200, (long)Player.Me["ruby_amount"]);
 		}
 
 		/// <summary>Job 6: the event list; the locked event unlocked for its medals (OpenEventArea), then its quest entered.</summary>

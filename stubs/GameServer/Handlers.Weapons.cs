@@ -62,6 +62,27 @@ namespace GameServer
 			return Record(ctx, "user_weapons", Template.Param("id", ctx, out _));
 		}
 
+		/// <summary>
+		/// FinishBattle: the battle's deck's weapons, in the deck's order, keep the HP and LP that the battle left them
+		/// (weapon_hps, weapon_lps).
+		/// </summary>
+		static Dictionary<string, object> BattleFinish(World world, Ctx ctx, Session session)
+		{
+			var deck = Record(ctx, "user_decks", Plain.Get(Plain.Get(ctx.Player.State, "battle"), "user_deck_sequence"), "sequence");
+			var hps = Plain.Get(ctx.Req, "weapon_hps") as List<object>;
+			var lps = Plain.Get(ctx.Req, "weapon_lps") as List<object>;
+			var weapons = Plain.Get(deck, "user_weapons") as List<object>;
+			if (weapons == null || hps == null || lps == null) return null;
+			for (int i = 0; i < weapons.Count && i < hps.Count && i < lps.Count; i++)
+			{
+				var weapon = Record(ctx, "user_weapons", Plain.AsString(weapons[i]).Substring("$user_weapons#".Length));
+				if (weapon == null) continue;
+				weapon["hp"] = Plain.AsLong(hps[i]);
+				weapon["lp"] = Plain.AsLong(lps[i]);
+			}
+			return null;
+		}
+
 		// ---- items ----
 
 		/// <summary>ComposeItem: quantity of the item made, its materials (the master's item_materials) taken.</summary>

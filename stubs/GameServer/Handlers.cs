@@ -19,6 +19,7 @@ namespace GameServer
 			["takeover"] = Takeover,
 			["user_account"] = UserAccount,
 			["decks_update"] = DecksUpdate,
+			["battle_finish"] = BattleFinish,
 			["gifts_receive"] = GiftsReceive,
 			["use_item"] = UseItem,
 			["depot"] = Depot,

@@ -12,12 +12,13 @@ namespace MsgPack
 		/// <summary>
 		/// Fields and settable properties by name (contractless; private ones and private classes
 		/// too, as the game packs its own nested request classes and private-set properties),
-		/// enums as their numbers, the anti-cheat types as the plain values they hold, and what
-		/// cannot be rebuilt from data as OpaqueResolver says.
+		/// enums as their numbers, the anti-cheat types as the plain values they hold, classes without
+		/// a parameterless constructor as PlainResolver says, and what cannot be rebuilt from data as
+		/// OpaqueResolver says.
 		/// </summary>
 		public static readonly MessagePackSerializerOptions Options = MessagePackSerializerOptions.Standard.WithResolver(
 			CompositeResolver.Create(ObscuredFormatters.All, new IFormatterResolver[] {
-				OpaqueResolver.Nil, ContractlessStandardResolverAllowPrivate.Instance, OpaqueResolver.Abstract }));
+				OpaqueResolver.Nil, PlainResolver.Instance, ContractlessStandardResolverAllowPrivate.Instance, OpaqueResolver.Abstract }));
 
 		public byte[] Pack(object o)
 		{

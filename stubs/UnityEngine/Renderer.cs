@@ -3,7 +3,8 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material[] mats = new Material[0];
+        // Serialized, as the engine keeps a renderer's materials: a clone has them too.
+        [SerializeField] Material[] mats = new Material[0];
 
         public bool enabled { get; set; } = true;
         public bool isVisible { get { return enabled && gameObject != null; } }
