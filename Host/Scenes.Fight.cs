@@ -540,7 +540,7 @@ namespace Host
 
 		/// <summary>
 		/// The host's part behind the scene: the art that the stand-in's asset bundles lack (their battle motions,
-		/// effects and the blaze drive are blank bundles), made as the assets hold it, put where the loads leave
+		/// effects and the blaze drive are blank bundles; the battle parts' atlases and wave mask load as blank ones), made as the assets hold it, put where the loads leave
 		/// nothing; and the damage dealt and taken, printed as the fighters' and enemies' HP change.
 		/// </summary>
 		class Backstage : MonoBehaviour
@@ -561,14 +561,6 @@ namespace Host
 				var made = (IDictionary<int, Transform>)Get(asset, "battleEffects");
 				foreach (int id in effects.Keys) if (id >= 0 && !made.ContainsKey(id)) made[id] = Effect(id).transform;
 				if (effects.Contains(-100) && Get(asset, "blazeDrive") == null) Set(asset, "blazeDrive", Motion(false));
-				// The battle's common parts: the speed lines' frames, the gradients, the battle's sprites, the wave mask.
-				if (Get(asset, "battleParts") != null)
-				{
-					if (Get(asset, "speedLine") == null) Set(asset, "speedLine", Atlas(Enumerable.Range(0, 4).Select(i => "line_" + i)));
-					if (Get(asset, "gradients") == null) Set(asset, "gradients", Atlas(Enumerable.Range(0, 15).Select(i => "color_" + i)));
-					if (Get(asset, "battleSprites") == null) Set(asset, "battleSprites", Atlas(new[] { "image_elements", "bg_warning_battle" }));
-					if (Get(asset, "waveMask") == null) Set(asset, "waveMask", new Texture2D(1, 1));
-				}
 				Events();
 				Watch();
 			}
@@ -636,14 +628,6 @@ namespace Host
 				clip("damage", WrapMode.Once, 0.3f, null), clip("dead", WrapMode.ClampForever, 1f, null) };
 			bone.mMaterialSource = new[] { new Material((Shader)null) };
 			return go;
-		}
-
-		/// <summary>A sprite atlas as its asset holds it: blank sprites under the names that the code finds.</summary>
-		static ScriptableObject Atlas(IEnumerable<string> names)
-		{
-			var atlas = ScriptableObject.CreateInstance(T("Nordatro.AtlasData"));
-			Set(atlas, "sprites", names.Select(n => { var s = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f)); s.name = n; return s; }).ToArray());
-			return atlas;
 		}
 
 		/// <summary>The project's animation curves (a Resources asset that the engine's stand-in does not load): straight ones.</summary>

@@ -10,7 +10,9 @@ namespace Maken.Tests
 {
 	public class JobsQuestTests : RootFixture
 	{
-		public JobsQuestTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
+		readonly Xunit.Abstractions.ITestOutputHelper output;
+
+		public JobsQuestTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { this.output = output; }
 
 		/// <summary>The home's quest button, then the quest menu's quest select: the page of story and event quests.</summary>
 		void QuestSelect()
@@ -74,6 +76,37 @@ namespace Maken.Tests
 			Assert.True(ScenesBattle.Fight(game));
 			Assert.True(data.Result.IsWin);
 			Assert.Equal(ruby + 200, (long)Player.Me["ruby_amount"]);
+		}
+
+		/// <summary>
+		/// A battle that the program left after its first wave: the next launch's home offers it (the host answers yes on
+		/// the select dialog), and it comes back as its recovery point holds it (the quest, the wave, the enemies' and the
+		/// weapons' HP, three fighters), to be fought to its result.
+		/// </summary>
+		[Fact]
+		public void ABattleLeftAfterItsFirstWaveIsResumed()
+		{
+			var data = EnterQuest();
+			int wave = data.Wave.Data.WaveCount;
+			int[] weapons = data.Players.List.Select(p => (int)p.Data.Weapon.Data.Hp).ToArray();
+			int[] enemies = data.Wave.NormalTroops.SelectMany(t => t.Enemies).Select(e => (int)e.Data.Hp).ToArray();
+			Assert.True(ScenesBattle.Fight(game, done: () => data.Wave.Data.WaveCount == wave + 1));
+			Assert.Equal("Battle", game.Scene);
+			var next = new Game(game.Api, game.DataFolder, output.WriteLine);
+			Assert.True(next.Run());
+			Assert.True(next.RunUntil("Battle", 600));
+			Assert.True(next.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));
+			var resumed = BattleEngine.BattleManager.Data;
+			Assert.NotSame(data, resumed);
+			Assert.Equal(22, (int)resumed.Basic.QuestId);
+			Assert.Equal(wave, (int)resumed.Wave.Data.WaveCount);
+			Assert.Equal(weapons, resumed.Players.List.Select(p => (int)p.Data.Weapon.Data.Hp));
+			Assert.Equal(enemies, resumed.Wave.NormalTroops.SelectMany(t => t.Enemies).Select(e => (int)e.Data.Hp));
+			long ruby = (long)Player.Me["ruby_amount"];
+			Assert.True(ScenesBattle.Fight(next));
+			Assert.Equal("Root", next.Scene);
+			Assert.True(resumed.Result.IsWin);
+			Assert.Equal(ruby + 100, (long)Player.Me["ruby_amount"]);
 		}
 
 		/// <summary>Job 6: the event list; the locked event unlocked for its medals (OpenEventArea), then its quest entered.</summary>
