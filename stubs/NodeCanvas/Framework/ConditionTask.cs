@@ -22,6 +22,9 @@ namespace NodeCanvas.Framework
 			return invert ? !result : result;
 		}
 
+		/// Whether an awaited event has come and not yet been checked.
+		internal bool eventCame { get { return yielded >= 0; } }
+
 		/// Makes the condition hold (or fail) at its next check, as when an awaited event arrives.
 		protected void YieldReturn(bool value) { yielded = value ? 1 : 0; }
 

@@ -76,9 +76,12 @@ namespace NodeCanvas.StateMachines
 		{
 			FSMState s = currentState;
 			if (s == null) return;
+			// An event that came since the last frame is taken before the state runs again.
+			FSMState next = s.CheckTransitions(true);
+			if (next != null) { EnterState(next); return; }
 			s.Update();
 			if (currentState != s) return;
-			FSMState next = s.CheckTransitions();
+			next = s.CheckTransitions();
 			if (next != null && currentState == s) EnterState(next);
 		}
 

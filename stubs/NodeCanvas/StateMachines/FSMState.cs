@@ -60,13 +60,14 @@ namespace NodeCanvas.StateMachines
 			if (isCurrent && finished.Count >= actions.Count) status = Status.Success;
 		}
 
-		/// The target of the first transition that may be taken now, or null.
-		internal FSMState CheckTransitions()
+		/// The target of the first transition that may be taken now (only those whose awaited event has come, when
+		/// events), or null.
+		internal FSMState CheckTransitions(bool events = false)
 		{
 			foreach (Connection c in outConnections.ToArray())
 			{
 				var t = c as FSMConnection;
-				if (t == null || !t.isActive || !isCurrent) continue;
+				if (t == null || !t.isActive || !isCurrent || events && (t.condition == null || !t.condition.eventCame)) continue;
 				if (t.condition == null ? status != Status.Running : t.condition.CheckCondition(graph, graph.agent, graph.blackboard))
 					return t.targetNode as FSMState;
 			}
