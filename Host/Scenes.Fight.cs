@@ -539,8 +539,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The host's part behind the scene: the art that the stand-in's asset bundles lack (their battle motions,
-		/// effects and the blaze drive are blank bundles; the battle parts' atlases and wave mask load as blank ones), made as the assets hold it, put where the loads leave
+		/// The host's part behind the scene: the art that the stand-in's asset bundles lack (their battle motions
+		/// and the blaze drive are blank bundles; the battle parts' atlases, wave mask and effects load as blank ones), made as the assets hold it, put where the loads leave
 		/// nothing; and the damage dealt and taken, printed as the fighters' and enemies' HP change.
 		/// </summary>
 		class Backstage : MonoBehaviour
@@ -558,8 +558,6 @@ namespace Host
 					foreach (int id in d.Keys.ToArray()) if (d[id] == null) d[id] = Motion(motions == "playerMotionObject");
 				}
 				var effects = (IDictionary)Get(asset, "effectAssets");
-				var made = (IDictionary<int, Transform>)Get(asset, "battleEffects");
-				foreach (int id in effects.Keys) if (id >= 0 && !made.ContainsKey(id)) made[id] = Effect(id).transform;
 				if (effects.Contains(-100) && Get(asset, "blazeDrive") == null) Set(asset, "blazeDrive", Motion(false));
 				Events();
 				Watch();

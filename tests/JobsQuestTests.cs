@@ -66,8 +66,11 @@ namespace Maken.Tests
 			}
 			var data = EnterQuest();
 			long ruby = (long)Player.Me["ruby_amount"];
+			game.HomeLoaded = false;
 			Assert.True(ScenesBattle.Fight(game, guard: false));
 			Assert.Equal("Root", game.Scene);
+			// The home's quest button is pressed once Root shows the home again.
+			Assert.True(game.RunUntil(() => game.HomeLoaded, 3000));
 			Assert.True(data.Result.IsWin);
 			Assert.Equal("森の奥", data.Result.Name);
 			Assert.Equal(ruby + 100, (long)Player.Me["ruby_amount"]);

@@ -267,6 +267,8 @@ namespace BattleEngine
             // Friends are added in the order they were saved, which was the OrderUserIds order.
             data.Friend.Add(new FriendPlayer(fd));
           }
+          // The cheers are not saved: a resumed battle starts with none, as BattleDataSetup does.
+          data.Cheer = new CheerList();
 
           var buffSkill = reader.ReadArray<byte>("buff-skill");
           data.BuffSkill = packer.Unpack<BuffSkill>(buffSkill);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.AssetBundle, holding a bundle file's bytes. A bundle that is a
+// Stand-in for the Unity engine: UnityEngine.AssetBundle, holding a bundle file's bytes. A bundle that is a zip holds its entries as assets: a texture loads as a blank one, an entry NAME.prefab as a blank prefab carrying the components it names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,13 +95,15 @@ namespace UnityEngine
 
         static string Key(string n) { return (n ?? string.Empty).ToLowerInvariant(); }
 
-        byte[] Find(string n)
+        byte[] Find(string n) { string entry; return Find(n, out entry); }
+
+        byte[] Find(string n, out string entry)
         {
             byte[] b;
-            string k = Key(n);
-            if (entries.TryGetValue(k, out b)) return b;
+            entry = Key(n);
+            if (entries.TryGetValue(entry, out b)) return b;
             foreach (string e in names)
-                if (Path.GetFileNameWithoutExtension(e) == k || Path.GetFileName(e) == k) return entries[e];
+                if (Path.GetFileNameWithoutExtension(e) == entry || Path.GetFileName(e) == entry) { entry = e; return entries[e]; }
             return null;
         }
 
@@ -117,9 +119,27 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type)
         {
-            byte[] b = Find(name);
+            string entry;
+            byte[] b = Find(name, out entry);
             if (b == null) return null;
+            if (entry.EndsWith(".prefab")) return Prefab(Path.GetFileNameWithoutExtension(name), b, type ?? typeof(Object));
             return Make(Path.GetFileNameWithoutExtension(name), b, type ?? typeof(Object));
+        }
+
+        // A prefab (an entry NAME.prefab): a blank GameObject out of every scene, carrying the components whose
+        // type names its bytes list, one a line (or one of them, when a component is asked for).
+        static Object Prefab(string assetName, byte[] bytes, Type type)
+        {
+            if (type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return null;
+            GameObject go = new GameObject(assetName);
+            go.isAsset = true;
+            foreach (string line in System.Text.Encoding.UTF8.GetString(bytes).Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type t = a.GetType(line.Trim());
+                    if (t != null && typeof(Component).IsAssignableFrom(t)) { go.AddComponent(t); break; }
+                }
+            return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
         }
 
         static Object Make(string assetName, byte[] bytes, Type type)
@@ -169,7 +189,7 @@ namespace UnityEngine
             List<Object> l = new List<Object>();
             foreach (string n in names)
             {
-                Object o = Make(assetNames[n], entries[n], type);
+                Object o = n.EndsWith(".prefab") ? Prefab(assetNames[n], entries[n], type) : Make(assetNames[n], entries[n], type);
                 if (o != null) l.Add(o);
             }
             Array a = Array.CreateInstance(type, l.Count);
