@@ -218,7 +218,6 @@ namespace Host
 			Set(select, "selectItem", Get(eventList, "selectEvent"));
 			Set(select, "particle", ((Component)Get(eventList, "selectParticle")).transform);
 			Set(select, "whiteMask", Get(ui, "receiver.whiteMask.image"));
-			((Component)Get(eventList, "selectParticle")).gameObject.AddComponent<ParticleArt>();
 			string task = "EventQuestEngine.Task.";
 			var fsm = g.Flow(owner, "EventQuest",
 				("Wait", new[] { Action(task + "ActionWait") }),
@@ -342,7 +341,6 @@ namespace Host
 			on("Party", "Start", "StartApi");
 			foreach (FSMState s in fsm.states.Where(s => s.name != "Load").ToArray()) on(s.name, "Reset", "Load");
 			Back(fsm, "Wait", () => Condition("MissionEngine.MissionEndCondition"));
-			root.AddComponent<HuntArt>();
 			Scenes.Open(root);
 			object state = Get(scene, "missionState");
 			g.AddTap("touch on the hunt's result", () => Get<bool>(state, "IsResultTapWait") && Shown(Get(scene, "missionResult.toucher")),
@@ -369,36 +367,5 @@ namespace Host
 		}
 
 		static ActionTask Hunt(string task, params (string, object)[] fields) { return Action("MissionEngine.Task.Result." + task, fields); }
-
-		/// <summary>
-		/// The host's part behind the event list's particle (and the multi area list's): its effect (effect-27's effect_l,
-		/// whose bundle is blank in the stand-in), made as the asset holds it and put in place as SelectParticle.Setup
-		/// leaves it, whenever the particle has none (at first, and after each Clear).
-		/// </summary>
-		internal class ParticleArt : MonoBehaviour
-		{
-			void Update()
-			{
-				Component particle = GetComponent(T("WarRoom.UI.ISelectEffect"));
-				if (Get(particle, "asset") != null) return;
-				Set(particle, "asset", Activator.CreateInstance(T("AssetLoad.EffectAnimation"), 27));
-				var effect = (GameObject)Instantiate(Effect(27), transform);
-				effect.transform.localPosition = Vector3.zero;
-				effect.transform.localScale = Vector3.one * 2;
-				effect.GetComponent<Renderer>().sortingOrder = 1;
-				effect.SetActive(false);
-				Set(particle, "animator", effect.GetComponent<Animator>());
-			}
-		}
-
-		/// <summary>The host's part behind the hunts: the effects that the stand-in's blank bundles lack, made as the assets hold them, put where the loads leave nothing.</summary>
-		class HuntArt : MonoBehaviour
-		{
-			void Update()
-			{
-				var effects = (IDictionary<int, GameObject>)Get(Get(T("MissionEngine.MissionScene"), "Asset"), "missionEffects");
-				foreach (int id in effects.Keys.ToArray()) if (effects[id] == null) effects[id] = Effect(id);
-			}
-		}
 	}
 }

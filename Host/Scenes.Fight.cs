@@ -639,15 +639,6 @@ namespace Host
 			Set(curve, "instance", made);
 		}
 
-		/// <summary>A battle effect as its asset holds it: an animated sprite.</summary>
-		static GameObject Effect(int id)
-		{
-			var go = AsPrefab(new GameObject("effect-" + id));
-			go.AddComponent<SpriteRenderer>();
-			go.AddComponent<Animator>();
-			return go;
-		}
-
 		// ---------------- the player's part ----------------
 
 		/// <summary>

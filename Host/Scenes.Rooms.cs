@@ -100,7 +100,6 @@ namespace Host
 			Set(select, "selectItem", Get(areaList, "selectEvent"));
 			Set(select, "particle", ((Component)Get(areaList, "selectParticle")).transform);
 			Set(select, "whiteMask", Get(manager, "receiver.whiteMask.image"));
-			((Component)Get(areaList, "selectParticle")).gameObject.AddComponent<ScenesBattle.ParticleArt>();
 			Component quests = PrefabOf(Get(manager, "questListUI"), "scrollViewPrefab", "MultiQuestEngine.QuestScrollView");
 			PrefabOf(quests, "questPartsPrefab", "MultiQuestEngine.QuestParts");
 			Unset(Get(manager, "questListUI"), "scroll");

@@ -183,9 +183,6 @@ namespace Host
 			On(fsm, "Show", "Supply", () => Get<bool>(state, "SupplyExecute"));
 			fsm.GetStateWithName("Supply").AddTransition(null, fsm.GetStateWithName("Show"));
 			Standby(fsm, "Supply.Task.ConditionStandby");
-			var effects = Child(root, "Effects").AddComponent<HeldEffects>();
-			effects.manager = "Supply.SupplyManager";
-			effects.effects = new[] { ("supplyAsset", "supplyEffect", 13) };
 			Scenes.Open(root);
 		}
 
@@ -281,9 +278,6 @@ namespace Host
 				fsm.GetStateWithName(work + "Switch").AddTransition(null, fsm.GetStateWithName(work));
 			}
 			Standby(fsm, "Blacksmith.Task.ConditionStandby");
-			var effects = Child(root, "Effects").AddComponent<HeldEffects>();
-			effects.manager = "Blacksmith.BlacksmithManager";
-			effects.effects = new[] { ("effectBuff", "buffObject", 16), ("effectHeart", "heartObject", 29), ("effectBright1", "brightObject1", 27), ("effectBright2", "brightObject2", 28) };
 			Scenes.Open(root);
 		}
 
@@ -298,33 +292,6 @@ namespace Host
 			void OnEnable() { GetComponent<Animator>().Play(state); }
 		}
 
-		/// <summary>
-		/// A screen's effects (an effect package's effect_m or effect_l: an animated sprite) that the stand-in's blank
-		/// bundles lack, held ready as the screen's asset holder keeps them once loaded; the screen then takes them
-		/// without a load, and releases them as it does loaded ones.
-		/// </summary>
-		class HeldEffects : MonoBehaviour
-		{
-			public string manager;
-			public (string holder, string effect, int id)[] effects;
-
-			void Update()
-			{
-				Type type = T(manager);
-				if (!(bool)Get(type, "HasInstance")) return;
-				object asset = Get(type, "Asset");
-				foreach (var e in effects)
-				{
-					if (Get(asset, e.holder) != null) continue;
-					Set(asset, e.holder, Activator.CreateInstance(T("AssetLoad.EffectAnimation"), e.id));
-					var effect = AsPrefab(new GameObject("effect-" + e.id));
-					effect.AddComponent<SpriteRenderer>();
-					effect.AddComponent<Animator>();
-					Set(asset, e.effect, effect);
-				}
-			}
-		}
-	
 		// ---------------- Item ----------------
 
 		/// <summary>
