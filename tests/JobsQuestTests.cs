@@ -10,18 +10,7 @@ namespace Maken.Tests
 {
 	public class JobsQuestTests : RootFixture
 	{
-		readonly Xunit.Abstractions.ITestOutputHelper output;
-
-		public JobsQuestTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { this.output = output; }
-
-		/// <summary>The home's quest button, then the quest menu's quest select: the page of story and event quests.</summary>
-		void QuestSelect()
-		{
-			Home.OnQuest();
-			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
-			HomeEngine.HomeScene.Canvas.QuestMenu.OnQuestSelect();
-			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestSelect, 300));
-		}
+		public JobsQuestTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
 
 		/// <summary>
 		/// The quest select's story quests, then the second quest of the area's dungeon (an area list tapped first when
@@ -95,7 +84,7 @@ namespace Maken.Tests
 			int[] enemies = data.Wave.NormalTroops.SelectMany(t => t.Enemies).Select(e => (int)e.Data.Hp).ToArray();
 			Assert.True(ScenesBattle.Fight(game, done: () => data.Wave.Data.WaveCount == wave + 1));
 			Assert.Equal("Battle", game.Scene);
-			var next = new Game(game.Api, game.DataFolder, output.WriteLine);
+			var next = new Game(game.Api, game.DataFolder, game.Log);
 			Assert.True(next.Run());
 			Assert.True(next.RunUntil("Battle", 600));
 			Assert.True(next.RunUntil(() => BattleEngine.BattleManager.SceneState.IsFight, 900));

@@ -76,10 +76,7 @@ namespace Maken.Tests
 		[Fact]
 		public void ARoomIsMadeJoinedByASecondMemberAndFought()
 		{
-			Home.OnQuest();
-			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
-			HomeEngine.HomeScene.Canvas.QuestMenu.OnQuestSelect();
-			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestSelect, 300));
+			QuestSelect();
 			HomeEngine.HomeScene.Canvas.QuestSelect.OnMultiRecruit();
 			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsMultiRecruit, 300));
 			HomeEngine.HomeScene.Canvas.MultiQuest.OnMultiRandom();

@@ -56,6 +56,12 @@ namespace Maken.Tests
 			Assert.True(Gacha("Result", 6000));
 		}
 
+		/// <summary>The secret shop's photo of the player's weapon of that id.</summary>
+		static ShopEngine.UI.GirlParts Photo(int weaponId)
+		{
+			return All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == weaponId);
+		}
+
 		int ResultWeapons { get { return All("GachaEngine.UI.WeaponItem").Count(Shown) + (Shown(GachaScene.UISelect.Result.Single) ? 1 : 0); } }
 
 		[Fact]
@@ -172,7 +178,7 @@ namespace Maken.Tests
 			Assert.True(Shop("Secret"));
 			Row(0).OnTrade();
 			Assert.True(Shop("Photo"));
-			Assert.Equal(5, All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 102).UserWeapon.mature);
+			Assert.Equal(5, Photo(102).UserWeapon.mature);
 		}
 
 		// ---------------- the diamond purchase ----------------
@@ -293,8 +299,8 @@ namespace Maken.Tests
 			long ruby = Balance("ruby");
 			Row(0).OnTrade();
 			Assert.True(Shop("Photo"));
-			Assert.Equal(1, All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 103).UserWeapon.mature);
-			var cell = All("ShopEngine.UI.GirlParts").Cast<ShopEngine.UI.GirlParts>().Single(c => Shown(c) && c.UserWeapon != null && c.UserWeapon.weapon_id == 101);
+			Assert.Equal(1, Photo(103).UserWeapon.mature);
+			var cell = Photo(101);
 			Call(cell, "OnClick");
 			Assert.True(game.RunUntil(() => Shown(ShopEngine.ShopManager.UI.PopupConfirm), 300));
 			ShopEngine.ShopManager.UI.PopupConfirm.OnButton(true);

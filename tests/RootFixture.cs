@@ -78,6 +78,15 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => FormationMenu.FormationMenuManager.HasInstance && FormationMenu.FormationMenuManager.Scene.IsEnable, 600));
 		}
 
+		/// <summary>The home's quest button, then the quest menu's quest select: the page of story and event quests.</summary>
+		protected void QuestSelect()
+		{
+			Home.OnQuest();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
+			HomeEngine.HomeScene.Canvas.QuestMenu.OnQuestSelect();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestSelect, 300));
+		}
+
 		/// <summary>Steps until Root's scene switcher is in the key's state.</summary>
 		protected bool Switched(string key, int frames = 600)
 		{
