@@ -282,7 +282,7 @@ namespace Host
 
 		/// <summary>
 		/// The mini game played during the tutorial's last download: stand by until the download starts it, load its
-		/// parts, play (hearts rise from its spawner); the finish button (shown once the download is done) ends a round,
+		/// parts, play (hearts and clouds rise from their spawners); the finish button (shown once the download is done) ends a round,
 		/// the result popup's cancel plays on and its OK sends the hearts caught and goes on.
 		/// </summary>
 		public static void MiniGame(Game g, Component manager)
@@ -298,6 +298,10 @@ namespace Host
 			Add(heart, "Mochicoptor.Heart");
 			heart.AddComponent<UnityEngine.UI.RawImage>();
 			heart.AddComponent<CircleCollider2D>();
+			// The clouds' spawner (the UI's), cloning its cloud prefab (the image that rises, with a cloud texture).
+			GameObject cloud = Get<GameObject>(manager, "ui.cloudGenerator.cloudPrefab");
+			Add(cloud, "Mochicoptor.Cloud");
+			cloud.AddComponent<UnityEngine.UI.RawImage>();
 			var fsm = g.Flow(owner, "MiniGame",
 				("Standby", new[] { Action("Mochicoptor.MochiCoptorStandbyAction") }),
 				("Load", new[] { Action("Mochicoptor.MochiCoptorLoadAction") }),

@@ -28,11 +28,17 @@ namespace Maken.Tests
 		public void Dispose() { server.Stop(); }
 
 		// 30. The hearts that rise while the last download runs meet the player (the physics' collision, played by the
-		// test); the finish button and OK on the result send the hearts caught as the score.
+		// test); the finish button and OK on the result send the hearts caught as the score. The clouds that spawn in a
+		// round rise and go past the top, and the round logs no exception.
 		[Fact]
 		public void TheMiniGameSendsTheHeartsCaughtDuringTheLastDownload()
 		{
 			int caught = 0;
+			Mochicoptor.Cloud cloud = null;
+			float spawnedAt = 0f;
+			bool rose = false;
+			var thrown = new List<string>();
+			Application.LogCallback logged = (text, trace, type) => { if (type == LogType.Exception) thrown.Add(text); };
 			game.AfterFrame = g =>
 			{
 				var mini = Nordatro.SingletonMonoBehaviour<Mochicoptor.MochicoptorManager>.DoesInstanceExist();
@@ -44,8 +50,22 @@ namespace Maken.Tests
 					Call(mini.UI.Player, "OnCollisionEnter2D", hit);
 					caught++;
 				}
+				// The first cloud seen, once it has risen, is put just below the top, which it then passes.
+				if (cloud == null && !rose && (cloud = UnityEngine.Object.FindObjectOfType<Mochicoptor.Cloud>()) != null) spawnedAt = cloud.transform.localPosition.y;
+				else if (cloud != null && !rose && cloud.transform.localPosition.y > spawnedAt)
+				{
+					rose = true;
+					cloud.transform.localPosition = new Vector3(0f, 699.999f);
+				}
 			};
-			Assert.True(game.Run());
+			// Clouds spawn 5 to 15 seconds into a round.
+			Scenes.MiniGameRound = 16f;
+			Application.logMessageReceived += logged;
+			try { Assert.True(game.Run()); }
+			finally { Application.logMessageReceived -= logged; Scenes.MiniGameRound = 4f; }
+			Assert.Empty(thrown);
+			Assert.True(rose, "no cloud rose while the mini game was played");
+			Assert.True(cloud == null, "the cloud past the top was not removed");
 			Assert.True(caught > 0, "no heart rose while the mini game was played");
 			var me = server.World.ByKey(Nordatro.PersonalData.UUID).Me;
 			Assert.Equal((long)caught, Convert.ToInt64(me["mini_game_score"]));
