@@ -85,16 +85,23 @@ namespace Host
 
 		/// <summary>
 		/// The reveal's animator controller as the scene's asset holds it, in the part that the engine's stand-in cannot
-		/// tell from the calls: each weapon's closing state (NewNext, UpperNext, MaxNext) goes on to End once played.
+		/// tell from the calls: each weapon's closing state (NewNext, UpperNext, MaxNext) goes on to End once played;
+		/// NewArrival and Maximum pick where Drop goes once played, so their change leaves Drop no sooner.
 		/// </summary>
 		public class RevealEnds : MonoBehaviour
 		{
 			public Animator animator;
+			bool isNew, isMax;
 
 			void Update()
 			{
 				var layers = Get(animator, "layers") as IList;
-				string state = layers != null && layers.Count > 0 ? Get<string>(layers[0], "state") : null;
+				object layer = layers != null && layers.Count > 0 ? layers[0] : null;
+				string state = layer != null ? Get<string>(layer, "state") : null;
+				bool picked = animator.GetBool("NewArrival") != isNew || animator.GetBool("Maximum") != isMax;
+				isNew = animator.GetBool("NewArrival");
+				isMax = animator.GetBool("Maximum");
+				if (picked && layer != null && state == null && Get<HashSet<string>>(layer, "notStates").Contains("Drop")) animator.Play("Drop");
 				if (state != null && state.EndsWith("Next") && animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f) animator.Play("End");
 			}
 		}

@@ -123,6 +123,8 @@ namespace Maken.Tests
 			Yes();
 			Assert.Equal(2, Items(302));
 			Assert.Equal(weapons, Weapons);
+			// Each reveal of the owned weapon loaded its element and brilliant effects: none logged an exception.
+			Assert.Empty(Exceptions);
 
 			// The slot slide: the machines, the first one's row, one draw: its ticket taken, its prize added and shown.
 			GachaScene.UIFront.Menu.OnBack();

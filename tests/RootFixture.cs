@@ -16,8 +16,14 @@ namespace Maken.Tests
 		protected readonly GameServer.Server server = new GameServer.Server { Log = null };
 		protected readonly Game game;
 
+		/// <summary>The exceptions that the program logged (Debug.LogException) since the start, their messages.</summary>
+		protected readonly List<string> Exceptions = new List<string>();
+		readonly Application.LogCallback logged;
+
 		protected RootFixture(Xunit.Abstractions.ITestOutputHelper output)
 		{
+			logged = (text, trace, type) => { if (type == LogType.Exception) lock (Exceptions) Exceptions.Add(text); };
+			Application.logMessageReceived += logged;
 			EngineHost.Reset();
 			ApiCall.Logout();
 			string url = server.Start(0);
@@ -25,7 +31,7 @@ namespace Maken.Tests
 			Assert.True(game.Run());
 		}
 
-		public virtual void Dispose() { server.Stop(); }
+		public virtual void Dispose() { Application.logMessageReceived -= logged; server.Stop(); }
 
 		/// <summary>The global menus of Root: the footer, the header and the game menu (their buttons' methods).</summary>
 		protected static Global.UI.Manager Menus { get { return Global.UI.Manager.Instance; } }
