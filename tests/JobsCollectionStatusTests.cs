@@ -61,19 +61,6 @@ namespace Maken.Tests
 
 		Dictionary<string, object> ServerWeapon(int id) { return ((List<object>)Player.State["user_weapons"]).Cast<Dictionary<string, object>>().First(w => Convert.ToInt32(w["id"]) == id); }
 
-		/// <summary>The weapon book's tiles shown, by the master weapon's id (the player's own only when owned).</summary>
-		static int[] BookTiles(bool owned)
-		{
-			return All("CollectionEngine.UI.ListParts").Cast<CollectionEngine.UI.ListParts>().Where(p => Shown(p) && (!owned || p.UserWeapon != null)).Select(p => p.Weapon.id).OrderBy(id => id).ToArray();
-		}
-
-		/// <summary>The game menu's book button, then the weapon book shown.</summary>
-		void OpenBook()
-		{
-			Menus.GameMenu.OnDictionaryClick();
-			Assert.True(game.RunUntil(() => Collection.Instance.IsEnable && Collection.State.IsWeapon && BookTiles(true).Length > 0, 600), "the weapon book did not open");
-		}
-
 		// 22. The book button of the game menu: the weapon book lists the player's weapons, its sort menu's fire button
 		// leaves the fire weapons; the change button shows the soul book and back; the depot button, a weapon's tap and the
 		// depot button again move it into the depot, and again out of it (TakeInAndOutFromDepot).

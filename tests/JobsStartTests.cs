@@ -37,7 +37,7 @@ namespace Maken.Tests
 			Assert.Equal("Home", game.RootState);
 			Assert.False(Nordatro.GameData.IsTutee);
 			Assert.Equal("U00001000", Nordatro.PersonalData.UserCode);
-			Assert.Equal(new[] { 101, 102, 103 }, Nordatro.MasterData.Weapons.Keys.OrderBy(id => id));
+			Assert.Equal(new[] { 101, 102, 103, 104 }, Nordatro.MasterData.Weapons.Keys.OrderBy(id => id));
 			var player = server.World.ByKey(Nordatro.PersonalData.UUID);
 			Assert.Equal(new object[] { "tutorial_001_a", "tutorial_001_b", "tutorial_002_nolog", "tutorial_003_nolog" }, (List<object>)player.State["read_scenarios"]);
 			// The next launch with the same data folder logs in with the stored key and shows the home.

@@ -71,7 +71,8 @@ namespace Maken.Tests
 
 		// 16. Reinforce and evolution: the home's reinforce (ReinforceEngine) lists the player's weapons and raises the second a
 		// level; the party menu's reinforce, a weapon raised to the highest level the rubies allow (ReinforceUserWeapon), then
-		// its remodel: the evolution (EvolveUserWeapon) shows the new weapon's status.
+		// its remodel: the evolution (EvolveUserWeapon) shows the new weapon's status, an evolved stage of its base; the
+		// game menu's book then shows it in its base's tile, with no exception logged.
 		[Fact]
 		public void AWeaponIsReinforcedThenEvolved()
 		{
@@ -113,11 +114,22 @@ namespace Maken.Tests
 			Blacksmith.BlacksmithManager.UI.Remodel.OnSubmit();
 			Assert.True(Reached(smith, "RemodelSubmit"));
 			Assert.True(game.RunUntil(() => WeaponStatus.StatusManager.FSM.currentStateName == "Show", 600));
-			Assert.Equal(103, WeaponStatus.StatusManager.Data.UserWeapon.weapon_id);
+			Assert.Equal(104, WeaponStatus.StatusManager.Data.UserWeapon.weapon_id);
 			WeaponStatus.StatusManager.UI.Header.OnBack();
 			Assert.True(Reached(smith, "Remodel"));
-			Assert.Equal(103L, Number(Record("user_weapons", 1), "weapon_id"));
+			Assert.Equal(104L, Number(Record("user_weapons", 1), "weapon_id"));
+			Assert.Equal(101L, Number(Record("user_weapons", 1), "weapon_base_id"));
 			Assert.Equal(materials - 5, Number(Record("user_items", 301, "item_id"), "quantity"));
+
+			var exceptions = new List<string>();
+			Application.LogCallback log = (message, trace, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+			Application.logMessageReceived += log;
+			// (an exception logged is the cause of a book that does not open, so it is told first)
+			try { OpenBook(); }
+			finally { Application.logMessageReceived -= log; Assert.Empty(exceptions); }
+			Assert.Equal(new[] { 102, 103, 104 }, BookTiles(true));
+			var tile = All("CollectionEngine.UI.ListParts").Cast<CollectionEngine.UI.ListParts>().Single(p => Shown(p) && p.UserWeapon != null && p.UserWeapon.id == 1);
+			Assert.Equal(new[] { 101, 104 }, new[] { tile.NormalWeapon.id, tile.EvolveWeapon.id });
 		}
 
 		// 14. Items: the game menu's items; a level-up item used twice on a weapon (UseItem), then another item made

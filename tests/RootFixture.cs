@@ -78,6 +78,19 @@ namespace Maken.Tests
 			Assert.True(game.RunUntil(() => FormationMenu.FormationMenuManager.HasInstance && FormationMenu.FormationMenuManager.Scene.IsEnable, 600));
 		}
 
+		/// <summary>The weapon book's tiles shown, by the master weapon's id (the player's own only when owned).</summary>
+		protected static int[] BookTiles(bool owned)
+		{
+			return Kit.All("CollectionEngine.UI.ListParts").Cast<CollectionEngine.UI.ListParts>().Where(p => Shown(p) && (!owned || p.UserWeapon != null)).Select(p => p.Weapon.id).OrderBy(id => id).ToArray();
+		}
+
+		/// <summary>The game menu's book button, then the weapon book shown.</summary>
+		protected void OpenBook()
+		{
+			Menus.GameMenu.OnDictionaryClick();
+			Assert.True(game.RunUntil(() => CollectionEngine.CollectionScene.Instance.IsEnable && CollectionEngine.CollectionScene.State.IsWeapon && BookTiles(true).Length > 0, 600), "the weapon book did not open");
+		}
+
 		/// <summary>The home's quest button, then the quest menu's quest select: the page of story and event quests.</summary>
 		protected void QuestSelect()
 		{

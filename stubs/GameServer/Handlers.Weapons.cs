@@ -116,7 +116,7 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>EvolveUserWeapon: the weapon becomes its recipe's after weapon, the recipe's items taken.</summary>
+		/// <summary>EvolveUserWeapon: the weapon becomes its recipe's after weapon (a stage of its base), the recipe's items taken.</summary>
 		static Dictionary<string, object> Evolve(World world, Ctx ctx, Session session)
 		{
 			var weapon = Weapon(ctx);
@@ -126,7 +126,8 @@ namespace GameServer
 			foreach (var q in Plain.Get(recipe, "item_quantities") as List<object> ?? new List<object>())
 				AddItem(ctx, Plain.Get(q, "item_id"), -Plain.AsLong(Plain.Get(q, "quantity")));
 			var after = Plain.Get(recipe, "after_weapon_id");
-			weapon["weapon_id"] = weapon["weapon_base_id"] = after;
+			weapon["weapon_id"] = after;
+			weapon["weapon_base_id"] = Plain.Get(Master(ctx, "weapons", after), "base_id");
 			weapon["weapon"] = "$weapons#" + Plain.AsString(after);
 			return null;
 		}
