@@ -121,12 +121,9 @@ namespace Maken.Tests
 			Assert.Equal(101L, Number(Record("user_weapons", 1), "weapon_base_id"));
 			Assert.Equal(materials - 5, Number(Record("user_items", 301, "item_id"), "quantity"));
 
-			var exceptions = new List<string>();
-			Application.LogCallback log = (message, trace, type) => { if (type == LogType.Exception) exceptions.Add(message); };
-			Application.logMessageReceived += log;
 			// (an exception logged is the cause of a book that does not open, so it is told first)
 			try { OpenBook(); }
-			finally { Application.logMessageReceived -= log; Assert.Empty(exceptions); }
+			finally { Assert.Empty(Exceptions); }
 			Assert.Equal(new[] { 102, 103, 104 }, BookTiles(true));
 			var tile = All("CollectionEngine.UI.ListParts").Cast<CollectionEngine.UI.ListParts>().Single(p => Shown(p) && p.UserWeapon != null && p.UserWeapon.id == 1);
 			Assert.Equal(new[] { 101, 104 }, new[] { tile.NormalWeapon.id, tile.EvolveWeapon.id });
