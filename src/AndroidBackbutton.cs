@@ -33,8 +33,8 @@ public class AndroidBackbutton : MonoBehaviour
             return;
         }
 
-        // GetKey is true on every frame the key is held, not only on the frame it goes down.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             StartCoroutine(SendEvent());
         }
