@@ -302,7 +302,7 @@ namespace AreaBattle
 				yield break;
 			}
 
-			if (otherWeaponTexture.id == id && otherWeaponTexture.name == fileName)
+			if (otherWeaponTexture.id == id && otherWeaponTexture.name == fileName && otherWeaponTexture.texture != null)
 			{
 				// すでにロード済みなら終了
 				yield break;
@@ -351,7 +351,7 @@ namespace AreaBattle
 				yield break;
 			}
 
-			if (otherNPCTexture.id == id)
+			if (otherNPCTexture.id == id && otherNPCTexture.texture != null)
 			{
 				yield break;
 			}
