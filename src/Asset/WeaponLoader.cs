@@ -393,7 +393,8 @@ namespace Asset
         /// </summary>
         private static IEnumerator LoadMakenTexture(MakenTexture tex, Key key, string name, bool async)
         {
-            yield return LoadTextureAsset(tex, key, name, async);
+            var load = LoadTextureAsset(tex, key, name, async);
+            while (load.MoveNext()) yield return null;
 
             tex.LoadFinish();
         }
