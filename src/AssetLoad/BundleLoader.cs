@@ -321,7 +321,7 @@ namespace AssetLoad
 
 		IEnumerator OnUnload( UnloadEventHandler onUnload )
 		{
-			while ( 0 < removeKeys.Count )
+			while ( 0 < removeKeys.Count || cache.Values.Any( ( bundle ) => bundle.IsUnload ) )
 			{
 				yield return null;
 			}
