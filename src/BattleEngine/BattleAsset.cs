@@ -705,13 +705,12 @@ namespace BattleEngine
 			var asset = new AssetLoad.WeaponParts(id);
 
 			IEnumerator<Texture2D> loadDamageLL = null;
-			// Presence is checked in weaponStandLL while the new texture goes into weaponDamageLL;
-			// a cached stand image therefore skips this damage load, and a cached damage image
-			// with no stand entry is added a second time.
-			if (!weaponStandLL.ContainsKey(id))
+			// Presence is checked in weaponDamageLL, the table the new texture goes into; a cached
+			// damage image just gains the player flag.
+			if (!weaponDamageLL.ContainsKey(id))
 				loadDamageLL = asset.LoadTextureAsync("damage_ll");
 			else
-				weaponStandLL[id].player = true;
+				weaponDamageLL[id].player = true;
 
 			IEnumerator<Texture2D> loadCard = null;
 			if (!weaponCard.ContainsKey(id))
@@ -1117,6 +1116,7 @@ namespace BattleEngine
 			max += effectAssets.Count;
 			max += bgAssets.Count;
 			while (unloadCount < max) yield return null;
+			battleParts = null;
 
 			// Lookup tables are cleared only after every bundle has closed, so getters keep
 			// returning the old objects while the closes are pending.
