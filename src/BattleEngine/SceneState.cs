@@ -60,12 +60,14 @@ namespace BattleEngine
         /// </summary>
         public float BattleTime
         {
-            // StartTime is zero while paused, so the paused total is StackTime plus
-            // timeSinceLevelLoad, not a valid running time.
+            // StartTime is zero while paused, so the paused total is StackTime alone.
             get
             {
                 // 計測前
                 if ((StackTime == 0.0f) && (StartTime == 0.0f)) return 0;
+
+                // 一時停止中
+                if (StartTime == 0.0f) return StackTime;
 
                 // 計測中
                 return StackTime + (Time.timeSinceLevelLoad - StartTime);
