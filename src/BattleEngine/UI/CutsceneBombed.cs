@@ -92,8 +92,8 @@ namespace BattleEngine.UI
 
 			animator.SetBool("IsShow", false);
 
-			// Finishes only once CallVoice has stored a sound.
-			while (sound == null)
+			// Finishes only once the voice from CallVoice has ended, or at once if none is playing.
+			while (sound != null)
 			{
 				yield return null;
 			}
