@@ -52,7 +52,7 @@ namespace BattleEngine.UI
 
         public void SetActive(bool value)
         {
-            gameObject.SetActive(true);
+            gameObject.SetActive(value);
             canvasGroup.alpha = 1f;
         }
         public void FadeOut(float time, TweenCallback onComplete)
