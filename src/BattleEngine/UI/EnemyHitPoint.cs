@@ -147,6 +147,10 @@ namespace BattleEngine.UI
         } else {
           // When switching targets mid-battle, HP and stocks are set at once with no tween;
           // currentFill is set afterwards so the next UpdateHP only animates real changes.
+          if (gaugeTween != null) {
+            gaugeTween.Kill();
+            gaugeTween = null;
+          }
           SetFill(enemy.Data.HpGauge);
           SetLife(enemy.Data.Life);
           currentFill = enemy.Data.HpGauge;
