@@ -39,9 +39,10 @@ namespace BattleEngine.UI
 
         public void SetSprites(Sprite[] sprites)
         {
-            // The counter is kept as is; if it is beyond the new array's length, the next Update
-            // may index out of range before the wrap runs.
+            // The counter is kept as is unless it is beyond the new array's length, in which case
+            // it restarts from the first frame.
             this.sprites = sprites;
+            if (sprites != null && sprites.Length <= counter) { counter = 0; }
         }
     }
 }
