@@ -126,6 +126,7 @@ namespace ChatEngine
         /// </summary>
         public void Clear()
         {
+            loadAsset = null;
             if (partsLoader != null)
             {
                 partsLoader.Dispose();
