@@ -32,7 +32,7 @@ namespace ChatEngine
             window.transform.localPosition = Vector3.zero;
             // The table starts at the top edge of the window, which is half its height above the
             // centre.
-            uiTable.transform.localPosition = new Vector3(0f, -size.y / 2f, 0f);
+            uiTable.transform.localPosition = new Vector3(0f, size.y / 2f, 0f);
         }
 
         public void SetCamera(Camera camera)
