@@ -284,8 +284,12 @@ namespace CollectionEngine
 					DestroyLoadingIcon(cw.weaponId);
 					tex.gameObject.SetActive(true);
 				}
-				else if (contentsList.ContainsKey(cw.weaponId))
+				else
 				{
+					while (!contentsList.ContainsKey(cw.weaponId))
+					{
+						yield return null;
+					}
 					var tex = contentsList[cw.weaponId].transform.FindChild("Face").GetComponent<UITexture>();
 					tex.mainTexture = noface;
 					tex.MakePixelPerfect();
