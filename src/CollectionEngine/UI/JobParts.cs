@@ -69,6 +69,7 @@ namespace CollectionEngine.UI
 			if (userJob == null)
 			{
 				// UnKnownパーツ
+				setJobImage = null;
 				unknownImage.SetActive(true);
 				loadingIcon.SetActive(false);
 				rankIcon.gameObject.SetActive(false);
