@@ -77,9 +77,9 @@ public static class DeckManager
     public static void RemoveJob(PositionKey positionKey)
     {
         var clientJob = userDecks[new DeckKey(positionKey)].jobs[positionKey];
-        userJobs[clientJob.userJob.id].inDeck = false;
         // A job can hold several position keys, so only this slot's key is removed.
         userJobs[clientJob.userJob.id].keys.Remove(positionKey);
+        userJobs[clientJob.userJob.id].inDeck = userJobs[clientJob.userJob.id].keys.Count > 0;
         userDecks[new DeckKey(positionKey)].jobs.Remove(positionKey);
     }
 
