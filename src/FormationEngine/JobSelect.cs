@@ -33,7 +33,7 @@ public class JobSelect : OpenWeaponDetail
   {
     tapFlg = false; 
     // A slot that is away on a mission cannot be changed; a confirm dialog is shown instead.
-    if(DeckManager.UserDecks[new Menu.DeckKey(key)].weapons[key].IsHunt)
+    if(DeckManager.UserDecks[new Menu.DeckKey(key)].weapons.ContainsKey(key) && DeckManager.UserDecks[new Menu.DeckKey(key)].weapons[key].IsHunt)
     {
       Nordatro.SceneFront.TryShowConfirm("任務中は編成できません",()=>{});
       return;
