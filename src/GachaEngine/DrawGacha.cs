@@ -96,12 +96,14 @@ namespace GachaEngine
             // Background is optional; bgId 0 or below leaves AnimBgSprite null.
             if(0 < bgId)
             {
-                var bgAsset = new AssetLoad.GachaEffectBG(bgId);
-                loadBundle = bgAsset.LoadBundle();
-                while(loadBundle.MoveNext()) { yield return null; }
-                var loadBg = bgAsset.LoadBackgroundAsync();
-                while(loadBg.MoveNext()) { yield return null; }
-                AnimBgSprite = loadBg.Current.ToSprite();
+                using(var bgAsset = new AssetLoad.GachaEffectBG(bgId))
+                {
+                    loadBundle = bgAsset.LoadBundle();
+                    while(loadBundle.MoveNext()) { yield return null; }
+                    var loadBg = bgAsset.LoadBackgroundAsync();
+                    while(loadBg.MoveNext()) { yield return null; }
+                    AnimBgSprite = loadBg.Current.ToSprite();
+                }
             }
         }
 
