@@ -38,6 +38,7 @@ namespace Global.UI
                 if ( setup != null )
                 {
                     StopCoroutine( setup );
+                    ( (System.IDisposable)setup ).Dispose();
                     setup = null;
                 }
 
