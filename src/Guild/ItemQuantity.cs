@@ -26,6 +26,7 @@ namespace Guild
 			[SerializeField] Sprite[]	flames			= null;
 
 			Tween				tween;
+			bool				hidden;
 
 			public void SetActive( bool value )
 			{
@@ -59,10 +60,11 @@ namespace Guild
 				Sprite	flameSprite = ( guild ) ? flames[1] : flames[0];
 
 				// Identical content is ignored, so a repeated Setup does not restart the fade.
-				if ( itemName.text == item && quantity.text == num && uiFlame.sprite == flameSprite )
+				if ( !hidden && itemName.text == item && quantity.text == num && uiFlame.sprite == flameSprite )
 				{
 					return;
 				}
+				hidden = false;
 
 				if ( tween != null )
 				{
@@ -140,6 +142,7 @@ namespace Guild
 					tween.Kill(true);
 				}
 
+				hidden = true;
 				tween = flameGroup.DOFade( 0f, 0.25f );
 				tween.OnComplete( () =>
 				{
