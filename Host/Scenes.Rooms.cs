@@ -298,6 +298,7 @@ namespace Host
 				("PortalLoad", new[] { portal }),
 				("Portal", one("ActionPortal", "Show")),
 				("PortalChange", new[] { change }),
+				("CreateReset", one("ActionGuildCreate", "Reset")),
 				("CreateMenu", one("ActionGuildCreate", "Menu")),
 				("CreateSubmit", one("ActionGuildCreate", "Submit")),
 				("SearchMenu", new[] { task("ActionGuildSearch", new[] { ("type", (object)"Reset") }), task("ActionGuildSearch", new[] { ("type", (object)"Menu") }) }),
@@ -348,12 +349,14 @@ namespace Host
 			then("Switch", "Load");
 			then("PortalLoad", "Portal");
 			// The portal's buttons (UIPortal sets PortalState); each screen's back sets it to None: the portal again.
-			foreach (var (key, to) in new[] { ("Create", "CreateMenu"), ("Search", "SearchMenu"), ("Request", "RequestMenu"), ("Recruit", "RecruitLoad") })
+			foreach (var (key, to) in new[] { ("Create", "CreateReset"), ("Search", "SearchMenu"), ("Request", "RequestMenu"), ("Recruit", "RecruitLoad") })
 				when("Portal", () => isState("PortalState", key), to);
 			foreach (string sub in new[] { "CreateMenu", "SearchMenu", "SearchList", "RequestMenu", "RecruitList" })
 				when(sub, () => isState("PortalState", "None"), "PortalChange");
 			after("PortalChange", change, always, "Portal");
-			// Create: the form submitted (PortalState Submit); made (MyGuildId, once its dialog is closed), or the form again.
+			// Create: the form's defaults set as the portal opens it (not when a failed submit shows it again);
+			// the form submitted (PortalState Submit); made (MyGuildId, once its dialog is closed), or the form again.
+			then("CreateReset", "CreateMenu");
 			when("CreateMenu", () => isState("PortalState", "Submit"), "CreateSubmit");
 			when("CreateSubmit", guild, "Switch");
 			when("CreateSubmit", () => isState("PortalState", "Create"), "CreateMenu");

@@ -25,7 +25,7 @@ namespace Guild.Task
 
 			// CreateReset runs before CreateMenu so the form is set up with the default values; it
 			// fails if DefaultGuildPlanType returns null because there are no plan types.
-			if (type == Type.Menu) CreateReset();
+			if (type == Type.Reset) CreateReset();
 
 			if (type == Type.Menu)
 			{
