@@ -64,9 +64,8 @@ namespace Guild.Task
             }
             if (this.type == Type.Invite)
             {
-                // Invite hides any overlay at the start and again in OnStop; the server call shows
-                // no loading overlay.
-                Nordatro.SceneFront.TryShowLoading(false);
+                // Invite shows the loading overlay during the server call; OnStop hides it again.
+                Nordatro.SceneFront.TryShowLoading(true);
                 this.enumerator = InviteRecruit();
             }
         }
@@ -171,6 +170,7 @@ namespace Guild.Task
             // 勧誘終了
             GuildManager.UI.MemberRecruit.SetLockUser(userId);
             // 処理した事を知らせる。
+            Nordatro.SceneFront.TryShowLoading(false);
             Nordatro.SceneFront.TryShowConfirm(wUser.user.name + "さんをギルドに招待しました", null);
         }
     }
