@@ -79,7 +79,7 @@ namespace Guild.UI
 				this.info = animator.GetCurrentAnimatorStateInfo(0);
 
 				// 現在のアニメーションを確認 Hide / 前進し終わったら
-				if (info.IsName("Hide") && 0f <= info.normalizedTime)
+				if (info.IsName("Hide") && 1f <= info.normalizedTime)
 				{
 					// 非表示にする
 					animator.gameObject.SetActive(false);
