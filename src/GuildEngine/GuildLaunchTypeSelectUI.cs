@@ -88,16 +88,25 @@ namespace GuildEngine
 
         private void TypeCraete()
         {
-            // A no-preference entry is added only for search. It stays in typeList afterwards, so
-            // later founding screens will also list it.
+            // A no-preference entry is added only for search. Founding or changing a guild skips it
+            // here, so those screens do not list it; typeList keeps it for the rows that show plan 0.
+            bool skipNone = false;
             if (Nordatro.SingletonMonoBehaviour<GuildSceneManager>.Instance.IsSearchTypeSelect)
             {
                 this.typeList[0] = "指定なし";
+            }
+            else if (Nordatro.SingletonMonoBehaviour<GuildSceneManager>.Instance.IsLaunchTypeSelect || Nordatro.SingletonMonoBehaviour<GuildSceneManager>.Instance.IsGuildTypeSelect)
+            {
+                skipNone = true;
             }
             // Sorting by key keeps the rows in id order whatever order the entries were added in.
             foreach (KeyValuePair<int, string> pair in (from m in this.typeList.OrderBy<KeyValuePair<int, string>, int>(n => n.Key)
                                                         select m).ToDictionary<KeyValuePair<int, string>, int, string>(m => m.Key, m => m.Value))
             {
+                if (skipNone && pair.Key == 0)
+                {
+                    continue;
+                }
                 GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.typePrefab);
                 obj2.transform.SetParent(Nordatro.SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.Grid.transform);
                 obj2.transform.localPosition = Vector3.zero;
