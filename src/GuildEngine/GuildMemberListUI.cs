@@ -97,9 +97,9 @@ namespace GuildEngine
             this.memberContentsList.Clear();
             foreach (Model.GuildUser member in memberList)
             {
-                // An entry is only overwritten when its role id is already a key. Because the
-                // dictionary was just cleared, this branch never adds a role on its own.
-                if ((member.guild_role != null) && this._roleMembers.ContainsKey(member.guild_role.id))
+                // Each member with a role is stored under its role id; a later holder of the same
+                // role id replaces an earlier one.
+                if (member.guild_role != null)
                 {
                     this._roleMembers[member.guild_role.id] = member.user;
                 }
