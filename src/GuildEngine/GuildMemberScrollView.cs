@@ -34,8 +34,8 @@ namespace GuildEngine
 
 		public void Sort()
 		{
-			// ToDictionary throws when two members share a job texture id.
-			Dictionary<int, GameObject> _storedJobs = partsList.ToDictionary(v => v.TextureId, v => v.gameObject);
+			// Members sharing a job texture id keep only the first entry.
+			Dictionary<int, GameObject> _storedJobs = partsList.GroupBy(v => v.TextureId).ToDictionary(g => g.Key, g => g.First().gameObject);
 
 			GuildSort sort = new GuildSort(_storedJobs);
 			sort.Rename(
