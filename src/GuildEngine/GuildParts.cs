@@ -80,8 +80,7 @@ namespace GuildEngine
 							{
 								ApiCall.JoinGuild(this._guild.id, (GuildJoinResult result) =>
 								{
-									// Only the immediate-join path checks error_message; on
-									// failure it still sends Load.
+									// On failure the error is shown and Load is still sent.
 									if (string.IsNullOrEmpty(result.error_message))
 									{
 										SceneFront.TryShowConfirm("[" + this._guild.name + "]に加入しました", () =>
@@ -115,10 +114,20 @@ namespace GuildEngine
 							{
 								ApiCall.JoinGuild(this._guild.id, (GuildJoinResult result) =>
 								{
-									SceneFront.TryShowConfirm("[" + this._guild.name + "]へ加入申請しました", () =>
+									if (string.IsNullOrEmpty(result.error_message))
 									{
-										SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Top);
-									});
+										SceneFront.TryShowConfirm("[" + this._guild.name + "]へ加入申請しました", () =>
+										{
+											SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Top);
+										});
+									}
+									else
+									{
+										SceneFront.TryShowConfirm(result.error_message, () =>
+										{
+											SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Load);
+										});
+									}
 								});
 							}
 						}
