@@ -28,12 +28,11 @@ namespace GuildEngine {
 				// The drag keeps going while the pointer stays right of the bar's x less 0.02 or
 				// above the touch area's top; otherwise it stops until the next press.
 				if (UICamera.lastWorldPosition.x > base.transform.position.x - 0.02f || selectBounds.max.y < UICamera.lastWorldPosition.y) {
-					var lastTackDif = CalcDistanceY(selectBounds.max, UICamera.lastWorldPosition);
+					var lastTackDif = selectBounds.max.y - UICamera.lastWorldPosition.y;
 					var selectParentDif = CalcDistanceY(selectBounds.max, selectBounds.min);
-					// The second assignment overwrites this one, so only the upper clamp at 1
-					// takes effect.
+					// The ratio is clamped to the range 0 to 1.
 					float per = (lastTackDif / selectParentDif) >= 0 ? (lastTackDif / selectParentDif) : 0f;
-					per = (lastTackDif / selectParentDif) <= 1 ? (lastTackDif / selectParentDif) : 1f;
+					per = per <= 1 ? per : 1f;
 					var boundsDif = CalcDistanceY(objectBounds.max, objectPos);
 					// The camera moves down from its first position in proportion to the drag. For
 					// example, per 0.5 over a 10-unit range moves it 5 down.
