@@ -289,7 +289,7 @@ namespace GuildEngine
             var guild = guildDetail.guild;
 
             // ギルドランクのセット
-            guildRank.texture = (Texture)SingletonMonoBehaviour<GuildSceneManager>.Instance.GetParts("icon_guild_rank_" + Menu.UserManager.Guild.rank);
+            guildRank.texture = (Texture)SingletonMonoBehaviour<GuildSceneManager>.Instance.GetParts("icon_guild_rank_" + guild.rank);
             guildRank.SetNativeSize();
 
             // ギルドマスター名のセット
@@ -302,7 +302,7 @@ namespace GuildEngine
             guildName.text = guild.name;
 
 			// 右のカード画像のセット
-			cardImage.texture = (Texture)SingletonMonoBehaviour<GuildSceneManager>.Instance.GetCardTexture(Menu.UserManager.Guild.rank);
+			cardImage.texture = (Texture)SingletonMonoBehaviour<GuildSceneManager>.Instance.GetCardTexture(guild.rank);
 
 			// エンブレムの背景テクスチャのセット
 			bgEmblemImage.texture = (Texture)SingletonMonoBehaviour<GuildSceneManager>.Instance.GetParts("bg_guild_menu");
