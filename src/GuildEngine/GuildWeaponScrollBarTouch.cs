@@ -37,12 +37,11 @@ namespace GuildEngine
 				// the area.
 				if (UICamera.lastWorldPosition.x > transform.position.x - 0.02f || touchAreaBounds.max.y < UICamera.lastWorldPosition.y)
 				{
-					var touchDist = CalcDistanceY(touchAreaBounds.max, UICamera.lastWorldPosition);
+					var touchDist = touchAreaBounds.max.y - UICamera.lastWorldPosition.y;
 					var touchAreaDist = CalcDistanceY(touchAreaBounds.max, touchAreaBounds.min);
-					// The first clamp is overwritten by the next line, so only the upper limit of
-					// 1 holds.
+					// The value is clamped between 0 and 1.
 					var touchVal = touchDist / touchAreaDist >= 0 ? touchDist / touchAreaDist : 0;
-					touchVal = touchDist / touchAreaDist <= 1 ? touchDist / touchAreaDist : 1;
+					touchVal = touchVal <= 1 ? touchVal : 1;
 					
 					var objectsParentDist = CalcDistanceY(objectsParentBounds.max, minBounds);
 					// The camera moves down from its first position in proportion to where the
