@@ -92,11 +92,14 @@ namespace GuildEngine
 
                 string roleName = _role.name;
 
-                string m = name + "を" + roleName + "に任命しました";
+                string m = _role.key == "none" ? name + "を除名しました" : name + "を" + roleName + "に任命しました";
 
                 // Both lookups are indexed by role id, so each role maps to a single member.
-                SingletonMonoBehaviour<GuildSceneManager>.Instance.ChangeRoleUI.GuildPartsList[_role.id].Setup(_role);
-                SingletonMonoBehaviour<GuildSceneManager>.Instance.MemberListUI.RoleMembers[_role.id] = SingletonMonoBehaviour<GuildSceneManager>.Instance.MemberListUI.SelectedUser;
+                if (_role.key != "none")
+                {
+                    SingletonMonoBehaviour<GuildSceneManager>.Instance.ChangeRoleUI.GuildPartsList[_role.id].Setup(_role);
+                    SingletonMonoBehaviour<GuildSceneManager>.Instance.MemberListUI.RoleMembers[_role.id] = SingletonMonoBehaviour<GuildSceneManager>.Instance.MemberListUI.SelectedUser;
+                }
 
                 SceneFront.TryShowConfirm(m, () => {
                     RootActive(false);
