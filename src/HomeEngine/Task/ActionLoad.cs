@@ -157,8 +157,16 @@ namespace HomeEngine.Task
 			// 冒険者ダウンロード
 			if(mydata.current_champion != null)
 			{
-				// The job lookup needs master data that is already loaded, because the new set is
-				// applied only at the end.
+				// The job lookup needs the new master data, so it is applied here before the lookup.
+				while (updateMasterData)
+				{
+					yield return null;
+				}
+				if (masterData != null)
+				{
+					MasterData.Set(masterData);
+					masterData = null;
+				}
 				var job = MasterData.GetJob(mydata.current_champion.job_id);
 				var loadJob = state.Asset.LoadChampionJob(job.texture_id);
 				while (loadJob.MoveNext())
