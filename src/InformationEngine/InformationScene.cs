@@ -10,6 +10,7 @@ namespace InformationEngine
 	{
 		GameObject webViewGameObject;
 		WebViewObject webViewObject;
+		int webViewRequest;
 		[SerializeField] private GameObject headerObject;
 
 		/// <summary>
@@ -46,8 +47,10 @@ namespace InformationEngine
 				AudioManager.PlayVoice(2001, 48));
 			headerObject.SetActive(true);
 			DestroyWebView();
+			int request = webViewRequest;
 			
 			Action<Model.Url> act = (Model.Url result) =>{
+				if( request != webViewRequest ) return;
 				string url = result.url;
 				MakenLog.Debug("WEB "+url);
 				webViewGameObject       = new GameObject("WebViewObject");
@@ -78,6 +81,7 @@ namespace InformationEngine
 			if( webViewGameObject != null) Destroy(webViewGameObject);
 			webViewObject   = null;
 			webViewGameObject    = null;
+			webViewRequest++;
 		}
 		
 		/// <summary>
