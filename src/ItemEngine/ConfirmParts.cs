@@ -144,7 +144,11 @@ namespace ItemEngine
             weaponName.text = SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.SelectedWeapon.userWeapon.weapon.name + "に";
 
             var parts = new AssetLoad.WeaponParts(SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.SelectedWeapon.userWeapon.weapon_id);
-            yield return StartCoroutine(parts.LoadBundle());
+            var loadBundle = parts.LoadBundle();
+            while (loadBundle.MoveNext())
+            {
+                yield return null;
+            }
             var texture = parts.LoadTexture ("stand_s1");
                 
             // Puts the loaded texture in the shared icon list so the list view shows the same
