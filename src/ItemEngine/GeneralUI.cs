@@ -104,9 +104,9 @@ namespace ItemEngine
                     SingletonMonoBehaviour<ItemScene>.Instance.SendEvent (ItemScene.SceneSendKey.Load);
                     break;
                 case "Icon":
-                    SingletonMonoBehaviour<ItemScene>.Instance.SendEvent (SceneManager.TryAction (manager => {
+                    SceneManager.TryAction (manager => {
                             manager.SendEvent (SceneSendKey.Home);
-                        }));
+                        });
                     break;
             }
         }
