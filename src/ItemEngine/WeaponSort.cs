@@ -395,7 +395,7 @@ namespace ItemEngine
         Nordatro.SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.WeaponList = 
           this.Sort(elementTmp.Distinct().ToDictionary(m => m.Key, m => m.Value).Values.ToList());
       }
-      else if (filterButtons.Count > 0)
+      else if (filterButtons.Count > 0 && !filterButtons.ContainsKey("All"))
       {
         // Filters were chosen but none matched, so the list is emptied instead of showing
         // everything.
@@ -403,9 +403,9 @@ namespace ItemEngine
       }
       else
       {
-        // With no filter chosen, the current WeaponList is reused rather than tmpOrder. Entries
-        // with id 0 or less are dropped before sorting.
-        var sortWeapon = Nordatro.SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.WeaponList.Where((v, i) => v.userWeapon.id > 0).ToList();
+        // With no filter chosen, or with All chosen, the full snapshot in tmpOrder is used rather
+        // than the current WeaponList. Entries with id 0 or less are dropped before sorting.
+        var sortWeapon = this.tmpOrder.Values.Where((v, i) => v.userWeapon.id > 0).ToList();
         Nordatro.SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.WeaponList = this.Sort(sortWeapon);
       }
         
