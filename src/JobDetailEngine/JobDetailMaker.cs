@@ -71,7 +71,7 @@ namespace JobDetailEngine
 
     public void UiEnable(bool value)
     {
-      headerObject.SetActive(value);
+      uiObject.SetActive(value);
       if (!value)
       {
         ui.DestroyTexture();
