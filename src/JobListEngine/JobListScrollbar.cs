@@ -91,13 +91,13 @@ namespace JobListEngine
 			var offsetY = 0f;
 			StartCoroutine(SingletonMonoBehaviour<JobListMaker>.Instance.ScrollCameraFit());
 			this.startPosition = SingletonMonoBehaviour<JobListMaker>.Instance.firstScrollCameraPosition;
-			offsetY = Vector3.Distance(SingletonMonoBehaviour<JobListMaker>.Instance.firstScrollCameraPosition, bounds.max);
+			offsetY = Mathf.Abs(SingletonMonoBehaviour<JobListMaker>.Instance.firstScrollCameraPosition.y - bounds.max.y);
 			// The end position is the content bottom raised by the gap between the first camera
 			// position and the content top.
 			this.endPosition = bounds.min + new Vector3(0f, offsetY, 0f);
 			MakenLog.Debug(this.startPosition);
 			MakenLog.Debug(this.endPosition);
-			this.dist = Vector3.Distance(this.startPosition, this.endPosition);
+			this.dist = Mathf.Abs(this.startPosition.y - this.endPosition.y);
 			// Bar size is visible height over content height, e.g. 800 / 2000 = 0.4.
 			var val = this.screenSize.height / bounds.size.y;
 			this.defaultBarSize = val;
