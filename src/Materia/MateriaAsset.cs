@@ -70,8 +70,8 @@ namespace Materia {
                          .ToList();
 
         // The current mascot is removed from the candidates so a new one differs from it. If it
-        // was the only asset, names is empty and Random.Range(0, 0) returns 0, so names[0] throws.
-        if (this.MascotTexture != null) {
+        // is the only asset, it is kept so names is never empty.
+        if (this.MascotTexture != null && 1 < names.Count) {
           names.Remove(this.MascotTexture.name);
         }
 
