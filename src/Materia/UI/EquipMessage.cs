@@ -52,6 +52,8 @@ namespace Materia.UI
 			if (materiaIcon.sprite != null) {
 				materiaIcon.enabled = true;
 				materiaIcon.SetNativeSize();
+			} else {
+				materiaIcon.enabled = false;
 			}
 		}
 
