@@ -300,12 +300,13 @@ namespace Menu
             }
             if (table != null)
             {
-                // Alphabetic sorting is turned on only for this reposition and then turned off so
-                // later Reposition calls keep the layout; names past "9" compare as text, so "10"
-                // comes before "2".
-                table.sorting = UITable.Sorting.Alphabetic;
+                // Numeric custom sorting is turned on only for this reposition and then turned off so
+                // later Reposition calls keep the layout; "10" sorts after "2".
+                table.onCustomSort = SortByNumericName;
+                table.sorting = UITable.Sorting.Custom;
                 table.Reposition();
                 table.sorting = UITable.Sorting.None;
+                table.onCustomSort = null;
             }
             else if (grid != null)
             {
