@@ -130,7 +130,7 @@ namespace Menu
 				// Switches to alphabetic sorting only for this reposition, then turns sorting off
 				// so later layout keeps the order.
 				this.table.sorting = UITable.Sorting.Alphabetic;
-				this.table.repositionNow = true;
+				this.table.Reposition();
 				this.table.sorting = UITable.Sorting.None;
 			}
 		}
