@@ -267,8 +267,8 @@ namespace Menu
 				if (item.CurrentStateName == "WeaponList" ||
 				    item.CurrentStateName == "WeaponLoad") {
 					// The per-item checks only matter while the weapon is still item-usable,
-					// because the SetMask after the switch always overrides them. Each check masks
-					// a weapon already at its cap, such as mature 10 with max_mature 10.
+					// because the SetMask after the switch masks an unusable weapon regardless. Each
+					// check masks a weapon already at its cap, such as mature 10 with max_mature 10.
 					switch (item.WeaponUi.SelectedItem.item.type) {
 					case "Item::LimitBreak":
 						bool a = weapon.userWeapon.max_mature > weapon.userWeapon.mature;
@@ -282,8 +282,13 @@ namespace Menu
 						bool c = weapon.userWeapon.max_level > weapon.userWeapon.level;
 						SetMask (!c);
 						break;
+					default:
+						SetMask (false);
+						break;
 					}
-					SetMask (!_weapon.userWeapon.weapon.item_usable);
+					if (!_weapon.userWeapon.weapon.item_usable) {
+						SetMask (true);
+					}
 				}
 			});
 			SingletonMonoBehaviour<PartyScene>.TryAction (party => {
@@ -595,9 +600,10 @@ namespace Menu
 													p.EmptyFocus ();
 												}
 											}
-											// Unlike the remove branch, this assumes slot 1 of the
-											// deck holds a weapon after the update.
-											party.TopUI.PartsList[key.deckSequence - 1].SetMature (party.TopUI.GetPartyPair (key.deckSequence, 1).Weapon.mature);
+											// As in the remove branch, the deck's mature is taken from
+											// slot 1, or 0 when that slot is empty after the update.
+											PartyPair first = party.TopUI.GetPartyPair (key.deckSequence, 1);
+											party.TopUI.PartsList[key.deckSequence - 1].SetMature (first.Weapon != null ? first.Weapon.mature : 0);
 											PartyScene.Instance.SoulListUI.SetClientJob (cache.GetSoulList ());
 											SceneFront.TryShowLoading (false, true);
 											party.SendEvent (PartyScene.SceneSendKey.Top);
