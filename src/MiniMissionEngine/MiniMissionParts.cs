@@ -229,7 +229,8 @@ namespace MiniMissionEngine
 		{
 			// ロード制限.
 			if (!SingletonMonoBehaviour<MiniMissionSceneManager>.Instance.ListUI.isTween) {
-				// isTween is not set here, so a second tap can start during this close tween.
+				// isTween blocks further taps until the close tween's onComplete clears it.
+				SingletonMonoBehaviour<MiniMissionSceneManager>.Instance.ListUI.isTween = true;
 				SingletonMonoBehaviour<MiniMissionSceneManager>.Instance.ListUI.TweenParents(this.gameObject);
 				SetActive(false);
 			}
