@@ -99,7 +99,7 @@ namespace MiniMissionEngine
 			this.startPosition = bounds.max - new Vector3(0, adjust);
 			this.endPosition = bounds.min + new Vector3(0, adjust);
 			// 起点間の距離.
-			this.dist = Vector3.Distance(this.startPosition, this.endPosition);
+			this.dist = Mathf.Abs(this.startPosition.y - this.endPosition.y);
 			// バーの調整.
             float barSize = 0.5f / this.dist;
             // The size is inversely proportional to the span, e.g. a span of 5 gives 0.1.
