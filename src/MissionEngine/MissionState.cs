@@ -150,11 +150,13 @@ public class MissionState : MonoBehaviour
 		var weapons = new List<WeaponLoad> ();
 		for (int i = 0; i < deck.user_partners.Length; i++) {
 			var userPartner = deck.user_partners [i];
-			// Expects user_weapons to be at least as long as user_partners, or this throws.
-			var userWeapon = deck.user_weapons [i];
+			// user_weapons may be shorter than user_partners, so the index is checked against its length.
 			
 			partners.Add (userPartner.partner.texture_id);
-			weapons.Add (new WeaponLoad (userWeapon.weapon_id, userWeapon.IsBreak ()));
+			if (i < deck.user_weapons.Length) {
+				var userWeapon = deck.user_weapons [i];
+				weapons.Add (new WeaponLoad (userWeapon.weapon_id, userWeapon.IsBreak ()));
+			}
 		}
 		
 		IEnumerator load = null;
@@ -186,10 +188,12 @@ public class MissionState : MonoBehaviour
 		var weapons = new List<WeaponLoad> ();
 		for (int i = 0; i < deck.user_partners.Length; i++) {
 			var userPartner = deck.user_partners [i];
-			var userWeapon = deck.user_weapons [i];
 			
 			partners.Add (userPartner.partner.texture_id);
-			weapons.Add (new WeaponLoad (userWeapon.weapon_id, userWeapon.IsBreak ()));
+			if (i < deck.user_weapons.Length) {
+				var userWeapon = deck.user_weapons [i];
+				weapons.Add (new WeaponLoad (userWeapon.weapon_id, userWeapon.IsBreak ()));
+			}
 		}
 		
 		IEnumerator load = null;
