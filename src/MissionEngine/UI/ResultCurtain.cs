@@ -52,11 +52,15 @@ namespace MissionEngine.UI
 			}
 			else
 			{
-				// With a zero or negative time the alpha is set right away and onComplete is never
-				// called.
+				// With a zero or negative time the alpha is set right away and onComplete is called
+				// immediately.
 				Color color = this.image.color;
 				color.a = value;
 				this.image.color = color;
+				if (onComplete != null)
+				{
+					onComplete();
+				}
 			}
 		}
 	}
