@@ -11,7 +11,7 @@ namespace ModelExtension
 
 		public static string ElementIconSpriteName( this Weapon weapon )
 		{
-			return "icon_element_" + weapon.rarity;
+			return "icon_element_" + weapon.element_id;
 		}
 
 		public static string WeaponTypeIconSpriteName( this Weapon weapon )
