@@ -113,8 +113,8 @@ namespace MultiQuestEngine {
 				tweenBase.Kill(false);
 			}
 			var focusAlpha = value ? 1f: 0f;
-			var anchorPosition = transform.localPosition;
-			// Chosen buttons rise 12 units, reading x and y from localPosition.
+			var anchorPosition = rectTransform.anchoredPosition;
+			// Chosen buttons rise 12 units, reading x and y from anchoredPosition.
 			anchorPosition.y = value ? 12f: 0f;
 			tweenBase = DOTween.Sequence();
 			tweenBase.Join(focus.DOFade(focusAlpha, 0.3f));
