@@ -330,6 +330,10 @@ namespace MultiQuestEngine
 							UnityEngine.Object.Destroy(this.emptyList[i]);
 							this.emptyList.Remove(i);
 						}
+						if (this.memberObjectList.ContainsKey(i))
+						{
+							UnityEngine.Object.Destroy(this.memberObjectList[i]);
+						}
 						this.memberList[i] = users[i].id;
 						if (this.parentList.ContainsKey(i))
 						{
@@ -345,8 +349,9 @@ namespace MultiQuestEngine
 						{
 							yield return base.StartCoroutine(this.MakeMatchingUser(users[i], this.parentList[i], i));
 							// MakeEmpty above put a placeholder back during the swap; it is
-							// removed after the new tile is ready but the key stays in emptyList.
+							// removed after the new tile is ready, together with its emptyList key.
 							UnityEngine.Object.Destroy(this.emptyList[i]);
+							this.emptyList.Remove(i);
 						}
 					}
 				}
