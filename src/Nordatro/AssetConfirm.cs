@@ -35,6 +35,7 @@ namespace Nordatro
 					var tmp = onSelect;
 					onSelect = null;
 					tmp( yes );
+					return;
 				}
 
 				if (onSubmit != null)
