@@ -566,8 +566,8 @@ namespace Nordatro {
 		/// <param name="name">シートの名前.</param>
 		/// <param name="id">index.</param>
 		private IEnumerator AudioLoadSE( string name, int id, bool isPlay, AudioObject.AudioEventDelegate played, AudioObject.AudioEventDelegate completely ) {
-			// Unlike the BGM and Voice loaders, this loader is not in a using block.
-			AssetLoad.AudioLoader bundle = new AssetLoad.AudioLoader(AssetLoad.AudioType.SE, id);
+			// As with the BGM and Voice loaders, this loader is in a using block.
+			using( AssetLoad.AudioLoader bundle = new AssetLoad.AudioLoader(AssetLoad.AudioType.SE, id) ) {
 			IEnumerator load = bundle.LoadBundle();
 			while( load.MoveNext() ){
 				yield return null;
@@ -585,6 +585,7 @@ namespace Nordatro {
 			if(AddCategory( AudioManager.Category.SE, audio, name ) && isPlay ) {
 				// SEを再生
 				AudioPlaySE( id, played, completely );
+			}
 			}
 		}
 
