@@ -212,6 +212,7 @@ namespace Nordatro
                 catch (System.Exception ex)
                 {
                     MakenUtil.LogException(ex);
+                    this.error = ex;
                 }
             }
         }
@@ -334,7 +335,11 @@ namespace Nordatro
                         // 消せなかったらしょうがない
                         request.isError = true;
                         // Without a delete the append would extend an old file, so the coroutine
-                        // stops here and onComplete is never called.
+                        // stops here after reporting the failure to onComplete.
+                        if (null != onComplete)
+                        {
+                            onComplete.Invoke(request);
+                        }
                         yield break;
                     }
                 }
@@ -434,8 +439,8 @@ namespace Nordatro
                 var response = request.www.Response;
 
                 // Any status other than 200, including a missing response after timeout or abort,
-                // is treated as failure and eligible for retry.
-                if (response == null || response.StatusCode != 200)
+                // or a recorded error, is treated as failure and eligible for retry.
+                if (response == null || response.StatusCode != 200 || null != request.error)
                 {
                     request.isError = true;
                     reconnect = true;
