@@ -34,8 +34,9 @@ namespace Nordatro
 
                 if (onClose != null)
                 {
-                    onClose();
+                    Action callback = onClose;
                     onClose = null;
+                    callback();
                 }
             }
         }
