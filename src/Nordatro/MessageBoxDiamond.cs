@@ -51,8 +51,9 @@ namespace Nordatro
 
                 if (onConfirm != null)
                 {
-                    onConfirm();
+                    Action callback = onConfirm;
                     onConfirm = null;
+                    callback();
                 }
             }
         }
