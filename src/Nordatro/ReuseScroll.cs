@@ -171,7 +171,7 @@ namespace Nordatro
 			IReuseItem ri = null;
 			foreach (var rect in listItems) {
 				if (updateItems.ContainsKey (rect.name)) {
-					ri = rect.GetComponent<IReuseItem> ();
+					ri = rect.GetComponentInChildren<IReuseItem> ();
 					ri.UpdateItem (updateItems [rect.name]);
 				}
 			}
