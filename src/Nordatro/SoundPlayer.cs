@@ -133,10 +133,14 @@ namespace Nordatro
 		/// <param name="time">フェード時間</param>
 		public void Stop(float time)
 		{
-			// A zero fade stops at once and drops the fade handle without killing the tween; a
+			// A zero fade stops at once and kills any running fade tween; a
 			// nonzero fade while one is already running is ignored.
 			if (time == 0f)
 			{
+				if (this.stopFade != null)
+				{
+					this.stopFade.Kill();
+				}
 				this.stopFade = null;
 				Stop();
 				return;
