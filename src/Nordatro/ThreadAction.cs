@@ -34,6 +34,7 @@ namespace Nordatro
 
       tasks = new Action[taskSize];
       thread = new Thread(ThreadFunc);
+      thread.IsBackground = true;
       thread.Start();
     }
 
@@ -94,7 +95,14 @@ namespace Nordatro
           putSignal.Set();
         }
         // The slot is released before the action runs, so a long action does not hold it.
-        action();
+        try
+        {
+          action();
+        }
+        catch (Exception e)
+        {
+          Debug.LogException(e);
+        }
       }
     }
 
