@@ -143,6 +143,7 @@ namespace Nordatro.UI
 			// The three effects start 0, 0.5 and 1 second apart, so their bursts are staggered.
 			for(int i = 0; i < effects.Length; i++)
 			{
+				if(effects[i] != null){ Destroy(effects[i].gameObject); }
 				GameObject go = damageEffect.CloneAsChildren(effectParent, CloneMode.FollowParent);
 				go.transform.localScale = Vector3.one * 0.8f;
 				go.layer = gameObject.layer; go.SetActive(false);
