@@ -108,10 +108,10 @@ namespace Note
 		/// <returns>次の連番</returns>
 		public int NextDeckPatternSequence()
 		{
-			// One past the highest stored sequence, for example sequences 1, 2 and 4 give 5; Max
-			// throws when there are no patterns.
+			// One past the highest stored sequence, for example sequences 1, 2 and 4 give 5; no
+			// patterns give 1.
 			return SortPatternIds.Select(id => GetUserDeckPattern(id).sequence)
-				.Max() + 1;
+				.DefaultIfEmpty(0).Max() + 1;
 		}
 
 		/// <summary>
