@@ -75,7 +75,7 @@ namespace Note.UI
 			skillCount.text = job.job_skills.Length.ToString();
 			int jobClassIndex = job.rarity - 1;
 			// Same rarity-to-icon mapping as the party slot: rarity 1 uses index 0.
-			classIcon.sprite = classIcons[Mathf.Clamp(jobClassIndex, 0, classIcons.Length)];
+			classIcon.sprite = classIcons[Mathf.Clamp(jobClassIndex, 0, classIcons.Length - 1)];
 			classIcon.SetNativeSize();
 			for (int i = 0; i < elementRanks.Length; i++)
 			{
