@@ -122,6 +122,11 @@ namespace PartyEngine
             // Slots are keyed by array index, so position 3 replaces or adds key 2; a new key is
             // appended at the end of Values, not sorted.
             Dictionary<int, UserWeapon> _weapon = _data.user_decks[sequence - 1].user_weapons.Select((v, i) => new { i, v }).ToDictionary(k => k.i, k => k.v);
+            UserWeapon _replaced = null;
+            if (_weapon.ContainsKey(position - 1) && _weapon[position - 1].id != weapon.id)
+            {
+                _replaced = _data.user_weapons.FirstOrDefault(v => v.id == _weapon[position - 1].id);
+            }
             weapon.user_deck_sequence = sequence;
             weapon.position = position;
             _weapon[position - 1] = weapon;
@@ -132,6 +137,13 @@ namespace PartyEngine
             _data.user_weapons = _userWeapon.ToArray();
 
             _data.user_decks[sequence - 1].user_weapons = _weapon.Values.ToArray();
+
+            // The replaced weapon becomes free unless it still sits in a slot, as after a swap.
+            if (_replaced != null && InDeck(_replaced) == null)
+            {
+                _replaced.position = 0;
+                _replaced.user_deck_sequence = 0;
+            }
 
             Save();
         }
