@@ -493,6 +493,22 @@ namespace PartyEngine
 
         void SetupJob( UserJob job )
         {
+            if( jobLoad != null )
+            {
+                var pending = new List<int>();
+                foreach( var pair in jobTextures )
+                {
+                    if( pair.Value == null )
+                    {
+                        pending.Add( pair.Key );
+                    }
+                }
+                foreach( var id in pending )
+                {
+                    jobTextures.Remove( id );
+                }
+            }
+
             _job = job;
             _job.job = Nordatro.MasterData.GetJob( _job.job_id );
             soulLevel.text = _job.level.ToString();
