@@ -176,6 +176,11 @@ namespace PartyEngine
 			{
 				Nordatro.SingletonMonoBehaviour<PartyScene>.TryAction((PartyScene party) =>
 				{
+					var previous = setup as System.IDisposable;
+					if (previous != null)
+					{
+						previous.Dispose();
+					}
 					setup = SetupJob(job);
 				});
 			}
