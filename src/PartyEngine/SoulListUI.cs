@@ -50,10 +50,10 @@ namespace PartyEngine
             }
             else if (IsRemove)
             {
-                // Drops one row, then removes the stale "remove" entry when the selected slot no
-                // longer allows it; this assumes the null entry alone makes up a row.
-                soulLineCount--;
+                // Removes the stale "remove" entry when the selected slot no longer allows it,
+                // then takes the row count again from the rebuilt list.
                 Setup(false);
+                this.soulLineCount = soulLineList.Count;
             }
 
             scroll.Setup(soulLineCount, 0);
