@@ -86,8 +86,8 @@ namespace PartyEngine
 		
 		public void SoulListCacheClear()
 		{
-			// Setting null makes the next Setup or unfiltered submit rebuild the snapshot from the
-			// current SoulList.
+			// Setting null makes the next Setup or submit rebuild the snapshot from the current
+			// SoulList.
 			tmpOrder = null;
 		}
 
@@ -201,6 +201,14 @@ namespace PartyEngine
 
 		public void OnSubmitButton()
 		{
+			if (tmpOrder == null)
+			{
+				PartyScene.Instance.SoulListUI.SoulList.RemoveAll(v => v == null);
+				tmpOrder =
+					new Dictionary<int, ClientJob>(PartyScene.Instance.SoulListUI.SoulList.ToDictionary(m => m.userJob.id,
+						m => m));
+			}
+
 			// Element and weapon type combine with AND; border is never assigned here, so it stays
 			// 0 when passed to both checks.
 			if (selectedElementId > 0 && selectedWeaponTypeId > 0)
@@ -227,16 +235,6 @@ namespace PartyEngine
 			}
 			else
 			{
-				// Only this branch rebuilds a cleared snapshot; the filtered branches above read
-				// tmpOrder directly and need it already set.
-				if (tmpOrder == null)
-				{
-					PartyScene.Instance.SoulListUI.SoulList.RemoveAll(v => v == null);
-					tmpOrder =
-						new Dictionary<int, ClientJob>(PartyScene.Instance.SoulListUI.SoulList.ToDictionary(m => m.userJob.id,
-							m => m));
-				}
-
 				PartyScene.Instance.SoulListUI.SoulList = tmpOrder.Values.ToList();
 			}
 
