@@ -27,6 +27,10 @@ namespace Poll.UI
     public void Setup(VoteRankingWeapon weapon)
     {
       weaponId = weapon.weapon_id;
+      if (url != null && canvasGroup.alpha != 0f) {
+        uiImage.texture = null;
+        PollManager.Asset.ReleaseBanner(url);
+      }
       url = weapon.image_path;
       canvasGroup.alpha = 0f;
       uiImage.texture = PollManager.Asset.GetBannerImage(url);
