@@ -37,6 +37,8 @@ namespace PresentEngine
 				if (userGift.item_id != 0) {
 					itemSprite.sprite2D = AssetLoad.ItemIcon.GetIcon(userGift.item_id);
 					itemSprite.enabled = true;
+					itemSprite.gameObject.SetActive(true);
+					itemTexture.gameObject.SetActive(false);
 					quantityLabel.text = result.quantity.ToString();
 					gameObject.SetActive(true);
 				} else { 
