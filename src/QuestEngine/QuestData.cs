@@ -80,10 +80,11 @@ namespace QuestEngine
 		{
 			get {
 				UserQuest result = null;
-				if (DungeonUserQuests != null) {
-					// Reads SelectUserDungeon without a null check. Once any quests are stored, a
-					// SelectDungeonId missing from UserDungeons throws here.
-					int dungeonId = SelectUserDungeon.dungeon_id;
+				UserDungeon selectDungeon = SelectUserDungeon;
+				if (DungeonUserQuests != null && selectDungeon != null) {
+					// Returns null when SelectDungeonId is missing from UserDungeons or
+					// UserDungeons is unset.
+					int dungeonId = selectDungeon.dungeon_id;
 					if (DungeonUserQuests.ContainsKey (dungeonId)) {
 						DungeonUserQuests [dungeonId].TryGetValue (SelectQuestId, out result);
 					}
