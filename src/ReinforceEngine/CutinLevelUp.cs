@@ -425,6 +425,7 @@ namespace ReinforceEngine
       InitSetup(() => { });
       DestroyEffects();
       StopAllCoroutines();
+      LeanTween.cancel(makenGirl.gameObject);
       blackout = null;
       shrinkCoroutine = null;
       if (callback != null) callback(this);
