@@ -124,6 +124,10 @@ namespace ReinforceEngine
 		
 		private	void SetItems()
 		{
+			for ( int i = _recipe_items.Count; i < positions.Count; i++ )
+			{
+				positions[i].Hide();
+			}
 			foreach ( var item in _recipe_items.Select( ( v, i ) => new { v, i } ) )
 			{
 				positions[item.i].Setup( item.v.item_id, item.v.quantity, UserManager.ItemQuantity( item.v.item_id ) );
@@ -147,10 +151,17 @@ namespace ReinforceEngine
 				this.possession = possession;
 			}
 			
+			public void Hide()
+			{
+				icon.gameObject.SetActive( false );
+				require.gameObject.SetActive( false );
+				possession.gameObject.SetActive( false );
+			}
+			
 			public void Setup( int itemId, int requireCount, int possessionCount )
 			{
-				// Corners are shown only when an item fills them; unused ones keep whatever state
-				// they had.
+				// Corners are shown only when an item fills them; unused ones are hidden by
+				// SetItems.
 				icon.gameObject.SetActive( true );
 				require.gameObject.SetActive( true );
 				possession.gameObject.SetActive( true );
