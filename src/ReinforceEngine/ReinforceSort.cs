@@ -260,6 +260,10 @@ namespace ReinforceEngine
     public void OnSubmitButton()
     {
       var validElements = new List<KeyValuePair<int, ClientWeapon>>();
+      var elementNames = new[] { "Fire", "Water", "Wind", "Light", "Dark" };
+      var weaponTypeNames = new[] { "Sword", "LongSword", "Katana", "Staff", "Bowgun", "Ballista", "Axe", "Spear", "Throw", "Fist", "Grimoire", "Scythe" };
+      var hasElementFilter = this.filterButtons.Keys.Any(k => elementNames.Contains(k));
+      var hasWeaponTypeFilter = this.filterButtons.Keys.Any(k => weaponTypeNames.Contains(k));
 
       // Every selected key goes to both methods, and each method ignores names it does not know.
       foreach(var key in this.filterButtons.Keys)
@@ -272,7 +276,7 @@ namespace ReinforceEngine
       // compared with KeyValuePair equality. Element ids differ per case, so a weapon appears at
       // most once in elementTmp, and likewise in weaponTypeTmp. The intersection therefore holds
       // no duplicate keys for ToDictionary.
-      if(this.elementTmp.Count > 0 && this.weaponTypeTmp.Count > 0)
+      if(hasElementFilter && hasWeaponTypeFilter)
       {
         foreach(var item1 in this.elementTmp)
         {
@@ -287,9 +291,9 @@ namespace ReinforceEngine
 
         sort.Filter(this.Sort(validElements).ToDictionary(m => m.Key, m => m.Value).Keys.ToArray());
       }
-      else if(this.elementTmp.Count > 0 || this.weaponTypeTmp.Count > 0)
+      else if(hasElementFilter || hasWeaponTypeFilter)
       {
-        // Only one list is non-empty here. Distinct runs before ToDictionary, which would throw on
+        // Only one kind of filter is chosen here. Distinct runs before ToDictionary, which would throw on
         // a repeated key.
         this.elementTmp.AddRange(this.weaponTypeTmp);
 
