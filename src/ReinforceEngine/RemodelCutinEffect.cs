@@ -488,9 +488,9 @@ namespace ReinforceEngine
 				UnloadWeaponTexture();
 				InitObjects();
 
-				// Takes the first weapon flagged BeforeRemodel; with no such weapon this throws
-				// before the windows and receiver are reset.
-				var userWeapon = DeckManager.userWeapons.Values.Where((v, i) => { var tmpVar = true; return v.BeforeRemodel == tmpVar; }).ToList()[0];
+				// Takes the first weapon flagged BeforeRemodel; with no such weapon the result is
+				// null.
+				var userWeapon = DeckManager.userWeapons.Values.Where((v, i) => { var tmpVar = true; return v.BeforeRemodel == tmpVar; }).FirstOrDefault();
 				if (userWeapon == null)
 				{
 					if (Nordatro.SingletonMonoBehaviour<Nordatro.SceneManager>.HasInstance)
