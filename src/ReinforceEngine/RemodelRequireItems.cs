@@ -67,9 +67,10 @@ namespace ReinforceEngine {
 
 			EvolutionRecipe_ItemQuantity[] itemQuantityArray = recipe.item_quantities;
 			// Up to three items are shown. Item 0 always goes in the centre, then item 1 on the
-			// left and item 2 on the right. Slots are only ever enabled here, so a slot from an
+			// left and item 2 on the right. All slots are disabled first, so no slot from an
 			// earlier recipe with more items stays visible, and any item past the third is not
 			// shown.
+			AllEnable(false);
 			switch (itemQuantityArray != null ? itemQuantityArray.Length : 0) {
 			case 0:
 				
