@@ -47,8 +47,8 @@ namespace ReinforceEngine
 		{
 			//一定間隔ごとにもちがスクワットする
 			timer += Time.deltaTime;
-            // A squat fires every 4 seconds. The timer keeps counting while the flag is false, so
-            // the first squat can come as soon as the flag is set.
+            // A squat fires every 4 seconds. The timer keeps counting while the flag is false, and
+            // MoveWeapon resets it when it sets the flag.
             if (mochiSquatStandbyFlag && timer >= 4f)
             {
                 MochiSquat();
@@ -230,6 +230,7 @@ namespace ReinforceEngine
                 weapon.enabled = false;
                 mochi.mainTexture = SingletonMonoBehaviour<ReinforceMaker>.Instance.GetParts(mochiNormalSpriteName);
                 mochiSquatStandbyFlag = true;
+                timer = 0f;
 
                 ShowUIFrame();
             };
