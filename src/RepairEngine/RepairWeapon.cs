@@ -50,12 +50,16 @@ namespace RepairEngine
 
 		void ConfirmCallback (RepairConfirmResult result)
 		{
-			// When no repair is needed, the loading overlay stays shown.
+			// When no repair is needed, the loading overlay is hidden.
 			if (result.need_repair)
 			{
 				RepairMaker.Instance.RepairCarte.Setup(result);
 				SceneFront.TryShowLoading (false, true);
 				RepairMaker.Instance.RepairCarteEnable (true);
+			}
+			else
+			{
+				SceneFront.TryShowLoading (false, true);
 			}
 		}
 
