@@ -71,6 +71,8 @@ namespace RepairEngine
 	/// </summary>
 	public void OnFullSkipButton()
 	{
+		LeanTween.cancel(gameObject);
+		LeanTween.cancel(makenGirl.gameObject);
 		Finish();
 
 		// 座標のサイズの初期化
