@@ -148,9 +148,8 @@ namespace Supply.UI
             }
             else
             {
-                // Hunting weapons are not excluded here, so the toggle can pick weapons the icon
-                // did not count.
-                var outSupplyUWeapons = deck.user_weapons.Where(uw => 0 < uw.SupplyCost());
+                // Hunting weapons are excluded here, matching the icon count.
+                var outSupplyUWeapons = deck.user_weapons.Where(uw => !uw.hunting && 0 < uw.SupplyCost());
                 var len = outSupplyUWeapons.Count();
                 var count = outSupplyUWeapons.Count(uw => data.ContainsSupply(uw));
 
