@@ -19,6 +19,7 @@ namespace SupplyEngine
         [SerializeField] private UIButton executeButton;
 
         float wait;
+        bool supplying;
         GameObject effect;
         protected IEnumerator elementEffect;
 
@@ -109,6 +110,8 @@ namespace SupplyEngine
 
         void SupplyStart()
         {
+            if(supplying) return;
+            supplying = true;
             StartCoroutine(SetupEffect());
         }
 
@@ -129,6 +132,7 @@ namespace SupplyEngine
 
         void SupplyExecute(SupplyResult result)
         {
+            supplying = false;
             List<ClientWeapon> list = new List<ClientWeapon>();
             foreach(int userWeaponId in SingletonMonoBehaviour<SupplyMaker>.Instance.supplyTargetList.Keys)
             {
