@@ -36,15 +36,20 @@ namespace TitleEngine {
             var guid = Guid.NewGuid().ToString("N");
 
             var isResist = false;
+            var isDone = false;
             ApiCall.Register(guid, res => {
                 if (res != null) {
                     isResist = true;
                 }
+                isDone = true;
             });
-            // A null response leaves isResist false, so a failed register waits forever instead of
-            // ending.
-            while (!isResist) {
+            // A null response leaves isResist false, so a failed register ends without setting the
+            // user ID.
+            while (!isDone) {
                 yield return null;
+            }
+            if (!isResist) {
+                yield break;
             }
 
             // ユーザーIDをセット
