@@ -88,9 +88,13 @@ namespace TitleEngine
                 Menu.UserManager.SetPopupTutorialFlag("tutorial_popup_supply", login.tutorial_popup_supply);
                 // Set before the master download, after the version check cleared it.
                 Nordatro.AppToken.TokenSend = true;
-                // Runs through MonoBehaviour.StartCoroutine, so the session enumerator yields
+                // Stepped inside this enumerator, so the session enumerator yields
                 // until the download finishes.
-                yield return StartCoroutine(this.MasterDownload());
+                IEnumerator download = this.MasterDownload();
+                while (download.MoveNext())
+                {
+                    yield return download.Current;
+                }
             }
             yield break;
         }
