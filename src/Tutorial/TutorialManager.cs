@@ -24,7 +24,7 @@ namespace Tutorial
             if (GameData.TuteeStep == Tutee.Skip)
             {
                 GameData.IsTutee = true;
-                Step(Tutee.Short_DownloadSecond);
+                Step(Tutee.Skip);
             }
             else
             {
