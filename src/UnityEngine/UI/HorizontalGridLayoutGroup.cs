@@ -51,7 +51,7 @@ namespace UnityEngine.UI
 
             // Uses the current rect width, so the result depends on the last applied size and can
             // change after a resize.
-            float parentWidth = rectTransform.rect.size.x;
+            float parentWidth = rectTransform.rect.size.x - padding.horizontal;
 
             // Iterate through all children
             int i;
