@@ -20,6 +20,8 @@ namespace UtageEngine
 
         IEnumerator download = null;
 
+        private bool scenarioDownloadFailed;
+
         public UtageSetupAction()
         {
         }
@@ -57,11 +59,16 @@ namespace UtageEngine
             // バージョンが更新されている時 ダウンロードを行う
             if (!isExistFile || !isFileCheckOK)
             {
-                IEnumerator download = ScenarioDownload();
-                while (download.MoveNext())
+                // A failed decompression downloads the archive again.
+                do
                 {
-                    yield return null;
+                    IEnumerator download = ScenarioDownload();
+                    while (download.MoveNext())
+                    {
+                        yield return null;
+                    }
                 }
+                while (scenarioDownloadFailed);
             }
 
             IEnumerator scenarioLoad = LoadScenario(scenarioPath);
@@ -126,6 +133,11 @@ namespace UtageEngine
             while (lzmaStatus == 0)
             {
                 yield return null;
+            }
+            scenarioDownloadFailed = lzmaStatus < 0;
+            if (scenarioDownloadFailed)
+            {
+                Debug.LogError("Scenario decompression failed: " + lzmaStatus);
             }
         }
 
