@@ -152,6 +152,8 @@ namespace WeaponStatus
 			// Replaces the field without unloading any face already held, so UnloadRidy should run
 			// before the next load.
 			ridyImage = asset.LoadTextureFace(faceId);
+
+			asset.Dispose ();
 		}
 
 		public void UnloadRidy()
