@@ -29,14 +29,19 @@ namespace WeaponStatus.UI
 
 		IEnumerator				enumerator;
 		bool					isFavorite;
+		bool					hidePending;
 
 
 		/// <summary>
-		/// Hiding drops a pending request coroutine, so its loading overlay and state update are
-		/// skipped.
+		/// Hiding waits until a pending request coroutine finishes, so its loading overlay and
+		/// state update still run.
 		/// </summary>
 		public void SetActive (bool value)
 		{
+			hidePending = ! value && enumerator != null;
+			if (hidePending) {
+				return;
+			}
 			this.gameObject.SetActive(value);
 			if (! value) {
 				enumerator = null;
@@ -145,6 +150,10 @@ namespace WeaponStatus.UI
 			if (enumerator != null) {
 				if (! enumerator.MoveNext()) {
 					enumerator = null;
+					if (hidePending) {
+						hidePending = false;
+						this.gameObject.SetActive(false);
+					}
 				}
 			}
 		}
