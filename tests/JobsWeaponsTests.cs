@@ -191,6 +191,8 @@ namespace Maken.Tests
 			Call(Row("Hospital.UI.WeaponItem", w => Get<int>(w, "uWeapon.id") == 2), "OnClickAction");
 			Assert.True(Reached(hospital, "Confirm"));
 			Assert.True(game.RunUntil(() => Shown(Hospital.HospitalManager.Front.CarteConfirm), 300));
+			// The carte shows the weapon's picture (Asset.WeaponLoader's stand_s1, loaded by its nested loader).
+			Assert.NotNull(Get<Texture>(Hospital.HospitalManager.Front.CarteConfirm, "girlIcon.texture"));
 			Hospital.HospitalManager.Front.CarteConfirm.SubmitBtn();
 			Assert.True(Reached(hospital, "Repair"));
 			Assert.True(Reached(hospital, "Beds"));
