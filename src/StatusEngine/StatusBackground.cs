@@ -26,6 +26,7 @@ namespace StatusEngine
 				if(setup!=null)
 				{
 					StopCoroutine(setup);
+					((System.IDisposable)setup).Dispose();
 					setup=null;
 				}
 				gameObject.SetActive(value);
