@@ -38,6 +38,7 @@ namespace JobDetailEngine {
 		public void Unload(){
 			if(setup!=null){
 				StopCoroutine(setup);
+				((IDisposable)setup).Dispose();
 				setup=null;
 			}
 			
