@@ -75,7 +75,7 @@ namespace Guild
 			AnimatorStateInfo	info;
 			bool				opened;
 			/// <summary>
-			/// Deactivates the animator's object once it has entered the "Hide" state. Returns
+			/// Deactivates the animator's object once its "Hide" state has played through. Returns
 			/// whether the object is still active. Objects that are already inactive are skipped
 			/// and report false.
 			/// </summary>
@@ -84,9 +84,7 @@ namespace Guild
 				if (animator.isActiveAndEnabled)
 				{
 					info = animator.GetCurrentAnimatorStateInfo(0);
-					// The check is normalizedTime >= 0, not >= 1, so the panel is cut as soon as
-					// Hide starts rather than after the animation plays.
-					if (info.IsName("Hide") && 0f <= info.normalizedTime)
+					if (info.IsName("Hide") && 1f <= info.normalizedTime)
 					{
 						animator.gameObject.SetActive(false);
 					}
