@@ -181,12 +181,24 @@ namespace GuildEngine
 							{
 								ApiCall.JoinGuild(this._guild.id, (Model.GuildJoinResult result) =>
 								{
-									SceneFront.TryShowConfirm(result.guild.name + "へ加入申請しました", () =>
+									if (string.IsNullOrEmpty(result.error_message))
 									{
-										SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.DetailParts.SetActive(false);
+										SceneFront.TryShowConfirm(result.guild.name + "へ加入申請しました", () =>
+										{
+											SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.DetailParts.SetActive(false);
 
-										SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Top);
-									});
+											SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Top);
+										});
+									}
+									else
+									{
+										SceneFront.TryShowConfirm(result.error_message, () =>
+										{
+											SingletonMonoBehaviour<GuildSceneManager>.Instance.GeneralUI.DetailParts.SetActive(false);
+
+											SingletonMonoBehaviour<GuildSceneManager>.Instance.SendEvent(GuildSceneManager.SceneSendKey.Load);
+										});
+									}
 								});
 							}
 						}
