@@ -168,6 +168,26 @@ namespace Maken.Tests
 		}
 
 		[Fact]
+		public void HomeLoadsTheChampionsJobFromNewerMasterData()
+		{
+			// The server's master data gains a job, and the current champion takes it up: the next visit of the home
+			// loads the new master data before it looks the champion's job up.
+			lock (server.World)
+			{
+				var jobs = (List<object>)server.World.Tables["jobs"];
+				jobs.Add(new Dictionary<string, object>((Dictionary<string, object>)jobs[1]) { ["id"] = 203L, ["name"] = "アーチャー" });
+				Me["master_data_version"] = 2L;
+				((Dictionary<string, object>)Me["current_champion"])["job_id"] = 203L;
+			}
+			Menus.GameMenu.OnOptionClick();
+			Assert.True(game.RunUntil(() => OptionEngine.OptionScene.Instance.IsEnable, 300));
+			OptionEngine.OptionScene.Instance.OnBack();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsHomeTop && HomeEngine.HomeScene.Instance.IsEnable, 900));
+			Assert.Equal("アーチャー", Nordatro.MasterData.GetJob(203).name);
+			Assert.Empty(Exceptions);
+		}
+
+		[Fact]
 		public void NextLaunchReceivesNoRandomBonusAndGoesStraightHome()
 		{
 			game.HomeLoaded = false;
