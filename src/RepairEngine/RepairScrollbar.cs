@@ -78,9 +78,9 @@ namespace RepairEngine
             float r = 0f;
             StartCoroutine(RepairMaker.Instance.ScrollCameraFit());
             startPosition = RepairMaker.Instance.firstScrollCameraLocalPosition;
-            r = Vector3.Distance(RepairMaker.Instance.firstScrollCameraLocalPosition,bounds.max);   
+            r = Mathf.Abs(RepairMaker.Instance.firstScrollCameraLocalPosition.y - bounds.max.y);   
             endPosition = bounds.min + new Vector3(0.0f,r,0.0f);
-            dist = Vector3.Distance(startPosition, endPosition);
+            dist = Mathf.Abs(startPosition.y - endPosition.y);
             float barSize = screenSize.height / bounds.size.y;
             defaultBarSize = barSize;
             scrollbar.barSize = defaultBarSize;         
