@@ -106,10 +106,10 @@ namespace ReinforceEngine
             // still be the one from before fitting.
             StartCoroutine(SingletonMonoBehaviour<ReinforceMaker>.Instance.ScrollCameraFit());
             startPosition = SingletonMonoBehaviour<ReinforceMaker>.Instance.firstScrollCameraLocalPosition;
-            minMaxHeight = Vector3.Distance(SingletonMonoBehaviour<ReinforceMaker>.Instance.firstScrollCameraLocalPosition, viewSize.max);
+            minMaxHeight = Mathf.Abs(SingletonMonoBehaviour<ReinforceMaker>.Instance.firstScrollCameraLocalPosition.y - viewSize.max.y);
 
             endPosition = viewSize.min + new Vector3(0, minMaxHeight, 0f);
-            dist = Vector3.Distance(startPosition, endPosition);
+            dist = Mathf.Abs(startPosition.y - endPosition.y);
 
 
             // Visible height over content height, for example 400/1000 gives a bar of 0.4; content
