@@ -90,11 +90,11 @@ namespace GuildEngine
 			float height = 0;
 			StartCoroutine(SingletonMonoBehaviour<GuildWeaponMaker>.Instance.ScrollCameraFit());
 			startPosition = SingletonMonoBehaviour<GuildWeaponMaker>.Instance.firstScrollCameraLocalPosition;
-			height = Vector3.Distance(SingletonMonoBehaviour<GuildWeaponMaker>.Instance.firstScrollCameraLocalPosition, bounds.max);
+			height = Mathf.Abs(SingletonMonoBehaviour<GuildWeaponMaker>.Instance.firstScrollCameraLocalPosition.y - bounds.max.y);
 			
 			endPosition = bounds.min + new Vector3(0, height, 0);
 			
-			dist = Vector3.Distance(startPosition, endPosition);
+			dist = Mathf.Abs(startPosition.y - endPosition.y);
 			// The bar size is the visible fraction, for example a 600 high screen over 1200 of
 			// content gives 0.5.
 			var val = screenSize.height / bounds.size.y;
