@@ -90,18 +90,18 @@ namespace FormationEngine
 						case "Weapon":
                       StartCoroutine(SingletonMonoBehaviour<WeaponMaker>.Instance.ScrollCameraFit());
                       startPosition = SingletonMonoBehaviour<WeaponMaker>.Instance.firstScrollCameraPosition;
-                      fDist = Vector3.Distance (SingletonMonoBehaviour<WeaponMaker>.Instance.firstScrollCameraPosition, result.max);
+                      fDist = Mathf.Abs (SingletonMonoBehaviour<WeaponMaker>.Instance.firstScrollCameraPosition.y - result.max.y);
                       break;
             case "JobList":
                       StartCoroutine(SingletonMonoBehaviour<JobMaker>.Instance.ScrollCameraFit());
                       startPosition = SingletonMonoBehaviour<JobMaker>.Instance.firstScrollCameraPosition;
-                      fDist = Vector3.Distance (SingletonMonoBehaviour<JobMaker>.Instance.firstScrollCameraPosition, result.max);
+                      fDist = Mathf.Abs (SingletonMonoBehaviour<JobMaker>.Instance.firstScrollCameraPosition.y - result.max.y);
                       break;
 						}
             // The end point is offset from the content bottom by the distance from the first
             // camera position to the content top.
             endPosition = result.min + new Vector3 (0f, fDist, 0f);
-            dist = Vector3.Distance (startPosition, endPosition);
+            dist = Mathf.Abs (startPosition.y - endPosition.y);
 						// Bar size is the visible height over the content height. A 600-high
 						// screen over 1200 of content gives 0.5.
 						float value = screenSize.height / result.size.y;
