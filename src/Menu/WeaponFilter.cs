@@ -90,7 +90,7 @@ namespace Menu
 				item.SetActive(true);
 			}
 			
-			// Element 0 means no filter: names become the sorted index so alphabetic ordering
+			// Element 0 means no filter: names become the sorted index so ordering by name
 			// follows the sort.
 			if (elementId == 0)
 			{
@@ -127,11 +127,13 @@ namespace Menu
 			
 			if (this.table != null)
 			{
-				// Switches to alphabetic sorting only for this reposition, then turns sorting off
-				// so later layout keeps the order.
-				this.table.sorting = UITable.Sorting.Alphabetic;
+				// Switches to numeric custom sorting only for this reposition, then turns sorting
+				// off so later layout keeps the order; "10" sorts after "2".
+				this.table.onCustomSort = WeaponSort.SortByNumericName;
+				this.table.sorting = UITable.Sorting.Custom;
 				this.table.Reposition();
 				this.table.sorting = UITable.Sorting.None;
+				this.table.onCustomSort = null;
 			}
 		}
 	}
