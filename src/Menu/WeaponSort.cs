@@ -527,11 +527,13 @@ namespace Menu
 
 			if (table != null)
 			{
-				// Sorting is switched to Alphabetic only to request this reposition by the new row
-				// names, then reset to None.
-				table.sorting = UITable.Sorting.Alphabetic;
-				table.repositionNow = true;
+				// Numeric custom sorting is switched on only for this reposition by the new row
+				// names, then reset to None; "10" sorts after "2".
+				table.onCustomSort = SortByNumericName;
+				table.sorting = UITable.Sorting.Custom;
+				table.Reposition();
 				table.sorting = UITable.Sorting.None;
+				table.onCustomSort = null;
 			}
 			else if (grid != null)
 			{
