@@ -137,11 +137,20 @@ namespace Maken.Tests
 		[Fact]
 		public void ARoomFromTheListIsEnteredAndQuit()
 		{
+			EnterTheBeginnersRoom();
+			// The back button while waiting: the room is quit.
+			MultiQuestSceneManager.Instance.GeneralUI.OnBack();
+			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsReady, 600));
+			Assert.Single((List<object>)ServerRoom(81)["members"]);
+		}
+
+		/// <summary>A random entry: deck 1 swiped to, entry, the room list's beginners' room entered; its server-side members, the player waiting with the room's master.</summary>
+		List<object> EnterTheBeginnersRoom()
+		{
 			MultiEntryPage();
 			HomeEngine.HomeScene.Canvas.MultiQuest.OnMultiRandom();
 			var manager = MultiQuestSceneManager.Instance;
 			Assert.True(game.RunUntil(() => MultiQuestScene.Instance.IsEnable && MultiQuestSceneManager.State.IsReady, 900));
-			// Deck 1 swiped to, entry: the room list; its beginners' button lists the beginners' rooms.
 			var deck = Shown<Nordatro.UI.PartySelect>().Single(p => p.UserDeck.sequence == 1);
 			deck.GetComponentInParent<UICenterOnChild>().CenterOn(deck.transform);
 			manager.ReadyUI.OnEntry();
@@ -149,11 +158,35 @@ namespace Maken.Tests
 			manager.RoomListUI.OnBeginner();
 			Assert.True(game.RunUntil(() => Shown<MultiQuestEngine.Room>().Any(), 600));
 			Shown<MultiQuestEngine.Room>().Single().OnClick();
-			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsMatching && ((List<object>)ServerRoom(81)["members"]).Count == 2, 600));
-			// The back button while waiting: the room is quit.
-			manager.GeneralUI.OnBack();
-			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsReady, 600));
-			Assert.Single((List<object>)ServerRoom(81)["members"]);
+			var members = (List<object>)ServerRoom(81)["members"];
+			Assert.True(game.RunUntil(() => MultiQuestSceneManager.State.IsMatching && members.Count == 2, 600));
+			return members;
+		}
+
+		/// <summary>
+		/// A room from the list entered; while the player waits, members join and leave between two polls: each slot
+		/// shows the tile of its member only, a member who moved up or left leaves no tile behind, nor does one whose
+		/// slot another took.
+		/// </summary>
+		[Fact]
+		public void MembersComingAndGoingInTheWaitingRoomLeaveNoTilesBehind()
+		{
+			var members = EnterTheBeginnersRoom();
+			System.Func<long, string, object> member = (id, name) => new Dictionary<string, object> { { "$merge", "$rival" }, { "id", id }, { "name", name } };
+			System.Func<string[]> tiles = () => Shown<MatchingUser>().Select(u => Kit.Get<UnityEngine.UI.Text>(u, "userName").text).OrderBy(n => n).ToArray();
+			System.Func<string[], bool> shows = names => tiles().SequenceEqual(names.OrderBy(n => n));
+			lock (server.World) { members.Add(member(3, "ナイト")); members.Add(member(4, "メイジ")); }
+			Assert.True(game.RunUntil(() => tiles().Length == 4 && tiles().Contains("メイジ"), 600));
+			// The third leaves, the fourth moves up into its slot; then the fourth leaves too.
+			lock (server.World) members.RemoveAt(2);
+			Assert.True(game.RunUntil(() => shows(new[] { "マスター", "ライバル", "メイジ" }), 600));
+			lock (server.World) members.RemoveAt(2);
+			Assert.True(game.RunUntil(() => shows(new[] { "マスター", "ライバル" }), 600));
+			// One joins, then leaves as another takes that slot before the next poll.
+			lock (server.World) members.Add(member(5, "ナイト"));
+			Assert.True(game.RunUntil(() => tiles().Contains("ナイト"), 600));
+			lock (server.World) members[2] = member(6, "メイジ");
+			Assert.True(game.RunUntil(() => shows(new[] { "マスター", "ライバル", "メイジ" }), 600));
 		}
 
 		/// <summary>Job 8: from the area battle's top, a defence plan changed; the area and total rankings and the champions shown; a ranker fought and the fame won.</summary>
