@@ -259,6 +259,26 @@ namespace Maken.Tests
 			Assert.Equal(ruby + 100, Menu.UserManager.ruby);
 		}
 
+		/// <summary>Job 9 with a hunt deck whose third partner has no weapon beside it: the hunt starts, and once its hour has passed its result is confirmed.</summary>
+		[Fact]
+		public void AHuntWithADeckShortOfAWeaponStartsAndIsConfirmed()
+		{
+			lock (server.World) ((List<object>)Record("user_decks", 3)["user_weapons"]).RemoveAt(2);
+			Home.OnQuest();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu, 300));
+			HomeEngine.HomeScene.Canvas.QuestMenu.OnMission();
+			StartHunt();
+			Assert.True(MissionEngine.MissionScene.Data.Missions.Single().Running);
+			var sessions = (List<object>)Player.State["hunt_sessions"];
+			((Dictionary<string, object>)sessions.Single())["finish_time"] = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			MissionEngine.MissionScene.UI.OnBack();
+			Assert.True(game.RunUntil(() => HomeEngine.HomeScene.State.IsQuestMenu && MissionEngine.MissionScene.State.IsWait, 600));
+			HomeEngine.HomeScene.Canvas.QuestMenu.OnMission();
+			Assert.True(game.RunUntil(() => MissionEngine.MissionScene.Data.ResultMission != null, 900));
+			Listed();
+			Assert.Empty(sessions);
+		}
+
 		/// <summary>The home's mini mission button; the list shown.</summary>
 		MiniMission.MiniMissionData MiniMissions()
 		{
