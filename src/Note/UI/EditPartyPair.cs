@@ -122,9 +122,9 @@ namespace Note.UI
 			Job job = userJob.TryGetJob();
 			jobLevel.text = userJob.level.ToString();
 			int jobClassIndex = job.rarity - 1;
-			// Rarity 1 maps to index 0; the clamp keeps rarity 0 or below at the first icon, but
-			// its upper bound is the array length itself, not the last index.
-			jobClass.sprite = classIcons[Mathf.Clamp(jobClassIndex, 0, classIcons.Length)];
+			// Rarity 1 maps to index 0; the clamp keeps rarity 0 or below at the first icon and
+			// rarities past the last icon at the last.
+			jobClass.sprite = classIcons[Mathf.Clamp(jobClassIndex, 0, classIcons.Length - 1)];
 			jobClass.SetNativeSize();
 		}
 
