@@ -495,6 +495,7 @@ namespace PartyEngine
         {
             if( jobLoad != null )
             {
+                ( ( System.IDisposable )jobLoad ).Dispose();
                 var pending = new List<int>();
                 foreach( var pair in jobTextures )
                 {
