@@ -51,7 +51,7 @@ namespace ReinforceEngine
         #endregion
 
         /// <summary>
-        /// The timer runs from the start, but squats only fire once the hand-over has finished,
+        /// The timer restarts when the hand-over has finished, so squats begin 4 seconds after it,
         /// then repeat every 4 seconds.
         /// </summary>
         void Update()
@@ -251,6 +251,7 @@ namespace ReinforceEngine
                 // Squats only begin after the hand-over, so they do not fight the entrance tweens
                 // on the same anchor.
                 this.mochiSquatStandbyFlag = true;
+                this.timer = 0;
                 this.StartCoroutine(this.ShowBalloon(0.25f));
             };
         }
