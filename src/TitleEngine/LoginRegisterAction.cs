@@ -46,11 +46,16 @@ namespace TitleEngine
 			// A new 32-character hex key without hyphens.
 			LoginState.UniqueKey = System.Guid.NewGuid().ToString("N");
 			bool isResist = false;
-			ApiCall.Register(LoginState.UniqueKey, (Model.User res) => { if (res != null) { isResist = true; } });
-			// Waits frame by frame for a non-null user. A null response keeps it waiting.
-			while (!isResist)
+			bool isDone = false;
+			ApiCall.Register(LoginState.UniqueKey, (Model.User res) => { if (res != null) { isResist = true; } isDone = true; });
+			// Waits frame by frame for the response. A null response ends without storing the key.
+			while (!isDone)
 			{
 				yield return null;
+			}
+			if (!isResist)
+			{
+				yield break;
 			}
 			// The key is stored only after the server accepts it.
 			Nordatro.PersonalData.UUID = LoginState.UniqueKey;
