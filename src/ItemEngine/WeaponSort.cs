@@ -352,6 +352,10 @@ namespace ItemEngine
     public void OnSubmitButton()
     {
       List<KeyValuePair<int, ClientWeapon>> allFilterTmp = new List<KeyValuePair<int, ClientWeapon>>();
+      string[] elementNames = { "Fire", "Water", "Wind", "Light", "Dark" };
+      string[] weaponTypeNames = { "Sword", "LongSword", "Katana", "Staff", "Bowgun", "Ballista", "Axe", "Spear", "Throw", "Fist", "Grimoire", "Scythe" };
+      bool hasElementFilter = this.filterButtons.Keys.Any(k => elementNames.Contains(k));
+      bool hasWeaponTypeFilter = this.filterButtons.Keys.Any(k => weaponTypeNames.Contains(k));
 
       foreach (string key in this.filterButtons.Keys)
       {
@@ -364,7 +368,7 @@ namespace ItemEngine
       // When both kinds of filter are chosen, the result is the intersection, meaning weapons that
       // match an element and a weapon type. If the same id sits in each list twice, the nested
       // loop adds it more than once. ToDictionary would then throw on the duplicate key.
-      if (elementTmp.Count > 0 && weaponTypeTmp.Count > 0)
+      if (hasElementFilter && hasWeaponTypeFilter)
       {
         foreach (KeyValuePair<int, ClientWeapon> e in elementTmp)
         {
@@ -384,7 +388,7 @@ namespace ItemEngine
         Nordatro.SingletonMonoBehaviour<ItemScene>.Instance.WeaponUi.WeaponList =
           this.Sort(allFilterTmp.ToDictionary(m => m.Key, m => m.Value).Values.ToList());
       }
-      else if (elementTmp.Count > 0 || weaponTypeTmp.Count > 0)
+      else if (hasElementFilter || hasWeaponTypeFilter)
       {
         // When only one kind of filter is chosen, the result is the union of that list. Because
         // the other list is empty, the AddRange changes nothing. Distinct removes pairs added
