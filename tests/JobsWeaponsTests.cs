@@ -223,6 +223,26 @@ namespace Maken.Tests
 			Assert.Empty(Supply.SupplyManager.Data.GetSupplyIds());
 		}
 
+		// A deck's page that holds a weapon out hunting: the page's check picks only the weapon at home, whose supply
+		// leaves the hunting weapon's MP as it was.
+		[Fact]
+		public void TheSupplyLeavesAHuntingWeaponOut()
+		{
+			Record("user_weapons", 1)["mp"] = 1L;
+			Record("user_weapons", 2)["mp"] = 1L;
+			Record("user_weapons", 2)["hunting"] = true;
+			Menus.FooterButton.OnSupplyClick();
+			Func<object> supply = () => Supply.SupplyManager.HasInstance ? Supply.SupplyManager.State : null;
+			Assert.True(Reached(supply, "Show"));
+			Supply.SupplyManager.UI.Menu.OnCheckButton();
+			Assert.Equal(new[] { 1 }, Supply.SupplyManager.Data.GetSupplyIds());
+			Supply.SupplyManager.UI.Menu.OnSupplyButton();
+			Assert.True(Reached(supply, "Supply"));
+			Assert.True(Reached(supply, "Show"));
+			Assert.Equal(10 - 2, Menu.UserManager.mp);
+			Assert.Equal(1L, Number(Record("user_weapons", 2), "mp"));
+		}
+
 		// 19. Materia: the party menu's materia; a materia equipped on a weapon's empty slot, taken off again,
 		// protected by a long press, every weapon's materia taken off, one made from a recipe, the other fused into
 		// the first and the made one ground.
