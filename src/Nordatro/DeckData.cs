@@ -681,9 +681,6 @@ namespace Nordatro
 		// 参照安全を確認する：編成パターン
 		private static void SafePattern(bool updated, ref bool updateWeapon, ref bool updateJob)
 		{
-			// Always true. The |= in the loops below therefore only ever sets the ref flags, never
-			// clears them.
-			bool bieee = true;
 			int id;
 			foreach (UserDeckPattern udp in deckPatterns.Values)
 			{
@@ -694,7 +691,7 @@ namespace Nordatro
 					id = udp.user_weapons[i].weapon_id;
 					if (updated || !userWeapons.ContainsKey(id)) {
 						userWeapons[id] = udp.user_weapons[i];
-						updateWeapon |= bieee;
+						updateWeapon = true;
 					} else {
 						udp.user_weapons[i] = userWeapons[id];
 					}
@@ -706,7 +703,7 @@ namespace Nordatro
 					id = udp.user_jobs[i].job_id;
 					if (updated || !userJobs.ContainsKey(id)) {
 						userJobs[id] = udp.user_jobs[i];
-						updateJob |= bieee;
+						updateJob = true;
 					} else {
 						udp.user_jobs[i] = userJobs[id];
 					}
@@ -717,7 +714,6 @@ namespace Nordatro
 		// 参照安全を確認する：編成
 		private static void SafeDeck(bool updated, ref bool updateWeapon, ref bool updateJob)
 		{
-			bool bieee = true;
 			int id, mature;
 			foreach (UserDeck ud in userDecks.Values)
 			{
@@ -728,7 +724,7 @@ namespace Nordatro
 					id = ud.user_weapons[i].weapon_id;
 					if (updated || !userWeapons.ContainsKey(id)) {
 						userWeapons[id] = ud.user_weapons[i];
-						updateWeapon |= bieee;
+						updateWeapon = true;
 					} else {
 						ud.user_weapons[i] = userWeapons[id];
 					}
@@ -755,7 +751,7 @@ namespace Nordatro
 					id = ud.user_jobs[i].job_id;
 					if (updated || !userJobs.ContainsKey(id)) {
 						userJobs[id] = ud.user_jobs[i];
-						updateJob |= bieee;
+						updateJob = true;
 					} else {
 						ud.user_jobs[i] = userJobs[id];
 					}
