@@ -28,11 +28,6 @@ namespace JobListEngine
 		/// </summary>
 		private Dictionary<int, ClientJob> jobList = new Dictionary<int, ClientJob>();
 
-		/// <summary>
-		/// The coroutine that builds the list (MakeStart); StopRootCoroutine ends it with the others.
-		/// </summary>
-		private IEnumerator bgb;
-
 		[SerializeField]
 		private GameObject headerObject;
 
@@ -171,8 +166,8 @@ namespace JobListEngine
 				// Every parent must exist before frames are made, because MakeFrame looks up each
 				// frame's parent by userJob.id.
 				this.MakeParents(jobList);
-				this.bgb = this.MakeStart(splitted[0], splitted[1]);
-				StartCoroutine(this.bgb);
+				this.rootCoroutine = this.MakeStart(splitted[0], splitted[1]);
+				StartCoroutine(this.rootCoroutine);
 			}
 			
 			SetupCamera();
