@@ -9,7 +9,7 @@ namespace GiftEngine
     public class GiftData
     {
         public UserGift[] Gifts { get; private set; }
-        public int ImportantPresentCount
+        public int UnimportantPresentCount
         {
             get
             {

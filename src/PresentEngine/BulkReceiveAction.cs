@@ -11,7 +11,7 @@ namespace PresentEngine
 
 		private void OnClick()
 		{
-			if (Nordatro.SingletonMonoBehaviour<PresentScene>.Instance.ImportantPresentCount > 0) {
+			if (Nordatro.SingletonMonoBehaviour<PresentScene>.Instance.UnimportantPresentCount > 0) {
 				// Set before the call so the result window and cleanup treat the reply as a bulk
 				// claim.
 				Nordatro.SingletonMonoBehaviour<PresentScene>.Instance.allReceived = true;

@@ -38,7 +38,7 @@ namespace PresentEngine
 		/// <summary>
 		/// Counts gifts that are not important, meaning those a bulk claim would remove.
 		/// </summary>
-		public int ImportantPresentCount {
+		public int UnimportantPresentCount {
 			get {
 				int count = 0;
 				foreach (GameObject uiObject in presentObjects.Values)

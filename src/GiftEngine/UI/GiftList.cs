@@ -64,7 +64,7 @@ namespace GiftEngine.UI
         /// </summary>
         public void OnBulk()
         {
-            if (0 < GiftManager.Data.ImportantPresentCount)
+            if (0 < GiftManager.Data.UnimportantPresentCount)
             {
                 SceneFront.TryShowLoading(true);
                 GiftManager.State.ReceiveGift = State.BulkReceive;
