@@ -175,8 +175,8 @@ namespace Poll
         }
         public Texture2D GetBannerImage(string image)
         {
-            // This assumes an entry's image is not null; after release reaches zero the entry
-            // stays in the dictionary with a null image.
+            // After release reaches zero the entry stays in the dictionary with a null image, for
+            // which TryGetTexture gives null.
             return bannerImages.ContainsKey(image) ? bannerImages[image].image.TryGetTexture() : null;
         }
 
