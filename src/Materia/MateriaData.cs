@@ -409,6 +409,7 @@ namespace Materia
             // The crafted material is marked as not new before it is stored.
             result.user_material.is_new = false;
             Nordatro.DeckData.UpdateUserMaterial(new Model.UserMaterial[] { result.user_material });
+            if (materiaIds != null) materiaIds = materiaIds.Append(result.user_material.id).ToArray();
             Menu.UserManager.emerald = result.emerald_amount;
             Menu.UserManager.medal = result.medal_amount;
             Menu.UserManager.ruby = result.ruby_amount;
