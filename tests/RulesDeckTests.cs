@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Maken.Tests
 {
-	/// <summary>DeckManager and ClientDeck: slots kept with their weapon and job, slots closed up, the job and weapon picked for a slot.</summary>
+	/// <summary>DeckManager, ClientDeck and DeckData: slots kept with their weapon and job, slots closed up, the job and weapon picked for a slot.</summary>
 	public class RulesDeckTests
 	{
 		static JobAbility TypeAbility(int typeId, double value)
@@ -95,6 +95,30 @@ namespace Maken.Tests
 			Assert.Equal(3, DeckManager.GetCompatibleJob(slot, 5).userJob.id);
 			// The same job in another party does not count.
 			Assert.Equal(2, DeckManager.GetCompatibleJob(new PositionKey(1, 1, 2), 5).userJob.id);
+		}
+
+		[Fact]
+		public void AJobSetIntoAnEmptySlotWhileEveryWeaponIsInADeckLeavesTheSlotEmpty()
+		{
+			var weapon = new UserWeapon { id = 1, weapon_id = 101, user_materials = new UserMaterial[0] };
+			var job = new UserJob { id = 1, job_id = 201, user_deck_sequences = new int[0] };
+			DeckData.AllClear();
+			DeckData.SetUserDeckData(new UserDeckData
+			{
+				user_weapons = new[] { weapon },
+				user_jobs = new[] { job, new UserJob { id = 2, job_id = 202, user_deck_sequences = new int[0] } },
+				user_decks = new[]
+				{
+					new UserDeck { deck_type = 1, sequence = 1, user_weapons = new[] { weapon }, user_jobs = new[] { job } },
+					new UserDeck { deck_type = 1, sequence = 2, user_weapons = new UserWeapon[0], user_jobs = new UserJob[0] },
+				},
+			});
+
+			Assert.True(DeckData.EntryJob(2, 1, 202));
+
+			Assert.Empty(DeckData.UserDeck(2).user_weapons);
+			Assert.Empty(DeckData.UserDeck(2).user_jobs);
+			Assert.Equal(new[] { weapon }, DeckData.UserDeck(1).user_weapons);
 		}
 	}
 }

@@ -280,8 +280,8 @@ namespace Nordatro
 
 				IEnumerable<UserWeapon> ie = userWeapons.Values.Where(uw => !deckWeaponIds.Contains(uw.id));
 				// Fills the weapon half with the highest-id weapon not deployed in any deck.
-				// First() throws when none is free.
-				var uWeapon = ie.OrderByDescending(uw => uw.id).First();
+				// When none is free, the slot stays without a weapon and CloseUp drops it.
+				var uWeapon = ie.OrderByDescending(uw => uw.id).FirstOrDefault();
 				SetWeapon(selfDeck, uWeapon, position);
 
 			}
