@@ -184,8 +184,14 @@ namespace AssetLoad
 			{
 				ThreadAction.Enqueue( () =>
 				{
-					File.WriteAllBytes( download, data );
-					isApi	= false;
+					try
+					{
+						File.WriteAllBytes( download, data );
+					}
+					finally
+					{
+						isApi	= false;
+					}
 				} );
 			} );
 

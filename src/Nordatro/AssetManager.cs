@@ -312,12 +312,19 @@ namespace Nordatro
             www.Success(bytes =>
             {
                 // File writing runs through ThreadAction so the frame loop is not held up; isApi
-                // flips only after the bytes are on disk.
+                // flips once the write has ended, and a failed write (e.g. a full disk) leaves the
+                // decompression below to fail.
                 ThreadAction.Enqueue(() =>
                 {
                     // 一時ファイル保存
-                    File.WriteAllBytes(tmpFile, bytes);
-                    isApi = false;
+                    try
+                    {
+                        File.WriteAllBytes(tmpFile, bytes);
+                    }
+                    finally
+                    {
+                        isApi = false;
+                    }
                 });
             });
 

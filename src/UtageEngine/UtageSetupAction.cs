@@ -105,12 +105,18 @@ namespace UtageEngine
             www.Error(ex => { Debug.LogException(ex); });
             www.Success(bytes =>
             {
-                // isApi is cleared only after the bytes are on disk, so decompression never starts
-                // on a partial file.
+                // isApi is cleared only once the write has ended, so decompression never starts
+                // while it runs; a failed write (e.g. a full disk) leaves the decompression to fail.
                 Nordatro.ThreadAction.Enqueue(() =>
                 {
-                    File.WriteAllBytes(outPath, bytes);
-                    isApi = false;
+                    try
+                    {
+                        File.WriteAllBytes(outPath, bytes);
+                    }
+                    finally
+                    {
+                        isApi = false;
+                    }
                 });
             });
 
