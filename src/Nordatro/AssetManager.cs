@@ -531,8 +531,12 @@ namespace Nordatro
                     yield return null;
                 }
 
-                data.bundle.Unload(isAll);
-                assetMap.Remove(data.name);
+                // Another close of the same package that waited too may have unloaded it already.
+                if (assetMap.ContainsKey(data.name) && assetMap[data.name] == data)
+                {
+                    data.bundle.Unload(isAll);
+                    assetMap.Remove(data.name);
+                }
             }
 
             // onFinish fires even when the package was not open.
