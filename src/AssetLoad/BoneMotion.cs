@@ -48,11 +48,12 @@ namespace AssetLoad
             // 親Bundle内のAssetを開く
             {
                 bool opened = false;
+                // Marks this motion as open, before its open starts, so Close can tell when the
+                // last one is gone.
+                openAsset.Add(assetName);
                 Nordatro.AssetController.Open(assetName, () =>
                 {
                     opened = true;
-                    // Marks this motion as open so Close can tell when the last one is gone.
-                    openAsset.Add(assetName);
                 });
                 while (!opened)
                 {

@@ -15,7 +15,7 @@ namespace AssetLoad
         private string fileName;
 
         /// <summary>
-        /// Shared by all instances: holds the per-enemy bundles whose open has finished, so the
+        /// Shared by all instances: holds the per-enemy bundles opened or being opened, so the
         /// last Close can also close the shared effect bundle.
         /// </summary>
         static HashSet<string> openAsset = new HashSet<string>();
@@ -72,12 +72,12 @@ namespace AssetLoad
             // 個別バンドルをオープン
             {
                 var opened = false;
-                // The name is added only once the open completes, so the count in Close covers
-                // only finished opens.
+                // The name is added before the open starts, so a Close meanwhile leaves the shared
+                // effect bundle open for this enemy.
+                openAsset.Add(assetName);
                 Nordatro.AssetController.Open(assetName, delegate ()
                 {
                     opened = true;
-                    openAsset.Add(assetName);
                 });
 
 
