@@ -232,23 +232,20 @@ namespace Nordatro {
 					yield return null;
 				}
 				
-				// With isPlay false (preloading) nothing is taken from the bundle here and no item
-				// is registered.
-				if( isPlay ){
-					AudioClip audio = bundle.LoadAudio( id );
-					if( audio == null ) {
-						MakenLog.Error( "AudioClip Load Error " + bundle.FileName );
-						yield break;
-					}
+				// The clip is taken even when isPlay is false, so preloading registers the BGM item.
+				AudioClip audio = bundle.LoadAudio( id );
+				if( audio == null ) {
+					MakenLog.Error( "AudioClip Load Error " + bundle.FileName );
+					yield break;
+				}
 
-					// カテゴリーにBGMを追加
-					if( AddCategory( AudioManager.Category.BGM, audio, name ) ) {
-						// BGMを再生
-						if( bgmName == name ){
-							// The recursive call now finds a valid ID, so it plays and records the
-							// time instead of loading again.
-							AudioPlayBGM( id );
-						}
+				// カテゴリーにBGMを追加
+				if( AddCategory( AudioManager.Category.BGM, audio, name ) && isPlay ) {
+					// BGMを再生
+					if( bgmName == name ){
+						// The recursive call now finds a valid ID, so it plays and records the
+						// time instead of loading again.
+						AudioPlayBGM( id );
 					}
 				}
 			}
