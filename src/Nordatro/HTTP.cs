@@ -366,7 +366,9 @@ namespace Nordatro
 
                 // タイムアウトの指定
                 request.www.ConnectTimeout = ConnectTimeoutSec;
-                request.www.Timeout = RequestTimeoutSec;
+                // A streamed download has no whole-request limit; the loop below aborts it once it
+                // makes no progress for RequestTimeoutSec.
+                request.www.Timeout = request.streaming ? System.Threading.Timeout.InfiniteTimeSpan : RequestTimeoutSec;
 
                 if (request.www.UseStreaming)
                 {
