@@ -40,6 +40,9 @@ namespace RepairEngine
             cran.transform.position = startPoint;
             SingletonMonoBehaviour<RepairMaker>.Instance.CranberryFaceChange(true);
             cranReceiver.SetActive(false);
+            // The cut-in's running tweens (slide, shrink, the delayed fade-out) are cancelled
+            // before the fade and drop start, so those two run to their end.
+            LeanTween.cancel(gameObject);
 
             var descr = LeanTween.value(gameObject, delegate(float v) { cran.alpha = v; }, 1, 0, duration);
             LeanTween.moveLocalY(gameObject, endPoint, duration);
@@ -47,10 +50,6 @@ namespace RepairEngine
             descr.onComplete = () => { cran.gameObject.SetActive(false); };
             SoundController.StopVoice(voiceAssetId, voiceId1);
             SoundController.StopVoice(voiceAssetId, voiceId2);
-
-            // cancelAll cancels every running LeanTween tween, including the fade just started, so
-            // the image may stay visible until hidden elsewhere.
-            LeanTween.cancelAll();
         }
 
         public void ReceiverEnable(bool value)
@@ -132,7 +131,7 @@ namespace RepairEngine
             descr2.onComplete = () =>
             {
                 // callback runs before StopEffect so the caller continues even though StopEffect
-                // cancels all tweens.
+                // cancels the cut-in's tweens.
                 callback();
                 StopEffect();
                 cranReceiver.SetActive(false);
