@@ -332,6 +332,18 @@ namespace Maken.Tests
 			Assert.Equal(2, Records("guild_users").Count(u => (long)u["guild_id"] == id));
 		}
 
+		/// <summary>A master alone leaves a guild that is gone from the server meanwhile (yes on disbanding it): the server's message is shown.</summary>
+		[Fact]
+		public void ALeaveThatTheServerRefusesShowsItsMessage()
+		{
+			int id = CreateGuild("ルーム団");
+			((List<object>)State["guilds"]).RemoveAll(g => (long)((Dictionary<string, object>)g)["id"] == id);
+			RoomMenu(m => m.OnSetting(), "Setting");
+			Guild.GuildManager.UI.GuildSetting.ToggleLeave();
+			Guild.GuildManager.UI.GuildSetting.OnLeave();
+			Assert.True(game.RunUntil(() => Kit.Get<string>(Nordatro.SceneFront.Instance, "confirmBox.message.text") == "ギルドが見つかりません", 600));
+		}
+
 		/// <summary>A master's guild: renamed in its settings, a waiting player invited, platinum invested in an emblem.</summary>
 		[Fact]
 		public void GuildMasterRenamesInvitesAndInvests()

@@ -157,6 +157,12 @@ namespace GuildEngine
                     if (flag)
                     {
                         ApiCall.LeaveGuild(UserManager.Guild.id, delegate (GuildResult result) {
+                            // An error message is shown and the player stays in the guild.
+                            if (!string.IsNullOrEmpty(result.error_message))
+                            {
+                                Nordatro.SceneFront.TryShowConfirm(result.error_message, null);
+                                return;
+                            }
                             // Local guild state is cleared and the top screen shown, since the
                             // player no longer belongs to a guild.
                             UserManager.Guild = null;
@@ -181,6 +187,11 @@ namespace GuildEngine
                 if (flag)
                 {
                     ApiCall.LeaveGuild(UserManager.Guild.id, delegate (GuildResult result) {
+                        if (!string.IsNullOrEmpty(result.error_message))
+                        {
+                            Nordatro.SceneFront.TryShowConfirm(result.error_message, null);
+                            return;
+                        }
                         UserManager.Guild = null;
                         GameData.GuildID = 0;
                         Nordatro.SingletonMonoBehaviour<GuildSceneManager>.Instance.TopUI.RootEnable(true);

@@ -438,12 +438,14 @@ namespace GameServer
 
 		/// <summary>
 		/// LeaveGuild: the player is no member of the guild any more (the last member's leaving disbands it); a master's
-		/// leave is refused while other members remain, with the message that the client's settings show for it.
+		/// leave is refused while other members remain, with the message that the client's settings show for it; a guild
+		/// that is gone answers an error_message, as the join does.
 		/// </summary>
 		static Dictionary<string, object> GuildLeave(World world, Ctx ctx, Session session)
 		{
 			var id = GuildId(ctx);
 			var guild = GuildOf(ctx, id);
+			if (guild == null) return Plain.Map("error_message", "ギルドが見つかりません");
 			var members = Of(ctx, "guild_users", id);
 			if (members.Any(u => Plain.AsLong(u["member_id"]) == Me(ctx) && Plain.AsString(u["guild_role"]) == RoleMaster) && members.Count() > 1)
 				return Error("InvalidParameter", "ギルドマスターは脱退できません。\n脱退する場合、役職を別のメンバーに移してください。");

@@ -63,9 +63,12 @@ namespace Guild.Task
             int guildId = GuildManager.State.JoinGuildId;
 
             GuildResult result = null;
-            // The reply is only awaited; its content is not checked or shown.
+            // The reply is awaited; an error message in it is shown, as Join and Create do.
             ApiCall.LeaveGuild(guildId, res => result = res);
             while (result == null) yield return null;
+
+            // 無事ではない。
+            if (!string.IsNullOrEmpty(result.error_message)) Nordatro.SceneFront.TryShowConfirm(result.error_message, null);
         }
     }
 }
