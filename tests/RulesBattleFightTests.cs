@@ -99,6 +99,19 @@ namespace Maken.Tests
 			Assert.True(0 < (long)data.Logger.TotalWeaponDamage((int)data.Players.MainPlayer.Data.Weapon.Data.Id));
 		}
 
+		/// <summary>The time-up cut-in's alert set and its time-up started in the same frame, as the counter and the time limit's effect do when the time runs out in one long frame: the time-up ends.</summary>
+		[Fact]
+		public void TheTimeupStartedInTheFrameOfTheAlertEnds()
+		{
+			Enter();
+			var timeup = BattleManager.UI.Root.CutScene.Timeup;
+			timeup.SetActive(true);
+			timeup.Reset();
+			timeup.SetAlert();
+			IEnumerator show = timeup.ShowTimeup();
+			Assert.True(game.RunUntil(() => !show.MoveNext(), 300), "the time-up did not end");
+		}
+
 		/// <summary>A room whose other member (the rival) has hit the first enemy: the room's damages bring that hit to the enemy (the friend's attack).</summary>
 		[Fact]
 		public void ARoomMembersAttack()

@@ -52,6 +52,7 @@ namespace BattleEngine.UI
             if (animator.GetBool("IsAlert") == false)
             {
                 animator.SetBool("IsAlert", true);
+                stopLoopAlert = false;
                 loopAlert = LoopAlert();
             }
         }
@@ -84,7 +85,6 @@ namespace BattleEngine.UI
 
         private IEnumerator LoopAlert()
         {
-            stopLoopAlert = false;
             ISoundPlayer alertSound = null;
 
             while (!stopLoopAlert)
