@@ -231,6 +231,38 @@ namespace Maken.Tests
 			Assert.Contains("Utage", next.SceneLoads);
 		}
 
+		// A page scenario of the memories whose middle page keeps the background (id 0) between backgrounds 1 and 2: the
+		// footer's Next twice, then Prev, shows that page with background 1 again, and background 2 is freed.
+		[Fact]
+		public void APageThatKeepsTheBackgroundShowsItAgainOnPrev()
+		{
+			Func<long, Dictionary<string, object>> page = bg => new Dictionary<string, object> { ["background_id"] = bg,
+				["scenario_page_components"] = new List<object> { new Dictionary<string, object> { ["tag"] = "Text", ["text"] = "ページ。", ["options"] = "" } } };
+			server.World.Routes.First(r => r.Method == "GET" && string.Join("/", r.Segments) == "scenarios/{id}/pages").Reply["scenario_pages"] = new List<object> { page(1), page(0), page(2) };
+			Nordatro.SceneManager.Instance.SendEvent("Memory");
+			Func<string, Component> row = type => All("Memory.UI." + type).FirstOrDefault(Shown);
+			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<Memory.MemoryManager>.HasInstance && Memory.MemoryManager.State.IsPart && row("PartParts") != null, 600), "the memories did not show");
+			Call(row("PartParts"), "PartSelect");
+			Assert.True(game.RunUntil(() => Memory.MemoryManager.State.IsChapter && row("ChapterParts") != null, 300));
+			Call(row("ChapterParts"), "ChapterSelect");
+			Assert.True(game.RunUntil(() => Memory.MemoryManager.State.IsScenario && row("ScenarioParts") != null, 300));
+			Call(All("Memory.UI.ScenarioParts").First(p => Shown(p) && Get<int>(p, "scenarioId") == 2), "ScenarioSelect");
+			Func<int, bool> shows = current => Story.StoryManager.FSM.currentStateName == "Show" && Story.StoryManager.Data.Current == current;
+			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<Story.StoryManager>.HasInstance && shows(0), 900), "the story's first page did not show");
+			foreach (int current in new[] { 1, 2 })
+			{
+				Story.StoryManager.UI.Footer.OnNext();
+				Assert.True(game.RunUntil(() => shows(current), 300));
+			}
+			Story.StoryManager.UI.Footer.OnPrev();
+			Assert.True(game.RunUntil(() => shows(1), 300));
+			var background = Story.StoryManager.UI.Background;
+			var shown = new[] { "image1", "image2" }.Select(n => Get<UnityEngine.UI.RawImage>(background, n)).Single(i => i.gameObject.activeSelf);
+			Assert.NotNull(shown.material);
+			Assert.Same(Story.StoryManager.Asset.Background(1), shown.material);
+			Assert.Null(Story.StoryManager.Asset.Background(2));
+		}
+
 		// The depot refuses the secretary and the weapons in a deck: their tap in the depot list marks nothing, and the
 		// depot button then sends no move.
 		[Fact]

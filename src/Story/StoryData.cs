@@ -55,7 +55,7 @@ namespace Story
     public class StoryPage
     {
         public List<StoryItem> items = new List<StoryItem>();
-        public int background { get; private set; }
+        public int background { get; set; }
         /// <summary>
         /// Scroll position saved when the page is left, so returning to the page restores it.
         /// </summary>
@@ -113,6 +113,8 @@ namespace Story
         /// </summary>
         public void AddPage(StoryPage page)
         {
+            // A background id of 0 keeps the previous page's background, so the page takes its id.
+            if (page.background == 0 && 0 < pages.Count) page.background = pages[pages.Count - 1].background;
             pages.Add(page);
         }
         /// <summary>
