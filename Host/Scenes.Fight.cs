@@ -86,8 +86,9 @@ namespace Host
 				Action("BattleEngine.Task.Defeat.ActionFade", ("type", "Close")))));
 			lose.AddTransition(null, end);
 			Then(fsm, "Fight", "Defeat", Leave(Tree(false, Sent("Lose")))).AddTransition(null, lose);
-			Then(fsm, "Fight", "TimeLimit", Leave(Tree(false, Seq(Action("BattleEngine.Task.TimeLimit.ActionPlayerStop"), Action("BattleEngine.Task.TimeLimit.ActionEnemyStop"),
-				Action("BattleEngine.Task.TimeLimit.ActionEffect"), Action("BattleEngine.Task.TimeLimit.ActionOver"), Sent("Lose"))))).AddTransition(null, lose);
+			// The time runs out: the time-up effect plays before the clock's stop, which hides the time-up cut-in.
+			Then(fsm, "Fight", "TimeLimit", Tree(false, Seq(Action("BattleEngine.Task.TimeLimit.ActionPlayerStop"), Action("BattleEngine.Task.TimeLimit.ActionEnemyStop"),
+				Action("BattleEngine.Task.TimeLimit.ActionEffect"), Action("BattleEngine.Task.TimeLimit.ActionOver"), Seq(Leave()), Sent("Lose")))).AddTransition(null, lose);
 			// The retire menu's yes: the retire is sent, then back.
 			Then(fsm, "Fight", "Retire", new[] { Action("BattleEngine.Task.Retire.ActionStart") }.Concat(Leave(Tree(false, Seq(Sent("Retire"), Lost())))).ToArray())
 				.AddTransition(null, end);

@@ -1,5 +1,5 @@
 // Rule tests of the battle (scene Battle, Host.ScenesBattle.Battle) fought by the player's part (ScenesBattle.Fight)
-// against the server's stand-in: the loss, the retire, the blaze drive, a room member's attack.
+// against the server's stand-in: the loss, the time-up, the retire, the blaze drive, a room member's attack.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,6 +67,19 @@ namespace Maken.Tests
 			Assert.Equal("lose", ((Dictionary<string, object>)player.State["battle"])["result"]);
 			Assert.Equal(ruby, (long)player.Me["ruby_amount"]);
 			Assert.Equal(exp, (long)player.Me["exp"]);
+			Assert.Equal("Root", game.Scene);
+		}
+
+		/// <summary>A quest whose time runs out before the enemy falls: the time-up plays, the loss is sent and Root comes back.</summary>
+		[Fact]
+		public void TheTimeRunsOut()
+		{
+			Enemy["hp"] = Enemy["max_hp"] = 100000L;
+			Enemy["attack"] = 0L;
+			foreach (Dictionary<string, object> q in ((List<object>)server.World.Tables["quests"]).Append(server.World.Tables["quest_base"])) { q["time_limit"] = 3L; if (q.ContainsKey("quest_waves")) foreach (Dictionary<string, object> w in (List<object>)q["quest_waves"]) w["time_limit"] = 3L; }
+			Enter();
+			Assert.True(ScenesBattle.Fight(game, guard: false, maxFrames: 3000));
+			Assert.Equal("lose", ((Dictionary<string, object>)player.State["battle"])["result"]);
 			Assert.Equal("Root", game.Scene);
 		}
 
