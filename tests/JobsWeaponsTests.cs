@@ -244,8 +244,8 @@ namespace Maken.Tests
 		}
 
 		// 19. Materia: the party menu's materia; a materia equipped on a weapon's empty slot, taken off again,
-		// protected by a long press, every weapon's materia taken off, one made from a recipe, the other fused into
-		// the first and the made one ground.
+		// protected by a long press, every weapon's materia taken off, one made from a recipe after the list was shown
+		// (and listed), the other fused into the first and the made one ground.
 		[Fact]
 		public void MateriaIsEquippedProtectedRemovedMadeFusedAndGround()
 		{
@@ -291,6 +291,10 @@ namespace Maken.Tests
 			Answer(front.PopupMessage, () => front.PopupMessage.Close(true));
 			Assert.True(Reached(materia, "Top"));
 
+			ui.MateriaTop.OnMaterias();
+			Assert.True(Reached(materia, "Materias"));
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "Top"));
 			long materials = Number(Record("user_items", 301, "item_id"), "quantity");
 			ui.MateriaTop.OnCreation();
 			Assert.True(Reached(materia, "Recipes"));
@@ -304,6 +308,12 @@ namespace Maken.Tests
 			Assert.Equal(materials - 3, Number(Record("user_items", 301, "item_id"), "quantity"));
 			front.RecipeCreation.Close();
 			Assert.True(Reached(materia, "Recipes"));
+			ui.Menu.OnBack();
+			Assert.True(Reached(materia, "Top"));
+			ui.MateriaTop.OnMaterias();
+			Assert.True(Reached(materia, "Materias"));
+			Assert.Equal(3, Materia.MateriaManager.Data.MateriaQuantity);
+			Assert.Contains(All("Materia.UI.MateriaListParts").Concat(All("Materia.UI.MateriaGridParts")), r => Shown(r) && Get<int>(r, "UserMaterialId") == made);
 			ui.Menu.OnBack();
 			Assert.True(Reached(materia, "Top"));
 
@@ -335,40 +345,6 @@ namespace Maken.Tests
 			Assert.True(Reached(materia, "GrindExecute"));
 			Assert.True(game.RunUntil(() => Materia.MateriaManager.Data.GetUserMaterial(made) == null, 300));
 			Assert.Equal(new long[] { 1 }, Records("user_materials").Select(m => Number(m, "id")));
-		}
-
-		// 19. Materia: a materia made from a recipe after the materia list was shown is in that list when it is shown again.
-		[Fact]
-		public void AMateriaMadeAfterTheListWasShownIsListed()
-		{
-			PartyMenu();
-			FormationMenu.FormationMenuManager.UI.OnMateria();
-			Func<object> materia = () => Materia.MateriaManager.HasInstance ? Materia.MateriaManager.State : null;
-			Assert.True(Reached(materia, "Top"));
-			var ui = Materia.MateriaManager.UI;
-			var front = Materia.MateriaManager.Front;
-			ui.MateriaTop.OnMaterias();
-			Assert.True(Reached(materia, "Materias"));
-			ui.Menu.OnBack();
-			Assert.True(Reached(materia, "Top"));
-
-			ui.MateriaTop.OnCreation();
-			Assert.True(Reached(materia, "Recipes"));
-			Call(Get(Row("Materia.UI.RecipeItem", r => true), "parts"), "OnClickAction");
-			Assert.True(Reached(materia, "RecipeConfirm"));
-			Answer(front.RecipeConfirm, () => front.RecipeConfirm.Close(true));
-			Assert.True(Reached(materia, "RecipeCreation"));
-			Assert.True(game.RunUntil(() => Shown(front.RecipeCreation), 300));
-			int made = (int)Number(Records("user_materials").Last(), "id");
-			front.RecipeCreation.Close();
-			Assert.True(Reached(materia, "Recipes"));
-			ui.Menu.OnBack();
-			Assert.True(Reached(materia, "Top"));
-
-			ui.MateriaTop.OnMaterias();
-			Assert.True(Reached(materia, "Materias"));
-			Assert.Equal(3, Materia.MateriaManager.Data.MateriaQuantity);
-			Assert.Contains(All("Materia.UI.MateriaListParts").Concat(All("Materia.UI.MateriaGridParts")), r => Shown(r) && Get<int>(r, "UserMaterialId") == made);
 		}
 
 		/// <summary>A dialog answered once it is shown; then steps until it has closed.</summary>
