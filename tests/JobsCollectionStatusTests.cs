@@ -215,20 +215,26 @@ namespace Maken.Tests
 			Func<string, List<object>> read = list => Player.State.GetValueOrDefault(list) as List<object> ?? new List<object>();
 			Assert.Equal(new object[] { (long)Scenes.TitleStoryId }, read("read_scenario_ids"));
 
-			// No SceneSendKey names the memories: Root's state of that name is entered on its own event, which nothing sends.
-			Nordatro.SceneManager.Instance.SendEvent("Memory");
-			Assert.True(next.RunUntil(() => Nordatro.SingletonMonoBehaviour<Memory.MemoryManager>.HasInstance && Memory.MemoryManager.State.IsPart && Memory.MemoryManager.Scene.IsEnable, 600), "the memories did not show");
-			Func<string, Component> row = type => All("Memory.UI." + type).FirstOrDefault(Shown);
-			Call(row("PartParts"), "PartSelect");
-			Assert.True(next.RunUntil(() => Memory.MemoryManager.State.IsChapter && row("ChapterParts") != null, 300));
-			Call(row("ChapterParts"), "ChapterSelect");
-			Assert.True(next.RunUntil(() => Memory.MemoryManager.State.IsScenario && row("ScenarioParts") != null, 300));
+			OpenMemoryScenarios(next);
 			Func<int, Component> scenario = id => All("Memory.UI.ScenarioParts").First(p => Shown(p) && Get<int>(p, "scenarioId") == id);
 			Call(scenario(2), "ScenarioSelect");
 			Assert.True(next.RunUntil(() => read("read_scenario_ids").Contains(2L) && Memory.MemoryManager.State.IsScenario, 900), "the page scenario was not read");
 			Call(scenario(1), "ScenarioSelect");
 			Assert.True(next.RunUntil(() => read("read_scenarios").Contains("tutorial_001_a") && next.Scene == "Root", 1500), "the scenario was not replayed");
 			Assert.Contains("Utage", next.SceneLoads);
+		}
+
+		/// <summary>The memories opened and their first part's first chapter selected, up to its scenario list.</summary>
+		static void OpenMemoryScenarios(Game g)
+		{
+			// No SceneSendKey names the memories: Root's state of that name is entered on its own event, which nothing sends.
+			Nordatro.SceneManager.Instance.SendEvent("Memory");
+			Assert.True(g.RunUntil(() => Nordatro.SingletonMonoBehaviour<Memory.MemoryManager>.HasInstance && Memory.MemoryManager.State.IsPart && Memory.MemoryManager.Scene.IsEnable, 600), "the memories did not show");
+			Func<string, Component> row = type => All("Memory.UI." + type).FirstOrDefault(Shown);
+			Call(row("PartParts"), "PartSelect");
+			Assert.True(g.RunUntil(() => Memory.MemoryManager.State.IsChapter && row("ChapterParts") != null, 300));
+			Call(row("ChapterParts"), "ChapterSelect");
+			Assert.True(g.RunUntil(() => Memory.MemoryManager.State.IsScenario && row("ScenarioParts") != null, 300));
 		}
 
 		// A page scenario of the memories whose middle page keeps the background (id 0) between backgrounds 1 and 2: the
@@ -239,13 +245,7 @@ namespace Maken.Tests
 			Func<long, Dictionary<string, object>> page = bg => new Dictionary<string, object> { ["background_id"] = bg,
 				["scenario_page_components"] = new List<object> { new Dictionary<string, object> { ["tag"] = "Text", ["text"] = "ページ。", ["options"] = "" } } };
 			server.World.Routes.First(r => r.Method == "GET" && string.Join("/", r.Segments) == "scenarios/{id}/pages").Reply["scenario_pages"] = new List<object> { page(1), page(0), page(2) };
-			Nordatro.SceneManager.Instance.SendEvent("Memory");
-			Func<string, Component> row = type => All("Memory.UI." + type).FirstOrDefault(Shown);
-			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<Memory.MemoryManager>.HasInstance && Memory.MemoryManager.State.IsPart && row("PartParts") != null, 600), "the memories did not show");
-			Call(row("PartParts"), "PartSelect");
-			Assert.True(game.RunUntil(() => Memory.MemoryManager.State.IsChapter && row("ChapterParts") != null, 300));
-			Call(row("ChapterParts"), "ChapterSelect");
-			Assert.True(game.RunUntil(() => Memory.MemoryManager.State.IsScenario && row("ScenarioParts") != null, 300));
+			OpenMemoryScenarios(game);
 			Call(All("Memory.UI.ScenarioParts").First(p => Shown(p) && Get<int>(p, "scenarioId") == 2), "ScenarioSelect");
 			Func<int, bool> shows = current => Story.StoryManager.FSM.currentStateName == "Show" && Story.StoryManager.Data.Current == current;
 			Assert.True(game.RunUntil(() => Nordatro.SingletonMonoBehaviour<Story.StoryManager>.HasInstance && shows(0), 900), "the story's first page did not show");
